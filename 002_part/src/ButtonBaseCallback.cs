@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ButtonBaseCallback {
+	public ButtonBaseClickDelegate callbackClick;
+
+	public delegate void ButtonBaseClickDelegate (GameObject go);
+
+	public ButtonBaseCallback (ButtonBaseClickDelegate callback)
+	{
+		callbackClick = callback;
+	}
+}
