@@ -37,7 +37,7 @@ public sealed partial class BmLibSerializer : ProtoBuf.Meta.TypeModel {
 						// Each element is read into a fresh instance (null seed) and wrapped in
 						// StartSubItem/EndSubItem, which bound the reader to that element's length
 						// prefix.
-						bem.proto.Message item = Read(null, reader);
+						bem.proto.Message item = Read((bem.proto.Message)null, reader);
 						ProtoBuf.ProtoReader.EndSubItem(token, reader);
 						messages.Add(item);
 						}
@@ -172,7 +172,7 @@ public sealed partial class BmLibSerializer : ProtoBuf.Meta.TypeModel {
 						{
 							List<bem.proto.SmallPotProto> pots = aPots;
 							ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem(reader);
-							bem.proto.SmallPotProto item = Read(null, reader);
+							bem.proto.SmallPotProto item = Read((bem.proto.SmallPotProto)null, reader);
 							ProtoBuf.ProtoReader.EndSubItem(token, reader);
 							pots.Add(item);
 							}
@@ -343,7 +343,7 @@ public sealed partial class BmLibSerializer : ProtoBuf.Meta.TypeModel {
 						{
 							List<bem.proto.User> users = lstUser;
 							ProtoBuf.SubItemToken token = ProtoBuf.ProtoReader.StartSubItem (reader);
-							bem.proto.User item = Read (null, reader);
+							bem.proto.User item = Read ((bem.proto.User)null, reader);
 							ProtoBuf.ProtoReader.EndSubItem(token, reader);
 							users.Add(item);
 							}
@@ -528,7 +528,7 @@ public sealed partial class BmLibSerializer : ProtoBuf.Meta.TypeModel {
 						{
 							List<bem.proto.SmsSyntax> syntaxes = smsNap;
 							ProtoBuf.SubItemToken smsToken = ProtoBuf.ProtoReader.StartSubItem(reader);
-							bem.proto.SmsSyntax item = Read(null, reader);
+							bem.proto.SmsSyntax item = Read((bem.proto.SmsSyntax)null, reader);
 							ProtoBuf.ProtoReader.EndSubItem(smsToken, reader);
 							syntaxes.Add(item);
 							}

@@ -69,7 +69,7 @@ public sealed partial class BmLibSerializer : ProtoBuf.Meta.TypeModel
 	/// case assumes value is of exactly that type. Passing a value of another type under a key
 	/// throws InvalidCastException instead of writing the wrong layout.
 	/// </summary>
-	protected internal override void Serialize(int key, object value, ProtoWriter dest)
+	protected override void Serialize(int key, object value, ProtoWriter dest)
 	{
 	    switch (key)
 	    {
@@ -202,7 +202,7 @@ public sealed partial class BmLibSerializer : ProtoBuf.Meta.TypeModel
 	/// overload as-is. The result of that Read is returned, and callers use it rather than the
 	/// argument.
 	/// </summary>
-	protected internal override object Deserialize(int key, object value, ProtoReader source)
+	protected override object Deserialize(int key, object value, ProtoReader source)
 	{
 	    switch (key)
 	    {

@@ -2,18 +2,18 @@ using System;
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using rallator.proto;
+using bem.proto;
 
 public sealed partial class BmLibSerializer : TypeModel
 {
-    private static void Write(rallator.proto.GambPlayer obj, ProtoBuf.ProtoWriter dest)
+    private static void Write(bem.proto.GambPlayer obj, ProtoBuf.ProtoWriter dest)
     {
         
         // Only the exact type is accepted. A subclass instance throws here, because its extra
         // members would have no field numbers in this format.
-        if(System.Object.ReferenceEquals(obj.GetType(), typeof (rallator.proto.GambPlayer)) == false)
+        if(System.Object.ReferenceEquals(obj.GetType(), typeof (bem.proto.GambPlayer)) == false)
         {
-            TypeModel.ThrowUnexpectedSubtype(typeof (rallator.proto.GambPlayer), obj.GetType());
+            TypeModel.ThrowUnexpectedSubtype(typeof (bem.proto.GambPlayer), obj.GetType());
         }
     
         {
@@ -273,7 +273,7 @@ public sealed partial class BmLibSerializer : TypeModel
     /// the stream or sub-item, where ReadFieldHeader returns 0 or less. If a scalar field appears
     /// twice, the later value wins.
     /// </summary>
-    private static rallator.proto.GambPlayer Read(rallator.proto.GambPlayer obj, ProtoBuf.ProtoReader source)
+    private static bem.proto.GambPlayer Read(bem.proto.GambPlayer obj, ProtoBuf.ProtoReader source)
     {
         int num; 
 
@@ -288,7 +288,7 @@ public sealed partial class BmLibSerializer : TypeModel
                     // set, so reference tracking sees the same object.
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -300,7 +300,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -317,7 +317,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -329,7 +329,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -372,7 +372,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -384,7 +384,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -398,7 +398,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -410,7 +410,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -422,7 +422,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -434,7 +434,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -446,7 +446,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -481,7 +481,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -493,7 +493,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -528,7 +528,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -563,7 +563,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -598,7 +598,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -610,7 +610,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -622,7 +622,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -634,7 +634,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -646,7 +646,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -661,7 +661,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -673,7 +673,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -708,7 +708,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -723,7 +723,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -735,7 +735,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -747,7 +747,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -759,7 +759,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -774,7 +774,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -788,7 +788,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -802,7 +802,7 @@ public sealed partial class BmLibSerializer : TypeModel
         // never null.
         if(obj == null)
         {
-            rallator.proto.GambPlayer newObj = new rallator.proto.GambPlayer();
+            bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
             ProtoBuf.ProtoReader.NoteObject(newObj, source);
             obj = newObj;
         }
@@ -813,14 +813,14 @@ public sealed partial class BmLibSerializer : TypeModel
     /// Same scheme as GambPlayer. Fields 2 and 3 are always written, and the rest are skipped at
     /// their defaults.
     /// </summary>
-    private static void Write(rallator.proto.GambPlayerResult obj, ProtoBuf.ProtoWriter dest)
+    private static void Write(bem.proto.GambPlayerResult obj, ProtoBuf.ProtoWriter dest)
     {
         
         // Only the exact type is accepted. A subclass throws here rather than being written
         // without its own members.
-        if(System.Object.ReferenceEquals(obj.GetType(), typeof (rallator.proto.GambPlayerResult)) == false)
+        if(System.Object.ReferenceEquals(obj.GetType(), typeof (bem.proto.GambPlayerResult)) == false)
         {
-            TypeModel.ThrowUnexpectedSubtype(typeof (rallator.proto.GambPlayerResult), obj.GetType());
+            TypeModel.ThrowUnexpectedSubtype(typeof (bem.proto.GambPlayerResult), obj.GetType());
         }
     
         {
@@ -897,7 +897,7 @@ public sealed partial class BmLibSerializer : TypeModel
     /// Reads fields into obj, or into a new instance on the first field. Unknown numbers go to
     /// extension data.
     /// </summary>
-    private static rallator.proto.GambPlayerResult Read(rallator.proto.GambPlayerResult obj, ProtoBuf.ProtoReader source)
+    private static bem.proto.GambPlayerResult Read(bem.proto.GambPlayerResult obj, ProtoBuf.ProtoReader source)
     {
         int num; 
 
@@ -909,7 +909,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayerResult newObj = new rallator.proto.GambPlayerResult();
+                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -924,7 +924,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayerResult newObj = new rallator.proto.GambPlayerResult();
+                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -936,7 +936,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayerResult newObj = new rallator.proto.GambPlayerResult();
+                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -948,7 +948,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayerResult newObj = new rallator.proto.GambPlayerResult();
+                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -960,7 +960,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayerResult newObj = new rallator.proto.GambPlayerResult();
+                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -1000,7 +1000,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayerResult newObj = new rallator.proto.GambPlayerResult();
+                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -1012,7 +1012,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayerResult newObj = new rallator.proto.GambPlayerResult();
+                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -1024,7 +1024,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayerResult newObj = new rallator.proto.GambPlayerResult();
+                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -1036,7 +1036,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambPlayerResult newObj = new rallator.proto.GambPlayerResult();
+                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -1049,30 +1049,30 @@ public sealed partial class BmLibSerializer : TypeModel
         // An empty input still yields a fresh instance.
         if(obj == null)
         {
-            rallator.proto.GambPlayerResult newObj = new rallator.proto.GambPlayerResult();
+            bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
             ProtoBuf.ProtoReader.NoteObject(newObj, source);
             obj = newObj;
         }
     
         return obj;
     }
-    private static void Write(rallator.proto.GambResultResponse obj, ProtoBuf.ProtoWriter dest)
+    private static void Write(bem.proto.GambResultResponse obj, ProtoBuf.ProtoWriter dest)
     {
         
         // Only the exact type is accepted. A subclass would lose its extra members, so it throws
         // instead of being written in part.
-        if(System.Object.ReferenceEquals(obj.GetType(), typeof (rallator.proto.GambResultResponse)) == false)
+        if(System.Object.ReferenceEquals(obj.GetType(), typeof (bem.proto.GambResultResponse)) == false)
         {
-            TypeModel.ThrowUnexpectedSubtype(typeof (rallator.proto.GambResultResponse), obj.GetType());
+            TypeModel.ThrowUnexpectedSubtype(typeof (bem.proto.GambResultResponse), obj.GetType());
         }
     
         {
             // Each result is written as a length-delimited sub-message under field 1. A null
             // element would fail inside Write on obj.GetType().
-            List<rallator.proto.GambPlayerResult> var_array = obj.lstResult;
+            List<bem.proto.GambPlayerResult> var_array = obj.lstResult;
             if(var_array != null)
             {
-                foreach(rallator.proto.GambPlayerResult value in var_array)
+                foreach(bem.proto.GambPlayerResult value in var_array)
                 {
                     ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
     
@@ -1105,7 +1105,7 @@ public sealed partial class BmLibSerializer : TypeModel
     /// <summary>
     /// Reads the result list and the host name. Unknown fields are kept as extension data.
     /// </summary>
-    private static rallator.proto.GambResultResponse Read(rallator.proto.GambResultResponse obj, ProtoBuf.ProtoReader source)
+    private static bem.proto.GambResultResponse Read(bem.proto.GambResultResponse obj, ProtoBuf.ProtoReader source)
     {
         int num; 
 
@@ -1117,15 +1117,15 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambResultResponse newObj = new rallator.proto.GambResultResponse();
+                        bem.proto.GambResultResponse newObj = new bem.proto.GambResultResponse();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
                     // Results are appended after any already in the existing list.
-                    List<rallator.proto.GambPlayerResult> value = obj.lstResult;
+                    List<bem.proto.GambPlayerResult> value = obj.lstResult;
                     if (value == null)
                     {
-                        value = new List<rallator.proto.GambPlayerResult>();
+                        value = new List<bem.proto.GambPlayerResult>();
                     }
     
                     // Only the length-delimited form exists for messages, so there is no packed
@@ -1133,12 +1133,12 @@ public sealed partial class BmLibSerializer : TypeModel
                     int _EXT0 = source.FieldNumber;
                     do
                     {
-                        rallator.proto.GambPlayerResult subVal;
+                        bem.proto.GambPlayerResult subVal;
     
                         ProtoBuf.SubItemToken _IDEN0 = ProtoBuf.ProtoReader.StartSubItem(source);
                         // A null target is passed, so every element is a new GambPlayerResult even
                         // when the list already holds entries.
-                        subVal = BmLibSerializer.Read((rallator.proto.GambPlayerResult)null, source);
+                        subVal = BmLibSerializer.Read((bem.proto.GambPlayerResult)null, source);
                         // EndSubItem checks that the nested read stopped exactly at the length
                         // prefix, and it restores the outer limit before the next header.
                         ProtoBuf.ProtoReader.EndSubItem(_IDEN0, source);
@@ -1152,7 +1152,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambResultResponse newObj = new rallator.proto.GambResultResponse();
+                        bem.proto.GambResultResponse newObj = new bem.proto.GambResultResponse();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -1167,7 +1167,7 @@ public sealed partial class BmLibSerializer : TypeModel
                 {
                     if(obj == null)
                     {
-                        rallator.proto.GambResultResponse newObj = new rallator.proto.GambResultResponse();
+                        bem.proto.GambResultResponse newObj = new bem.proto.GambResultResponse();
                         ProtoBuf.ProtoReader.NoteObject(newObj, source);
                         obj = newObj;
                     }
@@ -1180,7 +1180,7 @@ public sealed partial class BmLibSerializer : TypeModel
         // With no fields, a default response with no results is returned, never null.
         if(obj == null)
         {
-            rallator.proto.GambResultResponse newObj = new rallator.proto.GambResultResponse();
+            bem.proto.GambResultResponse newObj = new bem.proto.GambResultResponse();
             ProtoBuf.ProtoReader.NoteObject(newObj, source);
             obj = newObj;
         }

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 
-public sealed partial class ZaldeNo : TypeModel {
-    private static global::rallator.proto.Message Read(global::rallator.proto.Message instance, ProtoReader source) {
+public sealed partial class BmLibSerializer : TypeModel {
+    private static global::bem.proto.Message Read(global::bem.proto.Message instance, ProtoReader source) {
         int fieldNumber;
         // ReadFieldHeader returns 0 at the end of the message or of the current sub-item, which
         // ends the loop. A field that appears twice is simply assigned again, so the last
@@ -17,12 +17,12 @@ public sealed partial class ZaldeNo : TypeModel {
                     // NoteObject before any field is assigned. This lets a caller pass an existing
                     // instance to merge into, and every case repeats the check because any field
                     // may come first.
-                    if(instance==null) { instance = new global::rallator.proto.Message(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.Message(); ProtoReader.NoteObject(instance, source); }
                     var tmpI32 = source.ReadInt32();
                     instance.id = tmpI32;
                     break;
                 case  2:
-                    if(instance==null) { instance = new global::rallator.proto.Message(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.Message(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     // A null result leaves the current value untouched. When merging into an
                     // existing instance, a field that is absent from the input keeps its previous
@@ -30,27 +30,27 @@ public sealed partial class ZaldeNo : TypeModel {
                     if (tmpStr!=null) {instance.message = tmpStr;}
                     break;
                 case  3:
-                    if(instance==null) { instance = new global::rallator.proto.Message(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.Message(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.sender = tmpStr;}
                     break;
                 case  5:
-                    if(instance==null) { instance = new global::rallator.proto.Message(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.Message(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.date = tmpStr;}
                     break;
                 case  6:
-                    if(instance==null) { instance = new global::rallator.proto.Message(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.Message(); ProtoReader.NoteObject(instance, source); }
                     tmpI32 = source.ReadInt32();
                     instance.status = tmpI32;
                     break;
                 case  7:
-                    if(instance==null) { instance = new global::rallator.proto.Message(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.Message(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.title = tmpStr;}
                     break;
                 case  8:
-                    if(instance==null) { instance = new global::rallator.proto.Message(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.Message(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.avatar = tmpStr;}
                     break;
@@ -58,20 +58,20 @@ public sealed partial class ZaldeNo : TypeModel {
                 // as extension data instead of being dropped. The matching Write then appends them
                 // back, so a round trip keeps fields this model does not know.
                 default:
-                    if(instance==null) { instance = new global::rallator.proto.Message(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.Message(); ProtoReader.NoteObject(instance, source); }
                     source.AppendExtensionData(instance);
                     break;
             }
         }
         // An empty message, or one that ends immediately, has no fields, so the loop never runs.
         // This line makes sure a new default instance is still returned rather than null.
-        if(instance==null) { instance = new global::rallator.proto.Message(); ProtoReader.NoteObject(instance, source); }
+        if(instance==null) { instance = new global::bem.proto.Message(); ProtoReader.NoteObject(instance, source); }
         return instance;
     }
-    private static void Write(global::rallator.proto.OlpPlayerAnswer instance, ProtoWriter dest) {
+    private static void Write(global::bem.proto.OlpPlayerAnswer instance, ProtoWriter dest) {
         // Only the exact type is accepted. A derived instance would lose any members this method
         // does not write, so it throws instead of emitting a partial message.
-        if (instance.GetType() != typeof(global::rallator.proto.OlpPlayerAnswer)) TypeModel.ThrowUnexpectedSubtype(typeof(global::rallator.proto.OlpPlayerAnswer), instance.GetType());
+        if (instance.GetType() != typeof(global::bem.proto.OlpPlayerAnswer)) TypeModel.ThrowUnexpectedSubtype(typeof(global::bem.proto.OlpPlayerAnswer), instance.GetType());
 
         string tmpStr;
         tmpStr = instance.userGiveAnswer;
@@ -108,33 +108,33 @@ public sealed partial class ZaldeNo : TypeModel {
         // any field order, so readers still accept the result.
         ProtoWriter.AppendExtensionData(instance, dest);
     }
-    private static global::rallator.proto.OlpPlayerAnswer Read(global::rallator.proto.OlpPlayerAnswer instance, ProtoReader source) {
+    private static global::bem.proto.OlpPlayerAnswer Read(global::bem.proto.OlpPlayerAnswer instance, ProtoReader source) {
         int fieldNumber;
         while ((fieldNumber = source.ReadFieldHeader()) > 0) {
             string tmpStr;
             switch (fieldNumber) {
                 case  1:
-                    if(instance==null) { instance = new global::rallator.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.userGiveAnswer = tmpStr;}
                     break;
                 case  2:
-                    if(instance==null) { instance = new global::rallator.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
                     var tmpI32 = source.ReadInt32();
                     instance.correct = tmpI32;
                     break;
                 case  3:
-                    if(instance==null) { instance = new global::rallator.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
                     tmpI32 = source.ReadInt32();
                     instance.answer = tmpI32;
                     break;
                 case  4:
-                    if(instance==null) { instance = new global::rallator.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
                     tmpI32 = source.ReadInt32();
                     instance.moveNext = tmpI32;
                     break;
                 case  5:
-                    if(instance==null) { instance = new global::rallator.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
                     // The existing nextQuestion is passed in so that the nested data merges into
                     // it. The null check afterwards keeps the current value if nothing comes back.
                     var tmp = instance.nextQuestion;
@@ -148,16 +148,16 @@ public sealed partial class ZaldeNo : TypeModel {
                     if (tmpMsg!=null){instance.nextQuestion = tmpMsg;}
                     break;
                 default:
-                    if(instance==null) { instance = new global::rallator.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
                     source.AppendExtensionData(instance);
                     break;
             }
         }
-        if(instance==null) { instance = new global::rallator.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
+        if(instance==null) { instance = new global::bem.proto.OlpPlayerAnswer(); ProtoReader.NoteObject(instance, source); }
         return instance;
     }
-    private static void Write(global::rallator.proto.OlpQuestion instance, ProtoWriter dest) {
-        if (instance.GetType() != typeof(global::rallator.proto.OlpQuestion)) TypeModel.ThrowUnexpectedSubtype(typeof(global::rallator.proto.OlpQuestion), instance.GetType());
+    private static void Write(global::bem.proto.OlpQuestion instance, ProtoWriter dest) {
+        if (instance.GetType() != typeof(global::bem.proto.OlpQuestion)) TypeModel.ThrowUnexpectedSubtype(typeof(global::bem.proto.OlpQuestion), instance.GetType());
 
         string tmpStr;
         // id is written unconditionally, so a question with id 0 still emits the header and a
@@ -179,23 +179,23 @@ public sealed partial class ZaldeNo : TypeModel {
         }
         ProtoWriter.AppendExtensionData(instance, dest);
     }
-    private static global::rallator.proto.OlpQuestion Read(global::rallator.proto.OlpQuestion instance, ProtoReader source) {
+    private static global::bem.proto.OlpQuestion Read(global::bem.proto.OlpQuestion instance, ProtoReader source) {
         int fieldNumber;
         while ((fieldNumber = source.ReadFieldHeader()) > 0) {
             string tmpStr;
             switch (fieldNumber) {
                 case  1:
-                    if(instance==null) { instance = new global::rallator.proto.OlpQuestion(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.OlpQuestion(); ProtoReader.NoteObject(instance, source); }
                     var tmpI32 = source.ReadInt32();
                     instance.id = tmpI32;
                     break;
                 case  2:
-                    if(instance==null) { instance = new global::rallator.proto.OlpQuestion(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.OlpQuestion(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.content = tmpStr;}
                     break;
                 case  3:
-                    if(instance==null) { instance = new global::rallator.proto.OlpQuestion(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.OlpQuestion(); ProtoReader.NoteObject(instance, source); }
                     // lstAnswer merges into any existing nested value in the same way as
                     // nextQuestion. The framing tokens bound the nested read to its declared
                     // length.
@@ -207,16 +207,16 @@ public sealed partial class ZaldeNo : TypeModel {
                     if (tmpMsg!=null){instance.lstAnswer = tmpMsg;}
                     break;
                 default:
-                    if(instance==null) { instance = new global::rallator.proto.OlpQuestion(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.OlpQuestion(); ProtoReader.NoteObject(instance, source); }
                     source.AppendExtensionData(instance);
                     break;
             }
         }
-        if(instance==null) { instance = new global::rallator.proto.OlpQuestion(); ProtoReader.NoteObject(instance, source); }
+        if(instance==null) { instance = new global::bem.proto.OlpQuestion(); ProtoReader.NoteObject(instance, source); }
         return instance;
     }
-    private static void Write(global::rallator.proto.PhomListBo instance, ProtoWriter dest) {
-        if (instance.GetType() != typeof(global::rallator.proto.PhomListBo)) TypeModel.ThrowUnexpectedSubtype(typeof(global::rallator.proto.PhomListBo), instance.GetType());
+    private static void Write(global::bem.proto.PhomListBo instance, ProtoWriter dest) {
+        if (instance.GetType() != typeof(global::bem.proto.PhomListBo)) TypeModel.ThrowUnexpectedSubtype(typeof(global::bem.proto.PhomListBo), instance.GetType());
 
         string tmpStr;
         var tmpLst = instance.listPhom;
@@ -245,15 +245,15 @@ public sealed partial class ZaldeNo : TypeModel {
         }
         ProtoWriter.AppendExtensionData(instance, dest);
     }
-    private static global::rallator.proto.PhomListBo Read(global::rallator.proto.PhomListBo instance, ProtoReader source) {
+    private static global::bem.proto.PhomListBo Read(global::bem.proto.PhomListBo instance, ProtoReader source) {
         int fieldNumber;
         while ((fieldNumber = source.ReadFieldHeader()) > 0) {
             string tmpStr;
             switch (fieldNumber) {
                 case  1:
-                    if(instance==null) { instance = new global::rallator.proto.PhomListBo(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomListBo(); ProtoReader.NoteObject(instance, source); }
                     var tmpLst = instance.listPhom;
-                    if (tmpLst == null) {tmpLst = new global::System.Collections.Generic.List<global::rallator.proto.CommonVectorValue>();}
+                    if (tmpLst == null) {tmpLst = new global::System.Collections.Generic.List<global::bem.proto.CommonVectorValue>();}
                     int tmpFieldNumber = source.FieldNumber;
                     // Consecutive entries with the same field number are consumed here without
                     // going back to the outer switch. Each element is its own length-prefixed
@@ -261,32 +261,32 @@ public sealed partial class ZaldeNo : TypeModel {
                     // into an existing instance adds to it rather than replacing it.
                     do {
                         var tmpToken = ProtoReader.StartSubItem(source);
-                        var tmpMsg = Read(default(global::rallator.proto.CommonVectorValue), source);
+                        var tmpMsg = Read(default(global::bem.proto.CommonVectorValue), source);
                         ProtoReader.EndSubItem(tmpToken, source);
                         tmpLst.Add(tmpMsg);
                     } while (source.TryReadFieldHeader(tmpFieldNumber));
                     break;
                 case  2:
-                    if(instance==null) { instance = new global::rallator.proto.PhomListBo(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomListBo(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.userHa = tmpStr;}
                     break;
                 case  3:
-                    if(instance==null) { instance = new global::rallator.proto.PhomListBo(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomListBo(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.turn = tmpStr;}
                     break;
                 default:
-                    if(instance==null) { instance = new global::rallator.proto.PhomListBo(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomListBo(); ProtoReader.NoteObject(instance, source); }
                     source.AppendExtensionData(instance);
                     break;
             }
         }
-        if(instance==null) { instance = new global::rallator.proto.PhomListBo(); ProtoReader.NoteObject(instance, source); }
+        if(instance==null) { instance = new global::bem.proto.PhomListBo(); ProtoReader.NoteObject(instance, source); }
         return instance;
     }
-    private static void Write(global::rallator.proto.PhomSendCard instance, ProtoWriter dest) {
-        if (instance.GetType() != typeof(global::rallator.proto.PhomSendCard)) TypeModel.ThrowUnexpectedSubtype(typeof(global::rallator.proto.PhomSendCard), instance.GetType());
+    private static void Write(global::bem.proto.PhomSendCard instance, ProtoWriter dest) {
+        if (instance.GetType() != typeof(global::bem.proto.PhomSendCard)) TypeModel.ThrowUnexpectedSubtype(typeof(global::bem.proto.PhomSendCard), instance.GetType());
 
         string tmpStr;
         tmpStr = instance.toUser;
@@ -305,18 +305,18 @@ public sealed partial class ZaldeNo : TypeModel {
         }
         ProtoWriter.AppendExtensionData(instance, dest);
     }
-    private static global::rallator.proto.PhomSendCard Read(global::rallator.proto.PhomSendCard instance, ProtoReader source) {
+    private static global::bem.proto.PhomSendCard Read(global::bem.proto.PhomSendCard instance, ProtoReader source) {
         int fieldNumber;
         while ((fieldNumber = source.ReadFieldHeader()) > 0) {
             string tmpStr;
             switch (fieldNumber) {
                 case  1:
-                    if(instance==null) { instance = new global::rallator.proto.PhomSendCard(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomSendCard(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.toUser = tmpStr;}
                     break;
                 case  2:
-                    if(instance==null) { instance = new global::rallator.proto.PhomSendCard(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomSendCard(); ProtoReader.NoteObject(instance, source); }
                     var tmpLst = instance.lstCardId;
                     if (tmpLst == null) tmpLst = new System.Collections.Generic.List<int>();
                     // The list accepts both encodings of a repeated integer. A plain varint wire
@@ -332,16 +332,16 @@ public sealed partial class ZaldeNo : TypeModel {
                     ProtoReader.EndSubItem(tmpToken, source); }
                     break;
                 default:
-                    if(instance==null) { instance = new global::rallator.proto.PhomSendCard(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomSendCard(); ProtoReader.NoteObject(instance, source); }
                     source.AppendExtensionData(instance);
                     break;
             }
         }
-        if(instance==null) { instance = new global::rallator.proto.PhomSendCard(); ProtoReader.NoteObject(instance, source); }
+        if(instance==null) { instance = new global::bem.proto.PhomSendCard(); ProtoReader.NoteObject(instance, source); }
         return instance;
     }
-    private static void Write(global::rallator.proto.PhomSendCardResponse instance, ProtoWriter dest) {
-        if (instance.GetType() != typeof(global::rallator.proto.PhomSendCardResponse)) TypeModel.ThrowUnexpectedSubtype(typeof(global::rallator.proto.PhomSendCardResponse), instance.GetType());
+    private static void Write(global::bem.proto.PhomSendCardResponse instance, ProtoWriter dest) {
+        if (instance.GetType() != typeof(global::bem.proto.PhomSendCardResponse)) TypeModel.ThrowUnexpectedSubtype(typeof(global::bem.proto.PhomSendCardResponse), instance.GetType());
 
         string tmpStr;
         var tmpLst = instance.lstSendCard;
@@ -368,47 +368,47 @@ public sealed partial class ZaldeNo : TypeModel {
         }
         ProtoWriter.AppendExtensionData(instance, dest);
     }
-    private static global::rallator.proto.PhomSendCardResponse Read(global::rallator.proto.PhomSendCardResponse instance, ProtoReader source) {
+    private static global::bem.proto.PhomSendCardResponse Read(global::bem.proto.PhomSendCardResponse instance, ProtoReader source) {
         int fieldNumber;
         while ((fieldNumber = source.ReadFieldHeader()) > 0) {
             string tmpStr;
             switch (fieldNumber) {
                 case  1:
-                    if(instance==null) { instance = new global::rallator.proto.PhomSendCardResponse(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomSendCardResponse(); ProtoReader.NoteObject(instance, source); }
                     var tmpLst = instance.lstSendCard;
-                    if (tmpLst == null) {tmpLst = new global::System.Collections.Generic.List<global::rallator.proto.PhomSendCard>();}
+                    if (tmpLst == null) {tmpLst = new global::System.Collections.Generic.List<global::bem.proto.PhomSendCard>();}
                     int tmpFieldNumber = source.FieldNumber;
                     // Repeated PhomSendCard entries are read in one run while the next header
                     // repeats this field number. Each element starts from a fresh default
                     // instance, so values never carry over between elements.
                     do {
                         var tmpToken = ProtoReader.StartSubItem(source);
-                        var tmpMsg = Read(default(global::rallator.proto.PhomSendCard), source);
+                        var tmpMsg = Read(default(global::bem.proto.PhomSendCard), source);
                         ProtoReader.EndSubItem(tmpToken, source);
                         tmpLst.Add(tmpMsg);
                     } while (source.TryReadFieldHeader(tmpFieldNumber));
                     break;
                 case  2:
-                    if(instance==null) { instance = new global::rallator.proto.PhomSendCardResponse(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomSendCardResponse(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.username = tmpStr;}
                     break;
                 case  3:
-                    if(instance==null) { instance = new global::rallator.proto.PhomSendCardResponse(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomSendCardResponse(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.turn = tmpStr;}
                     break;
                 default:
-                    if(instance==null) { instance = new global::rallator.proto.PhomSendCardResponse(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.PhomSendCardResponse(); ProtoReader.NoteObject(instance, source); }
                     source.AppendExtensionData(instance);
                     break;
             }
         }
-        if(instance==null) { instance = new global::rallator.proto.PhomSendCardResponse(); ProtoReader.NoteObject(instance, source); }
+        if(instance==null) { instance = new global::bem.proto.PhomSendCardResponse(); ProtoReader.NoteObject(instance, source); }
         return instance;
     }
-    private static void Write(global::rallator.proto.SmallPotProto instance, ProtoWriter dest) {
-        if (instance.GetType() != typeof(global::rallator.proto.SmallPotProto)) TypeModel.ThrowUnexpectedSubtype(typeof(global::rallator.proto.SmallPotProto), instance.GetType());
+    private static void Write(global::bem.proto.SmallPotProto instance, ProtoWriter dest) {
+        if (instance.GetType() != typeof(global::bem.proto.SmallPotProto)) TypeModel.ThrowUnexpectedSubtype(typeof(global::bem.proto.SmallPotProto), instance.GetType());
 
         long tmpI64 = instance.potMoney;
         // Zero amounts are left out entirely. A reader merging into an existing instance keeps its
@@ -440,29 +440,29 @@ public sealed partial class ZaldeNo : TypeModel {
         }
         ProtoWriter.AppendExtensionData(instance, dest);
     }
-    private static global::rallator.proto.SmallPotProto Read(global::rallator.proto.SmallPotProto instance, ProtoReader source) {
+    private static global::bem.proto.SmallPotProto Read(global::bem.proto.SmallPotProto instance, ProtoReader source) {
         int fieldNumber;
         while ((fieldNumber = source.ReadFieldHeader()) > 0) {
             switch (fieldNumber) {
                 case  1:
-                    if(instance==null) { instance = new global::rallator.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
                     // The value is read as a 64-bit integer to match the writer. Amounts above the
                     // Int32 range survive the round trip.
                     var tmpI64 = source.ReadInt64();
                     instance.potMoney = tmpI64;
                     break;
                 case  2:
-                    if(instance==null) { instance = new global::rallator.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
                     tmpI64 = source.ReadInt64();
                     instance.winnerMoney = tmpI64;
                     break;
                 case  3:
-                    if(instance==null) { instance = new global::rallator.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
                     var tmpI32 = source.ReadInt32();
                     instance.index = tmpI32;
                     break;
                 case  4:
-                    if(instance==null) { instance = new global::rallator.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
                     var tmpLst = instance.aWinnerPosition;
                     if (tmpLst == null) tmpLst = new System.Collections.Generic.List<int>();
                     // Same dual decoding as the card id list. aWinnerPosition accepts
@@ -476,16 +476,16 @@ public sealed partial class ZaldeNo : TypeModel {
                     ProtoReader.EndSubItem(tmpToken, source); }
                     break;
                 default:
-                    if(instance==null) { instance = new global::rallator.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
                     source.AppendExtensionData(instance);
                     break;
             }
         }
-        if(instance==null) { instance = new global::rallator.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
+        if(instance==null) { instance = new global::bem.proto.SmallPotProto(); ProtoReader.NoteObject(instance, source); }
         return instance;
     }
-    private static void Write(global::rallator.proto.SmsSyntax instance, ProtoWriter dest) {
-        if (instance.GetType() != typeof(global::rallator.proto.SmsSyntax)) TypeModel.ThrowUnexpectedSubtype(typeof(global::rallator.proto.SmsSyntax), instance.GetType());
+    private static void Write(global::bem.proto.SmsSyntax instance, ProtoWriter dest) {
+        if (instance.GetType() != typeof(global::bem.proto.SmsSyntax)) TypeModel.ThrowUnexpectedSubtype(typeof(global::bem.proto.SmsSyntax), instance.GetType());
 
         string tmpStr;
         var tmpI32 = instance.serviceNumber;
@@ -506,37 +506,37 @@ public sealed partial class ZaldeNo : TypeModel {
         }
         ProtoWriter.AppendExtensionData(instance, dest);
     }
-    private static global::rallator.proto.SmsSyntax Read(global::rallator.proto.SmsSyntax instance, ProtoReader source) {
+    private static global::bem.proto.SmsSyntax Read(global::bem.proto.SmsSyntax instance, ProtoReader source) {
         int fieldNumber;
         while ((fieldNumber = source.ReadFieldHeader()) > 0) {
             string tmpStr;
             switch (fieldNumber) {
                 case  1:
-                    if(instance==null) { instance = new global::rallator.proto.SmsSyntax(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.SmsSyntax(); ProtoReader.NoteObject(instance, source); }
                     var tmpI32 = source.ReadInt32();
                     instance.serviceNumber = tmpI32;
                     break;
                 case  2:
-                    if(instance==null) { instance = new global::rallator.proto.SmsSyntax(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.SmsSyntax(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.serviceCode = tmpStr;}
                     break;
                 case  3:
-                    if(instance==null) { instance = new global::rallator.proto.SmsSyntax(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.SmsSyntax(); ProtoReader.NoteObject(instance, source); }
                     tmpStr = source.ReadString();
                     if (tmpStr!=null) {instance.tag = tmpStr;}
                     break;
                 default:
-                    if(instance==null) { instance = new global::rallator.proto.SmsSyntax(); ProtoReader.NoteObject(instance, source); }
+                    if(instance==null) { instance = new global::bem.proto.SmsSyntax(); ProtoReader.NoteObject(instance, source); }
                     source.AppendExtensionData(instance);
                     break;
             }
         }
-        if(instance==null) { instance = new global::rallator.proto.SmsSyntax(); ProtoReader.NoteObject(instance, source); }
+        if(instance==null) { instance = new global::bem.proto.SmsSyntax(); ProtoReader.NoteObject(instance, source); }
         return instance;
     }
-    private static void Write(global::rallator.proto.TopGameUserResponse instance, ProtoWriter dest) {
-        if (instance.GetType() != typeof(global::rallator.proto.TopGameUserResponse)) TypeModel.ThrowUnexpectedSubtype(typeof(global::rallator.proto.TopGameUserResponse), instance.GetType());
+    private static void Write(global::bem.proto.TopGameUserResponse instance, ProtoWriter dest) {
+        if (instance.GetType() != typeof(global::bem.proto.TopGameUserResponse)) TypeModel.ThrowUnexpectedSubtype(typeof(global::bem.proto.TopGameUserResponse), instance.GetType());
 
         var tmpLst = instance.lstGame;
         // Every game entry is written as its own field-1 sub-message. A null list emits nothing.

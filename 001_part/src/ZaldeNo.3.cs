@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
 
-public sealed partial class ZaldeNo : TypeModel {
+public sealed partial class BmLibSerializer : TypeModel {
     /// <summary>
     /// Reads a TopGameUserResponse field by field until ReadFieldHeader returns 0, which marks the
     /// end of the message or of the current sub-item. It never returns null: an empty payload still
@@ -97,7 +97,7 @@ public sealed partial class ZaldeNo : TypeModel {
         // emitted only when non-zero, so a zero there is indistinguishable on the wire from
         // "absent".
         int id = a.id;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Varint, b);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(1, WireType.Variant, b);
         ProtoBuf.ProtoWriter.WriteInt32(id, b);
         // username is written whenever it is non-null, including an empty string. Most later
         // string fields skip both null and empty, so an empty value for those reads back as
@@ -123,28 +123,28 @@ public sealed partial class ZaldeNo : TypeModel {
         long balance = a.balance;
         if (balance != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(4, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(4, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt64(balance, b);
         }
         int gender = a.gender;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(5, WireType.Varint, b);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(5, WireType.Variant, b);
         ProtoBuf.ProtoWriter.WriteInt32(gender, b);
         int status = a.status;
         if (status != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(6, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(6, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(status, b);
         }
         int online = a.online;
         if (online != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(7, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(7, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(online, b);
         }
         int roomId = a.roomId;
         if (roomId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(8, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(8, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(roomId, b);
         }
         // An empty roomName is treated the same as null and omitted. The same rule applies to
@@ -158,7 +158,7 @@ public sealed partial class ZaldeNo : TypeModel {
         int tableId = a.tableId;
         if (tableId != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(10, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(10, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(tableId, b);
         }
         string tableName = a.tableName;
@@ -176,25 +176,25 @@ public sealed partial class ZaldeNo : TypeModel {
         int god = a.god;
         if (god != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(13, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(13, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(god, b);
         }
         int winMatch = a.winMatch;
         if (winMatch != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(14, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(14, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(winMatch, b);
         }
         int looseMatch = a.looseMatch;
         if (looseMatch != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(15, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(15, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(looseMatch, b);
         }
         int level = a.level;
         if (level != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(16, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(16, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(level, b);
         }
         // Each ExperienceInfo is written with its own field-17 header, unpacked. A null or empty
@@ -214,7 +214,7 @@ public sealed partial class ZaldeNo : TypeModel {
         int quiter = a.quiter;
         if (quiter != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(18, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(18, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(quiter, b);
         }
         string guildName = a.guildName;
@@ -244,7 +244,7 @@ public sealed partial class ZaldeNo : TypeModel {
         int deuceMatch = a.deuceMatch;
         if (deuceMatch != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(23, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(23, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(deuceMatch, b);
         }
         string mobile = a.mobile;
@@ -310,7 +310,7 @@ public sealed partial class ZaldeNo : TypeModel {
         int star = a.star;
         if (star != 0)
         {
-            ProtoBuf.ProtoWriter.WriteFieldHeader(34, WireType.Varint, b);
+            ProtoBuf.ProtoWriter.WriteFieldHeader(34, WireType.Variant, b);
             ProtoBuf.ProtoWriter.WriteInt32(star, b);
         }
         // Extension data must come last so that it follows the known fields. Unknown fields
@@ -919,7 +919,7 @@ public sealed partial class ZaldeNo : TypeModel {
         }
         // balance is always written, even when 0, unlike User.balance, which is omitted at 0.
         long balance = a.balance;
-        ProtoBuf.ProtoWriter.WriteFieldHeader(2, WireType.Varint, b);
+        ProtoBuf.ProtoWriter.WriteFieldHeader(2, WireType.Variant, b);
         ProtoBuf.ProtoWriter.WriteInt64(balance, b);
         ProtoBuf.ProtoWriter.AppendExtensionData(a, b);
     }
@@ -1153,7 +1153,7 @@ public sealed partial class ZaldeNo : TypeModel {
     protected override int GetKeyImpl(System.Type a)
     {
         int result;
-        if (ZaldeNo.knownTypes.TryGetValue(a, out result))
+        if (BmLibSerializer.knownTypes.TryGetValue(a, out result))
         {
             return result;
         }

@@ -1,5 +1,5 @@
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 
 /// <summary>
 /// Row cell in the richest-player list; it binds one User and downloads that user's avatar on

@@ -1,5 +1,5 @@
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 
 /// <summary>
 /// Row cell in the VIP list; same binding and avatar flow as CellTopRich, plus a 5-sprite rank

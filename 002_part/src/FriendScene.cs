@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using rallator.proto;
+using bem.proto;
 
 public class FriendScene : BaseScene {
 

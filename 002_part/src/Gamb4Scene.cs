@@ -685,7 +685,7 @@ public abstract class Gamb4Scene : GambCommon
             case 403:
                 // Event 403 reads the amount at int index 0 and the winner username at string
                 // index 1.
-                rallator.proto.CommonVectorValue resJackpotInfo = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue resJackpotInfo = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> lstIntJackpotInfo = resJackpotInfo.lstIntValue;
                 List<string> lstStrJackpotInfo = resJackpotInfo.lstStringValue;
                 long koinJackPot = (long)lstIntJackpotInfo[0];
@@ -704,7 +704,7 @@ public abstract class Gamb4Scene : GambCommon
                 break;
 
             case 321:
-                rallator.proto.CommonVectorValue res307 = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue res307 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> lstInt307 = res307.lstIntValue;
                 List<string> lstStr307 = res307.lstStringValue;
 
@@ -721,7 +721,7 @@ public abstract class Gamb4Scene : GambCommon
                 break;
 
             case 345:
-                rallator.proto.CommonString resHelp = (rallator.proto.CommonString)kEvent.dataObject;
+                bem.proto.CommonString resHelp = (bem.proto.CommonString)kEvent.dataObject;
                 string strHelp = resHelp.value;
                 Debug.Log("Help=" + strHelp);
                 ShowGameHelpBox(strHelp);
@@ -729,11 +729,11 @@ public abstract class Gamb4Scene : GambCommon
 
             case 9:
             case 10:
-                rallator.proto.CommonString joinFail = (rallator.proto.CommonString)kEvent.dataObject;
+                bem.proto.CommonString joinFail = (bem.proto.CommonString)kEvent.dataObject;
                 ShowToastMessage(joinFail.value);
                 break;
             case 11:
-                rallator.proto.CommonVectorValue resReady = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue resReady = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> lstIntReady = resReady.lstIntValue;
                 List<string> lstStrReady = resReady.lstStringValue;
                 // Ready lists are parallel, so the strings must be at least as many as the ints.
@@ -747,7 +747,7 @@ public abstract class Gamb4Scene : GambCommon
                 }
                 break;
             case 29:
-                rallator.proto.CommonVectorValue resQuick = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue resQuick = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> lstIntQuick = resQuick.lstIntValue;
                 long isQuick = (long)lstIntQuick[0];
                 long secEach = (long)lstIntQuick[1];
@@ -766,7 +766,7 @@ public abstract class Gamb4Scene : GambCommon
                 SetAvatarRunTime(secEach);
                 break;
             case 16:
-                rallator.proto.CommonVectorValue resChat = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue resChat = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> lstStrChat = resChat.lstStringValue;
                 string unameChat = lstStrChat[0];
                 string chatMsg = lstStrChat[1];
@@ -783,7 +783,7 @@ public abstract class Gamb4Scene : GambCommon
                 break;
             case 141:
                 
-                rallator.proto.CommonVectorValue resInvite = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue resInvite = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> lstStrInvite = resInvite.lstStringValue;
 
                 List<long> lstIntInvite = resInvite.lstIntValue;

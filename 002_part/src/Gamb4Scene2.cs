@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using rallator.proto;
+using bem.proto;
 using System.Collections.Generic;
 using System.Linq;
 

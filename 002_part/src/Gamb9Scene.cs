@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using SimpleJson;
-using rallator.proto;
+using bem.proto;
 using UnityEngine;
 
 /// <summary>

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using rallator.proto;
+using bem.proto;
 using UnityEngine;
 
 /* Tất cả mọi game đều kế thừa từ class này */

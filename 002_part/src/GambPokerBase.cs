@@ -1,7 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using rallator.proto;
+using bem.proto;
 using com.bm.protocol;
 using UnityEngine;
 

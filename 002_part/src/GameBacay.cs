@@ -469,7 +469,7 @@ public class GameBacay : Gamb4Scene {
         switch (kEvent.eventId)
         {
             case NotificationType.MSG_BACAY_NOTIFY_SHOW_CARD:
-                rallator.proto.CommonVectorValue cvvCard = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue cvvCard = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrCardId = cvvCard.lstIntValue;
                 //cards are ready
                 mLstCardIdToFlip = new List<int>();
@@ -518,7 +518,7 @@ public class GameBacay : Gamb4Scene {
 
             case NotificationType.MSG_NOTIFY_JOIN_TABLE:
 
-                rallator.proto.JoinTableResponse jtr = (rallator.proto.JoinTableResponse)kEvent.dataObject;
+                bem.proto.JoinTableResponse jtr = (bem.proto.JoinTableResponse)kEvent.dataObject;
                 ArrayList arrPlayer = TablesScene.ParseListPlayer(jtr);
                 if (arrPlayer.Count > 0)
                 {
@@ -530,7 +530,7 @@ public class GameBacay : Gamb4Scene {
 
             case NotificationType.MSG_BACAY_NOTIFY_KICK_PLAYER:
                      
-                rallator.proto.CommonVectorValue cvvKick = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue cvvKick = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> arrKickUserInfo = cvvKick.lstStringValue;//user name / host name
                 List<long> arrKickDetail = cvvKick.lstIntValue;//kicked --  type)
 
@@ -602,7 +602,7 @@ public class GameBacay : Gamb4Scene {
 
             case NotificationType.MSG_BACAY_NOTIFY_FLIP_CARD:
                 
-                rallator.proto.CommonVectorValue cvvFlip = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue cvvFlip = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<String> arrFlipUsn = cvvFlip.lstStringValue;
                 List<long> arFlipCardl = cvvFlip.lstIntValue;
                 String flipUsn = arrFlipUsn[0];
@@ -639,7 +639,7 @@ public class GameBacay : Gamb4Scene {
 
             case NotificationType.MSG_BACAY_NOTIFY_CHANGE_BLIND:
                 
-                rallator.proto.CommonVectorValue cvvBlind = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue cvvBlind = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> arrBlindUsn = cvvBlind.lstStringValue;
                 List<long> arrBlind = cvvBlind.lstIntValue;
 
@@ -657,7 +657,7 @@ public class GameBacay : Gamb4Scene {
 
                 mGamePlaying = true;
                 mMePlaying = true;
-                rallator.proto.CommonVectorValue cvvStart = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue cvvStart = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrCardIdStart = cvvStart.lstIntValue;
                 
                 //ai dang choi se chay avatar time
@@ -685,20 +685,20 @@ public class GameBacay : Gamb4Scene {
                 
                 mMePlaying = false;
                 StopAllAvatarRunTime();
-                rallator.proto.GambResultResponse grr = (rallator.proto.GambResultResponse)kEvent.dataObject;
-                List<rallator.proto.GambPlayerResult> arrResult = grr.lstResult;
+                bem.proto.GambResultResponse grr = (bem.proto.GambResultResponse)kEvent.dataObject;
+                List<bem.proto.GambPlayerResult> arrResult = grr.lstResult;
                 StartCoroutine(ShowGameResult(arrResult));
                 break;
 
         }
     }
-    public IEnumerator ShowGameResult(List<rallator.proto.GambPlayerResult> arrResult)
+    public IEnumerator ShowGameResult(List<bem.proto.GambPlayerResult> arrResult)
     {
         // Two seconds pass before scores, coins and card faces appear, so the last flips finish
         // showing.
         yield return new WaitForSeconds(2f);
         SoundMng.GetInstance().PlaySoundWin();
-        foreach (rallator.proto.GambPlayerResult r in arrResult)
+        foreach (bem.proto.GambPlayerResult r in arrResult)
         {
             int point = r.point;
             String usn = r.username;

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 
-using rallator.proto;
+using bem.proto;
 
 using RallatorCommon;
 
@@ -430,7 +430,7 @@ public class GameBacayChuong : Gamb9Scene {
 		case 265:
 		{
 			// player request private blind
-			rallator.proto.CommonVectorValue ret = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue ret = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			// The payload is (server position, amount) of a side bet another player offers to this
 			// client.
 			List<long> temp = ret.lstIntValue;
@@ -444,7 +444,7 @@ public class GameBacayChuong : Gamb9Scene {
 		case 266:
 		{
 			// player confirm private blind
-			rallator.proto.CommonVectorValue ret = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue ret = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			List<long> temp = ret.lstIntValue;
 			int serverPos = (int)temp[0];
 			long koin = (long)temp[1];
@@ -456,7 +456,7 @@ public class GameBacayChuong : Gamb9Scene {
 		case 33:
 		{
 			// resume game
-			rallator.proto.CommonVectorValue ret = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue ret = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			List<long> temp = ret.lstIntValue;
 			// On resume the server sends the remaining phase time in temp[0]; it replaces the
 			// configured bet time for this round.
@@ -537,7 +537,7 @@ public class GameBacayChuong : Gamb9Scene {
 			this.mDeck.HideAllBindPot();
 			this.mDeck.HideAllPrivateBlindPot();
 			this.mDeck.HideAllRequestPrivateBlind();
-			rallator.proto.CommonVectorValue ret = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue ret = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			List<long> temp = ret.lstIntValue;
 			
 			foreach(BasePlayer bp in mArrBcPlayer)
@@ -584,7 +584,7 @@ public class GameBacayChuong : Gamb9Scene {
 			mMePlaying = true;
 			mNeedToRegisterLeaveTable = true;
 			this.mDeck.ClearCard();
-			rallator.proto.CommonVectorValue ret = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue ret = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			List<long> temp = ret.lstIntValue;
 			foreach(BasePlayer bp in this.mArrBcPlayer)
 			{
@@ -624,7 +624,7 @@ public class GameBacayChuong : Gamb9Scene {
 		}
 		case 8:
 		{
-			rallator.proto.CommonVectorValue ret = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue ret = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			List<long> temp = ret.lstIntValue;
 			
 			// temp[1] and temp[2] are the old and new host server positions; temp[0] is not read
@@ -680,7 +680,7 @@ public class GameBacayChuong : Gamb9Scene {
 		}
 		case 12:
 		{
-			rallator.proto.CommonVectorValue ret = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue ret = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			List<long> temp = ret.lstIntValue;
 			int nPos = (int)temp[0];
 			int clientPos = (int)mapServerPosToClientPos[nPos];
@@ -691,7 +691,7 @@ public class GameBacayChuong : Gamb9Scene {
 		}
 		case 15:
 		{
-			rallator.proto.CommonVectorValue ret = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue ret = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			List<string> tempString = ret.lstStringValue;
 			List<long> tempLong = ret.lstIntValue;
 			
@@ -704,7 +704,7 @@ public class GameBacayChuong : Gamb9Scene {
 		}
 		case 14:
 		{
-			rallator.proto.GambResultResponse ret = (rallator.proto.GambResultResponse)kEvent.dataObject;
+			bem.proto.GambResultResponse ret = (bem.proto.GambResultResponse)kEvent.dataObject;
 			List<GambPlayerResult> result = ret.lstResult;
 			// A non-empty hostPlayer means the banker changed with this result; host flags are
 			// rebuilt from it.

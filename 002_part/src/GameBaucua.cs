@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 
 
 public class GameBaucua : Gamb9Scene {

@@ -493,7 +493,7 @@ public class GameCatte : GambCommon
     }
     
 
-    public IEnumerator ShowGameResult(List<rallator.proto.GambPlayerResult> arrResult)
+    public IEnumerator ShowGameResult(List<bem.proto.GambPlayerResult> arrResult)
     {
         yield return new WaitForSeconds(1.0f);
         mGamePlaying = false;
@@ -502,7 +502,7 @@ public class GameCatte : GambCommon
         SoundMng.GetInstance().PlaySoundWin();
 
         int count = 1;
-        foreach (rallator.proto.GambPlayerResult result in arrResult)
+        foreach (bem.proto.GambPlayerResult result in arrResult)
         {
             string username = result.username;
             long money = result.balance;
@@ -1397,7 +1397,7 @@ public class GameCatte : GambCommon
 		}
 		
 	}
-    public void MatchEndGame(List<int> vComCard, List<int> vCard, List<long> vMoney, List<rallator.proto.SmallPotProto> vUser, List<long> vFinalMoney)
+    public void MatchEndGame(List<int> vComCard, List<int> vCard, List<long> vMoney, List<bem.proto.SmallPotProto> vUser, List<long> vFinalMoney)
     {
         mActionBtnGroup.SetActiveGroup(GROUP_NONE);
 
@@ -1531,11 +1531,11 @@ public class GameCatte : GambCommon
         {
             case RallatorCmd.CHAT:
             case RallatorCmd.CHAT_LOBBY:
-                rallator.proto.CommonString chatComStr = (rallator.proto.CommonString)kEvent.dataObject;
+                bem.proto.CommonString chatComStr = (bem.proto.CommonString)kEvent.dataObject;
                 ShowToastMessage(chatComStr.value);
                 break;
             case RallatorCmd.SET_TABLE_INFO:
-                rallator.proto.CommonVectorValue comVect = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue comVect = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> lcomV = comVect.lstIntValue;
                 long qiuckplay_mode = lcomV[0];
                 long time_pertrun = lcomV[1];
@@ -1553,7 +1553,7 @@ public class GameCatte : GambCommon
                 SetAvatarRunTime(TIME_TURN);
                 break;
             case RallatorCmd.RESUME_GAME:
-                rallator.proto.CommonVectorValue mbPkg999 = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue mbPkg999 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arr999 = mbPkg999.lstIntValue;
 				int turnPos999 = (int)arr999[0];
 				List<int> arrCard999 = new List<int> ();
@@ -1599,7 +1599,7 @@ public class GameCatte : GambCommon
                 break;
             
             case RallatorCmd.PHOM_DROP_CARD_RES:
-                rallator.proto.CommonVectorValue vecO = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vecO = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrValueO = vecO.lstIntValue;
                 int pos556 = (int)arrValueO[0];
 				int chungPos = (int)arrValueO [1];
@@ -1644,7 +1644,7 @@ public class GameCatte : GambCommon
                 break;
 
             case RallatorCmd.PHOM_CHUNG:
-                rallator.proto.CommonVectorValue beiOPkg = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue beiOPkg = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> listBeiSap = beiOPkg.lstIntValue;
                 foreach (long pos in listBeiSap)
                 {
@@ -1654,7 +1654,7 @@ public class GameCatte : GambCommon
                 }
                 break;
             case RallatorCmd.UPDATE_POKER_POT:
-                rallator.proto.CommonVectorValue vecA11 = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vecA11 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrPot11 = vecA11.lstIntValue;
                 mBlind = arrPot11[0];
                 UpdateTableInfo();
@@ -1664,7 +1664,7 @@ public class GameCatte : GambCommon
                 Debug.Log(toastMsg);
                 break;
             case RallatorCmd.PHOM_FINSIH_CARD:
-                rallator.proto.CommonVectorValue vecF10 = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vecF10 = (bem.proto.CommonVectorValue)kEvent.dataObject;
 
                 List<long> arrFin = vecF10.lstIntValue;
                 int posWin = (int)arrFin[0];
@@ -1706,7 +1706,7 @@ public class GameCatte : GambCommon
 
             
             case RallatorCmd.PHOM_THIEP_RESPONSE:
-				rallator.proto.CommonVectorValue vecThiep = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+				bem.proto.CommonVectorValue vecThiep = (bem.proto.CommonVectorValue)kEvent.dataObject;
 				List<long> arrValueThiep = vecThiep.lstIntValue;
 				List<string> arrStrThiep = vecThiep.lstStringValue;
 
@@ -1730,7 +1730,7 @@ public class GameCatte : GambCommon
 
                 break;
             case RallatorCmd.CONFIRM_PRESENT_SUCCEED:
-                rallator.proto.CommonVectorValue vec3 = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vec3 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrValue3 = vec3.lstIntValue;
                 int pos033 = (int)arrValue3[0];
                 long ejmoney = arrValue3[1];
@@ -1745,7 +1745,7 @@ public class GameCatte : GambCommon
             case RallatorCmd.PHOM_DROP_CARD_SUCCESS:
                 SoundMng.GetInstance().PlaySoundDanhBai();
 
-                rallator.proto.CommonVectorValue vec6 = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vec6 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrValue6 = vec6.lstIntValue;
                 List<string> arrStr6 = vec6.lstStringValue;
 
@@ -1787,7 +1787,7 @@ public class GameCatte : GambCommon
                 mGamePlaying = true;
                 mMePlaying = true;
                 mNeedToRegisterLeaveTable = true;
-                rallator.proto.CommonVectorValue mbPkg = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue mbPkg = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arr = mbPkg.lstIntValue;
                 List<string> arrCardP = mbPkg.lstStringValue;
                 int turnPos = (int)arr[0];
@@ -1821,14 +1821,14 @@ public class GameCatte : GambCommon
                 break;
 
             case RallatorCmd.GET_GAME_HELP:
-                rallator.proto.CommonString helpCommStr = (rallator.proto.CommonString)kEvent.dataObject;
+                bem.proto.CommonString helpCommStr = (bem.proto.CommonString)kEvent.dataObject;
                 string gameHelp = helpCommStr.value;
                 Debug.Log("Help=" + gameHelp);
                 ShowGameHelpBox(gameHelp);
                 break;
 
             case RallatorCmd.RESP_INVITE_PLAYER:
-                rallator.proto.CommonVectorValue vec5 = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vec5 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> arrStr5 = vec5.lstStringValue;
                 List<long> arrLong = vec5.lstIntValue;
 
@@ -1873,7 +1873,7 @@ public class GameCatte : GambCommon
                 break;
 
             case RallatorCmd.PLAYER_CHAT_6H:
-                rallator.proto.CommonVectorValue vec0 = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vec0 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> arrStr0 = vec0.lstStringValue;
                 string username = arrStr0[0];
                 string aMsg = arrStr0[1];
@@ -1888,7 +1888,7 @@ public class GameCatte : GambCommon
                 break;
 
             case RallatorCmd.PLAYER_CHANGE_READY:
-                rallator.proto.CommonVectorValue vec = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vec = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> arrStr = vec.lstStringValue;
                 List<long> arrValue = vec.lstIntValue;
                 long pCnt = arrValue.Count;
@@ -1901,7 +1901,7 @@ public class GameCatte : GambCommon
                 break;
 
             case RallatorCmd.PLAYER_JOIN_TABLE:
-                rallator.proto.JoinTableResponse joinTableResponse1 = (rallator.proto.JoinTableResponse)kEvent.dataObject;
+                bem.proto.JoinTableResponse joinTableResponse1 = (bem.proto.JoinTableResponse)kEvent.dataObject;
                 ArrayList arrPlayer = TablesScene.ParseListPlayer(joinTableResponse1);
                 foreach (BasePlayer bpp in mArrPlayer)
                 {
@@ -1919,7 +1919,7 @@ public class GameCatte : GambCommon
                 break;
 
             case RallatorCmd.PLAYER_LEAVE_TABLE:
-                rallator.proto.CommonVectorValue vLt = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vLt = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> lUsernameLt = vLt.lstStringValue;
                 List<long> lIntValueLt = vLt.lstIntValue;
                 string usernameLeft = lUsernameLt[0];
@@ -1986,7 +1986,7 @@ public class GameCatte : GambCommon
                 break;
 
             case RallatorCmd.PHOM_BET:
-                rallator.proto.CommonVectorValue vecbet = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vecbet = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrbet = vecbet.lstIntValue;
                 int srver = (int)arrbet[0];
 				PokerPlayer bp666 = GetPlayer (srver);
@@ -2007,7 +2007,7 @@ public class GameCatte : GambCommon
                 break;
 
             case RallatorCmd.PHOM_RAISE:
-                rallator.proto.CommonVectorValue vecraise = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vecraise = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrraise = vecraise.lstIntValue;
                 int poser = (int)arrraise[0];
                 long dif = arrraise[1];
@@ -2040,7 +2040,7 @@ public class GameCatte : GambCommon
                 break;
 
             case RallatorCmd.PHOM_CALL:
-                rallator.proto.CommonVectorValue veccall = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue veccall = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrcall = veccall.lstIntValue;
                 int pcall = (int)arrcall[0];
                 long bm = arrcall[1];
@@ -2077,7 +2077,7 @@ public class GameCatte : GambCommon
 					scriptPnlChooseCard.ButtonCloseClick ();
 				}
 
-				rallator.proto.CommonVectorValue vecxito = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+				bem.proto.CommonVectorValue vecxito = (bem.proto.CommonVectorValue)kEvent.dataObject;
 				List<long> arrxito = vecxito.lstIntValue;
 				int srv777 = (int)arrxito [0];
 				int cardId = (int)arrxito [1];
@@ -2111,7 +2111,7 @@ public class GameCatte : GambCommon
 				break;
                 
 			case RallatorCmd.XITO_MOC_BAI:
-				rallator.proto.CommonVectorValue vecxiking = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+				bem.proto.CommonVectorValue vecxiking = (bem.proto.CommonVectorValue)kEvent.dataObject;
 				List<long> arrxiking = vecxiking.lstIntValue;
 				int srv999 = (int)arrxiking [0];
 				long srv999koin = arrxiking [1];
@@ -2138,7 +2138,7 @@ public class GameCatte : GambCommon
             
             
             case RallatorCmd.START_GAME:
-                rallator.proto.CommonVectorValue vecDeal = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+                bem.proto.CommonVectorValue vecDeal = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrDeal = vecDeal.lstIntValue;
                 foreach (PokerPlayer pp in mArrPlayer)
                 {
@@ -2178,8 +2178,8 @@ public class GameCatte : GambCommon
             case RallatorCmd.FINISH_ROUND:
                 StopAllAvatarRunTime();
                 mActionBtnGroup.SetActiveGroup(GROUP_NONE);
-				rallator.proto.GambResultResponse raw8 = (rallator.proto.GambResultResponse)kEvent.dataObject;
-				List<rallator.proto.GambPlayerResult> arr88 = raw8.lstResult;
+				bem.proto.GambResultResponse raw8 = (bem.proto.GambResultResponse)kEvent.dataObject;
+				List<bem.proto.GambPlayerResult> arr88 = raw8.lstResult;
                 mGamePlaying = false;
                 StartCoroutine(ShowGameResult(arr88));
                 break;

@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using Rallator;
-using rallator.proto;
+using bem.proto;
 
 /// <summary>
 /// Table scene for the nine-seat three-card game; player list, blind, pot and action buttons are

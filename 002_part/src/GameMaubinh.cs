@@ -1,9 +1,8 @@
 using System.Collections;
 using UnityEngine;
 
-using Exchange = rallator.proto.Exchange;
 using System;
-using rallator.proto;
+using bem.proto;
 using System.Collections.Generic;
 using d = DebugUtil;
 

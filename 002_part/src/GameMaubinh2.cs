@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using rallator.proto;
+using bem.proto;
 
 public class GameMaubinh2 : Gamb4Scene2
 {
@@ -619,7 +619,7 @@ public class GameMaubinh2 : Gamb4Scene2
 	    		
 		    case 14:
 		    	
-		    	GambResultResponse gambResult = (rallator.proto.GambResultResponse) kEvent.dataObject;
+		    	GambResultResponse gambResult = (bem.proto.GambResultResponse) kEvent.dataObject;
 		    	mShowingGameResult = true;
 		    	
 		    	// hostPlayer carries "winner@seconds", for example "user@25". Without exactly one

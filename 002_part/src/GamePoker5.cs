@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 
 public abstract class GamePoker5 : GambPokerBase
 {

@@ -61,7 +61,7 @@ public class GamesScene : BaseScene
 	GameObject panelSubGame;
 
 	public List<GameObject> mLstTycoon = new List<GameObject>();
-	List<rallator.proto.User> mLstTycoonUser = new List<rallator.proto.User>();
+	List<bem.proto.User> mLstTycoonUser = new List<bem.proto.User>();
 
 	public static bool mHasParseNumberNotification = false;
 
@@ -942,7 +942,7 @@ public class GamesScene : BaseScene
 		switch (kEvent.eventId) {
 
 		case GlobalConstant.LINK_ACCOUNT:
-            rallator.proto.CommonVectorValue cvv = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+            bem.proto.CommonVectorValue cvv = (bem.proto.CommonVectorValue)kEvent.dataObject;
             List<String> lstValueString = cvv.lstStringValue;
 			// The payload must hold at least four strings, in the order phone, email, phone,
 			// email.
@@ -964,7 +964,7 @@ public class GamesScene : BaseScene
 			break;
 			
 		case GlobalConstant.NOTIFY_PLAYER:
-			rallator.proto.CommonInt coin2 = (rallator.proto.CommonInt)kEvent.dataObject;
+			bem.proto.CommonInt coin2 = (bem.proto.CommonInt)kEvent.dataObject;
 			long money = coin2.value;
 			RallatorContext.GetInstance().balance = money;
 			GameObject go = GameObject.Find("Button Koin/Label");
@@ -975,7 +975,7 @@ public class GamesScene : BaseScene
 			
 			break;
 		case GlobalConstant.BC_REQUEST_EVENTS:
-			rallator.proto.CommonVectorValue cc = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue cc = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			List<String> lls = cc.lstStringValue;
 			// Each event uses three strings: sender, title and content. Extra strings beyond a
 			// multiple of three are ignored.
@@ -1009,7 +1009,7 @@ public class GamesScene : BaseScene
 
 			break;
 		case GlobalConstant.BC_NOTIFY_GROUP:
-			rallator.proto.CommonVectorValue cc1 = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue cc1 = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			// This is the static LoginScene list, so ShowPanelServerMessage below shows these
 			// messages and then clears the list.
 			List<ServerMessage> lstServerMsg2 = LoginScene.lstServerMsg;
@@ -1039,9 +1039,9 @@ public class GamesScene : BaseScene
 			}
 
 			//fill cac avata can thiet
-			rallator.proto.GameTopUser gameTopUser = (rallator.proto.GameTopUser) kEvent.dataObject;
+			bem.proto.GameTopUser gameTopUser = (bem.proto.GameTopUser) kEvent.dataObject;
 
-			foreach(rallator.proto.User user in gameTopUser.lstUser){
+			foreach(bem.proto.User user in gameTopUser.lstUser){
 				mLstTycoonUser.Add(user);
 				// Avatars are filled only once four users have arrived across one or more replies.
 				// If fewer than four ever arrive, none are shown.

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using rallator.proto;
+using bem.proto;
 
 public class HelpScene : BaseScene
 {

@@ -1,7 +1,7 @@
 using System.IO;
 using System;
 using System.Collections.Generic;
-using rallator.proto;
+using bem.proto;
 using ProtoBuf;
 using ProtoBuf.Meta;
 using System.Linq;
@@ -29,7 +29,7 @@ public class InputHandler
 			{
 				using(MemoryStream stream = new MemoryStream(packet.body)) {
 					BmLibSerializer serializer = new BmLibSerializer();
-					CommonVectorValue proto = serializer.Deserialize(stream, null, typeof(rallator.proto.CommonVectorValue)) as rallator.proto.CommonVectorValue;
+					CommonVectorValue proto = serializer.Deserialize(stream, null, typeof(bem.proto.CommonVectorValue)) as bem.proto.CommonVectorValue;
 					// Element 0 of lstIntValue and of lstStringValue must both exist; an empty
 					// list throws and the outer catch disconnects.
 					int kinhDoanhOnOff = (int)proto.lstIntValue[0];
@@ -50,7 +50,7 @@ public class InputHandler
 			{
 				using(MemoryStream stream = new MemoryStream(packet.body)) {
 					BmLibSerializer serializer = new BmLibSerializer();
-					LoginResponse proto = serializer.Deserialize(stream, null, typeof(rallator.proto.LoginResponse)) as rallator.proto.LoginResponse;
+					LoginResponse proto = serializer.Deserialize(stream, null, typeof(bem.proto.LoginResponse)) as bem.proto.LoginResponse;
 					// hasKM is stored before the genSeed branch, so it is updated in both the seed
 					// and the normal login path.
 					RallatorContext.GetInstance().isKoinOnSale = proto.hasKM;
@@ -90,7 +90,7 @@ public class InputHandler
 			{
 				using(MemoryStream stream = new MemoryStream(packet.body)) {
 					BmLibSerializer serializer = new BmLibSerializer();
-					LoginResponse proto = serializer.Deserialize(stream, null, typeof(rallator.proto.LoginResponse)) as rallator.proto.LoginResponse;
+					LoginResponse proto = serializer.Deserialize(stream, null, typeof(bem.proto.LoginResponse)) as bem.proto.LoginResponse;
 					// Unlike 3007, this path forwards a KEvent with id 2 and the LoginResponse,
 					// but only when no seed exchange is needed.
 					if (proto.genSeed) {

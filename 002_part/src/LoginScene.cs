@@ -1,5 +1,5 @@
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 using System.Security.Cryptography;
 using System.Collections.Generic;
 

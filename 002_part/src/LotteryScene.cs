@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Linq;
-using rallator.proto;
+using bem.proto;
 
 /// <summary>
 /// Lottery screen: shows one day's results in eight prize rows, moves between days via

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using System;
 using System.Collections;
-using rallator.proto;
+using bem.proto;
 
 /// <summary>
 /// News and mission screen: lists locally cached server messages and forum posts as stacked cells,

@@ -1,5 +1,5 @@
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 using bemdata;
 
 /// <summary>

@@ -5,7 +5,7 @@ public class PanelPlayerInfo : MonoBehaviour {
 	public GameObject goButtonLetPlay;
 	
 	private BasePlayer         mPlayer;
-	private rallator.proto.User     mUserProto;
+	private bem.proto.User     mUserProto;
 	private GameObject         goMakeFriend;
 	
 	private static float mLastTimeSendMakeFriend = 0;
@@ -148,7 +148,7 @@ private Texture2D CalculateTexture(int h, int w, float r, float cx, float cy, Te
 	/// Profile from a server User record. Kick and report are hidden; join-table appears only when
 	/// the user is in a game.
 	/// </summary>
-	public void SetPlayerInfo(rallator.proto.User proto, Texture2D textureAvt, bool showVip = true) {
+	public void SetPlayerInfo(bem.proto.User proto, Texture2D textureAvt, bool showVip = true) {
 		UILabel labelName = transform.Find("Content/LabelName").GetComponent<UILabel>();
 		UILabel infoLabel = transform.Find("Content/LabelKoin").GetComponent<UILabel>();
 		UILabel vipLabel = transform.Find("Content/LabelVip").GetComponent<UILabel>();

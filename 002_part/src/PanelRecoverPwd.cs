@@ -15,7 +15,7 @@ public class PanelRecoverPwd : MonoBehaviour {
 			return;
 		}
 		
-		rallator.proto.SmsSyntax syntax = RallatorContext.GetInstance().mSyntaxRecoverPwd;
+		bem.proto.SmsSyntax syntax = RallatorContext.GetInstance().mSyntaxRecoverPwd;
 		
 		// The SMS body is the service code and the username separated by a space, e.g. "CODE
 		// alice".

@@ -1,5 +1,5 @@
 using System.Collections;
-using rallator.proto;
+using bem.proto;
 using System.Collections.Generic;
 using UnityEngine;
 

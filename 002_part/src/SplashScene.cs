@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
-using rallator.proto;
+using bem.proto;
 
 public class SplashScene : BaseScene
 {

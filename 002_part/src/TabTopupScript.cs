@@ -1,5 +1,5 @@
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 
 /// <summary>
 /// Tab button whose title label is dimmed when off and white when on.

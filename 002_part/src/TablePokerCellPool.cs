@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using rallator.proto;
+using bem.proto;
 
 /// <summary>
 /// Pool of poker table cells; it keeps the same show and hide rules as TableCellPool.

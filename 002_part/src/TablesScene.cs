@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 
 /// <summary>
 /// Lobby scene that lists the current game's tables in a pooled, virtually scrolled list. Suggested

@@ -1,7 +1,6 @@
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 using System;
-using BmColorUtil = rallator.proto.ColorUtil2;
 
 /// <summary>
 /// Test scene that opens a toast and a marquee popup under the "UI Root" object, used for trying

@@ -1,9 +1,8 @@
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BmColorUtil = rallator.proto.ColorUtil2;
 
 public class TopLevelScene : BaseScene
 {

@@ -1,10 +1,9 @@
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BmColorUtil = rallator.proto.ColorUtil2;
 
 /// <summary>
 /// Richest players list: same layout and lazy-avatar scheme as the top-level list, with 100-unit

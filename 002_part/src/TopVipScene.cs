@@ -1,9 +1,8 @@
 using UnityEngine;
-using rallator.proto;
+using bem.proto;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using BmColorUtil = rallator.proto.ColorUtil2;
 
 /// <summary>
 /// VIP players list: same layout and lazy-avatar scheme as the richest list, with 100-unit rows.

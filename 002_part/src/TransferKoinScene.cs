@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using rallator.proto;
+using bem.proto;
 public class TransferKoinScene:BaseScene{
 	public const int TAB_TRANSFER = 1;
 	public const int TAB_LOG_RECEIVE = 2;
@@ -21,7 +21,7 @@ public class TransferKoinScene:BaseScene{
 	public UIInput mInput2ndPwd;
 	private bool mHas2ndPass = false;
 	private List<GameObject> mLstGoTab = new List<GameObject>();
-	private List<rallator.proto.Message> mLstLog = new List<Message>();
+	private List<bem.proto.Message> mLstLog = new List<Message>();
 	private List<GameObject> mLstGoCellLog = new List<GameObject>();
 	private const float HEIGHT_CELL = 130f;
 	private bool mEnableTransfer = true;
@@ -349,7 +349,7 @@ public class TransferKoinScene:BaseScene{
 		case 37:
 			// The status payload is positional: ints are [min, max, status] and strings are [help
 			// text, disable message].
-			rallator.proto.CommonVectorValue responseStatus = (rallator.proto.CommonVectorValue)kEvent.dataObject;
+			bem.proto.CommonVectorValue responseStatus = (bem.proto.CommonVectorValue)kEvent.dataObject;
 	        List<long> lstValueInt = responseStatus.lstIntValue;
 			List<string> lstValueString = responseStatus.lstStringValue;
 			
@@ -412,14 +412,14 @@ public class TransferKoinScene:BaseScene{
 			}
 	        break;
 		case 371:
-			rallator.proto.ListMessageResponse trResponse = (rallator.proto.ListMessageResponse)kEvent.dataObject;
+			bem.proto.ListMessageResponse trResponse = (bem.proto.ListMessageResponse)kEvent.dataObject;
 			ShowLog(trResponse.lstMessage);
 			StartCoroutine(DelayFirstLoadAvatar());
 			break;
 		}
 	}
 	
-	private void ShowLog(List<rallator.proto.Message> lstLog)
+	private void ShowLog(List<bem.proto.Message> lstLog)
 	{
 		// An empty list only shows the empty message. Cells were already cleared when the tab was
 		// selected.
@@ -436,7 +436,7 @@ public class TransferKoinScene:BaseScene{
 		float startX = 0;
 		Object cellLogPrefab = Resources.Load("CellLogTransfer",typeof(Object));
 		
-		foreach(rallator.proto.Message proto in lstLog)
+		foreach(bem.proto.Message proto in lstLog)
 		{
 			GameObject cell = null;
 			cell = NGUITools.AddChild(mGoScrollView,(GameObject)cellLogPrefab);
@@ -473,7 +473,7 @@ public class TransferKoinScene:BaseScene{
 		}
 	}
 	
-	public void ReceiveTranserKoin(rallator.proto.Message proto)
+	public void ReceiveTranserKoin(bem.proto.Message proto)
 	{
 		long id = 0;
 		// If the title is not a number, id stays 0 and is still sent.

@@ -1,0 +1,21 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace bem.proto
+{
+	/// <summary>
+	/// Message written and read by BmLibSerializer; the fields carry the numbers its Write and Read give them.
+	/// </summary>
+	public class CommonVectorValue : IExtensible
+	{
+		public List<long> lstIntValue = new List<long>();
+		public List<string> lstStringValue = new List<string>();
+
+		private IExtension extensionObject;
+
+		IExtension IExtensible.GetExtensionObject(bool createIfMissing)
+		{
+			return Extensible.GetExtensionObject(ref extensionObject, createIfMissing);
+		}
+	}
+}
