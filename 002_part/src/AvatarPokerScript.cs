@@ -351,7 +351,7 @@ public class AvatarPokerScript : MonoBehaviour
 		{
 			
 				if (rename) {
-						SetLabelName (BemUtil.FormatUsername (screenname));
+						SetLabelName (RallatorUtil.FormatUsername (screenname));
 				}
 		}
 	
@@ -382,7 +382,7 @@ public class AvatarPokerScript : MonoBehaviour
 				Transform trans = transform.Find ("PanelMain/Label Koin");
 				UILabel labelKoin = trans.GetComponent<UILabel> ();
 				//koin				
-				labelKoin.text = BemUtil.FormatCurrencyAndRoundUp (koin, 1000000);
+				labelKoin.text = RallatorUtil.FormatCurrencyAndRoundUp (koin, 1000000);
 		}
 	
 		/// <summary>
@@ -419,7 +419,7 @@ public class AvatarPokerScript : MonoBehaviour
 				// Without a picture name nothing is downloaded, and the default sprite stays.
 				if (this.avatarName == null || avatarName == string.Empty)
 						return;
-				string link = BemUtil.GenAvatarImageUrl (this.avatarName, 200, 200);
+				string link = RallatorUtil.GenAvatarImageUrl (this.avatarName, 200, 200);
 				Debug.Log ("--------- Load avatar for user: " + this.username);
 				Debug.Log ("--------- Url: " + link);
 

@@ -141,7 +141,7 @@ public class AvatarScript : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Levels above zero show the badge named by BemUtil. Zero or below hides it.
+	/// Levels above zero show the badge named by RallatorUtil. Zero or below hides it.
 	/// </summary>
 	public void SetVip(int god){
 		GameObject spVip = transform.Find("SpriteVip").gameObject;
@@ -153,7 +153,7 @@ public class AvatarScript : MonoBehaviour {
 		UISprite spriteScript = spVip.GetComponent<UISprite>();
 		
 				
-		string imageName = BemUtil.GetVipImageNameFromLevel (god);
+		string imageName = RallatorUtil.GetVipImageNameFromLevel (god);
 		if (god > 0) {
 			spVip.SetActive (true);
 			spriteScript.spriteName = imageName;
@@ -203,7 +203,7 @@ public class AvatarScript : MonoBehaviour {
 	}
 	
 	public void SetNameOnAvatar() { 
-		SetLabelName(BemUtil.FormatUsername(this.screenname));
+		SetLabelName(RallatorUtil.FormatUsername(this.screenname));
 	}
 	
 	private void SetLabelName(string name) { 
@@ -218,7 +218,7 @@ public class AvatarScript : MonoBehaviour {
 		Transform trans = transform.Find("Label Koin");
 		UILabel labelKoin = trans.GetComponent<UILabel>();
 		//koin				
-		labelKoin.text=BemUtil.FormatCurrencyAndRoundUp(koin,1000000);
+		labelKoin.text=RallatorUtil.FormatCurrencyAndRoundUp(koin,1000000);
 	}
 	
 	/// <summary>
@@ -235,7 +235,7 @@ public class AvatarScript : MonoBehaviour {
 
 				if (this.avatarName == null || avatarName ==  string.Empty)
 					return;
-				string link = BemUtil.GenAvatarImageUrl(this.avatarName, 200, 200);
+				string link = RallatorUtil.GenAvatarImageUrl(this.avatarName, 200, 200);
 				Debug.Log ("--------- Load avatar for user: " + this.username);
 				Debug.Log ("--------- Url: " + link);
 				
@@ -255,7 +255,7 @@ public class AvatarScript : MonoBehaviour {
 				this.textureAvt= new Texture2D(200, 200); 
 				this.textureAvt.LoadImage (arr);
 				((UITexture)transform.GetComponent<UITexture>()).mainTexture = CalculateTexture (200, 200, 100, 100, 100, this.textureAvt);
-				BemUtil.AddAlphaEffectToObject(transform.gameObject,0.8f);
+				RallatorUtil.AddAlphaEffectToObject(transform.gameObject,0.8f);
 			}
 	}
 		

@@ -317,7 +317,7 @@ public class BacayChuongDeck : GambDeck
 
     /// <summary>
     /// The amount offered for a side bet is the least of three values: half the seat's balance,
-    /// half of RallatorContext's balance, and StaticData.maxPrivateBet. Worked numbers: a seat with
+    /// half of BemContext's balance, and StaticData.maxPrivateBet. Worked numbers: a seat with
     /// 1000 and our own balance of 600 give min(500, 300) = 300, before the cap. Integer division
     /// truncates, so 7 becomes 3.
     /// </summary>
@@ -333,7 +333,7 @@ public class BacayChuongDeck : GambDeck
         if(player.balance > 0)
             balance = player.balance / 2;
 
-        long balanceCurrency = RallatorContext.GetInstance().balance / 2;
+        long balanceCurrency = BemContext.GetInstance().balance / 2;
 
         long currency = balance > balanceCurrency ? balanceCurrency : balance;
 

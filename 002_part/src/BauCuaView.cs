@@ -281,7 +281,7 @@ public class BauCuaView : MonoBehaviour
 		}
 		HideChanle();
 		// Dice are hidden only for the "baucua" game code; the coins are always hidden.
-		if (RallatorContext.GetInstance().currentGameCode.Equals("baucua"))
+		if (BemContext.GetInstance().currentGameCode.Equals("baucua"))
 		{
 			HideViBC();
 		}

@@ -38,6 +38,10 @@ public class BemConstants
     public const int LOGIN_QUICK = 2;
     public const int LOGIN_NORMAL = 3;
     /// <summary>
+    /// First int of the register reply (event 135) when the account was not made.
+    /// </summary>
+    public const int REGISTER_FAILED = 0;
+    /// <summary>
     /// TOPUP_UNDEFINED is 0, the default for an int, so BemContext.mTopUpType reads as undefined
     /// until it is assigned.
     /// </summary>
@@ -481,5 +485,23 @@ public class BemConstants
     public const int EVENT_LOTTTERY_BET_DONE = 413;
     public const int EVENT_LOTTTERY_REWARD_RECEIVED = 414;
     public const int EVENT_LOTTTERY_HISTORY_RECEIVED = 415;
+    /// <summary>
+    /// These events keep the id of the service that raises them (InputHandler maps 197 to 197 and
+    /// so on).
+    /// </summary>
+    public const int EVENT_XOCDIA_GAPDOI = 197;
+    public const int EVENT_XOCDIA_DATLAI = 198;
+    public const int EVENT_XOCDIA_HUYCUOC = 199;
+    public const int EVENT_XOCDIA_REQ_DAT_CUA = 201;
+    public const int EVENT_XOCDIA_DAT_CUA = 202;
+    public const int EVENT_XOCDIA_KETQUA = 209;
+    public const int EVENT_MISSON_DONE = 3504;
+    public const int EVENT_CHANGE_SERVER = 3510;
+    public const int EVENT_MISSION_SHARE_BATTLE = 3606;
+    /// <summary>
+    /// Raised by the client itself, never by InputHandler.
+    /// </summary>
+    public const int EVENT_DISPLAY_TOAST_MESSAGE = 906;
+    public const int EVENT_LOGIN_FB_RESPONSE = 907;
 
 }

@@ -45,6 +45,6 @@ public class BtnTxHistory : MonoBehaviour
 	public void ButtonClick()
 	{
 		Debug.Log("------ Btn tx history click : "+ mIdPhien);
-		RallatorContext.GetInstance().session.TaiXiuMiniGetPhienDetail(mIdPhien);
+		BemContext.GetInstance().session.TaiXiuMiniGetPhienDetail(mIdPhien);
 	}
 }

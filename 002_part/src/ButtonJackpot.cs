@@ -148,7 +148,7 @@ public class ButtonJackpot : MonoBehaviour
 	{
 		if(mCountDownToOpening)
 		{
-			RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Jackpot đang tạm thời đóng!!!");
+			BemContext.GetInstance().mCurrentScence.ShowToastMessage("Jackpot đang tạm thời đóng!!!");
 			return;
 		}
 

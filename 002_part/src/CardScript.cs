@@ -372,7 +372,7 @@ public class CardScript : MonoBehaviour {
 		// In the "xito" game the order within each rank is spade, club, diamond, heart. Otherwise
 		// it is spade, club, heart, diamond. Ids run rank by rank: id 0 is the ace of spades and
 		// id 51 is a king.
-		if (RallatorContext.GetInstance().currentGameCode.Equals("xito")) 
+		if (BemContext.GetInstance().currentGameCode.Equals("xito")) 
 		{			
 			arrCardName = new string[] {"card_a_s",  "card_a_c", "card_a_d", "card_a_h",  "card_2_s",  "card_2_c",   "card_2_d",   "card_2_h",  "card_3_s",   "card_3_c", "card_3_d",   "card_3_h",   "card_4_s",    "card_4_c",   "card_4_d",   "card_4_h",  "card_5_s",   "card_5_c",    "card_5_d",  "card_5_h",  "card_6_s",   "card_6_c",    "card_6_d",  "card_6_h", "card_7_s", "card_7_c", "card_7_d", "card_7_h", "card_8_s", "card_8_c", "card_8_d", "card_8_h",  "card_9_s",   "card_9_c", "card_9_d",   "card_9_h",   "card_t_s",   "card_t_c",   "card_t_d",   "card_t_h",   "card_j_s",   "card_j_c",   "card_j_d",   "card_j_h",   "card_q_s",    "card_q_c",   "card_q_d",   "card_q_h",  "card_k_s",   "card_k_c",   "card_k_d",  "card_k_h"};
 		}

@@ -23,7 +23,7 @@ public class CatteDeck : GambDeck {
     public const float AVATAR_WIDTH_2 = 60;
     public const float AVATAR_HEIGHT_2 = 80;
 
-    private GameObject goDealer;
+    protected GameObject goDealer;
 
     public delegate Vector2 GetAvatarPokerScreenPositionDelegate(int srv6hPos, int srvPos);
     public GetAvatarPokerScreenPositionDelegate GetAvatarPokerScreenPos;
@@ -68,7 +68,7 @@ public class CatteDeck : GambDeck {
 
     public int PADDING_RIGHT = 10;
 
-    private int lastDealer = -1;
+    protected int lastDealer = -1;
 
     public CatteDeck() {
     }
@@ -1135,7 +1135,7 @@ public class CatteDeck : GambDeck {
     /// srv6hPos 3 gives 1 - 3 = -2, plus 5 = 3. The result stays in 0..4 only for inputs in 0..4,
     /// because the wrap adds 5 once and never takes a modulus.
     /// </summary>
-    private int GetTblPs(int srv6hPos, int srvPos) {
+    protected virtual int GetTblPs(int srv6hPos, int srvPos) {
         int clientSeat = 0;
         clientSeat = srvPos - srv6hPos;
 
@@ -1152,7 +1152,7 @@ public class CatteDeck : GambDeck {
     /// The dealer marker is offset one half-avatar (60 by 80) from the avatar toward a corner that
     /// depends on the side of the table. Nine-seat bottom seats raise it by only 80 - 40 = 40.
     /// </summary>
-    private Vector2 GetDealerPosOnTbl(int srv6hPos, int srvPos) {
+    protected Vector2 GetDealerPosOnTbl(int srv6hPos, int srvPos) {
         int clietnPos = GetTblPs(srv6hPos,srvPos);
         
         Vector2 posAvt = GetAvatarPokerScreenPos(srv6hPos, srvPos);
@@ -1244,7 +1244,7 @@ public class CatteDeck : GambDeck {
     /// Offsets from the table centre for common pots 0..8, built from card-sized blocks of 89 by
     /// 116. Any other pot index returns (0, 0).
     /// </summary>
-    private Vector2 GetCommonPotPosOnTbl(int pot) {
+    protected Vector2 GetCommonPotPosOnTbl(int pot) {
         float PADDING = 0;
         float W_CHIP = 89;
         float H_CHIP = 116;
@@ -1313,7 +1313,7 @@ public class CatteDeck : GambDeck {
     /// and then dropped. The seat branches here must stay in step with GetIndividualChipPosOnTbl so
     /// that the pot and its chips stay together.
     /// </summary>
-    private Vector2 GetIndividualPotPosOnTbl(int clientPos, Vector2 posAvt) {
+    protected Vector2 GetIndividualPotPosOnTbl(int clientPos, Vector2 posAvt) {
         float PADDING_TABLE_CHIP = 3;
         float W_CHIP = 35;
         float W_POT = 100;

@@ -43,7 +43,7 @@ public class CellFriend : MonoBehaviour {
 
 		// Any nonzero online value shows as online.
 		transSpriteStatus.GetComponent<UISprite>().spriteName = intStatus == 0 ? "tag_offline" : "tag_online";
-		transVip.GetComponent<UISprite>().spriteName = BemUtil.GetVipImageNameFromLevel(intStar);
+		transVip.GetComponent<UISprite>().spriteName = RallatorUtil.GetVipImageNameFromLevel(intStar);
 		transLabelName.GetComponent<UILabel>().text = userName;
 	}
 
@@ -54,7 +54,7 @@ public class CellFriend : MonoBehaviour {
 		mIsLoadAvtImage = true;
 		if (protoUser == null) return;
 		if (protoUser.imgAvatar == null || protoUser.imgAvatar == string.Empty) return;
-		string sizeImageParam = BemUtil.GenAvatarImageUrl(protoUser.imgAvatar, 200, 200);
+		string sizeImageParam = RallatorUtil.GenAvatarImageUrl(protoUser.imgAvatar, 200, 200);
 		Debug.Log("--------- Load avatar for user: " + protoUser.username);
 		Transform transTextureAvt = this.transform.Find("TextureAvatar");
 		StartCoroutine(DownloadAndShowAvatar(transTextureAvt, sizeImageParam));
@@ -68,7 +68,7 @@ public class CellFriend : MonoBehaviour {
 		if (bytes != null && bytes.Length > 0)   {
 			textureAvt = new Texture2D(200, 200);
 			textureAvt.LoadImage(bytes);
-			transform.GetComponent<UITexture>().mainTexture = BemUtil.CalculateTexture(200, 200, 100f, 100f, 100f, textureAvt);
+			transform.GetComponent<UITexture>().mainTexture = RallatorUtil.CalculateTexture(200, 200, 100f, 100f, 100f, textureAvt);
 		}
 	}
 }

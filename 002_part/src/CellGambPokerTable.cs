@@ -26,7 +26,7 @@ public class CellGambPokerTable : MonoBehaviour {
 		bool isPlaying = proto.isPlaying == 1;
 		bool isLocked = proto.isLocked == 1;
 		bool isQuickPlay = proto.isQuick == 1;
-		string gambBlind = BemUtil.FormatCurrency(proto.blind);
+		string gambBlind = RallatorUtil.FormatCurrency(proto.blind);
 
 		// Get component by name
 		Transform transTableId = this.transform.Find("LabelTableId");
@@ -59,18 +59,18 @@ public class CellGambPokerTable : MonoBehaviour {
 			int numPlayerPlay = quick % 1000;
 
 			// Blind table
-			transBlind.GetComponent<UILabel>().text = BemUtil.FormatCurrencyAndRoundUp(1L * proto.blind, 1000L);
+			transBlind.GetComponent<UILabel>().text = RallatorUtil.FormatCurrencyAndRoundUp(1L * proto.blind, 1000L);
 			// Min is multiplier times blind, and max also times the player count. With blind 1000
 			// and isQuick 5004, that is 5000 / 20000 before rounding.
 			transMinMax.GetComponent<UILabel>().text =
-				BemUtil.FormatCurrencyAndRoundUp(quickPlayMultipl * proto.blind, 1000L) 
+				RallatorUtil.FormatCurrencyAndRoundUp(quickPlayMultipl * proto.blind, 1000L) 
 					+ " / " 
-					+ BemUtil.FormatCurrencyAndRoundUp(quickPlayMultipl * numPlayerPlay * proto.blind, 1000L);
+					+ RallatorUtil.FormatCurrencyAndRoundUp(quickPlayMultipl * numPlayerPlay * proto.blind, 1000L);
 		} else {
 			// Other games show blind / 2x blind and buy-in 20x / 400x blind. The 1L and 2L
 			// literals force long math so large blinds do not overflow int.
-			transBlind.GetComponent<UILabel>().text = BemUtil.FormatCurrencyAndRoundUp(1L * proto.blind, 1000L) + " / " + BemUtil.FormatCurrencyAndRoundUp(2L * proto.blind, 1000L);
-			transMinMax.GetComponent<UILabel>().text = BemUtil.FormatCurrencyAndRoundUp(20L * proto.blind, 1000L) + " / " + BemUtil.FormatCurrencyAndRoundUp(400L * proto.blind, 1000L);
+			transBlind.GetComponent<UILabel>().text = RallatorUtil.FormatCurrencyAndRoundUp(1L * proto.blind, 1000L) + " / " + RallatorUtil.FormatCurrencyAndRoundUp(2L * proto.blind, 1000L);
+			transMinMax.GetComponent<UILabel>().text = RallatorUtil.FormatCurrencyAndRoundUp(20L * proto.blind, 1000L) + " / " + RallatorUtil.FormatCurrencyAndRoundUp(400L * proto.blind, 1000L);
 		}
 
 		transNumPlayer.GetComponent<UILabel>().text = string.Format("{0}/{1}", numberPlayer, maxPlayer);

@@ -23,7 +23,7 @@ public class CellGambTable : MonoBehaviour {
 		bool isPlaying = tableInfo.mIsPlaying;
 		bool isLocked = tableInfo.mLocked;
 		bool isQuickPlay = tableInfo.mQuickPlay;
-		string gambBlind = BemUtil.FormatCurrency(tableInfo.mBlind);
+		string gambBlind = RallatorUtil.FormatCurrency(tableInfo.mBlind);
 
 		// Get component by name
 		Transform transTableId = this.transform.Find("LabelTableId");

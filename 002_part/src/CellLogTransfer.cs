@@ -51,7 +51,7 @@ public class CellLogTransfer : MonoBehaviour {
 			userInfo = "Người gửi: " + proto.sender;
 		}
 		// title holds the transfer amount here.
-		string transferAmount = BemUtil.FormatCurrency(proto.title);
+		string transferAmount = RallatorUtil.FormatCurrency(proto.title);
 		string time = proto.date;
 
 		mLblKoin.text = transferAmount;
@@ -85,7 +85,7 @@ public class CellLogTransfer : MonoBehaviour {
 		Transform transTextureAvt = this.transform.Find("SpriteAvatar/TextureAvatar");
 		string avatar = protoLog.avatar;
 		if (avatar == null || avatar == string.Empty) return;
-		string sizeImageParam = BemUtil.GenAvatarImageUrl(avatar, AVATAR_SIZE, AVATAR_SIZE);
+		string sizeImageParam = RallatorUtil.GenAvatarImageUrl(avatar, AVATAR_SIZE, AVATAR_SIZE);
 		StartCoroutine(DownloadAndShowAvatar(transTextureAvt, sizeImageParam));
 	}
 
@@ -107,7 +107,7 @@ public class CellLogTransfer : MonoBehaviour {
 			// AVATAR_SIZE.
 			textureAvt = new Texture2D(200, 200);
 			textureAvt.LoadImage(bytes);
-			transform.GetComponent<UITexture>().mainTexture = BemUtil.CalculateTexture(AVATAR_SIZE, AVATAR_SIZE, 50f, 50f, 50f, textureAvt);
+			transform.GetComponent<UITexture>().mainTexture = RallatorUtil.CalculateTexture(AVATAR_SIZE, AVATAR_SIZE, 50f, 50f, 50f, textureAvt);
 		}
 	}
 }

@@ -53,12 +53,12 @@ public class CellTopLevel : MonoBehaviour {
 		} else { // Female
 			transGender.GetComponent<UISprite>().spriteName = "tag_girl";
 		}
-		transVip.GetComponent<UISprite>().spriteName = BemUtil.GetVipImageNameFromLevel(intStar);
+		transVip.GetComponent<UISprite>().spriteName = RallatorUtil.GetVipImageNameFromLevel(intStar);
 		transLabelName.GetComponent<UILabel>().text = userName;
 		transLevel.GetComponent<UILabel>().text = proto.level.ToString();
 		// The win and loss counts use currency formatting, which adds thousands separators.
-		transStt.GetComponent<UILabel>().text = BemUtil.FormatCurrency(proto.winMatch);
-		transLoose.GetComponent<UILabel>().text = BemUtil.FormatCurrency(proto.looseMatch);
+		transStt.GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(proto.winMatch);
+		transLoose.GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(proto.looseMatch);
 	}
 
 	public void LoadAvatarImage() {
@@ -67,7 +67,7 @@ public class CellTopLevel : MonoBehaviour {
 		mIsLoadAvtImage = true;
 		if (protoUser == null) return;
 		if (protoUser.imgAvatar == null || protoUser.imgAvatar == string.Empty) return;
-		string sizeImageParam = BemUtil.GenAvatarImageUrl(protoUser.imgAvatar, 200, 200);
+		string sizeImageParam = RallatorUtil.GenAvatarImageUrl(protoUser.imgAvatar, 200, 200);
 		Debug.Log("--------- Load avatar for user: " + protoUser.username);
 		Transform transTextureAvt = this.transform.Find("TextureAvatar");
 		StartCoroutine(DownloadAndShowAvatar(transTextureAvt, sizeImageParam));
@@ -81,7 +81,7 @@ public class CellTopLevel : MonoBehaviour {
 			// Decoded, then cropped to 200x200 by CalculateTexture.
 			mTextureAvt = new Texture2D(200, 200);
 			mTextureAvt.LoadImage(bytes);
-			transform.GetComponent<UITexture>().mainTexture = BemUtil.CalculateTexture(200, 200, 100f, 100f, 100f, mTextureAvt);
+			transform.GetComponent<UITexture>().mainTexture = RallatorUtil.CalculateTexture(200, 200, 100f, 100f, 100f, mTextureAvt);
 		}
 	}
 }

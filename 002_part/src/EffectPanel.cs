@@ -15,13 +15,13 @@ public class EffectPanel : MonoBehaviour {
 	/// Seat count by game code: 9 for the listed games, 5 for "xito", 4 otherwise.
 	/// </summary>
 	private int GetNumPlayerInGame() {
-		if(RallatorContext.GetInstance().currentGameCode == "bacaychuong" || 
-           RallatorContext.GetInstance().currentGameCode == "lieng9p" ||
-           RallatorContext.GetInstance().currentGameCode == "baucua" ||
-		   RallatorContext.GetInstance().currentGameCode == "xocdia") {
+		if(BemContext.GetInstance().currentGameCode == "bacaychuong" || 
+           BemContext.GetInstance().currentGameCode == "lieng9p" ||
+           BemContext.GetInstance().currentGameCode == "baucua" ||
+		   BemContext.GetInstance().currentGameCode == "xocdia") {
 			return 9;
 		}
-		if(RallatorContext.GetInstance().currentGameCode == "xito"){
+		if(BemContext.GetInstance().currentGameCode == "xito"){
 			return 5;
 		}
 		return 4;
@@ -41,7 +41,7 @@ public class EffectPanel : MonoBehaviour {
         int playerInGame = GetNumPlayerInGame();
 		// In "xocdia", seat 0 has a fixed spot at y = -150; seats outside 0..8 keep the prefab
 		// position.
-		if(RallatorContext.GetInstance().currentGameCode.Equals("xocdia")) {
+		if(BemContext.GetInstance().currentGameCode.Equals("xocdia")) {
 			if(clientPos == 0){
 				script.SetPostion(new Vector2(0f, (-150)));
 			}else if(clientPos >=1 && clientPos <=2){
@@ -64,7 +64,7 @@ public class EffectPanel : MonoBehaviour {
 				script.ShowArrow(1);
 			}
 		}
-		else if(RallatorContext.GetInstance().currentGameCode.Equals("baucua")) {
+		else if(BemContext.GetInstance().currentGameCode.Equals("baucua")) {
 			if(clientPos == 0 || clientPos == 3 || clientPos == 4 || 
                 clientPos == 5 || clientPos == 6){
 				script.SetPostion(screenPoint);

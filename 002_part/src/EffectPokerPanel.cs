@@ -17,8 +17,8 @@ public class EffectPokerPanel : MonoBehaviour {
 
     private int GetNumPlayerInGame()
     {
-        if (RallatorContext.GetInstance().currentGameCode == "bacaychuong" ||
-            RallatorContext.GetInstance().currentGameCode == "lieng9p")
+        if (BemContext.GetInstance().currentGameCode == "bacaychuong" ||
+            BemContext.GetInstance().currentGameCode == "lieng9p")
             return 9;
 
         return 4;

@@ -142,7 +142,7 @@ public class FreeKoinFacebookScene : BaseScene {
 		switch (kEvent.eventId) {
 		// Payload is flat parallel lists: each mission takes three longs and three strings, in the
 		// order the Mission constructor takes them.
-		case MessageId.EVENT_MISSION_FB://3605
+		case BemConstants.EVENT_MISSON_FACEBOOK://3605
 			CommonVectorValue values = (CommonVectorValue)kEvent.dataObject;
 			List<string> lstStr=values.lstStringValue;
 			List<long> lstLong=values.lstIntValue;
@@ -243,7 +243,7 @@ public class FreeKoinFacebookScene : BaseScene {
 			}
 					
 			break;
-		case MessageId.EVENT_BATTLE_LOG://3606
+		case BemConstants.EVENT_MISSION_SHARE_BATTLE://3606
 			CommonVectorValue cmds = (CommonVectorValue)kEvent.dataObject;
 			List<string> lstStrBattle=cmds.lstStringValue;
 			List<long> lstLngBattle=cmds.lstIntValue;
@@ -251,7 +251,7 @@ public class FreeKoinFacebookScene : BaseScene {
 			break;
 		// Koin and data are passed to the battle log panel only if that panel has already been
 		// opened.
-		case MessageId.EVENT_REQUEST_PRESENT://get koin when share to facebook
+		case BemConstants.EVENT_MISSON_DONE://get koin when share to facebook
 			CommonVectorValue datas = (CommonVectorValue)kEvent.dataObject;
 			int koin=(int) datas.lstIntValue [0];
 			string data=datas.lstStringValue [0];

@@ -96,7 +96,7 @@ public class FreeKoinScene : BaseScene {
 	{
 		base.OnDispatch (kEvent);
 		switch (kEvent.eventId) {
-		case MessageId.EVENT_MISSION_NEW_STYLE://349
+		case BemConstants.EVENT_MISSION_NEW_STYLE://349
 			CommonVectorValue values = (CommonVectorValue)kEvent.dataObject;
 			Debug.Log ("-------- event EVENT_MISSION_NEW_STYLE");
 			List<string> lstStr=values.lstStringValue;
@@ -203,7 +203,7 @@ public class FreeKoinScene : BaseScene {
 			}
 
 			break;
-		case MessageId.EVENT_REQUEST_PRESENT://3504
+		case BemConstants.EVENT_MISSON_DONE://3504
 			CommonVectorValue commands = (CommonVectorValue)kEvent.dataObject;
 			List<string> lstStrCmd=commands.lstStringValue;
 			List<long> lstLongCmd=commands.lstIntValue;

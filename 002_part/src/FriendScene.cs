@@ -80,20 +80,20 @@ public class FriendScene : BaseScene {
 		if(mGoNotifyMessage != null){
 			// The unread count is shown once and then set to zero, so it is not shown again when
 			// the scene reopens.
-			int numMsg = RallatorContext.GetInstance().numberUnreadMsg;
+			int numMsg = BemContext.GetInstance().numberUnreadMsg;
 			if(numMsg > 0){
 				mGoNotifyMessage.transform.Find("Label").GetComponent<UILabel>().text = "" + numMsg;
 			} else {
 				mGoNotifyMessage.SetActive(false);
 			}
-			RallatorContext.GetInstance().numberUnreadMsg = 0;
+			BemContext.GetInstance().numberUnreadMsg = 0;
 		}
 		
 		// The player info is hidden until a non-empty friend list arrives. Event 1311 reveals it.
 		HideUIPlayerInfo();
 		ShowDelayLoadingBox();
-		RallatorContext.GetInstance().session.RequestListMessage();
-		RallatorContext.GetInstance().session.RequestListFriend2(RallatorContext.GetInstance().username);
+		BemContext.GetInstance().session.RequestListMessage();
+		BemContext.GetInstance().session.RequestListFriend2(BemContext.GetInstance().username);
 		
 		ButtonTabClick(BUTTON_FRIEND);
 	}
@@ -243,7 +243,7 @@ public class FriendScene : BaseScene {
 			// selected before the socket drops, so the reconnect goes to that server.
 			if(dialogPopupType == 1){
 				ServerManager.GetInstance ().SelectServer(indexOfServer);
-				RallatorContext.GetInstance().session.DisconnectSocket();
+				BemContext.GetInstance().session.DisconnectSocket();
 			}
 			break;
 		case 1311:
@@ -322,7 +322,7 @@ public class FriendScene : BaseScene {
 			JoinTableResponse joinTableResp0 = (JoinTableResponse) kEvent.dataObject;
 			// The poker table scene handles the join only when the current game code is "poker".
 			// Every other code goes to the shared table scene.
-			if(RallatorContext.GetInstance().currentGameCode.Equals("poker")){
+			if(BemContext.GetInstance().currentGameCode.Equals("poker")){
 				TablesPokerScene.DoJoinTable(joinTableResp0, false);
 			} else {
 				TablesScene.DoJoinTable(joinTableResp0, false);
@@ -347,7 +347,7 @@ public class FriendScene : BaseScene {
 	protected void TablePasswordInput(string pwd){
 		Debug.Log("---pwd entered");
 		ShowDelayLoadingBox();
-		RallatorContext.GetInstance().session.JoinTable(mCurrentFriendProto.roomId, mCurrentFriendProto.tableId, pwd);
+		BemContext.GetInstance().session.JoinTable(mCurrentFriendProto.roomId, mCurrentFriendProto.tableId, pwd);
 	}
 	
 	private void ShowMoreFriend(List<User> lstFriend, bool isSearch){
@@ -481,13 +481,13 @@ public class FriendScene : BaseScene {
 		pReadMsg.SetInfo(msgProto.title, msgProto.message, msgProto.sender, ev);
 
 		//mark read
-		RallatorContext.GetInstance().session.readMessage(msgProto.id);
+		BemContext.GetInstance().session.readMessage(msgProto.id);
 	}
 	
 	public void DeleteCurrentMessage(){
 		if(mCurrentMsg != null){
 			//Delete message
-			RallatorContext.GetInstance().session.DeleteMessage(mCurrentMsg.id);
+			BemContext.GetInstance().session.DeleteMessage(mCurrentMsg.id);
 			
 			//Delete on display
 			GameObject goClickPrev = null;
@@ -645,7 +645,7 @@ public class FriendScene : BaseScene {
 		// destroyed first, so the screen empties without waiting for replies.
 		foreach (Message mcM in mLstMessage) {
 			if(mcM != null){
-				RallatorContext.GetInstance().session.DeleteMessage(mcM.id);
+				BemContext.GetInstance().session.DeleteMessage(mcM.id);
 			}
 		}
 		mLstMessage.Clear();
@@ -670,7 +670,7 @@ public class FriendScene : BaseScene {
 		}
 		
 		string usernameToDelete = mCurrentFriendProto.username;
-		RallatorContext.GetInstance().session.DeleteFriend(usernameToDelete);
+		BemContext.GetInstance().session.DeleteFriend(usernameToDelete);
 	}
 	
 	public void ButtonKoinTransferClick(){
@@ -709,11 +709,11 @@ public class FriendScene : BaseScene {
 		// waits for popup event 348.
 		if(curServerId == mCurrentFriendProto.online){
 			// join table cung server
-			RallatorContext.GetInstance().currentGameCode = mCurrentFriendProto.gameName;
+			BemContext.GetInstance().currentGameCode = mCurrentFriendProto.gameName;
 			JoinTable(mCurrentFriendProto.tableId, mCurrentFriendProto.roomId, (mCurrentFriendProto.level > 0));
 		} else {
 			//join other server
-			RallatorContext.GetInstance().currentGameCode = mCurrentFriendProto.gameName;
+			BemContext.GetInstance().currentGameCode = mCurrentFriendProto.gameName;
 			List<ServerInfo> listServerInfo = ServerManager.GetInstance().GetListServerInfo();
 			if(listServerInfo == null || listServerInfo.Count == 0){
 				return;
@@ -731,7 +731,7 @@ public class FriendScene : BaseScene {
 				}
 			}
 			if(indexOfServer != -1){
-				RallatorContext.GetInstance().session.checkServerInfor(hostTmp, portTmp);
+				BemContext.GetInstance().session.checkServerInfor(hostTmp, portTmp);
 			}
 		}
 	}
@@ -742,7 +742,7 @@ public class FriendScene : BaseScene {
 		if(hasPwd){
 			ShowPanelInputPwd();
 		} else {
-			RallatorContext.GetInstance().session.JoinTable(roomId, tblId);
+			BemContext.GetInstance().session.JoinTable(roomId, tblId);
 		}
 	}
 	
@@ -751,13 +751,13 @@ public class FriendScene : BaseScene {
 		ShowLoadingBox();
 		// After switching server, the scene logs in again the same way as before: type 2 by device
 		// id, type 3 with the saved username and password. Other types do not log in.
-		if(RallatorContext.GetInstance().mLastLoginType == 2){
-			string devId = RallatorContext.GetInstance().deviceId;
-			RallatorContext.GetInstance().session.LoginQuick(devId);
-		} else if(RallatorContext.GetInstance().mLastLoginType == 3){
+		if(BemContext.GetInstance().mLastLoginType == 2){
+			string devId = BemContext.GetInstance().deviceId;
+			BemContext.GetInstance().session.LoginQuick(devId);
+		} else if(BemContext.GetInstance().mLastLoginType == 3){
 			string userName = CommonPreference.GetInstance().GetUsername();
 			string passWd = CommonPreference.GetInstance().GetPassword();
-			RallatorContext.GetInstance().session.LoginNormal(userName, passWd);
+			BemContext.GetInstance().session.LoginNormal(userName, passWd);
 		}
 	}
 	

@@ -83,10 +83,10 @@ public abstract class Gamb4Scene : GambCommon
         
         // These game codes use only seats 6 and 0, so the side invite slots stay hidden;
         // CheckShowInvite follows the same list.
-        if (RallatorContext.GetInstance().currentGameCode.Equals("solophom") ||
-             RallatorContext.GetInstance().currentGameCode.Equals("solosam") ||
-             RallatorContext.GetInstance().currentGameCode.Equals("solotienlenmndc") ||
-                RallatorContext.GetInstance().currentGameCode.Equals("solotienlenmn"))
+        if (BemContext.GetInstance().currentGameCode.Equals("solophom") ||
+             BemContext.GetInstance().currentGameCode.Equals("solosam") ||
+             BemContext.GetInstance().currentGameCode.Equals("solotienlenmndc") ||
+                BemContext.GetInstance().currentGameCode.Equals("solotienlenmn"))
         {
             invite3h.SetActive(false);
             invite9h.SetActive(false);
@@ -105,7 +105,7 @@ public abstract class Gamb4Scene : GambCommon
         // Default per-turn time when the game code is not listed; a later quick-play event (29)
         // overrides it with the server value.
         float gameRoundTime = 15.0f;
-        switch (RallatorContext.GetInstance().currentGameCode)
+        switch (BemContext.GetInstance().currentGameCode)
         {
             case "solophom":
             case "phom":
@@ -305,7 +305,7 @@ public abstract class Gamb4Scene : GambCommon
         }
         else
         {
-            RallatorContext.GetInstance().session.LeaveTable();
+            BemContext.GetInstance().session.LeaveTable();
             ShowLoadingBox();
             Application.LoadLevel("SceneTables");
         }
@@ -318,7 +318,7 @@ public abstract class Gamb4Scene : GambCommon
     {
         if (boxId == BOX_CONFIRM_QUIT && yesClick)
         {
-            RallatorContext.GetInstance().session.LeaveTable();
+            BemContext.GetInstance().session.LeaveTable();
             ShowLoadingBox();
             Application.LoadLevel("SceneTables");
         }
@@ -416,7 +416,7 @@ public abstract class Gamb4Scene : GambCommon
                 // The local flag flips before the server confirms; event 29 later sets it to the
                 // server's state.
                 mQuickPlay = !mQuickPlay;
-                RallatorContext.GetInstance().session.SetQuickPlayMode(mQuickPlay);
+                BemContext.GetInstance().session.SetQuickPlayMode(mQuickPlay);
                 break;
         }
     }
@@ -431,11 +431,11 @@ public abstract class Gamb4Scene : GambCommon
         }
         string strResource = "PanelHostMenu";
         // The order matters: "bacay" is checked last, so it wins over the "solo" check.
-        if (RallatorContext.GetInstance().currentGameCode.Contains("solo"))
+        if (BemContext.GetInstance().currentGameCode.Contains("solo"))
         {
             strResource = "PanelHostMenuForSolo";
         }
-        if (RallatorContext.GetInstance().currentGameCode.Equals("bacay"))
+        if (BemContext.GetInstance().currentGameCode.Equals("bacay"))
         {
             strResource = "PanelHostMenuFor3Cay";
         }
@@ -485,10 +485,10 @@ public abstract class Gamb4Scene : GambCommon
     protected void CheckShowInvite()
     {
         int[] notAvatarPos = { 3, 9, 0 };
-        if (RallatorContext.GetInstance().currentGameCode.Equals("solophom") ||
-                RallatorContext.GetInstance().currentGameCode.Equals("solosam") ||
-                RallatorContext.GetInstance().currentGameCode.Equals("solotienlenmndc") ||
-                RallatorContext.GetInstance().currentGameCode.Equals("solotienlenmn"))
+        if (BemContext.GetInstance().currentGameCode.Equals("solophom") ||
+                BemContext.GetInstance().currentGameCode.Equals("solosam") ||
+                BemContext.GetInstance().currentGameCode.Equals("solotienlenmndc") ||
+                BemContext.GetInstance().currentGameCode.Equals("solotienlenmn"))
         {
             notAvatarPos = new int[] { 0 };
         }
@@ -515,7 +515,7 @@ public abstract class Gamb4Scene : GambCommon
 
     protected bool AmIHost()
     {
-        if (RallatorContext.GetInstance().username == mHostName)
+        if (BemContext.GetInstance().username == mHostName)
         {
             return true;
         }
@@ -582,7 +582,7 @@ public abstract class Gamb4Scene : GambCommon
     
         if (clientPos == 6)
         {
-            RallatorContext.GetInstance().balance = balance;
+            BemContext.GetInstance().balance = balance;
         }
     }
     
@@ -590,24 +590,24 @@ public abstract class Gamb4Scene : GambCommon
     {
         string uname = (string)tag;
         Debug.Log("------------ Invite : " + uname);
-        RallatorContext.GetInstance().session.InvitePlayer(uname);
+        BemContext.GetInstance().session.InvitePlayer(uname);
     }
 
     protected void TablePasswordSet(string pwd)
     {
-        RallatorContext.GetInstance().session.SetTablePwd(pwd);
+        BemContext.GetInstance().session.SetTablePwd(pwd);
     }
 
     protected void SelectionSetPlayerClick(object tag)
     {
         int numPl = (int)tag;
-        RallatorContext.GetInstance().session.SetNumPlayer(numPl);
+        BemContext.GetInstance().session.SetNumPlayer(numPl);
     }
 
     protected void SelectionKickPlayerClick(object tag)
     {
         string uname = (string)tag;
-        RallatorContext.GetInstance().session.KickPlayer(uname);
+        BemContext.GetInstance().session.KickPlayer(uname);
     }
 
     /// <summary>
@@ -629,7 +629,7 @@ public abstract class Gamb4Scene : GambCommon
         foreach (BasePlayer bp in lstPlayer)
         {
             string name = bp.screenName;
-            if (bp.username == RallatorContext.GetInstance().username)
+            if (bp.username == BemContext.GetInstance().username)
             {
                 continue;
             }

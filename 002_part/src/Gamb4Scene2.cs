@@ -164,7 +164,7 @@ public abstract class Gamb4Scene2 : GambCommon
         
         //Set time each turn
         float time = 15;
-        switch(RallatorContext.GetInstance().currentGameCode)
+        switch(BemContext.GetInstance().currentGameCode)
         {
             case "solophom":
             case "phom":
@@ -292,7 +292,7 @@ public abstract class Gamb4Scene2 : GambCommon
         else
         {
             ShowDelayLoadingBox();
-            RallatorContext.GetInstance().session.GameSitDown (serverPos);
+            BemContext.GetInstance().session.GameSitDown (serverPos);
         }
     }
     
@@ -431,7 +431,7 @@ public abstract class Gamb4Scene2 : GambCommon
         
         if (IsMe (username))
         {
-            RallatorContext.GetInstance ().balance = balance;
+            BemContext.GetInstance ().balance = balance;
         }
     }
     #endregion
@@ -447,7 +447,7 @@ public abstract class Gamb4Scene2 : GambCommon
         }
         else
         {
-            RallatorContext.GetInstance().session.GameStandUp();
+            BemContext.GetInstance().session.GameStandUp();
         }
     }
     
@@ -483,7 +483,7 @@ public abstract class Gamb4Scene2 : GambCommon
         }
         else
         {
-            RallatorContext.GetInstance ().session.LeaveTable ();
+            BemContext.GetInstance ().session.LeaveTable ();
             ShowLoadingBox ();
             Application.LoadLevel ("SceneTables");
         }
@@ -504,7 +504,7 @@ public abstract class Gamb4Scene2 : GambCommon
         // Only the quit box with a Yes answer leaves the table. Any other box id or a No answer
         // does nothing.
         if (boxId == BOX_CONFIRM_QUIT && yesClick) {
-            RallatorContext.GetInstance().session.LeaveTable ();
+            BemContext.GetInstance().session.LeaveTable ();
             ShowLoadingBox ();
             Application.LoadLevel ("SceneTables");
         }
@@ -709,7 +709,7 @@ public abstract class Gamb4Scene2 : GambCommon
     
     protected bool AmIHost()
     {
-        return (RallatorContext.GetInstance().username == mHostName) ? true : false;
+        return (BemContext.GetInstance().username == mHostName) ? true : false;
     }
     
     protected void ShowHostActionMenu()
@@ -720,7 +720,7 @@ public abstract class Gamb4Scene2 : GambCommon
             return;
         }
         string menu = "PanelHostMenuAutoStart";
-        if ((RallatorContext.GetInstance().currentGameCode).Equals("bingnew"))
+        if ((BemContext.GetInstance().currentGameCode).Equals("bingnew"))
         {
             menu = "PanelHostMenuAutoStart";
         }
@@ -752,7 +752,7 @@ public abstract class Gamb4Scene2 : GambCommon
         {
             string name = bp.screenName;
             // can not kick myself
-            if (bp.username == RallatorContext.GetInstance().username)
+            if (bp.username == BemContext.GetInstance().username)
             {
                 continue;
             }
@@ -789,7 +789,7 @@ public abstract class Gamb4Scene2 : GambCommon
         switch (btnId)
         {
             // Set num player
-            case HostMenuCommon.ID_NUM_PLAYER: {
+            case PanelHostMenu.BUTTON_SET_PLAYERS: {
                 List<ActionItem> lstActItems = new List<ActionItem>();
                 // The host may choose a table of 2 to 4 players, which is the limit of the four
                 // seats.
@@ -804,7 +804,7 @@ public abstract class Gamb4Scene2 : GambCommon
                 panelMenu.mSelectionItemClick = new PanelSelection.SelectionItemClickDelegate(SelectionSetPlayerClick);
                 panelMenu.SetListActionItem ("Số người chơi", lstActItems);
             } break; 
-            case HostMenuCommon.ID_SET_PWD: {
+            case PanelHostMenu.BUTTON_SET_PWD: {
                 Object obj = (Object)Resources.Load("PanelPassword", typeof(Object));
                 GameObject child = NGUITools.AddChild (uiroot,(GameObject) obj);
                 
@@ -812,12 +812,12 @@ public abstract class Gamb4Scene2 : GambCommon
                 panelMenu.mPasswordInputDone = new PanelPassword.PasswordInputDoneDelegate(TablePasswordSet);
                 panelMenu.SetTitle("Đặt mật khẩu");
             } break;
-            case HostMenuCommon.ID_TABLE_NAME: {
+            case PanelHostMenu.BUTTON_SET_TABLE_NAME: {
                 Object obj = (Object)Resources.Load("PanelSetTableName", typeof(Object));
                 GameObject child = NGUITools.AddChild (uiroot,(GameObject) obj);
             } break;
             
-            case HostMenuCommon.ID_KICK_PLAYER:
+            case PanelHostMenu.BUTTON_KICK:
             {
                 ShowKickDialog(mArrPlayer);
             } break; 
@@ -825,21 +825,21 @@ public abstract class Gamb4Scene2 : GambCommon
     }
     protected void TablePasswordSet(string pwd)
     {
-        RallatorContext.GetInstance().session.SetTablePwd(pwd);
+        BemContext.GetInstance().session.SetTablePwd(pwd);
     }
     
     protected void SelectionSetPlayerClick(object tag)
     {
         // The tag is the boxed int set when the items were built above, so the cast matches.
         int tableNum = (int)tag;
-        RallatorContext.GetInstance().session.SetNumPlayer(tableNum);
+        BemContext.GetInstance().session.SetNumPlayer(tableNum);
     }
     
     protected void SelectionKickPlayerClick(object tag)
     {
         // The tag is the username set in ShowKickDialog. Screen names are only used for display.
         string username = (string)tag;
-        RallatorContext.GetInstance().session.KickPlayer(username);
+        BemContext.GetInstance().session.KickPlayer(username);
     }
     
     #region Event Listener
@@ -848,7 +848,7 @@ public abstract class Gamb4Scene2 : GambCommon
         base.OnDispatch(kEvent);
         switch (kEvent.eventId)
         {
-            case KEventID.H_THUMUC_HELP:
+            case BemConstants.EVENT_HELP_GAME:
             {
                 CommonString cmm = (CommonString)kEvent.dataObject;
                 string helpMsg = cmm.value;
@@ -858,13 +858,13 @@ public abstract class Gamb4Scene2 : GambCommon
             // Uses the same handling as H_ERROR_GAME.
             break;
 
-            case KEventID.H_ERROR_SERVER:
-            case KEventID.H_ERROR_GAME: {
+            case BemConstants.EVENT_SET_NUM_PLAYER_DONE:
+            case BemConstants.EVENT_SET_TBL_PWD_DONE: {
                 CommonString data = (CommonString)kEvent.dataObject;
                 ShowToastMessage (data.value);
             }
             break;
-            case KEventID.H_CHAT_IN_GAME: {
+            case BemConstants.EVENT_GAME_CHAT: {
                 CommonVectorValue cmd = (CommonVectorValue)kEvent.dataObject;
                 List<string> lstVal = cmd.lstStringValue;
                 // Expects the payload to be [username, message]. Chat from unknown users is
@@ -880,7 +880,7 @@ public abstract class Gamb4Scene2 : GambCommon
                     }
                 }
             } break;
-            case KEventID.H_JOIN_TABLE:
+            case BemConstants.EVENT_JOIN_TABLE_DONE:
             {
                 JoinTableResponse cmd = (JoinTableResponse)kEvent.dataObject;
                 ArrayList listPlayer = TablesScene.ParseListPlayer(cmd);
@@ -898,7 +898,7 @@ public abstract class Gamb4Scene2 : GambCommon
             }
             break;
                 
-            case KEventID.H_TABLE_PLAYER_JOINTABLE:
+            case BemConstants.EVENT_POKER_BUYIN:
             {
                 JoinTableResponse cmd = (JoinTableResponse)kEvent.dataObject;
                 ArrayList listPlayer = TablesScene.ParseListPlayer(cmd);
@@ -915,7 +915,7 @@ public abstract class Gamb4Scene2 : GambCommon
             }
             break;
                 
-            case KEventID.H_TABLE_PLAYER_STANDUP:
+            case BemConstants.EVENT_POKER_STAND_UP:
             {
                 CommonVectorValue cmd = (CommonVectorValue)kEvent.dataObject;
                 string userStantUp = cmd.lstStringValue[0];

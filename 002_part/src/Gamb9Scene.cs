@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using SimpleJson;
 using bem.proto;
 using UnityEngine;
 
@@ -82,13 +81,13 @@ public abstract class Gamb9Scene : GambCommon
         // Default turn time in seconds; lieng9p gets 20 and bacaychuong keeps whatever time its
         // avatars already have.
         float timePlay = 15;
-        if (RallatorContext.GetInstance().currentGameCode.Equals("lieng9p"))
+        if (BemContext.GetInstance().currentGameCode.Equals("lieng9p"))
         {
             timePlay = 20;
         }
 
         Debug.Log("------ set time:" + timePlay);
-        if (!RallatorContext.GetInstance().currentGameCode.Equals("bacaychuong"))
+        if (!BemContext.GetInstance().currentGameCode.Equals("bacaychuong"))
         {
             SetAvatarRunTime(timePlay);
         }
@@ -107,7 +106,7 @@ public abstract class Gamb9Scene : GambCommon
     /// is always 0..8, so a value outside that range leaves posServer6h and index6h at 0 and the
     /// mapping becomes the identity.
     /// </summary>
-    protected void CalculateGamePostionMapping(int serverPosOf6h)
+    protected virtual void CalculateGamePostionMapping(int serverPosOf6h)
     { 
         //calculate serverPos To clientPos mapping
         int[] arrServerPos = new int[] { 0, 1, 2, 3, 4, 5, 6, 7, 8 };
@@ -260,7 +259,7 @@ public abstract class Gamb9Scene : GambCommon
         }
         else
         { 
-            RallatorContext.GetInstance().session.LeaveTable();
+            BemContext.GetInstance().session.LeaveTable();
             ShowLoadingBox();
             Application.LoadLevel("SceneTables");
         }
@@ -275,7 +274,7 @@ public abstract class Gamb9Scene : GambCommon
         {
             if (yesClick)
             {
-                RallatorContext.GetInstance().session.LeaveTable();
+                BemContext.GetInstance().session.LeaveTable();
                 ShowLoadingBox();
                 Application.LoadLevel("SceneTables");
             }
@@ -297,7 +296,7 @@ public abstract class Gamb9Scene : GambCommon
             script.CheckShowHostIcon(string.Empty);
 
             // In baucua the local player's avatar is shown briefly to fill its data, then hidden.
-            if (bp.clientPos == 0 && RallatorContext.GetInstance().currentGameCode.Equals("baucua"))
+            if (bp.clientPos == 0 && BemContext.GetInstance().currentGameCode.Equals("baucua"))
             {
                 avatar.SetActive(false);
             }
@@ -324,7 +323,7 @@ public abstract class Gamb9Scene : GambCommon
     /// NGUI anchors, so the anchor offset is added to the avatar's local position. Unknown slots or
     /// missing avatars give (0, 0).
     /// </summary>
-    public Vector2 GetAvatarScreenPosition(int clientPos)
+    public virtual Vector2 GetAvatarScreenPosition(int clientPos)
     {
         // clientPos = 0,1,4,5,8 - nhung avatar nam o giua man hinh
         if (clientPos == 0 || clientPos == 1 || clientPos == 4 || clientPos == 5 || clientPos == 8)
@@ -405,7 +404,7 @@ public abstract class Gamb9Scene : GambCommon
             // Local flag flips before the server confirms; event 29 later overwrites it with the
             // server's value.
             mQuickPlay = !mQuickPlay;
-            RallatorContext.GetInstance().session.SetQuickPlayMode(mQuickPlay);
+            BemContext.GetInstance().session.SetQuickPlayMode(mQuickPlay);
             break;
         }
     }
@@ -472,7 +471,7 @@ public abstract class Gamb9Scene : GambCommon
     /// </summary>
     protected bool AmIHost()
     {
-        if (RallatorContext.GetInstance().username == mHostName)
+        if (BemContext.GetInstance().username == mHostName)
         {
             return true;
         }
@@ -543,7 +542,7 @@ public abstract class Gamb9Scene : GambCommon
 
         if (clientPos == 0)
         {
-            RallatorContext.GetInstance().balance = balance;
+            BemContext.GetInstance().balance = balance;
         }
     }
 
@@ -554,24 +553,24 @@ public abstract class Gamb9Scene : GambCommon
     {
         String username = (String)tag;
         Debug.Log("------------ Invite : " + username);
-        RallatorContext.GetInstance().session.InvitePlayer(username);
+        BemContext.GetInstance().session.InvitePlayer(username);
     }
 
     protected void TablePasswordSet(String pwd)
     {
-        RallatorContext.GetInstance().session.SetTablePwd(pwd);
+        BemContext.GetInstance().session.SetTablePwd(pwd);
     }
 
     protected void SelectionSetPlayerClick(System.Object tag)
     {
         int numPlayer = (int)tag;
-        RallatorContext.GetInstance().session.SetNumPlayer(numPlayer);
+        BemContext.GetInstance().session.SetNumPlayer(numPlayer);
     }
 
     protected void SelectionKickPlayerClick(System.Object tag)
     {
         string username = (String)tag;
-        RallatorContext.GetInstance().session.KickPlayer(username);
+        BemContext.GetInstance().session.KickPlayer(username);
     }
     #endregion
 
@@ -592,7 +591,7 @@ public abstract class Gamb9Scene : GambCommon
         foreach (BasePlayer bp in lstPlayer)
         {
             string nameShow = bp.screenName;
-            if (bp.username == RallatorContext.GetInstance().username) continue;
+            if (bp.username == BemContext.GetInstance().username) continue;
             if (nameShow == null || nameShow == string.Empty)
             {
                 nameShow = bp.username;

@@ -50,7 +50,7 @@ public abstract class GambCommon : BaseScene
             // OnDispatch. The status request is sent only when the button exists.
             buttonJackpot.Hide();
             // Kiểm tra có phiên Jackpot hiện đang chạy hay không, vì chỉ có nút Jackpot chỉ hiện trên bàn nên lệnh ở đây
-            RallatorContext.GetInstance().session.JackpotGetStatus(RallatorContext.GetInstance().currentGameCode);
+            BemContext.GetInstance().session.JackpotGetStatus(BemContext.GetInstance().currentGameCode);
         }
         mGoButtonStandUp = GameObject.Find("ButtonStandUp");
     }
@@ -240,7 +240,7 @@ public abstract class GambCommon : BaseScene
         }
 
 
-        if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
+        if (BemContext.GetInstance().currentGameCode.Equals("xocdia"))
         {
             if (gameObject == null)
             {
@@ -284,7 +284,7 @@ public abstract class GambCommon : BaseScene
 
     public void LoadInviteList()
     {
-        RallatorContext.GetInstance().session.RequestListInvite();
+        BemContext.GetInstance().session.RequestListInvite();
     }
 
     public virtual void ButtonMenuClick()
@@ -293,22 +293,22 @@ public abstract class GambCommon : BaseScene
 
         // Each game code has its own menu prefab. Only xito, baucua and xocdia pass the
         // leave-registration state, so their back button can reflect it.
-        if (RallatorContext.GetInstance().currentGameCode.Equals("poker"))
+        if (BemContext.GetInstance().currentGameCode.Equals("poker"))
         {
             ShowInGamePokerMenu(ButtonInGameMenuClick);
         }
 
-        else if (RallatorContext.GetInstance().currentGameCode.Equals("xito"))
+        else if (BemContext.GetInstance().currentGameCode.Equals("xito"))
         {
             ShowInGameXitoMenu(ButtonInGameMenuClick, mRegToLeaveTable);
         }
 
-        else if (RallatorContext.GetInstance().currentGameCode.Equals("baucua"))
+        else if (BemContext.GetInstance().currentGameCode.Equals("baucua"))
         {
             ShowInGameBaucuaMenu(ButtonInGameMenuClick, mRegToLeaveTable);
         }
 
-        else if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
+        else if (BemContext.GetInstance().currentGameCode.Equals("xocdia"))
         {
             ShowInGameXocDiaMenu(ButtonInGameMenuClick, mRegToLeaveTable);
         }
@@ -329,14 +329,14 @@ public abstract class GambCommon : BaseScene
         switch (btnId)
         {
             case 1:
-                if (RallatorContext.GetInstance().currentGameCode.Equals("lieng9p") ||
-                    RallatorContext.GetInstance().currentGameCode.Equals("baucua") ||
-                    RallatorContext.GetInstance().currentGameCode.Equals("xito") ||
-                    RallatorContext.GetInstance().currentGameCode.Equals("xocdia") ||
-                    RallatorContext.GetInstance().currentGameCode.Equals("catte") ||
-                    RallatorContext.GetInstance().currentGameCode.Equals("bacaychuong") ||
-                    RallatorContext.GetInstance().currentGameCode.Equals("taixiu") ||
-                    RallatorContext.GetInstance().currentGameCode.Equals("bingnew"))
+                if (BemContext.GetInstance().currentGameCode.Equals("lieng9p") ||
+                    BemContext.GetInstance().currentGameCode.Equals("baucua") ||
+                    BemContext.GetInstance().currentGameCode.Equals("xito") ||
+                    BemContext.GetInstance().currentGameCode.Equals("xocdia") ||
+                    BemContext.GetInstance().currentGameCode.Equals("catte") ||
+                    BemContext.GetInstance().currentGameCode.Equals("bacaychuong") ||
+                    BemContext.GetInstance().currentGameCode.Equals("taixiu") ||
+                    BemContext.GetInstance().currentGameCode.Equals("bingnew"))
                 {
                     // For these game codes, when mNeedToRegisterLeaveTable is set, menu button 1
                     // toggles a registration to leave instead of leaving immediately. Each click
@@ -367,7 +367,7 @@ public abstract class GambCommon : BaseScene
                 ProcessRequestStandup();
                 break;
             case 12:
-                RallatorContext.GetInstance().session.GetHistoryDetail();
+                BemContext.GetInstance().session.GetHistoryDetail();
                 break;
             case 2:
                 ShowSetting();
@@ -390,12 +390,12 @@ public abstract class GambCommon : BaseScene
                 ShowLoadingBox();
                 StaticData.goHome = true;
                 Application.LoadLevel("SceneGames");
-                RallatorContext.GetInstance().session.LeaveTable();
+                BemContext.GetInstance().session.LeaveTable();
                 break;
             case 6:
                 // Only xocdia opens the local bau cua help prefab; every other game code asks the
                 // server for help text.
-                if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
+                if (BemContext.GetInstance().currentGameCode.Equals("xocdia"))
                 {
                     GameObject gamePobject = GameObject.Find("UI Root");
                     if (gamePobject == null)
@@ -408,7 +408,7 @@ public abstract class GambCommon : BaseScene
                 }
                 else
                 {
-                    RallatorContext.GetInstance().session.RequestHelp(RallatorContext.GetInstance().currentGameCode);
+                    BemContext.GetInstance().session.RequestHelp(BemContext.GetInstance().currentGameCode);
                 }
                 break;
 
@@ -420,19 +420,19 @@ public abstract class GambCommon : BaseScene
             case 21:
             case 41:
             case 31:
-                RallatorContext.GetInstance().session.UpdateSafeBox();
+                BemContext.GetInstance().session.UpdateSafeBox();
                 break;
 
             case 10:
             case 20:
             case 40:
             case 30:
-                RallatorContext.GetInstance().session.RequestLogReceiveKoin();
-                RallatorContext.GetInstance().numberNotifyTransfer = 0;
+                BemContext.GetInstance().session.RequestLogReceiveKoin();
+                BemContext.GetInstance().numberNotifyTransfer = 0;
                 break;
             case 22:
             case 42:
-                RallatorContext.GetInstance().session.TaiXiuXocDiaBauCuaGetHistoryDetail();
+                BemContext.GetInstance().session.TaiXiuXocDiaBauCuaGetHistoryDetail();
                 break;
         }
     }
@@ -443,17 +443,17 @@ public abstract class GambCommon : BaseScene
     /// </summary>
     protected override void OnKeyBack()
     {
-        if (RallatorContext.GetInstance().currentGameCode.Equals("poker"))
+        if (BemContext.GetInstance().currentGameCode.Equals("poker"))
         {
             ShowInGamePokerMenu(ButtonInGameMenuClick);
         }
 
-        else if (RallatorContext.GetInstance().currentGameCode.Equals("baucua"))
+        else if (BemContext.GetInstance().currentGameCode.Equals("baucua"))
         {
             ShowInGameBaucuaMenu(ButtonInGameMenuClick, mRegToLeaveTable);
         }
 
-        else if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
+        else if (BemContext.GetInstance().currentGameCode.Equals("xocdia"))
         {
             ShowInGameXocDiaMenu(ButtonInGameMenuClick, mRegToLeaveTable);
         }
@@ -469,7 +469,7 @@ public abstract class GambCommon : BaseScene
     protected void ProcessRequestStandup()
     {
         Debug.Log("ProcessRequestStandup");
-        RallatorContext.GetInstance().session.PokerStandUp();
+        BemContext.GetInstance().session.PokerStandUp();
     }
 
     protected abstract void ProcessRequestLeaveTable();
@@ -477,7 +477,7 @@ public abstract class GambCommon : BaseScene
 
     protected bool IsMe(string username)
     {
-        return RallatorContext.GetInstance().username == username;
+        return BemContext.GetInstance().username == username;
     }
 
     public override void OnDispatch(KEvent kEvent)
@@ -487,7 +487,7 @@ public abstract class GambCommon : BaseScene
         switch (kEvent.eventId)
         {
             // Index 0 of the string list is the table name; an empty list throws here.
-            case KEventCommon.S2CKeyboardUpdateTableName:
+            case BemConstants.EVENT_TABLE_NAME_SET:
                 CommonVectorValue vectorSet = (CommonVectorValue)kEvent.dataObject;
                 List<string> vectorStringValue = vectorSet.lstStringValue;
 
@@ -495,13 +495,13 @@ public abstract class GambCommon : BaseScene
 
                 SetTableName(tableName);
                 break;
-            case KEventCommon.S2CUPDATEBALANCE:
+            case BemConstants.EVENT_UPDATE_BALANCE_DONE:
                 CommonInt commonInt = (CommonInt)kEvent.dataObject;
                 long newBalance = commonInt.value;
                 Debug.Log("---------- BALANCE UPDATED: " + newBalance);
                 UpdateBalanceFromServer(newBalance);
                 break;
-            case KEventCommon.S2CTransferKoin:
+            case BemConstants.EVENT_SAFE_BOX_STATUS:
                 CommonVectorValue vectorSet1 = (CommonVectorValue)kEvent.dataObject;
                 List<long> vectorIntValue1 = vectorSet1.lstIntValue;
                 List<string> vectorStringValue1 = vectorSet1.lstStringValue;
@@ -546,7 +546,7 @@ public abstract class GambCommon : BaseScene
                 panel.SetSliderFixedValue(lstFixedValue);
 
                 break;
-            case KEventCommon.S2CListBalance:
+            case BemConstants.EVENT_LOG_TRANSFER_KOIN:
                 ListMessageResponse message1 = (ListMessageResponse)kEvent.dataObject;
 
                 GameObject gameObject2 = GameObject.Find("UI Root");
@@ -556,7 +556,7 @@ public abstract class GambCommon : BaseScene
                 panel2.ShowListData(message1.lstMessage);
 
                 break;
-            case KEventCommon.S2CSTransactionLogPage:
+            case BemConstants.EVENT_HISTORY_DETAIL_RECEIVED:
                 CommonVectorValue vectorSet2 = (CommonVectorValue)kEvent.dataObject;
                 List<long> vectorIntValue2 = vectorSet2.lstIntValue;
                 List<string> vectorStringValue2 = vectorSet2.lstStringValue;
@@ -589,7 +589,7 @@ public abstract class GambCommon : BaseScene
                 popup.ShowData(transHistoryh);
                 break;
 
-            case KEventCommon.S2CTAIXIUXOCDIABAUCUAGAMEHISTORYDETAIL:
+            case BemConstants.EVENT_TX_XD_BC_HISTORY_DETAIL_RECEIVED:
                 CommonVectorValue vectorSet3 = (CommonVectorValue)kEvent.dataObject;
                 List<long> vectorIntValue3 = vectorSet3.lstIntValue;
                 List<string> vectorStringValue3 = vectorSet3.lstStringValue;
@@ -619,7 +619,7 @@ public abstract class GambCommon : BaseScene
                 popup1.ShowData(transHistoryh1);
                 break;
 
-            case KEventCommon.S2CJackpotInfo:
+            case BemConstants.EVENT_JACKPOT_STATUS_RECEIVED:
                 {
                     CommonVectorValue vectorSet4 = (CommonVectorValue)kEvent.dataObject;
                     List<string> vectorStringValue4 = vectorSet4.lstStringValue;
@@ -673,7 +673,7 @@ public abstract class GambCommon : BaseScene
                     }
                     break;
                 }
-            case KEventCommon.S2CJackpotWinners:
+            case BemConstants.EVENT_JACKPOT_LOG_WINNER_RECEIVED:
                 {
                     CommonVectorValue vectorSet5 = (CommonVectorValue)kEvent.dataObject;
                     List<string> vectorStringValue5 = vectorSet5.lstStringValue;

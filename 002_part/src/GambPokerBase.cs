@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using bem.proto;
-using com.bm.protocol;
 using UnityEngine;
 
 public abstract class GambPokerBase : GambCommon {
@@ -189,11 +188,11 @@ public abstract class GambPokerBase : GambCommon {
 			// Buy-in range is 20 to 400 times mBlind, capped by the current balance; with mBlind
 			// 100 and balance 30000 the slider runs 2000 to 30000.
 			long max = mBlind * 400;
-			if (max > RallatorContext.GetInstance().balance) {
-				max = RallatorContext.GetInstance().balance;
+			if (max > BemContext.GetInstance().balance) {
+				max = BemContext.GetInstance().balance;
 			}
 
-			ShowPanelBuyin("Số koin hiện tại: " + RallatorUtil.FormatCurrencyAndRoundUp(RallatorContext.GetInstance().balance), mBlind * 20, max, new PanelBuyIn.KoinSelectDelegate(BuyIn));
+			ShowPanelBuyin("Số koin hiện tại: " + RallatorUtil.FormatCurrencyAndRoundUp(BemContext.GetInstance().balance), mBlind * 20, max, new PanelKoinSlider.KoinSelectDelegate(BuyIn));
 			return;
 		}
 
@@ -229,10 +228,10 @@ public abstract class GambPokerBase : GambCommon {
 	}
 
 	private void BuyIn(long koin) {
-		RallatorContext.GetInstance().session.PokerBuyIn(koin, lastPosition, 1);
+		BemContext.GetInstance().session.PokerBuyIn(koin, lastPosition, 1);
 	}
 
-	protected void ShowPanelBuyin(string strTitle, long min, long max, PanelBuyIn.KoinSelectDelegate callback) {
+	protected void ShowPanelBuyin(string strTitle, long min, long max, PanelKoinSlider.KoinSelectDelegate callback) {
 		GameObject gameObject = GameObject.Find("UI Root");
 		if (gameObject == null) {
 			return;
@@ -240,7 +239,7 @@ public abstract class GambPokerBase : GambCommon {
 
 		UnityEngine.Object original = Resources.Load("PanelBuyIn", typeof(UnityEngine.Object));
 		GameObject gameObject2 = NGUITools.AddChild(gameObject, (GameObject)(object)original);
-		PanelBuyIn component = gameObject2.GetComponent<PanelBuyIn>();
+		PanelKoinSlider component = gameObject2.GetComponent<PanelKoinSlider>();
 		component.SetSliderMinMax(strTitle, min, max, callback);
 	}
 
@@ -263,14 +262,14 @@ public abstract class GambPokerBase : GambCommon {
 	protected void BetOrRaise() {
 		if (panelRaise != null) {
 			PanelRaise component = panelRaise.GetComponent<PanelRaise>();
-			PokerPlayer player = GetPlayer(RallatorContext.GetInstance().username);
+			PokerPlayer player = GetPlayer(BemContext.GetInstance().username);
 			long num = player.currentBlind;
 			long num2 = component.GetSliderValue();
 			if (actionRaiseIsBet) {
-				RallatorContext.GetInstance().session.PokerBet(num2);
+				BemContext.GetInstance().session.PokerBet(num2);
 			}
 			else {
-				RallatorContext.GetInstance().session.PokerRaise(num2);
+				BemContext.GetInstance().session.PokerRaise(num2);
 			}
 		}
 	}
@@ -398,7 +397,7 @@ public abstract class GambPokerBase : GambCommon {
 				"Bạn sẽ bị phạt nếu rời bàn lúc ván chơi chưa kết thúc?");
 		}
 		else {
-			RallatorContext.GetInstance().session.LeaveTable();
+			BemContext.GetInstance().session.LeaveTable();
 			ShowLoadingBox();
 			Application.LoadLevel("ScenePokerTables");
 		}
@@ -407,7 +406,7 @@ public abstract class GambPokerBase : GambCommon {
 	public void ConfirmBoxClose(int boxId, bool yesClick) {
 		// Box id 1 is the leave confirmation shown while in a hand.
 		if (boxId == 1 && yesClick) {
-			RallatorContext.GetInstance().session.LeaveTable();
+			BemContext.GetInstance().session.LeaveTable();
 			ShowLoadingBox();
 			Application.LoadLevel("ScenePokerTables");
 		}
@@ -459,7 +458,7 @@ public abstract class GambPokerBase : GambCommon {
 		}
 		case 5:
 			quickPlayMode = !quickPlayMode;
-			RallatorContext.GetInstance().session.SetQuickPlayMode(quickPlayMode);
+			BemContext.GetInstance().session.SetQuickPlayMode(quickPlayMode);
 			break;
 		}
 	}
@@ -504,7 +503,7 @@ public abstract class GambPokerBase : GambCommon {
 	}
 
 	protected bool AmIHost() {
-		if (RallatorContext.GetInstance().username == hostUsername) {
+		if (BemContext.GetInstance().username == hostUsername) {
 			return true;
 		}
 
@@ -590,28 +589,28 @@ public abstract class GambPokerBase : GambCommon {
 		}
 
 		if (player != null && IsMe(player.username)) {
-			RallatorContext.GetInstance().balance = balance;
+			BemContext.GetInstance().balance = balance;
 		}
 	}
 
 	protected void SelectionInviteClick(object tag) {
 		string text = (string)tag;
 		Debug.Log("------------ Invite : " + text);
-		RallatorContext.GetInstance().session.InvitePlayer(text);
+		BemContext.GetInstance().session.InvitePlayer(text);
 	}
 
 	protected void TablePasswordSet(string pwd) {
-		RallatorContext.GetInstance().session.SetTablePwd(pwd);
+		BemContext.GetInstance().session.SetTablePwd(pwd);
 	}
 
 	protected void SelectionSetPlayerClick(object tag) {
 		int numPlayer = (int)tag;
-		RallatorContext.GetInstance().session.SetNumPlayer(numPlayer);
+		BemContext.GetInstance().session.SetNumPlayer(numPlayer);
 	}
 
 	protected void SelectionKickPlayerClick(object tag) {
 		string username = (string)tag;
-		RallatorContext.GetInstance().session.KickPlayer(username);
+		BemContext.GetInstance().session.KickPlayer(username);
 	}
 
 	protected void ShowKickDialog(ArrayList lstPlayer) {
@@ -627,7 +626,7 @@ public abstract class GambPokerBase : GambCommon {
 		List<ActionItem> list = new List<ActionItem>();
 		foreach (BasePlayer item in lstPlayer) {
 			string text = item.screenName;
-			if (!(item.username == RallatorContext.GetInstance().username)) {
+			if (!(item.username == BemContext.GetInstance().username)) {
 				if (text == null || text == string.Empty) {
 					text = item.username;
 				}
@@ -651,7 +650,7 @@ public abstract class GambPokerBase : GambCommon {
 		Debug.Log("PokerPlayerStandUp =" + username);
 		if (IsMe(username)) {
 			for (int i = 0; i < mArrPokerPlayer.Count; i++) {
-				if (((PokerPlayer)mArrPokerPlayer[i]).username.Equals(RallatorContext.GetInstance().username)) {
+				if (((PokerPlayer)mArrPokerPlayer[i]).username.Equals(BemContext.GetInstance().username)) {
 					mDeck.ClearCard(((PokerPlayer)mArrPokerPlayer[i]).serverPos);
 					mDeck.RemoveDealerWhenPlayerLeave(((PokerPlayer)mArrPokerPlayer[i]).serverPos);
 					// RemoveAt inside the ascending loop skips the element that shifts into index
@@ -991,14 +990,14 @@ public abstract class GambPokerBase : GambCommon {
 
 				if (!flag4) {
 					if (flag2) {
-						RallatorContext.GetInstance().session.PokerCall();
+						BemContext.GetInstance().session.PokerCall();
 					}
 					else {
-						RallatorContext.GetInstance().session.PokerFold();
+						BemContext.GetInstance().session.PokerFold();
 					}
 				}
 				else {
-					RallatorContext.GetInstance().session.PokerCheck();
+					BemContext.GetInstance().session.PokerCheck();
 				}
 
 				actionButtons.ChangeBgrButton(1, ACTION_CHECK_OR_FOLD, "btn_uncheck");
@@ -1013,7 +1012,7 @@ public abstract class GambPokerBase : GambCommon {
 				}
 
 				if (flag5) {
-					RallatorContext.GetInstance().session.PokerCall();
+					BemContext.GetInstance().session.PokerCall();
 				}
 				else {
 					actionButtons.SetActiveGroup(0);
@@ -1159,7 +1158,7 @@ public abstract class GambPokerBase : GambCommon {
 			SetNameOnAvatar(pp.serverPos);
 		}
 
-		RallatorContext.GetInstance().session.PokerPingToStart();
+		BemContext.GetInstance().session.PokerPingToStart();
 		if (mArrPokerPlayer.Count > 1) {
 			AddTopMessage(poker_wait_next_game);
 		}

@@ -69,7 +69,7 @@ public class GameBacay : Gamb4Scene {
         {
             foreach (BacayPlayer bp in mArrBcPlayer)
             {
-                if (bp.username == RallatorContext.GetInstance().username)
+                if (bp.username == BemContext.GetInstance().username)
                 {
                     meServerPosition = bp.serverPos;
                 }
@@ -172,7 +172,7 @@ public class GameBacay : Gamb4Scene {
         if (StaticData.isResume)
         {
             StaticData.isResume = false;
-            RallatorContext.GetInstance().session.ResumeGame();
+            BemContext.GetInstance().session.ResumeGame();
         }
 
         if (mTestGame)
@@ -193,7 +193,7 @@ public class GameBacay : Gamb4Scene {
 
     void UpdateTableInfo() {
         string sTableInfo = string.Format("{0}. Bàn:{1}",
-            RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode),
+            RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode),
             StaticData.tableName);
         SetTableInfo(sTableInfo);
     }
@@ -341,7 +341,7 @@ public class GameBacay : Gamb4Scene {
             case ACTION_NOT_READY:
                 //sent message
                 ShowDelayLoadingBox();
-                RallatorContext.GetInstance().session.ToggleReady();
+                BemContext.GetInstance().session.ToggleReady();
                 break;
             case ACTION_START:
                 if (mTestGame)
@@ -353,7 +353,7 @@ public class GameBacay : Gamb4Scene {
                 else
                 {
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.StartGame();
+                    BemContext.GetInstance().session.StartGame();
                 }
                 break;
             case ACTION_SETTING:
@@ -362,9 +362,9 @@ public class GameBacay : Gamb4Scene {
             case ACTION_BLIND:
                 // The most that can be bet is the table maximum, capped by the current balance.
                 long buffBlind = mMaxBlind;
-                if (RallatorContext.GetInstance().balance < buffBlind)
+                if (BemContext.GetInstance().balance < buffBlind)
                 {
-                    buffBlind = RallatorContext.GetInstance().balance;
+                    buffBlind = BemContext.GetInstance().balance;
                 }
                 ShowPanelSetBlind("Đặt cược", mMinBlind, buffBlind, NewBlindSet);
                 break;
@@ -402,14 +402,14 @@ public class GameBacay : Gamb4Scene {
                 // the queue itself untouched.
                 mCard6h.FlipCards(mLstCardIdToFlip);
                 //lat ca luon request
-                RallatorContext.GetInstance().session.BacayFlipCard(mLstCardIdToFlip);
+                BemContext.GetInstance().session.BacayFlipCard(mLstCardIdToFlip);
                 break;
         }
     }
 
     void NewBlindSet(long koin)
     {
-        RallatorContext.GetInstance().session.SetBlind(koin);
+        BemContext.GetInstance().session.SetBlind(koin);
     }
 
     //-------------------------------------
@@ -420,11 +420,11 @@ public class GameBacay : Gamb4Scene {
 
         switch (btnId)
         {
-            case BTN_HOST_BLIND:
+            case PanelHostMenu.BUTTON_SET_BLIND:
                 long buffMaxBlind = mMaxBlind;
-                if (RallatorContext.GetInstance().balance < buffMaxBlind)
+                if (BemContext.GetInstance().balance < buffMaxBlind)
                 {
-                    buffMaxBlind = RallatorContext.GetInstance().balance;
+                    buffMaxBlind = BemContext.GetInstance().balance;
                 }
                 // A host cannot set a bet; only other players get the panel.
                 if (!(AmIHost()))
@@ -436,7 +436,7 @@ public class GameBacay : Gamb4Scene {
                     ShowToastMessage("Bạn đang là chủ bàn");
                 }
                 break;
-            case BTN_HOST_KICK:
+            case PanelHostMenu.BUTTON_KICK:
                 ShowKickDialog(mArrBcPlayer);
                 break;
         }
@@ -457,7 +457,7 @@ public class GameBacay : Gamb4Scene {
 
         //bien nay khi request len lat tung la 
         //phuc vu auto request len de lay diem
-        RallatorContext.GetInstance().session.BacayFlipCard(ret);
+        BemContext.GetInstance().session.BacayFlipCard(ret);
         return ret;
     }
     
@@ -468,7 +468,7 @@ public class GameBacay : Gamb4Scene {
         base.OnDispatch(kEvent);
         switch (kEvent.eventId)
         {
-            case NotificationType.MSG_BACAY_NOTIFY_SHOW_CARD:
+            case BemConstants.EVENT_RESUME_GAME:
                 bem.proto.CommonVectorValue cvvCard = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrCardId = cvvCard.lstIntValue;
                 //cards are ready
@@ -492,7 +492,7 @@ public class GameBacay : Gamb4Scene {
                 //chay anim
                 if (countShownCard < 3)
                 {
-                    StartAvatarRunTime(BTIAvatar.POS_ME);
+                    StartAvatarRunTime(BemConstants.GAME_POS_6H);
                     mActionBtnGroup.SetActiveGroup(GROUP_FLIP_ALL);
                 }
                 else {
@@ -516,7 +516,7 @@ public class GameBacay : Gamb4Scene {
                 
                 break;
 
-            case NotificationType.MSG_NOTIFY_JOIN_TABLE:
+            case BemConstants.EVENT_JOIN_TABLE_DONE:
 
                 bem.proto.JoinTableResponse jtr = (bem.proto.JoinTableResponse)kEvent.dataObject;
                 ArrayList arrPlayer = TablesScene.ParseListPlayer(jtr);
@@ -528,7 +528,7 @@ public class GameBacay : Gamb4Scene {
 
                 break;
 
-            case NotificationType.MSG_BACAY_NOTIFY_KICK_PLAYER:
+            case BemConstants.EVENT_LEAVE_TABLE_DONE:
                      
                 bem.proto.CommonVectorValue cvvKick = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> arrKickUserInfo = cvvKick.lstStringValue;//user name / host name
@@ -600,7 +600,7 @@ public class GameBacay : Gamb4Scene {
 
                 break;
 
-            case NotificationType.MSG_BACAY_NOTIFY_FLIP_CARD:
+            case BemConstants.EVENT_BACAY_FLIP_CARD:
                 
                 bem.proto.CommonVectorValue cvvFlip = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<String> arrFlipUsn = cvvFlip.lstStringValue;
@@ -609,7 +609,7 @@ public class GameBacay : Gamb4Scene {
                 int flipPos = GetClientPositionFromUsername(flipUsn);
                 // The server notifies this client of its own flips too; the local cards were
                 // already flipped by the drag script or Flip All, so only other seats are updated.
-                if (flipPos != BTIAvatar.POS_ME)
+                if (flipPos != BemConstants.GAME_POS_6H)
                 {
                     mDeck.PlayerFlipCards(flipPos, RallatorUtil.ConvertListLongToInt(arFlipCardl));
                 }
@@ -618,7 +618,7 @@ public class GameBacay : Gamb4Scene {
                 bool flip3 = false;
                 // The local player's flips are counted by the card panel and other seats' by the
                 // deck, so each source is asked whether all three are face up.
-                if (flipPos == BTIAvatar.POS_ME)
+                if (flipPos == BemConstants.GAME_POS_6H)
                 {
                     flip3 = mCard6h.IsPlayerFlipAll3Cards();
                 }
@@ -629,7 +629,7 @@ public class GameBacay : Gamb4Scene {
                 if (flip3)
                 {
                     this.StopAvatarRunTime(flipPos);
-                    if (flipPos == BTIAvatar.POS_ME)
+                    if (flipPos == BemConstants.GAME_POS_6H)
                     {
                         mActionBtnGroup.SetActiveGroup(GROUP_NONE);
                     }
@@ -637,7 +637,7 @@ public class GameBacay : Gamb4Scene {
 
                 break;
 
-            case NotificationType.MSG_BACAY_NOTIFY_CHANGE_BLIND:
+            case BemConstants.EVENT_SET_BLIND_DONE:
                 
                 bem.proto.CommonVectorValue cvvBlind = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> arrBlindUsn = cvvBlind.lstStringValue;
@@ -653,7 +653,7 @@ public class GameBacay : Gamb4Scene {
                 
                 break;
 
-            case NotificationType.MSG_BACAY_NOTIFY_START_GAME:
+            case BemConstants.EVENT_GAME_STARTED:
 
                 mGamePlaying = true;
                 mMePlaying = true;
@@ -681,7 +681,7 @@ public class GameBacay : Gamb4Scene {
                 
                 break;
 
-            case NotificationType.MSG_BACAY_NOTIFY_RESULT:
+            case BemConstants.EVENT_TINH_DIEM:
                 
                 mMePlaying = false;
                 StopAllAvatarRunTime();
@@ -718,7 +718,7 @@ public class GameBacay : Gamb4Scene {
             //cap nhat tien
             UpdatePlayerBalance(pos, blc);
             //lat bai
-            if (pos != BTIAvatar.POS_ME)
+            if (pos != BemConstants.GAME_POS_6H)
             {
                 mDeck.PlayerFlipCards(pos, arrCardId);
             }

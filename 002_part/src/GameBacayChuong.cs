@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using bem.proto;
 
-using RallatorCommon;
 
 /// <summary>
 /// Table scene for the banker variant: seats players from StaticData, keeps the banker (host)
@@ -76,7 +75,7 @@ public class GameBacayChuong : Gamb9Scene {
 			// find my position
 			foreach(BacayPlayer bp in this.mArrBcPlayer)
 			{
-				if(bp.username == RallatorContext.GetInstance().username)
+				if(bp.username == BemContext.GetInstance().username)
 				{
 					// The local player's server seat becomes the centre, so the mapping puts this
 					// client at client position 0.
@@ -186,7 +185,7 @@ public class GameBacayChuong : Gamb9Scene {
 		if(StaticData.isResume)
 		{
 			StaticData.isResume = false;
-			RallatorContext.GetInstance().session.ResumeGame();
+			BemContext.GetInstance().session.ResumeGame();
 		}
 
 		if(mTestGame)
@@ -202,7 +201,7 @@ public class GameBacayChuong : Gamb9Scene {
 
 	private void UpdateTableInfo()
 	{
-		string strTitle = string.Format("{0} - Bàn: {1} -  Cược: {2}", RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode), 
+		string strTitle = string.Format("{0} - Bàn: {1} -  Cược: {2}", RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode), 
 		                                 StaticData.tableName,
 		                                 RallatorUtil.FormatCurrency(mMinBlind));
 		SetTableInfo(strTitle);
@@ -321,7 +320,7 @@ public class GameBacayChuong : Gamb9Scene {
 					// FlipCards receives the same list that GetCardToFlip consumes, so after a
 					// partial drag-flip only the remaining card ids are flipped and sent here.
 					this.mCard6h.FlipCards(mLstCardIdToFlip);
-					RallatorContext.GetInstance().session.BacayFlipCard(mLstCardIdToFlip);
+					BemContext.GetInstance().session.BacayFlipCard(mLstCardIdToFlip);
 				}
 				break;
 			case 1111:
@@ -338,7 +337,7 @@ public class GameBacayChuong : Gamb9Scene {
 			case ACTION_BLIND:
 				// A player may bet at most half of the balance, further capped by the table
 				// maximum; with a balance of 50000 and a maximum of 20000 the cap is 20000.
-				long maxKoin = RallatorContext.GetInstance().balance / 2;
+				long maxKoin = BemContext.GetInstance().balance / 2;
 				if(maxKoin > mMaxBlind)
 					maxKoin = mMaxBlind;
 				this.ShowPanelSetBlind("Đặt cược", mMinBlind, maxKoin, this.NewBlindSet);
@@ -361,7 +360,7 @@ public class GameBacayChuong : Gamb9Scene {
 		BasePlayer bp = GetPlayer(clientPosPB);
 		// The server addresses seats by server position, so the stored client position is mapped
 		// back through the player.
-		RallatorContext.GetInstance().session.rallatorBaCayChuongPrivateBlind(koin, bp.serverPos);
+		BemContext.GetInstance().session.rallatorBaCayChuongPrivateBlind(koin, bp.serverPos);
 		this.mDeck.HideBtnPrivateBlind(clientPosPB);
 		this.mDeck.ShowPrivateBlindPot(clientPosPB, koin, true);
 		mEffect.AddPopStatusToPos(clientPosPB, "Đợi xem đã nhé");
@@ -370,13 +369,13 @@ public class GameBacayChuong : Gamb9Scene {
 	public void confirmPrivateBlind(int cPos)
 	{
 		BasePlayer bp = GetPlayer(cPos);
-		RallatorContext.GetInstance().session.rallatorBaCayChuongConfirmPrivateBlind(bp.serverPos);
+		BemContext.GetInstance().session.rallatorBaCayChuongConfirmPrivateBlind(bp.serverPos);
 		this.mDeck.HideRequestPrivateBlind(cPos);
 	}
 	
 	private void NewBlindSet(long koin)
 	{
-		RallatorContext.GetInstance().session.SetBlind(koin);
+		BemContext.GetInstance().session.SetBlind(koin);
 	}
 	
 	protected override void ButtonActionHostClick(int btnId)
@@ -391,8 +390,8 @@ public class GameBacayChuong : Gamb9Scene {
 			long maxKoin = mMaxBlind;
 			// Host-menu blind change caps at the full balance, not half, and is refused when this
 			// client is already the host.
-			if(RallatorContext.GetInstance().balance < maxKoin)
-				maxKoin = RallatorContext.GetInstance().balance;
+			if(BemContext.GetInstance().balance < maxKoin)
+				maxKoin = BemContext.GetInstance().balance;
 			if(!AmIHost())
 				ShowPanelSetBlind(mMinBlind, maxKoin, this.NewBlindSet);
 			else
@@ -418,7 +417,7 @@ public class GameBacayChuong : Gamb9Scene {
 		int cardId = (int)mLstCardIdToFlip[0];
 		mLstCardIdToFlip.RemoveAt(0);
 		
-		RallatorContext.GetInstance().session.BacayFlipCard(cardId);
+		BemContext.GetInstance().session.BacayFlipCard(cardId);
 		return cardId;
 	}
 

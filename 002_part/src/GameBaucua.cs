@@ -117,7 +117,7 @@ public class GameBaucua : Gamb9Scene {
         {
             foreach (BasePlayer item in mArrXdPlayer)
             {
-                if (item.username == RallatorContext.GetInstance().username)
+                if (item.username == BemContext.GetInstance().username)
                 {
                     myPos = item.serverPos;
                 }
@@ -127,7 +127,7 @@ public class GameBaucua : Gamb9Scene {
         {
             foreach (XocdiaPlayer item in mArrXdPlayer)
             {
-                if (item.username == RallatorContext.GetInstance().username)
+                if (item.username == BemContext.GetInstance().username)
                 {
                     myPos = item.serverPos;
                 }
@@ -154,7 +154,7 @@ public class GameBaucua : Gamb9Scene {
 
                 ShowInfoOnAvatar(bp);
 
-                if (bp.username.Equals(RallatorContext.GetInstance().username))
+                if (bp.username.Equals(BemContext.GetInstance().username))
                 {
                     boardKoin.transform.Find("Label").GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(bp.balance);
                 }
@@ -200,7 +200,7 @@ public class GameBaucua : Gamb9Scene {
         if (StaticData.isResume)
         {
             StaticData.isResume = false;
-            RallatorContext.GetInstance().session.ResumeGame();
+            BemContext.GetInstance().session.ResumeGame();
         }
 
         if (mTestGame)
@@ -268,8 +268,8 @@ public class GameBaucua : Gamb9Scene {
 
     private void UpdateTableInfo()
     {
-        string info = string.Format("{0}. Bàn:{1} - Cược:{2}", RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode), StaticData.tableName, RallatorUtil.FormatCurrency(mTableBlind));
-        Debug.Log("------- Game code:" + RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode));
+        string info = string.Format("{0}. Bàn:{1} - Cược:{2}", RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode), StaticData.tableName, RallatorUtil.FormatCurrency(mTableBlind));
+        Debug.Log("------- Game code:" + RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode));
         SetTableInfo(info);
     }
 
@@ -308,7 +308,7 @@ public class GameBaucua : Gamb9Scene {
 
         switch (kEvent.eventId)
         {
-            case KEventType.PREPARE_START_GAME:
+            case BemConstants.EVENT_XOCDIA_REQ_DAT_CUA:
                 mNeedToRegisterLeaveTable = true;
                 EnbaleButton();
 				enableBet = true;
@@ -330,42 +330,42 @@ public class GameBaucua : Gamb9Scene {
 			StartCoroutine(showChoncua());
 				
                 break;
-            case KEventType.EVT_BET:
+            case BemConstants.EVENT_XOCDIA_DAT_CUA:
                 CommonVectorValue betProto = (CommonVectorValue)kEvent.dataObject;
                 Bet(betProto);
 
                 break;
 		
-		case KEventType.HUY_CUOC:
+		case BemConstants.EVENT_XOCDIA_HUYCUOC:
                 CommonVectorValue huycuocProto = (CommonVectorValue)kEvent.dataObject;
                 HuyCuoc(huycuocProto);
 
                 break;
 		
-		case KEventType.DAT_LAI:
+		case BemConstants.EVENT_XOCDIA_DATLAI:
                 break;
 		
-		case KEventType.GAP_DOI:
+		case BemConstants.EVENT_XOCDIA_GAPDOI:
                 CommonVectorValue gapdoiProto = (CommonVectorValue)kEvent.dataObject;
                 Gapdoi(gapdoiProto);
 
                 break;
             // After BET_END, square clicks are ignored because enableBet is false, and the action
             // buttons are disabled.
-            case KEventType.BET_END:
+            case BemConstants.EVENT_GAME_STARTED:
                 DisableButton();
 				enableBet = false;
 				bat.GetComponent<BauCuaView>().Shake();
                 break;
 
-            case KEventType.BC_HISTORY:
+            case BemConstants.EVENT_XOCDIA_KETQUA:
                 CommonVectorValue lichsuBCMerged = (CommonVectorValue)kEvent.dataObject;
                 List<long> bcHistory = lichsuBCMerged.lstIntValue;
 			arrHistory = bcHistory;
 			
                 break;
 
-            case KEventType.JOIN_TABLE:
+            case BemConstants.EVENT_JOIN_TABLE_DONE:
                 JoinTableResponse jtr = (JoinTableResponse)kEvent.dataObject;
                 System.Collections.ArrayList listUser = TablesScene.ParseListPlayer(jtr);
                 if (listUser.Count > 0)
@@ -374,7 +374,7 @@ public class GameBaucua : Gamb9Scene {
                     PlayerJoin(bp);
                 }
                 break;
-            case KEventType.KICK_USER:
+            case BemConstants.EVENT_LEAVE_TABLE_DONE:
                 // lstIntValue layout: [0] is 1 when the player was kicked rather than leaving, [1]
                 // is the server seat of the leaver, and [2] is the new host's server seat, or
                 // negative when there is none.
@@ -471,7 +471,7 @@ public class GameBaucua : Gamb9Scene {
                 CheckShowInvite();
                 int clientpos = GetClientPositionFromUsername(kickedUsn);
                 break;
-            case KEventType.TIEN_LEN_END_GAME:
+            case BemConstants.EVENT_TINH_DIEM:
                 XocdiaTinhdiem((GambResultResponse)kEvent.dataObject);
                 mNeedToRegisterLeaveTable = false;
                 
@@ -561,7 +561,7 @@ public class GameBaucua : Gamb9Scene {
         switch (tbas.buttonId)
         {
             case ACTION_CANCEL_BET:
-                RallatorContext.GetInstance().session.huycuoc();
+                BemContext.GetInstance().session.huycuoc();
                 break;
             case ACTION_RETRY_BET:
                 // Repeat-bet requests are throttled to one every 3 seconds using Time.time. The
@@ -569,21 +569,21 @@ public class GameBaucua : Gamb9Scene {
                 float timeout = 3f;
                 if (mLastInviteTime != 0 && Time.time - mLastInviteTime < timeout)
                 {
-                    if (RallatorContext.GetInstance().mCurrentScence != null)
-                        RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn phải đợi " + timeout + "s để thực hiện tiếp thao tác này");
+                    if (BemContext.GetInstance().mCurrentScence != null)
+                        BemContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn phải đợi " + timeout + "s để thực hiện tiếp thao tác này");
                     return;
                 }
                 mLastInviteTime = Time.time;
-                RallatorContext.GetInstance().session.datlai();
+                BemContext.GetInstance().session.datlai();
                 break;
             case ACTION_DOUBLE_BET:
-                RallatorContext.GetInstance().session.gapdoi();
+                BemContext.GetInstance().session.gapdoi();
                 break;
         }
     }
     void KoinBlindSet(long koin)
     {
-        RallatorContext.GetInstance().session.SetBlind(koin);
+        BemContext.GetInstance().session.SetBlind(koin);
     }
 
     void RunTime()
@@ -662,7 +662,7 @@ public class GameBaucua : Gamb9Scene {
         mActionBtnGroup = eff.AddComponent<ActionButtonGroup>();
 
         float totalTime = 15f;
-        if (RallatorContext.GetInstance().currentGameCode.Equals("lieng9p"))
+        if (BemContext.GetInstance().currentGameCode.Equals("lieng9p"))
         {
             totalTime = 20f;
         }
@@ -714,28 +714,28 @@ public class GameBaucua : Gamb9Scene {
 		if(!enableBet){
 			return;
 		}
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_HUOU, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_HUOU, mTableBlind*mCurrentDefaultKoin);
 	}
 	public void ButtonBauClick() {
 		Debug.Log("Bau Click");
 		if(!enableBet){
 			return;
 		}
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_BAU, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_BAU, mTableBlind*mCurrentDefaultKoin);
 	}
 	public void ButtonGaClick() {
 		Debug.Log("Ga Click");
 		if(!enableBet){
 			return;
 		}
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_GA, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_GA, mTableBlind*mCurrentDefaultKoin);
 	}
 	public void ButtonTomClick() {
 		Debug.Log("Tom Click");
 		if(!enableBet){
 			return;
 		}
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_TOM, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_TOM, mTableBlind*mCurrentDefaultKoin);
 	}
 	
 	
@@ -745,7 +745,7 @@ public class GameBaucua : Gamb9Scene {
         {
             return;
         }
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_CUA, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_CUA, mTableBlind*mCurrentDefaultKoin);
 	}
 	public void ButtonCaClick() {
 		Debug.Log("Ca Click");
@@ -753,32 +753,32 @@ public class GameBaucua : Gamb9Scene {
         {
             return;
         }
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_CA, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_CA, mTableBlind*mCurrentDefaultKoin);
 		
 	}
 	public void ButtonChanClick() {
 		Debug.Log("Chan Click");
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_CHAN, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_CHAN, mTableBlind*mCurrentDefaultKoin);
 	}
 	public void ButtonLeClick() {
 		Debug.Log("Le Click");
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_LE, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_LE, mTableBlind*mCurrentDefaultKoin);
 	}
 	public void Button4ChanClick() {
 		Debug.Log("4 Chan Click");
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_4CHAN, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_4CHAN, mTableBlind*mCurrentDefaultKoin);
 	}
 	public void Button4LeClick() {
 		Debug.Log("4 Le Click");
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_4LE, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_4LE, mTableBlind*mCurrentDefaultKoin);
 	}
 	public void Button1Le3ChanClick() {
 		Debug.Log("1Le3Chan Click");
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_1LE3CHAN, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_1LE3CHAN, mTableBlind*mCurrentDefaultKoin);
 	}
 	public void Button3Le1ChanClick() {
 		Debug.Log("3Le1Chan Click");
-		RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_3LE1CHAN, mTableBlind*mCurrentDefaultKoin);
+		BemContext.GetInstance().session.setXocdiaDeposit(TYPE_3LE1CHAN, mTableBlind*mCurrentDefaultKoin);
 	}
 
 	protected void XocdiaKetqua(CommonVectorValue proto){
@@ -838,7 +838,7 @@ public class GameBaucua : Gamb9Scene {
                 List<int> arrCardId = result.lstCardId;
 
 
-                if (usn.Equals(RallatorContext.GetInstance().username))
+                if (usn.Equals(BemContext.GetInstance().username))
                 {
                     boardKoin.transform.Find("Label").GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(blc);
                 }
@@ -1025,7 +1025,7 @@ protected void Gapdoi(CommonVectorValue proto){
 			
 			// The viewer's balance goes to the coin board, and any other seat's balance goes to
 			// its avatar.
-			if(usn.Equals(RallatorContext.GetInstance().username)) {
+			if(usn.Equals(BemContext.GetInstance().username)) {
 				boardKoin.transform.Find("Label").GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(total);
 			}else{
 				setMoneyAvatar(pos,total);
@@ -1099,7 +1099,7 @@ protected void Gapdoi(CommonVectorValue proto){
 
 			string usn = getUsernameFromSvPos((int)type);
 			
-			if(usn.Equals(RallatorContext.GetInstance().username)) {
+			if(usn.Equals(BemContext.GetInstance().username)) {
 				boardKoin.transform.Find("Label").GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(total);
 			}else{
 			setMoneyAvatar(pos,total);
@@ -1176,7 +1176,7 @@ protected void Gapdoi(CommonVectorValue proto){
 			
 			string usn = getUsernameFromSvPos((int)type);
 			
-			if(usn.Equals(RallatorContext.GetInstance().username)) {
+			if(usn.Equals(BemContext.GetInstance().username)) {
 				boardKoin.transform.Find("Label").GetComponent<UILabel>().text = RallatorUtil.FormatCurrency(total);
 			}else{
 				setMoneyAvatar(pos,total);
@@ -1201,7 +1201,7 @@ protected void Gapdoi(CommonVectorValue proto){
 			
 			// The viewer's chips fly from the chip-pot buttons, while other players' chips fly
 			// from their avatars.
-			if(usn.Equals(RallatorContext.GetInstance().username)) {
+			if(usn.Equals(BemContext.GetInstance().username)) {
 			for (int i = 0; i < betKoin; i++) { // chip lon
           FlyKoin((int)pos1,50, (int)type);
 

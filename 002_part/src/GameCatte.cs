@@ -115,7 +115,7 @@ public class GameCatte : GambCommon
         GameObject uiRoot = GameObject.Find("UI Root");
         if (uiRoot == null) return;
 
-        RallatorContext.GetInstance().currentGameCode = "catte";
+        BemContext.GetInstance().currentGameCode = "catte";
 
         TIME_TURN = StaticData.timeTurn;
 
@@ -305,7 +305,7 @@ public class GameCatte : GambCommon
             }
             else
             {
-                RallatorContext.GetInstance().session.ResumeGame();
+                BemContext.GetInstance().session.ResumeGame();
             }
         }
         else if (srv6hPos == -1)
@@ -363,7 +363,7 @@ public class GameCatte : GambCommon
 
     private void UpdateTableInfo()
     {
-        string tableInfoStr = string.Format("{0} - Bàn:{1} - Cược: {2}", RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode),
+        string tableInfoStr = string.Format("{0} - Bàn:{1} - Cược: {2}", RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode),
             StaticData.tableName, RallatorUtil.FormatCurrencyAndRoundUp(mBlind, 1000*1000)
             );
         SetTableInfo(tableInfoStr);
@@ -413,7 +413,7 @@ public class GameCatte : GambCommon
     void LiengToSelected(long koin)
     {
         //send to server
-        RallatorContext.GetInstance().session.LiengTo(koin);
+        BemContext.GetInstance().session.LiengTo(koin);
     }
     protected virtual void ButtonActionClick (GameObject goBtn)
     {
@@ -431,7 +431,7 @@ public class GameCatte : GambCommon
                 {
                     int crId = selCrIds[0];
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.PhomDropCard(crId);
+                    BemContext.GetInstance().session.PhomDropCard(crId);
                 }
                 else
                 {
@@ -440,7 +440,7 @@ public class GameCatte : GambCommon
                 break;
             case ACTION_START:
                 ShowDelayLoadingBox();
-                RallatorContext.GetInstance().session.StartGame();
+                BemContext.GetInstance().session.StartGame();
                 break;            
             case ACTION_THIEP:
                 ShowDelayLoadingBox();
@@ -449,7 +449,7 @@ public class GameCatte : GambCommon
                 {
                     int crId = selCrIds[0];
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.catteThiep(crId);
+                    BemContext.GetInstance().session.catteThiep(crId);
                 }
                 else
                 {
@@ -460,7 +460,7 @@ public class GameCatte : GambCommon
             case ACTION_READY:
             case ACTION_NOT_READY:
                 ShowDelayLoadingBox();
-                RallatorContext.GetInstance().session.ToggleReady();
+                BemContext.GetInstance().session.ToggleReady();
                 break;
             case ACTION_DONE_GAME:
                 mGamePlaying = false;
@@ -479,7 +479,7 @@ public class GameCatte : GambCommon
                 if (!AmIHost())
                 {
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.ToggleReady();
+                    BemContext.GetInstance().session.ToggleReady();
                 }
 
                 break;
@@ -489,7 +489,7 @@ public class GameCatte : GambCommon
 
     void NewBlindSet(long koin)
 	{
-        RallatorContext.GetInstance().session.PokerBet(koin);
+        BemContext.GetInstance().session.PokerBet(koin);
     }
     
 
@@ -702,7 +702,7 @@ public class GameCatte : GambCommon
     }
     public void LoadInviteList()
     {
-        RallatorContext.GetInstance().session.RequestListInvite();
+        BemContext.GetInstance().session.RequestListInvite();
     }
     private float mLastInviteTime = 0;
     public void ButtonInviteClick()
@@ -714,16 +714,16 @@ public class GameCatte : GambCommon
         {
             if (Time.time - mLastInviteTime < waitTime)
             {
-                if (RallatorContext.GetInstance().mCurrentScence != null)
+                if (BemContext.GetInstance().mCurrentScence != null)
                 {
-                    RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn phải đợi 10s để thực hiện tiếp thao tác này");
+                    BemContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn phải đợi 10s để thực hiện tiếp thao tác này");
                 }
                 return;
             }
         }
 
         mLastInviteTime = Time.time;
-        RallatorContext.GetInstance().session.RequestListInvite();
+        BemContext.GetInstance().session.RequestListInvite();
     }
 
     //--paramster la serverPos
@@ -744,8 +744,8 @@ public class GameCatte : GambCommon
                 // Buy-in floor is 400 blinds, capped at the current balance. It is computed but
                 // not sent anywhere from here.
                 long minMonneyBuyIn = mBlind * 400;
-                if (minMonneyBuyIn > RallatorContext.GetInstance().balance) {
-                    minMonneyBuyIn = RallatorContext.GetInstance().balance;
+                if (minMonneyBuyIn > BemContext.GetInstance().balance) {
+                    minMonneyBuyIn = BemContext.GetInstance().balance;
                 }
             }
         }
@@ -944,7 +944,7 @@ public class GameCatte : GambCommon
         }
         else
         {
-            RallatorContext.GetInstance().session.LeaveTable();
+            BemContext.GetInstance().session.LeaveTable();
             ShowLoadingBox();
             Application.LoadLevel("SceneTables");
         }
@@ -954,7 +954,7 @@ public class GameCatte : GambCommon
     {
         if (boxId == BOX_CONFIRM_QUIT && yesClick)
         {
-            RallatorContext.GetInstance().session.LeaveTable();
+            BemContext.GetInstance().session.LeaveTable();
             ShowLoadingBox();
             Application.LoadLevel("ScenePokerTables");
         }
@@ -1003,7 +1003,7 @@ public class GameCatte : GambCommon
     }
     void KoinBlindSet(long koin)
 	{
-        RallatorContext.GetInstance().session.SetBlind(koin);
+        BemContext.GetInstance().session.SetBlind(koin);
     }
 
 
@@ -1052,7 +1052,7 @@ public class GameCatte : GambCommon
                 break;
             case 5:
                 mQuickPlay = !mQuickPlay;
-                RallatorContext.GetInstance().session.SetQuickPlayMode(mQuickPlay);
+                BemContext.GetInstance().session.SetQuickPlayMode(mQuickPlay);
                 break;
         }
     }
@@ -1099,7 +1099,7 @@ public class GameCatte : GambCommon
     }
     protected bool AmIHost()
     {
-        if (RallatorContext.GetInstance().username == mHostName)
+        if (BemContext.GetInstance().username == mHostName)
             return true;
 
         return false;
@@ -1211,28 +1211,28 @@ public class GameCatte : GambCommon
             AvatarScript avatarMe = goMyAVatar.GetComponent<AvatarScript>();
             avatarMe.SetKoin(balance);
 
-            RallatorContext.GetInstance().balance = balance;
+            BemContext.GetInstance().balance = balance;
         }
     }
     protected void SelectionInviteClick(object tag)
     {
         string username = (string)tag;
         Debug.Log("------------ Invite : " + username);
-        RallatorContext.GetInstance().session.InvitePlayer(username);
+        BemContext.GetInstance().session.InvitePlayer(username);
     }
     protected void TablePasswordSet(string pwd)
     {
-        RallatorContext.GetInstance().session.SetTablePwd(pwd);
+        BemContext.GetInstance().session.SetTablePwd(pwd);
     }
     protected void SelectionSetPlayerClick(object tag)
     {
         int numPlayer = (int)tag;
-        RallatorContext.GetInstance().session.SetNumPlayer(numPlayer);
+        BemContext.GetInstance().session.SetNumPlayer(numPlayer);
     }
     protected void SelectionKickPlayerClick(object tag)
     {
         string usernameKick = (string)tag;
-        RallatorContext.GetInstance().session.KickPlayer(usernameKick);
+        BemContext.GetInstance().session.KickPlayer(usernameKick);
     }
     protected void ShowKickDialog(ArrayList lstPlayer)
     {
@@ -1246,7 +1246,7 @@ public class GameCatte : GambCommon
         foreach (BasePlayer bp in lstPlayer)
         {
             string displayName = bp.screenName;
-            if (bp.username == RallatorContext.GetInstance().username)
+            if (bp.username == BemContext.GetInstance().username)
             {
                 continue;
             }
@@ -1385,7 +1385,7 @@ public class GameCatte : GambCommon
 			SetNameOnAvatar(pp.serverPos);
 		}
 
-		RallatorContext.GetInstance().session.PokerPingToStart();
+		BemContext.GetInstance().session.PokerPingToStart();
 
 		if(mArrPlayer.Count > 1)
 		{
@@ -1518,7 +1518,7 @@ public class GameCatte : GambCommon
         // While a queue flush is pending, every event except a player leaving is stored and
         // replayed later by DoActionQueue; leave events bypass the queue so the seat list stays
         // current.
-        if (onQueue && kEvent.eventId != RallatorCmd.PLAYER_LEAVE_TABLE)
+        if (onQueue && kEvent.eventId != BemConstants.EVENT_LEAVE_TABLE_DONE)
         {
             eventsQueue.Add(kEvent);
             Debug.Log("---------Event =" + kEvent.eventId);
@@ -1529,12 +1529,12 @@ public class GameCatte : GambCommon
 
         switch (kEvent.eventId)
         {
-            case RallatorCmd.CHAT:
-            case RallatorCmd.CHAT_LOBBY:
+            case BemConstants.EVENT_SET_NUM_PLAYER_DONE:
+            case BemConstants.EVENT_SET_TBL_PWD_DONE:
                 bem.proto.CommonString chatComStr = (bem.proto.CommonString)kEvent.dataObject;
                 ShowToastMessage(chatComStr.value);
                 break;
-            case RallatorCmd.SET_TABLE_INFO:
+            case BemConstants.EVENT_SET_QUICK_PLAY:
                 bem.proto.CommonVectorValue comVect = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> lcomV = comVect.lstIntValue;
                 long qiuckplay_mode = lcomV[0];
@@ -1552,7 +1552,7 @@ public class GameCatte : GambCommon
                 TIME_TURN = time_pertrun;
                 SetAvatarRunTime(TIME_TURN);
                 break;
-            case RallatorCmd.RESUME_GAME:
+            case BemConstants.EVENT_RESUME_GAME:
                 bem.proto.CommonVectorValue mbPkg999 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arr999 = mbPkg999.lstIntValue;
 				int turnPos999 = (int)arr999[0];
@@ -1598,7 +1598,7 @@ public class GameCatte : GambCommon
 				}
                 break;
             
-            case RallatorCmd.PHOM_DROP_CARD_RES:
+            case BemConstants.EVENT_CATTE_CHUNG:
                 bem.proto.CommonVectorValue vecO = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrValueO = vecO.lstIntValue;
                 int pos556 = (int)arrValueO[0];
@@ -1643,7 +1643,7 @@ public class GameCatte : GambCommon
 
                 break;
 
-            case RallatorCmd.PHOM_CHUNG:
+            case BemConstants.EVENT_CATTE_TUNG:
                 bem.proto.CommonVectorValue beiOPkg = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> listBeiSap = beiOPkg.lstIntValue;
                 foreach (long pos in listBeiSap)
@@ -1653,7 +1653,7 @@ public class GameCatte : GambCommon
 					SetStatusOnAvatar(posC,"Chết tùng");
                 }
                 break;
-            case RallatorCmd.UPDATE_POKER_POT:
+            case BemConstants.EVENT_SET_BLIND_DONE:
                 bem.proto.CommonVectorValue vecA11 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrPot11 = vecA11.lstIntValue;
                 mBlind = arrPot11[0];
@@ -1663,7 +1663,7 @@ public class GameCatte : GambCommon
                 ShowToastMessage(toastMsg);
                 Debug.Log(toastMsg);
                 break;
-            case RallatorCmd.PHOM_FINSIH_CARD:
+            case BemConstants.EVENT_CHAN_DUOI_BAI:
                 bem.proto.CommonVectorValue vecF10 = (bem.proto.CommonVectorValue)kEvent.dataObject;
 
                 List<long> arrFin = vecF10.lstIntValue;
@@ -1705,7 +1705,7 @@ public class GameCatte : GambCommon
                 break;
 
             
-            case RallatorCmd.PHOM_THIEP_RESPONSE:
+            case BemConstants.EVENT_PHOM_GUI_DONE:
 				bem.proto.CommonVectorValue vecThiep = (bem.proto.CommonVectorValue)kEvent.dataObject;
 				List<long> arrValueThiep = vecThiep.lstIntValue;
 				List<string> arrStrThiep = vecThiep.lstStringValue;
@@ -1729,7 +1729,7 @@ public class GameCatte : GambCommon
                 SetStatusOnAvatar(pos559, "Thiệp bài");
 
                 break;
-            case RallatorCmd.CONFIRM_PRESENT_SUCCEED:
+            case BemConstants.EVENT_UPDATE_BALANCE_IN_GAME:
                 bem.proto.CommonVectorValue vec3 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrValue3 = vec3.lstIntValue;
                 int pos033 = (int)arrValue3[0];
@@ -1742,7 +1742,7 @@ public class GameCatte : GambCommon
                     mEffect.AddKoinEffectToPos(srv6hPos, pos033, ejmoney);
                 }
                 break;
-            case RallatorCmd.PHOM_DROP_CARD_SUCCESS:
+            case BemConstants.EVENT_DROP_CARD:
                 SoundMng.GetInstance().PlaySoundDanhBai();
 
                 bem.proto.CommonVectorValue vec6 = (bem.proto.CommonVectorValue)kEvent.dataObject;
@@ -1783,7 +1783,7 @@ public class GameCatte : GambCommon
                 }
 
                 break;
-            case RallatorCmd.PHOM_START_ROUND:
+            case BemConstants.EVENT_GAME_STARTED:
                 mGamePlaying = true;
                 mMePlaying = true;
                 mNeedToRegisterLeaveTable = true;
@@ -1820,14 +1820,14 @@ public class GameCatte : GambCommon
                 }
                 break;
 
-            case RallatorCmd.GET_GAME_HELP:
+            case BemConstants.EVENT_HELP_GAME:
                 bem.proto.CommonString helpCommStr = (bem.proto.CommonString)kEvent.dataObject;
                 string gameHelp = helpCommStr.value;
                 Debug.Log("Help=" + gameHelp);
                 ShowGameHelpBox(gameHelp);
                 break;
 
-            case RallatorCmd.RESP_INVITE_PLAYER:
+            case BemConstants.EVENT_LIST_INVIED_PLAYER_RECEIVED:
                 bem.proto.CommonVectorValue vec5 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> arrStr5 = vec5.lstStringValue;
                 List<long> arrLong = vec5.lstIntValue;
@@ -1872,7 +1872,7 @@ public class GameCatte : GambCommon
 
                 break;
 
-            case RallatorCmd.PLAYER_CHAT_6H:
+            case BemConstants.EVENT_GAME_CHAT:
                 bem.proto.CommonVectorValue vec0 = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> arrStr0 = vec0.lstStringValue;
                 string username = arrStr0[0];
@@ -1887,7 +1887,7 @@ public class GameCatte : GambCommon
                 }
                 break;
 
-            case RallatorCmd.PLAYER_CHANGE_READY:
+            case BemConstants.EVENT_TOGGLE_READY_DONE:
                 bem.proto.CommonVectorValue vec = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> arrStr = vec.lstStringValue;
                 List<long> arrValue = vec.lstIntValue;
@@ -1900,7 +1900,7 @@ public class GameCatte : GambCommon
                 }
                 break;
 
-            case RallatorCmd.PLAYER_JOIN_TABLE:
+            case BemConstants.EVENT_JOIN_TABLE_DONE:
                 bem.proto.JoinTableResponse joinTableResponse1 = (bem.proto.JoinTableResponse)kEvent.dataObject;
                 ArrayList arrPlayer = TablesScene.ParseListPlayer(joinTableResponse1);
                 foreach (BasePlayer bpp in mArrPlayer)
@@ -1918,7 +1918,7 @@ public class GameCatte : GambCommon
                 }
                 break;
 
-            case RallatorCmd.PLAYER_LEAVE_TABLE:
+            case BemConstants.EVENT_LEAVE_TABLE_DONE:
                 bem.proto.CommonVectorValue vLt = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<string> lUsernameLt = vLt.lstStringValue;
                 List<long> lIntValueLt = vLt.lstIntValue;
@@ -1985,7 +1985,7 @@ public class GameCatte : GambCommon
                 
                 break;
 
-            case RallatorCmd.PHOM_BET:
+            case BemConstants.EVENT_POKER_CHECK:
                 bem.proto.CommonVectorValue vecbet = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrbet = vecbet.lstIntValue;
                 int srver = (int)arrbet[0];
@@ -2006,7 +2006,7 @@ public class GameCatte : GambCommon
 				}
                 break;
 
-            case RallatorCmd.PHOM_RAISE:
+            case BemConstants.EVENT_POKER_BET:
                 bem.proto.CommonVectorValue vecraise = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrraise = vecraise.lstIntValue;
                 int poser = (int)arrraise[0];
@@ -2039,7 +2039,7 @@ public class GameCatte : GambCommon
 
                 break;
 
-            case RallatorCmd.PHOM_CALL:
+            case BemConstants.EVENT_POKER_CALL:
                 bem.proto.CommonVectorValue veccall = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrcall = veccall.lstIntValue;
                 int pcall = (int)arrcall[0];
@@ -2072,7 +2072,7 @@ public class GameCatte : GambCommon
 
                 break;
             
-			case RallatorCmd.XITO_UP_BAI:
+			case BemConstants.EVENT_XITO_CHOOSE_CARD:
 				if (scriptPnlChooseCard) {
 					scriptPnlChooseCard.ButtonCloseClick ();
 				}
@@ -2110,7 +2110,7 @@ public class GameCatte : GambCommon
 				mDeck.PlayerInitCards (srv6hPos, srv777, false, cardId);
 				break;
                 
-			case RallatorCmd.XITO_MOC_BAI:
+			case BemConstants.EVENT_POKER_FOLD:
 				bem.proto.CommonVectorValue vecxiking = (bem.proto.CommonVectorValue)kEvent.dataObject;
 				List<long> arrxiking = vecxiking.lstIntValue;
 				int srv999 = (int)arrxiking [0];
@@ -2137,7 +2137,7 @@ public class GameCatte : GambCommon
                 break;
             
             
-            case RallatorCmd.START_GAME:
+            case BemConstants.EVENT_PHOM_CARD_DRAWED:
                 bem.proto.CommonVectorValue vecDeal = (bem.proto.CommonVectorValue)kEvent.dataObject;
                 List<long> arrDeal = vecDeal.lstIntValue;
                 foreach (PokerPlayer pp in mArrPlayer)
@@ -2175,7 +2175,7 @@ public class GameCatte : GambCommon
                 }
                 break;
 
-            case RallatorCmd.FINISH_ROUND:
+            case BemConstants.EVENT_TINH_DIEM:
                 StopAllAvatarRunTime();
                 mActionBtnGroup.SetActiveGroup(GROUP_NONE);
 				bem.proto.GambResultResponse raw8 = (bem.proto.GambResultResponse)kEvent.dataObject;
@@ -2259,7 +2259,7 @@ public class GameCatte : GambCommon
     }
     public void chooseCard(int cardId)
     {
-        RallatorContext.GetInstance().session.xitoChooseCard(cardId);
+        BemContext.GetInstance().session.xitoChooseCard(cardId);
     }
 
     private void PlayerJoin(PokerPlayer bp)

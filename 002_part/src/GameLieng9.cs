@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Rallator;
 using bem.proto;
 
 /// <summary>
@@ -91,7 +90,7 @@ public class GameLieng9 : Gamb9Scene
             // entry to LiengPlayer, so every entry is expected to be that type.
             foreach (BasePlayer basePlayer in mArrLiengPlayer)
             {
-                if (basePlayer.username == RallatorContext.GetInstance().username)
+                if (basePlayer.username == BemContext.GetInstance().username)
                 {
                     num = basePlayer.serverPos;
                 }
@@ -101,7 +100,7 @@ public class GameLieng9 : Gamb9Scene
         {
             foreach (LiengPlayer liengPlayer in mArrLiengPlayer)
             {
-                if (liengPlayer.username == RallatorContext.GetInstance().username)
+                if (liengPlayer.username == BemContext.GetInstance().username)
                 {
                     num = liengPlayer.serverPos;
                 }
@@ -189,7 +188,7 @@ public class GameLieng9 : Gamb9Scene
         if (StaticData.isResume)
         {
             StaticData.isResume = false;
-            RallatorContext.GetInstance().session.ResumeGame();
+            BemContext.GetInstance().session.ResumeGame();
         }
         if (mTestGame)
         {
@@ -220,7 +219,7 @@ public class GameLieng9 : Gamb9Scene
 
     private void UpdateTableInfo()
     {
-        string text = string.Format("{0}. Bàn:{1} - Cược:{2}", RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode), StaticData.tableName, RallatorUtil.FormatCurrencyAndRoundUp(mBlind));
+        string text = string.Format("{0}. Bàn:{1} - Cược:{2}", RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode), StaticData.tableName, RallatorUtil.FormatCurrencyAndRoundUp(mBlind));
         SetTableInfo(text);
     }
 
@@ -328,7 +327,7 @@ public class GameLieng9 : Gamb9Scene
 
     private void LiengToSelected(long koin)
     {
-        RallatorContext.GetInstance().session.LiengTo(koin);
+        BemContext.GetInstance().session.LiengTo(koin);
     }
 
     protected virtual void ButtonActionClick(GameObject goBtn)
@@ -340,7 +339,7 @@ public class GameLieng9 : Gamb9Scene
             // 1111 is handled the same way as the call button, 9.
             case 9:
             case 1111:
-                RallatorContext.GetInstance().session.LiengTo(minNextTo);
+                BemContext.GetInstance().session.LiengTo(minNextTo);
                 break;
             case 7:
                 {
@@ -357,7 +356,7 @@ public class GameLieng9 : Gamb9Scene
                     break;
                 }
             case 8:
-                RallatorContext.GetInstance().session.LiengUpBo();
+                BemContext.GetInstance().session.LiengUpBo();
                 break;
             // Auto call and auto check/fold exclude each other; turning one on clears the other
             // and its button image.
@@ -414,7 +413,7 @@ public class GameLieng9 : Gamb9Scene
                 if (!AmIHost())
                 {
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.ToggleReady();
+                    BemContext.GetInstance().session.ToggleReady();
                 }
                 break;
             default:
@@ -424,7 +423,7 @@ public class GameLieng9 : Gamb9Scene
 
     private void NewBlindSet(long koin)
     {
-        RallatorContext.GetInstance().session.SetBlind(koin);
+        BemContext.GetInstance().session.SetBlind(koin);
     }
 
     protected override void ButtonActionHostClick(int btnId)
@@ -435,9 +434,9 @@ public class GameLieng9 : Gamb9Scene
         {
             // The blind is capped at the smaller of mMaxTo and my balance.
             long num = mMaxTo;
-            if (RallatorContext.GetInstance().balance < num)
+            if (BemContext.GetInstance().balance < num)
             {
-                num = RallatorContext.GetInstance().balance;
+                num = BemContext.GetInstance().balance;
             }
             if (!AmIHost())
             {
@@ -466,7 +465,7 @@ public class GameLieng9 : Gamb9Scene
         }
         int num = mLstCardIdToFlip[0];
         mLstCardIdToFlip.RemoveAt(0);
-        RallatorContext.GetInstance().session.BacayFlipCard(num);
+        BemContext.GetInstance().session.BacayFlipCard(num);
         return num;
     }
 
@@ -479,7 +478,7 @@ public class GameLieng9 : Gamb9Scene
         Debug.Log("----------Check Turn");
         if (actionAutoTheo)
         {
-            RallatorContext.GetInstance().session.LiengTo(minNextTo);
+            BemContext.GetInstance().session.LiengTo(minNextTo);
             actionAutoTheo = false;
             mActionBtnGroup.ChangeBgrButton(7, 11, "btn_uncheck");
             return true;
@@ -505,11 +504,11 @@ public class GameLieng9 : Gamb9Scene
             }
             if (flag)
             {
-                RallatorContext.GetInstance().session.LiengUpBo();
+                BemContext.GetInstance().session.LiengUpBo();
             }
             else
             {
-                RallatorContext.GetInstance().session.LiengTo(minNextTo);
+                BemContext.GetInstance().session.LiengTo(minNextTo);
             }
             return true;
         }

@@ -4,7 +4,6 @@ using UnityEngine;
 using System;
 using bem.proto;
 using System.Collections.Generic;
-using d = DebugUtil;
 
 /// <summary>
 /// Table scene for the thirteen-card arrangement game: seats players from StaticData, drives the
@@ -69,12 +68,12 @@ public class GameMaubinh : Gamb4Scene
 
     /// <summary>
     /// Number of the hand being compared. Deal and final result reset it to 0; each
-    /// ACTION_GAMB_BINH_SO_CARD increments it, so the first compare event sees 1.
+    /// EVENT_BINH_COMPARE_CHI_DONE increments it, so the first compare event sees 1.
     /// </summary>
     private int mCurrentChi;
 
     /// <summary>
-    /// Set by ACTION_GAMB_BINH_DONE_BINH and not reset in this file. While true, ShowGameResult
+    /// Set by EVENT_BINH_SUPER_WIN and not reset in this file. While true, ShowGameResult
     /// uses result.money as each player's change.
     /// </summary>
     private bool mIsSuperWin;
@@ -123,7 +122,7 @@ public class GameMaubinh : Gamb4Scene
         {
             foreach (BasePlayer bp in mArrMbPlayer)
             {
-                if (bp.username == RallatorContext.GetInstance().username)
+                if (bp.username == BemContext.GetInstance().username)
                     myIndex = bp.serverPos;
             }
         }
@@ -230,7 +229,7 @@ public class GameMaubinh : Gamb4Scene
         if (StaticData.isResume)
         {
             StaticData.isResume = false;
-            RallatorContext.GetInstance().session.ResumeGame();
+            BemContext.GetInstance().session.ResumeGame();
         }
         if (mTestGame)
             StartCoroutine(TestGame());
@@ -258,7 +257,7 @@ public class GameMaubinh : Gamb4Scene
 
     private void UpdateTableInfo()
     {
-        var info = string.Format("{0}. Bàn:{1} - Cược:{2}", RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode), StaticData.tableName,
+        var info = string.Format("{0}. Bàn:{1} - Cược:{2}", RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode), StaticData.tableName,
         RallatorUtil.FormatCurrencyAndRoundUp(mTableBlind));
         SetTableInfo(info);
     }
@@ -304,12 +303,12 @@ public class GameMaubinh : Gamb4Scene
             case 2:
             case 3:
                 ShowDelayLoadingBox();
-                RallatorContext.GetInstance().session.ToggleReady();
+                BemContext.GetInstance().session.ToggleReady();
                 break;
 
             case 1:
                 ShowDelayLoadingBox();
-                RallatorContext.GetInstance().session.StartGame();
+                BemContext.GetInstance().session.StartGame();
                 break;
 
             case 5:
@@ -322,14 +321,14 @@ public class GameMaubinh : Gamb4Scene
                 ShowDelayLoadingBox();
                 List<int> arrIds = mCard6h.GetListCardIdBinh();
                 arrIds.Insert(0, 0);
-                RallatorContext.GetInstance().session.BinhArrangeCardDone(arrIds);
+                BemContext.GetInstance().session.BinhArrangeCardDone(arrIds);
                 break;
 
             case 7:
                 ShowDelayLoadingBox();
                 List<int> arrIdss = mCard6h.GetListCardIdBinh();
                 arrIdss.Insert(0, 1);
-                RallatorContext.GetInstance().session.BinhArrangeCardDone(arrIdss);
+                BemContext.GetInstance().session.BinhArrangeCardDone(arrIdss);
                 break;
 
             // New game: resets local views and buttons. A non-host then sends ToggleReady, so the
@@ -359,7 +358,7 @@ public class GameMaubinh : Gamb4Scene
                 if (!AmIHost())
                 {
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.ToggleReady();
+                    BemContext.GetInstance().session.ToggleReady();
                 }
 
                 break;
@@ -429,7 +428,7 @@ public class GameMaubinh : Gamb4Scene
 
     private void NewBlindSet(long koin)
     {
-        RallatorContext.GetInstance().session.SetBlind(koin);
+        BemContext.GetInstance().session.SetBlind(koin);
     }
 
     protected override void ButtonActionHostClick(int btnId)
@@ -438,12 +437,12 @@ public class GameMaubinh : Gamb4Scene
         Debug.Log("------- Button Host Click:" + btnId);
         switch (btnId)
         {
-            case HOST_ACT_CHANGE_BLIND:
-                List<long> mTableBlindInfos = RallatorUtil.GetBlindFixedValue(RallatorContext.GetInstance().balance);
+            case PanelHostMenu.BUTTON_SET_BLIND:
+                List<long> mTableBlindInfos = RallatorUtil.GetBlindFixedValue(BemContext.GetInstance().balance);
                 ShowPanelSetBlind(mTableBlindInfos, NewBlindSet);
                 break;
 
-            case HOST_ACT_KICK:
+            case PanelHostMenu.BUTTON_KICK:
                 ShowKickDialog(mArrMbPlayer);
                 break;
         }
@@ -456,7 +455,7 @@ public class GameMaubinh : Gamb4Scene
         {
             // Deal sent only to this client. The seat list is ignored. Only a full hand of 13
             // starts arranging, with a fixed 25-second timer.
-            case ACTION_GAMB_DEAL_CARD_FOR_ME:
+            case BemConstants.EVENT_RESUME_GAME:
                 {
                     CommonVectorValue v = ((CommonVectorValue)kEvent.dataObject);
 
@@ -486,7 +485,7 @@ public class GameMaubinh : Gamb4Scene
                 }
                 break;
 
-            case ACTION_HOST_KICK:
+            case BemConstants.EVENT_LEAVE_TABLE_DONE:
                 {
                     CommonVectorValue v = ((CommonVectorValue)kEvent.dataObject);
 
@@ -511,7 +510,7 @@ public class GameMaubinh : Gamb4Scene
                         if (kicked)
                         {
                             StaticData.isKicked = true;
-                            Application.LoadLevel(SCENE_TABLES);
+                            Application.LoadLevel("SceneTables");
                         }
                     }
                     else
@@ -562,7 +561,7 @@ public class GameMaubinh : Gamb4Scene
                     }
                 }
                 break;
-            case ACTION_JOIN_TABLE:
+            case BemConstants.EVENT_JOIN_TABLE_DONE:
                 {
                     JoinTableResponse proto = ((JoinTableResponse)kEvent.dataObject);
                     var lstPlayer = TablesScene.ParseListPlayer(proto);
@@ -574,7 +573,7 @@ public class GameMaubinh : Gamb4Scene
                 }
                 break;
 
-            case ACTION_GAMB_CHANGE_BLIND:
+            case BemConstants.EVENT_SET_BLIND_DONE:
                 {
                     CommonVectorValue vv = ((CommonVectorValue)kEvent.dataObject);
                     List<long> infos = vv.lstIntValue;
@@ -589,7 +588,7 @@ public class GameMaubinh : Gamb4Scene
             // Deal to all: every listed player is marked playing and not ready, and the timer
             // restarts on each loop pass. The server's mGameRoundTimeInSec is used here instead of
             // 25.
-            case ACTION_GAMB_DEAL_CARD:
+            case BemConstants.EVENT_GAME_STARTED:
                 {
                     mGamePlaying = true;
                     mMePlaying = true;
@@ -621,7 +620,7 @@ public class GameMaubinh : Gamb4Scene
 
             // Payload: longs [1 if done, 0 if rearranging]; strings [username]. Deck markers
             // update for any seat. The buttons and hand mode change only for seat 6.
-            case ACTION_GAMB_BINH_ARRANGE_DONE_RESPONSE:
+            case BemConstants.EVENT_BINH_ARRANGE_DONE:
                 {
                     //te co nao sap xep xong bao hieu de UI cua be an di
                     CommonVectorValue v = ((CommonVectorValue)kEvent.dataObject);
@@ -668,7 +667,7 @@ public class GameMaubinh : Gamb4Scene
             // One event for each hand compared. Player count comes from card count: a multiple of
             // 5 means five-card hands, otherwise three-card hands. Example: 15 ids make 3 players
             // with 5 cards each, and 9 ids make 3 players with 3 cards each.
-            case ACTION_GAMB_BINH_SO_CARD:
+            case BemConstants.EVENT_BINH_COMPARE_CHI_DONE:
                 {
                     CommonVectorValue v = ((CommonVectorValue)kEvent.dataObject);
 
@@ -733,7 +732,7 @@ public class GameMaubinh : Gamb4Scene
                 }
                 break;
 
-            case ACTION_GAMB_GAME_END_RESULT:
+            case BemConstants.EVENT_TINH_DIEM:
                 {
                     mMePlaying = false;
                     mCurrentChi = 0;
@@ -748,7 +747,7 @@ public class GameMaubinh : Gamb4Scene
 
             // Special win ends arranging at once. Payload: strings [user, type]; longs are the 13
             // card ids shown for that seat. A bad type parses to 0.
-            case ACTION_GAMB_BINH_DONE_BINH:
+            case BemConstants.EVENT_BINH_SUPER_WIN:
                 {
                     mGoRoundTime.SetActive(false);
                     mIsSuperWin = true;

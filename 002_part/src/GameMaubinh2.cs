@@ -134,7 +134,7 @@ public class GameMaubinh2 : Gamb4Scene2
 		{
 			foreach (BasePlayer player in mArrPlayer)
 		    {
-		        if (player.username == RallatorContext.GetInstance().username)
+		        if (player.username == BemContext.GetInstance().username)
 		        {
 		            serverPos = player.serverPos;
 		        }
@@ -264,7 +264,7 @@ public class GameMaubinh2 : Gamb4Scene2
 			Debug.Log("--------- SEND RESUME GAME MAUBINH");
 			// Cleared before sending so the resume request goes out only once per scene load.
 			StaticData.isResume = false;
-			RallatorContext.GetInstance().session.ResumeGame();
+			BemContext.GetInstance().session.ResumeGame();
 		}
 		
 	}
@@ -285,7 +285,7 @@ public class GameMaubinh2 : Gamb4Scene2
 	private void UpdateTableInfo()
 	{
 		string tableName =  string.Format("{0}. Bàn:{1} - Cược:{2}", 
-			RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode),
+			RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode),
 			StaticData.tableName, 
 			RallatorUtil.FormatCurrencyAndRoundUp(mTableBlind));
 		
@@ -354,7 +354,7 @@ public class GameMaubinh2 : Gamb4Scene2
 		    
 		    	// NOTE : add index 0 on top
 		    	lstCardIdChi2.Insert(0, 0);
-		        RallatorContext.GetInstance().session.BinhArrangeCardDone(lstCardIdChi2);
+		        BemContext.GetInstance().session.BinhArrangeCardDone(lstCardIdChi2);
 		        break;
 		        
 		    case ACTION_DONE_ARRANGE:
@@ -382,7 +382,7 @@ public class GameMaubinh2 : Gamb4Scene2
 			    	// Flag 1 in front marks the hand as finished. The server echoes it in event
 			    	// 261 with value 1.
 			    	lstCardIdChi.Insert(0, 1);
-			        RallatorContext.GetInstance().session.BinhArrangeCardDone(lstCardIdChi);
+			        BemContext.GetInstance().session.BinhArrangeCardDone(lstCardIdChi);
 		    	}
 		    	break;
 		}

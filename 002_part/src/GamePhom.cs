@@ -74,7 +74,7 @@ public class GamePhom : Gamb4Scene
         {
             foreach (PhomPlayer p in mArrPhomPlayer)
             {
-                if (p.username == RallatorContext.GetInstance().username)
+                if (p.username == BemContext.GetInstance().username)
                 {
                     firstServerPos = p.serverPos;
                 }
@@ -190,7 +190,7 @@ public class GamePhom : Gamb4Scene
         if (StaticData.isResume)
         {
             StaticData.isResume = false;
-            RallatorContext.GetInstance().session.ResumeGame();
+            BemContext.GetInstance().session.ResumeGame();
         }
 		
         if (mTestGame)
@@ -219,7 +219,7 @@ public class GamePhom : Gamb4Scene
 	
     private void UpdateTableInfo()
     {
-        string info = string.Format("{0}. Bàn:{1} - Cược:{2}", RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode), StaticData.tableName, RallatorUtil.FormatCurrencyAndRoundUp(mTableBlind));
+        string info = string.Format("{0}. Bàn:{1} - Cược:{2}", RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode), StaticData.tableName, RallatorUtil.FormatCurrencyAndRoundUp(mTableBlind));
         SetTableInfo(info);
     }
 	
@@ -331,7 +331,7 @@ public class GamePhom : Gamb4Scene
 		    case ACTION_DRAW:
                 // Ban action Draw Card
                 ShowDelayLoadingBox();
-                RallatorContext.GetInstance().session.PhomDrawCard();
+                BemContext.GetInstance().session.PhomDrawCard();
                 break;
 		    case ACTION_CATCH:
                 // Ban action Catch Card
@@ -339,7 +339,7 @@ public class GamePhom : Gamb4Scene
                 if (arrCanCatch != null && arrCanCatch.Count == 2)
                 {
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.PhomCatchCard(arrCanCatch);
+                    BemContext.GetInstance().session.PhomCatchCard(arrCanCatch);
                 }			
                 else
                 {
@@ -350,7 +350,7 @@ public class GamePhom : Gamb4Scene
                 // Ban action Ha Phom
                 List<List<int>> arrPhom = mCard6h.GetListPhomTotNhat();
                 ShowDelayLoadingBox();
-                RallatorContext.GetInstance().session.PhomHa(arrPhom);		
+                BemContext.GetInstance().session.PhomHa(arrPhom);		
                 break;
 		    case ACTION_GUI:
                 // Ban action Gui card cho ban
@@ -360,7 +360,7 @@ public class GamePhom : Gamb4Scene
                 if (arrGui.Count > 0)
                 {
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.PhomGui(arrGui);
+                    BemContext.GetInstance().session.PhomGui(arrGui);
                 }
                 else
                 {
@@ -370,12 +370,12 @@ public class GamePhom : Gamb4Scene
 		    case ACTION_NO_GUI:
                 // Ban lua chon khong gui
                 ShowDelayLoadingBox();
-                RallatorContext.GetInstance().session.PhomDenyGui();
+                BemContext.GetInstance().session.PhomDenyGui();
                 break;
 		    case ACTION_U:
                 arrPhom = mCard6h.GetListPhomTotNhat();
                 ShowDelayLoadingBox();
-                RallatorContext.GetInstance().session.PhomU(arrPhom);
+                BemContext.GetInstance().session.PhomU(arrPhom);
                 break;
 		    case ACTION_DROP:			
                 // Ban action Drop Card
@@ -386,7 +386,7 @@ public class GamePhom : Gamb4Scene
                 {
                     int cardDrop = arrCanCatch[0];
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.PhomDropCard(cardDrop);
+                    BemContext.GetInstance().session.PhomDropCard(cardDrop);
                 }
                 else
                 {
@@ -396,13 +396,13 @@ public class GamePhom : Gamb4Scene
 		    case ACTION_START:
                 // Host ban it dau
                 ShowDelayLoadingBox();
-                RallatorContext.GetInstance().session.StartGame();
+                BemContext.GetInstance().session.StartGame();
                 break;
 		    case ACTION_READY:
 		    case ACTION_NOT_READY:
                 // Toggle ready
                 ShowDelayLoadingBox();				
-                RallatorContext.GetInstance().session.ToggleReady();
+                BemContext.GetInstance().session.ToggleReady();
                 break;
             // This resets the table on the client. Non-hosts then send ToggleReady, so after a
             // finished game they become ready again by themselves.
@@ -438,7 +438,7 @@ public class GamePhom : Gamb4Scene
                 if (!AmIHost())
                 {					
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.ToggleReady();
+                    BemContext.GetInstance().session.ToggleReady();
                 }
                 break;
         }
@@ -464,7 +464,7 @@ public class GamePhom : Gamb4Scene
 	
     private void KoinBlindSet(long koin)
     {
-        RallatorContext.GetInstance().session.SetBlind(koin);
+        BemContext.GetInstance().session.SetBlind(koin);
     }
 	
     public void PlayerJoin(BasePlayer bp)
@@ -529,7 +529,7 @@ public class GamePhom : Gamb4Scene
         base.OnDispatch(kEvent);
         switch (kEvent.eventId)
         {		
-		    case RallatorEventID.CREATE_CURRENT_GAME:
+		    case BemConstants.EVENT_RESUME_GAME:
                 CommonVectorValue obj = (CommonVectorValue)kEvent.dataObject;
                 List<long> arrLong = obj.lstIntValue;
                 // Server seats 0, 9, 6 and 3 are indexed by the turn number in the first value; a
@@ -711,7 +711,7 @@ public class GamePhom : Gamb4Scene
 			
 			
                 break;
-            case RallatorEventID.SET_HOST:
+            case BemConstants.EVENT_LEAVE_TABLE_DONE:
                 CommonVectorValue vecVal = (CommonVectorValue)kEvent.dataObject;
                 List<string> arr = vecVal.lstStringValue;
                 List<long> arrFlag = vecVal.lstIntValue;
@@ -783,12 +783,12 @@ public class GamePhom : Gamb4Scene
                     {
                         // Through the SET_HOST branch of SetOnTurn, the player on turn gets draw
                         // or catch.
-                        SetOnTurn(turn, RallatorEventID.SET_HOST);
+                        SetOnTurn(turn, BemConstants.EVENT_LEAVE_TABLE_DONE);
 					
                     }
                 }			
                 break;
-            case RallatorEventID.PLAYER_JOIN:
+            case BemConstants.EVENT_JOIN_TABLE_DONE:
                 JoinTableResponse jtRes = (JoinTableResponse)kEvent.dataObject;				
                 ArrayList arr2 = TablesScene.ParseListPlayer(jtRes);
 			
@@ -798,7 +798,7 @@ public class GamePhom : Gamb4Scene
                     PlayerJoin(joined);
                 }			
                 break;
-            case RallatorEventID.CHANGE_SETTING:
+            case BemConstants.EVENT_SET_BLIND_DONE:
                 CommonVectorValue obj2 = (CommonVectorValue)kEvent.dataObject;
                 List<long> arr1 = obj2.lstIntValue;
                 mTableBlind = arr1 [0];
@@ -809,7 +809,7 @@ public class GamePhom : Gamb4Scene
                 Debug.Log(str);
                 break;
 		
-            case RallatorEventID.START_GAME:
+            case BemConstants.EVENT_GAME_STARTED:
                 
                 mGamePlaying = true;
                 mMePlaying = true;
@@ -829,16 +829,16 @@ public class GamePhom : Gamb4Scene
                 SetOnTurn(userOnTurn, kEvent.eventId);
                 break;
           
-            case RallatorEventID.PHOM_SHOW_GROUP_HA:
+            case BemConstants.EVENT_PHOM_HA_PHOM_REQUESTED:
                 StartCoroutine(XepPhomDeHaWithDelay(0.8f));
                 StartCoroutine(ShowGroupHaWithDelay(1.5f));
                 break;
 		
-            case RallatorEventID.PHOM_MOVE_UP_CARD_GUI:
+            case BemConstants.EVENT_PHOM_GUI_REQUESTED:
                 StartCoroutine(MoveUpCardGuiWithDelay(1f));
                 break;
 		
-            case RallatorEventID.PHOM_DROP_CARD:			
+            case BemConstants.EVENT_DROP_CARD:			
                 CommonVectorValue obj6 = (CommonVectorValue)kEvent.dataObject;
                 List<long> arrCardId = obj6.lstIntValue;
                 List<string> users = obj6.lstStringValue;
@@ -868,7 +868,7 @@ public class GamePhom : Gamb4Scene
                 }			
                 break;
 		
-            case RallatorEventID.PHOM_DRAW_CARD:
+            case BemConstants.EVENT_PHOM_CARD_DRAWED:
                 CommonVectorValue obj7 = (CommonVectorValue)kEvent.dataObject;
                 List<long> arrCard = obj7.lstIntValue;			
                 List<string> users2 = obj7.lstStringValue;
@@ -892,7 +892,7 @@ public class GamePhom : Gamb4Scene
                 SetOnTurn(user, kEvent.eventId);
                 break;
 		
-            case RallatorEventID.PHOM_CATCH_CARD:
+            case BemConstants.EVENT_PHOM_CARD_CATCHED:
                 CommonVectorValue obj8 = (CommonVectorValue)kEvent.dataObject;
                 List<long> arrI = obj8.lstIntValue;
                 List<string> arrS = obj8.lstStringValue;
@@ -940,7 +940,7 @@ public class GamePhom : Gamb4Scene
                 SetOnTurn(mUser, kEvent.eventId);
                 break;
 		
-            case RallatorEventID.PHOM_LIST_HA_PHOM:
+            case BemConstants.EVENT_PHOM_HA_PHOM_DONE:
                 PhomListBo phomListBo = (PhomListBo)kEvent.dataObject;				
                 string userHa = phomListBo.userHa;
                 string turnHa = phomListBo.turn;
@@ -982,7 +982,7 @@ public class GamePhom : Gamb4Scene
                 }
                 break;
 		
-            case RallatorEventID.PHOM_ON_GUI:
+            case BemConstants.EVENT_PHOM_GUI_DONE:
                 PhomSendCardResponse sc = (PhomSendCardResponse)kEvent.dataObject;
                 string userGui = sc.username;
                 string turnGui = sc.turn;
@@ -1012,7 +1012,7 @@ public class GamePhom : Gamb4Scene
                     SetOnTurn(turnGui, kEvent.eventId);
                 }		
                 break;
-            case RallatorEventID.GAME_DONE:
+            case BemConstants.EVENT_TINH_DIEM:
                 StopAllAvatarRunTime();
                 mMePlaying = false;
                 GambResultResponse doneGameRes = (GambResultResponse)kEvent.dataObject;
@@ -1178,9 +1178,9 @@ public class GamePhom : Gamb4Scene
         {
             switch (lastEventId)
             {	
-		        case RallatorEventID.START_GAME:
-                case RallatorEventID.PHOM_DRAW_CARD:
-                case RallatorEventID.PHOM_CATCH_CARD:
+		        case BemConstants.EVENT_GAME_STARTED:
+                case BemConstants.EVENT_PHOM_CARD_DRAWED:
+                case BemConstants.EVENT_PHOM_CARD_CATCHED:
                     List<List<int>> tt = mCard6h.GetListPhomTotNhat();
                     int cardCount08 = 0;
                     foreach (List<int> tmp in tt)
@@ -1203,12 +1203,12 @@ public class GamePhom : Gamb4Scene
                         mActionBtnGroup.SetActiveGroup(GROUP_DROP);
                     }
                     break;
-                case RallatorEventID.SET_HOST:
+                case BemConstants.EVENT_LEAVE_TABLE_DONE:
                     mActionBtnGroup.SetActiveGroup(GROUP_DRAW_CATCH);
                     break;
-                case RallatorEventID.PHOM_DROP_CARD:
-                case RallatorEventID.PHOM_LIST_HA_PHOM:
-                case RallatorEventID.PHOM_ON_GUI:
+                case BemConstants.EVENT_DROP_CARD:
+                case BemConstants.EVENT_PHOM_HA_PHOM_DONE:
+                case BemConstants.EVENT_PHOM_GUI_DONE:
                     mActionBtnGroup.SetActiveGroup(GROUP_DRAW_CATCH);
                     break;
                 // Events not listed here leave only sorting for the player on turn.

@@ -64,7 +64,7 @@ public abstract class GamePoker5 : GambPokerBase
 		// Default turn time in seconds. Only the game code "lieng9p" changes it, to 20;
 		// "bacaychuong" and unlisted codes keep 15.
 		float time = 15f;
-		switch (RallatorContext.GetInstance().currentGameCode)
+		switch (BemContext.GetInstance().currentGameCode)
 		{
 		case "bacaychuong":
 			time = 15f;
@@ -222,7 +222,7 @@ public abstract class GamePoker5 : GambPokerBase
 			ShowConfirmBox(1, new ConfirmBoxCallback(ConfirmBoxClose), "Bạn sẽ bị phạt nếu rời bàn lúc ván chơi chưa kết thúc?");
 			return;
 		}
-		RallatorContext.GetInstance().session.LeaveTable();
+		BemContext.GetInstance().session.LeaveTable();
 		ShowLoadingBox();
 		Application.LoadLevel("SceneTables");
 	}
@@ -231,7 +231,7 @@ public abstract class GamePoker5 : GambPokerBase
 	{
 		if (boxId == 1 && yesClick)
 		{
-			RallatorContext.GetInstance().session.LeaveTable();
+			BemContext.GetInstance().session.LeaveTable();
 			ShowLoadingBox();
 			Application.LoadLevel("SceneTables");
 		}
@@ -331,7 +331,7 @@ public abstract class GamePoker5 : GambPokerBase
 			// Toggles the local flag first and sends it; event 29 later overwrites mQuickPlay with
 			// the server's value.
 			mQuickPlay = !mQuickPlay;
-			RallatorContext.GetInstance().session.SetQuickPlayMode(mQuickPlay);
+			BemContext.GetInstance().session.SetQuickPlayMode(mQuickPlay);
 			break;
 		}
 		}
@@ -386,7 +386,7 @@ public abstract class GamePoker5 : GambPokerBase
 
 	protected bool AmIHost()
 	{
-		if (RallatorContext.GetInstance().username == mHostName)
+		if (BemContext.GetInstance().username == mHostName)
 		{
 			return true;
 		}
@@ -442,7 +442,7 @@ public abstract class GamePoker5 : GambPokerBase
 			GetPlayer(clientPos).balance = balance;
 			if (clientPos == 0)
 			{
-				RallatorContext.GetInstance().balance = balance;
+				BemContext.GetInstance().balance = balance;
 			}
 		}
 	}
@@ -451,24 +451,24 @@ public abstract class GamePoker5 : GambPokerBase
 	{
 		string username = (string)tag;
 		Debug.Log("------------ Invite : " + username);
-		RallatorContext.GetInstance().session.InvitePlayer(username);
+		BemContext.GetInstance().session.InvitePlayer(username);
 	}
 
 	protected void TablePasswordSet(string pwd)
 	{
-		RallatorContext.GetInstance().session.SetTablePwd(pwd);
+		BemContext.GetInstance().session.SetTablePwd(pwd);
 	}
 
 	protected void SelectionSetPlayerClick(object tag)
 	{
 		int num = (int)tag;
-		RallatorContext.GetInstance().session.SetNumPlayer(num);
+		BemContext.GetInstance().session.SetNumPlayer(num);
 	}
 
 	protected void SelectionKickPlayerClick(object tag)
 	{
 		string username = (string)tag;
-		RallatorContext.GetInstance().session.KickPlayer(username);
+		BemContext.GetInstance().session.KickPlayer(username);
 	}
 
 	protected void ShowKickDialog(ArrayList lstPlayer)
@@ -487,7 +487,7 @@ public abstract class GamePoker5 : GambPokerBase
 		{
 			string screenName = player.screenName;
 			// The local player is left out of the list. If no one else is left, no panel opens.
-			if (player.username == RallatorContext.GetInstance().username)
+			if (player.username == BemContext.GetInstance().username)
 			{
 				continue;
 			}

@@ -1,8 +1,5 @@
 using UnityEngine;
 
-using HotFixCommon;
-using BaseCode.Utils;
-using BaseCode.Utils.Json;
 /// <summary>
 /// Attaches the current game's script to "UI Root" and forwards table buttons to it, picked by the
 /// current game code.

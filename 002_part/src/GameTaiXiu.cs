@@ -72,13 +72,13 @@ public class GameTaiXiu : GambCommon {
 
 	public void UpdateBalance(long koin)
 	{
-		mLblBalance.text = BemUtil.FormatCurrency (koin);
+		mLblBalance.text = RallatorUtil.FormatCurrency (koin);
 		BemContext.GetInstance ().balance = koin;
 	}
 
 	public void UpdateTotalBet(long koin)
 	{
-		mLblTotalBet.text = BemUtil.FormatCurrency (koin);
+		mLblTotalBet.text = RallatorUtil.FormatCurrency (koin);
 	}
 
 	public void ShowResult(int[] result)
@@ -241,7 +241,7 @@ public class GameTaiXiu : GambCommon {
 		base.OnDispatch (kEvent);
 
 		switch (kEvent.eventId) {
-		case USEREVENT.REQUEST_CHANGE_BALANCE:
+		case BemConstants.EVENT_UPDATE_BALANCE_IN_GAME:
 			CommonVectorValue vecRespond = (CommonVectorValue)kEvent.dataObject;
 			List<long> lstInt = vecRespond.lstIntValue;
 			List<string> lstString = vecRespond.lstStringValue;
@@ -257,12 +257,12 @@ public class GameTaiXiu : GambCommon {
 				}
 			}
 			break;
-		case USEREVENT.RESPONSE_CHAT:
+		case BemConstants.EVENT_HELP_GAME:
 			CommonString chatRespond = (CommonString)kEvent.dataObject;
 			string chatContent = chatRespond.value;
 			ShowGameHelpBox (chatContent);
 			break;
-		case USEREVENT.RESPONSE_JOIN_TABLE:
+		case BemConstants.EVENT_JOIN_TABLE_DONE:
 			JoinTableResponse respondJoinTable = (JoinTableResponse)kEvent.dataObject;
 			ArrayList arrPlayer = TablesScene.ParseListPlayer (respondJoinTable);
 			// Only the first player parsed from the join response is appended to the list.
@@ -272,7 +272,7 @@ public class GameTaiXiu : GambCommon {
 			}
 			UpdateNumPlayer ();
 			break;
-		case USEREVENT.RESPONSE_SELECT_GATE:
+		case BemConstants.EVENT_XOCDIA_DAT_CUA:
 			CommonVectorValue vecBetRespond = (CommonVectorValue)kEvent.dataObject;
 			List<long> lstIntBet = vecBetRespond.lstIntValue;
 			int serverPosBet = (int)lstIntBet [0];
@@ -308,7 +308,7 @@ public class GameTaiXiu : GambCommon {
 				}
 			}
 			break;
-		case USEREVENT.REQUEST_SESSION:
+		case BemConstants.EVENT_XOCDIA_REQ_DAT_CUA:
 			Debug.Log ("------- Request dat cua");
 			mHasBet = false;
 			mPlateNBowlScript.MoveBowlToInitPoint ();
@@ -316,7 +316,7 @@ public class GameTaiXiu : GambCommon {
 			mAllowBetKoin = true;
 			mPlateNBowlScript.Hide (true);
 			break;
-		case USEREVENT.START_GAME:
+		case BemConstants.EVENT_GAME_STARTED:
 			Debug.Log ("------- Game start");
 			mPlateNBowlScript.ShowThenShake ();
 			mDeck.RunTime ("Lắc", TIME_SHAKE);
@@ -324,7 +324,7 @@ public class GameTaiXiu : GambCommon {
 			mShowViResult = false;
 			mNeedToRegisterLeaveTable = true;
 			break;
-		case USEREVENT.RESPONSE_GAMBRESULT:
+		case BemConstants.EVENT_TINH_DIEM:
 			Debug.Log ("------- Game tinh diem");
 			mDeck.HideTime ();
 			GambResultResponse respone = (GambResultResponse)kEvent.dataObject;
@@ -339,7 +339,7 @@ public class GameTaiXiu : GambCommon {
 					// The bowl result is shown once per round. START_GAME resets this flag, and
 					// the log response may also set it.
 					if (! mShowViResult) {
-						mPlateNBowlScript.SetResult (BemUtil.GetDiceValueFromInt (diceResult));
+						mPlateNBowlScript.SetResult (RallatorUtil.GetDiceValueFromInt (diceResult));
 						mShowViResult = true;
 					}
 					var lstGateId = r.lstCardId;
@@ -354,7 +354,7 @@ public class GameTaiXiu : GambCommon {
 				StartCoroutine (DelayLeaveTable (4.5f));
 			}
 			break;
-		case USEREVENT.RESPONSE_CHECK_GAMETXRESULT:
+		case BemConstants.EVENT_XOCDIA_KETQUA:
 			CommonVectorValue gameTxLog = (CommonVectorValue)kEvent.dataObject;
 			List<long> lstResultInt = gameTxLog.lstIntValue;
 			
@@ -365,7 +365,7 @@ public class GameTaiXiu : GambCommon {
 			// server list.
 			for (int i = lstResultInt.Count - 1; i >= 0; i--) {
 				int diceValue = (int)lstResultInt [i];
-				int[] arrDiceValue = BemUtil.GetDiceValueFromInt (diceValue);
+				int[] arrDiceValue = RallatorUtil.GetDiceValueFromInt (diceValue);
 				TaiXiuLog log = new TaiXiuLog (cnt, arrDiceValue);
 				mLstTxLog.Add (log);
 
@@ -375,12 +375,12 @@ public class GameTaiXiu : GambCommon {
 			// If this round has shown no result yet, the bowl shows the last value in the server
 			// list.
 			if (! mShowViResult && lstResultInt.Count > 0) {
-				mPlateNBowlScript.SetResult (BemUtil.GetDiceValueFromInt ((int)lstResultInt [lstResultInt.Count - 1]));
+				mPlateNBowlScript.SetResult (RallatorUtil.GetDiceValueFromInt ((int)lstResultInt [lstResultInt.Count - 1]));
 				mShowViResult = true;
 			}
 			Debug.Log ("------ xoc dia ket qua:" + mLstTxLog.Count);
 			break;
-		case USEREVENT.LEAVE_TABLE:
+		case BemConstants.EVENT_LEAVE_TABLE_DONE:
 			Debug.Log ("-------- Leave table");
 			CommonVectorValue vecResp = (CommonVectorValue)kEvent.dataObject;
 			List<long> lstIntLeave = vecResp.lstIntValue;

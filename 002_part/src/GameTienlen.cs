@@ -82,7 +82,7 @@ public class GameTienlen : Gamb4Scene
 		{
 			foreach (TienlenPlayer tlp in mArrTlPlayer)
 			{
-				if(tlp.username == RallatorContext.GetInstance().username)
+				if(tlp.username == BemContext.GetInstance().username)
 				{
 					myPos = tlp.serverPos;
 				}
@@ -91,7 +91,7 @@ public class GameTienlen : Gamb4Scene
 		CalculateGamePostionMapping(myPos);
 		mGamePlaying = false;
 		HideAllAvatar();
-		string gameCode = RallatorContext.GetInstance().currentGameCode;
+		string gameCode = BemContext.GetInstance().currentGameCode;
 		// The sam variants never show opponents' card counts, here or in later events.
 		bool isSamGame = (gameCode == "sam" || gameCode == "solosam");
 
@@ -181,7 +181,7 @@ public class GameTienlen : Gamb4Scene
 		if(StaticData.isResume)
 		{
 			StaticData.isResume = false;
-			RallatorContext.GetInstance().session.ResumeGame();
+			BemContext.GetInstance().session.ResumeGame();
 		}	
 
 		if(mTestGame)
@@ -202,9 +202,9 @@ public class GameTienlen : Gamb4Scene
 	/// </summary>
 	void UpdateTableInfo()
 	{
-		string tableInfo = string.Format("{0}. Bàn:{1} - Cược:{2}",RallatorUtil.GetGameTitleFromCode(RallatorContext.GetInstance().currentGameCode),
+		string tableInfo = string.Format("{0}. Bàn:{1} - Cược:{2}",RallatorUtil.GetGameTitleFromCode(BemContext.GetInstance().currentGameCode),
 		                                            StaticData.tableName, RallatorUtil.FormatCurrency(mTableBlind));
-		Debug.Log("------- Game code:" + RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode));
+		Debug.Log("------- Game code:" + RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode));
 		SetTableInfo(tableInfo);
 	}
     
@@ -374,7 +374,7 @@ public class GameTienlen : Gamb4Scene
             case ACTION_NOT_READY:
                 {
                     ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.ToggleReady();
+                    BemContext.GetInstance().session.ToggleReady();
                     break;
                 }
             case ACTION_START:
@@ -389,7 +389,7 @@ public class GameTienlen : Gamb4Scene
 					else
 					{
                         ShowDelayLoadingBox();
-						RallatorContext.GetInstance().session.StartGame();
+						BemContext.GetInstance().session.StartGame();
 					}
                     break;
                 }
@@ -416,7 +416,7 @@ public class GameTienlen : Gamb4Scene
                     {
                         List<int> cardTienlenIds = ConvertCardRenderToTienLen(selectedCards);
                         ShowDelayLoadingBox();
-                        RallatorContext.GetInstance().session.TLDropCard(cardTienlenIds);
+                        BemContext.GetInstance().session.TLDropCard(cardTienlenIds);
                     }
                     else
                     {
@@ -427,7 +427,7 @@ public class GameTienlen : Gamb4Scene
             case ACTION_SKIP:
                 {
 					ShowDelayLoadingBox();
-                    RallatorContext.GetInstance().session.TLSkipTurn();
+                    BemContext.GetInstance().session.TLSkipTurn();
                     break;
                 }
             // Resets the table for a new hand. Non-hosts have their ready state re-shown from the
@@ -460,7 +460,7 @@ public class GameTienlen : Gamb4Scene
                     if (!AmIHost())
                     {
 						ShowDelayLoadingBox();
-                        RallatorContext.GetInstance().session.ToggleReady();
+                        BemContext.GetInstance().session.ToggleReady();
                     }
                     break;
                 }
@@ -484,7 +484,7 @@ public class GameTienlen : Gamb4Scene
         {            
             case 1:
                 {
-                    List<long> arrayBet = RallatorUtil.GetBlindFixedValue(RallatorContext.GetInstance().balance);
+                    List<long> arrayBet = RallatorUtil.GetBlindFixedValue(BemContext.GetInstance().balance);
                     ShowPanelSetBlind(arrayBet,KoinBlindSet);
                     break;
                 }
@@ -498,7 +498,7 @@ public class GameTienlen : Gamb4Scene
     
     private void KoinBlindSet(long koin)
     {
-        RallatorContext.GetInstance().session.SetBlind(koin);
+        BemContext.GetInstance().session.SetBlind(koin);
     }
 
     public override void OnDispatch(KEvent kEvent)
@@ -690,7 +690,7 @@ public class GameTienlen : Gamb4Scene
                     SoundMng.GetInstance().PlaySoundDeal13();
                     mCard6h.InitCard(cardRenderId);
 
-                    if(RallatorContext.GetInstance().currentGameCode != "sam" && RallatorContext.GetInstance().currentGameCode != "solosam")
+                    if(BemContext.GetInstance().currentGameCode != "sam" && BemContext.GetInstance().currentGameCode != "solosam")
 					{
 						string turnPlayer = lstStringData[0];					
 						SetOnTurn(turnPlayer);
@@ -700,7 +700,7 @@ public class GameTienlen : Gamb4Scene
 						TweekStartGameForSam();							
 					}
 
-					string gameCode = RallatorContext.GetInstance().currentGameCode;
+					string gameCode = BemContext.GetInstance().currentGameCode;
 					bool isSamGame = (gameCode == "sam" || gameCode == "solosam");
 					if(!isSamGame)						
 					{
@@ -755,7 +755,7 @@ public class GameTienlen : Gamb4Scene
 					int cardRemain = int.Parse(cardLeftUser);
                     List<int> lstCardIds = ConvertCardTienLenToRender(RallatorUtil.ConvertListLongToInt(lstLongData));
                     SoundMng.GetInstance().PlaySoundDanhBai();
-                    string gameCode = RallatorContext.GetInstance().currentGameCode;
+                    string gameCode = BemContext.GetInstance().currentGameCode;
                     bool isSamGame = (gameCode == "sam" || gameCode == "solosam");
                     if (IsMe(droppedUsername))
                     {

@@ -329,8 +329,8 @@ public class GameXito : GambCommon
     /// </summary>
     private void UpdateTableInfo()
     {
-        string infoStr = string.Format("{0} - Bàn:{1} - Cược: {2}", BemUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode),
-            StaticData.tableName, BemUtil.FormatCurrencyAndRoundUp(mBlind, 1000000));
+        string infoStr = string.Format("{0} - Bàn:{1} - Cược: {2}", RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode),
+            StaticData.tableName, RallatorUtil.FormatCurrencyAndRoundUp(mBlind, 1000000));
 
         SetTableInfo(infoStr);
     }
@@ -634,7 +634,7 @@ public class GameXito : GambCommon
                 {
                     blind = BemContext.GetInstance().balance;
                 }
-                ShowPanelBuyin("Số koin hiện tại: " + BemUtil.FormatCurrencyAndRoundUp(BemContext.GetInstance().balance), mBlind*20, blind, BuyIn);
+                ShowPanelBuyin("Số koin hiện tại: " + RallatorUtil.FormatCurrencyAndRoundUp(BemContext.GetInstance().balance), mBlind*20, blind, BuyIn);
             }
         }
         else
@@ -680,14 +680,14 @@ public class GameXito : GambCommon
         BemContext.GetInstance().session.PokerBuyIn(koin, lastPosition, 1);
     }
 
-    protected void ShowPanelBuyin(string strTitle, long min, long max, PanelBuyIn.KoinSelectDelegate callback)
+    protected void ShowPanelBuyin(string strTitle, long min, long max, PanelKoinSlider.KoinSelectDelegate callback)
     {
         GameObject goUiRoot = GameObject.Find("UI Root");
         if (goUiRoot == null)
             return;
         UnityEngine.Object panelBuyInPrefab = (GameObject)Resources.Load("PanelBuyIn", typeof(GameObject));
         GameObject panelBuyIn = (GameObject)NGUITools.AddChild(goUiRoot, (GameObject)panelBuyInPrefab);
-        PanelBuyIn pBuyIn = panelBuyIn.GetComponent<PanelBuyIn>();
+        PanelKoinSlider pBuyIn = panelBuyIn.GetComponent<PanelKoinSlider>();
         pBuyIn.SetSliderMinMax(strTitle, min, max, callback);
     }
     /// <summary>
@@ -1583,7 +1583,7 @@ public class GameXito : GambCommon
                                     // difference of zero or less turns the button into a check.
                                     int diff = (int)(moneyCall - nextPokerPlayer.currentBlind);
                                     if(diff > 0){
-                                        mActionBtnGroup.ChangeActionLabel(GROUP_PLAY, ACTION_CHECK_OR_CALL, (diff > 0)? TXT_ACTION_CALL + " " + BemUtil.FormatCurrencyAndRoundUp(moneyCall - nextPokerPlayer.currentBlind): TXT_ACTION_CHECK);
+                                        mActionBtnGroup.ChangeActionLabel(GROUP_PLAY, ACTION_CHECK_OR_CALL, (diff > 0)? TXT_ACTION_CALL + " " + RallatorUtil.FormatCurrencyAndRoundUp(moneyCall - nextPokerPlayer.currentBlind): TXT_ACTION_CHECK);
 
                                     }else{
                                         mActionBtnGroup.ChangeActionLabel(GROUP_PLAY, ACTION_CHECK_OR_CALL, TXT_ACTION_CHECK);
@@ -2272,7 +2272,7 @@ public class GameXito : GambCommon
                             screenName = username;
                         }
                         long balance = arrKoin[i];
-                        string text = string.Format("{0} - Koin: {1}", screenName, BemUtil.FormatCurrencyAndRoundUp(balance));
+                        string text = string.Format("{0} - Koin: {1}", screenName, RallatorUtil.FormatCurrencyAndRoundUp(balance));
                         ActionItem actionItem = new ActionItem(-1, text, username);
                         arrActionItem.Add(actionItem);
                         // The check comes after the add, so exactly maxInviteNumber items can be
@@ -2443,7 +2443,7 @@ public class GameXito : GambCommon
                         AvatarScript avatarScript = goMyAVatar.GetComponent<AvatarScript>();
                         if (avatarScript)
                         {
-                            avatarScript.SetStatus("Tố " + BemUtil.FormatCurrencyAndRoundUp(newBl,1000));
+                            avatarScript.SetStatus("Tố " + RallatorUtil.FormatCurrencyAndRoundUp(newBl,1000));
                             avatarScript.SetKoin(newPocket);
                         }
                     }
@@ -2452,7 +2452,7 @@ public class GameXito : GambCommon
                         AvatarPokerScript avatarScript = getAvatarScript(sPos);
                         if (avatarScript)
                         {
-                            avatarScript.SetStatus("Tố " + BemUtil.FormatCurrencyAndRoundUp(newBl, 1000));
+                            avatarScript.SetStatus("Tố " + RallatorUtil.FormatCurrencyAndRoundUp(newBl, 1000));
                             avatarScript.SetKoin(newPocket);
                         }
                     }
@@ -2486,7 +2486,7 @@ public class GameXito : GambCommon
                          AvatarScript avatarScript = goMyAVatar.GetComponent<AvatarScript>();
                          if (avatarScript)
                          {
-                             avatarScript.SetStatus("Theo " + BemUtil.FormatCurrencyAndRoundUp(newPot, 1000));
+                             avatarScript.SetStatus("Theo " + RallatorUtil.FormatCurrencyAndRoundUp(newPot, 1000));
                              avatarScript.SetKoin(newBl);
                          }
                      }
@@ -2495,7 +2495,7 @@ public class GameXito : GambCommon
                          AvatarPokerScript avatarScript = getAvatarScript(sPos);
                          if (avatarScript)
                          {
-                             avatarScript.SetStatus("Theo " + BemUtil.FormatCurrencyAndRoundUp(newPot, 1000));
+                             avatarScript.SetStatus("Theo " + RallatorUtil.FormatCurrencyAndRoundUp(newPot, 1000));
                              avatarScript.SetKoin(newBl);
                          }
                      }

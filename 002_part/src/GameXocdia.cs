@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using bem.proto;
-using fastdo;
 using UnityEngine;
 
 public class GameXocdia : Gamb9Scene
@@ -204,7 +203,7 @@ public class GameXocdia : Gamb9Scene
           // XocdiaPlayer and throws InvalidCastException if any entry is of a different type.
           foreach (BasePlayer bp in mArrXdPlayer)
           {
-              if (bp.username == RallatorContext.GetInstance().username)
+              if (bp.username == BemContext.GetInstance().username)
               {
                   clientPosCurrentPlayer = bp.serverPos;
               }
@@ -214,7 +213,7 @@ public class GameXocdia : Gamb9Scene
       {
           foreach (XocdiaPlayer bp in mArrXdPlayer)
           {
-              if (bp.username == RallatorContext.GetInstance().username) {
+              if (bp.username == BemContext.GetInstance().username) {
                 clientPosCurrentPlayer=bp.serverPos;
               }
           }
@@ -286,7 +285,7 @@ public class GameXocdia : Gamb9Scene
       }
       if(StaticData.isResume) {
         StaticData.isResume = false;
-        RallatorContext.GetInstance().session.ResumeGame();
+        BemContext.GetInstance().session.ResumeGame();
       }
     }
 
@@ -297,7 +296,7 @@ public class GameXocdia : Gamb9Scene
 
     private void UpdateTableInfo()
     {
-        string info = string.Format("{0}. Bàn:{1} - Cược:{2}", RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode),
+        string info = string.Format("{0}. Bàn:{1} - Cược:{2}", RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode),
             StaticData.tableName, RallatorUtil.FormatCurrency(mTableBlind));
 
         SetTableInfo(info);
@@ -393,44 +392,44 @@ public class GameXocdia : Gamb9Scene
                 if (mLastCancelTime > 0 && Time.time - mLastCancelTime < time1)
                 {
                     {
-                        if (RallatorContext.GetInstance().mCurrentScence != null)
+                        if (BemContext.GetInstance().mCurrentScence != null)
                         {
-                            RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn phải đợi 5s để thực hiện tiếp thao tác này");
+                            BemContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn phải đợi 5s để thực hiện tiếp thao tác này");
                         }
                         return;
                     }
                 }
                 mLastCancelTime = Time.time;
-                RallatorContext.GetInstance().session.huycuoc();
+                BemContext.GetInstance().session.huycuoc();
                 break;
             case ACTION_RETRY_BET:
                 float time2 = 5; // 5s
                 if (mLastRetryTime > 0 && Time.time - mLastRetryTime < time2)
                 {
                     {
-                        if (RallatorContext.GetInstance().mCurrentScence != null)
+                        if (BemContext.GetInstance().mCurrentScence != null)
                         {
-                            RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn phải đợi 5s để thực hiện tiếp thao tác này");
+                            BemContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn phải đợi 5s để thực hiện tiếp thao tác này");
                         }
                         return;
                     }
                 }
                 mLastRetryTime = Time.time;
-                RallatorContext.GetInstance().session.datlai();
+                BemContext.GetInstance().session.datlai();
                 break;
             case ACTION_DOUBLE_BET:
-                RallatorContext.GetInstance().session.gapdoi();
+                BemContext.GetInstance().session.gapdoi();
                 break;
             case ACTION_BAN_CHAN:
                 // Host-sale codes sent to the server: 2 sells the even side, 3 sells the odd side,
                 // and 1 covers everything. They match the outcome codes read back at index 22.
-                RallatorContext.GetInstance().session.setCaiHo(2);
+                BemContext.GetInstance().session.setCaiHo(2);
                 break;
             case ACTION_BAN_LE:
-                RallatorContext.GetInstance().session.setCaiHo(3);
+                BemContext.GetInstance().session.setCaiHo(3);
                 break;
             case ACTION_CAI_CAN:
-                RallatorContext.GetInstance().session.setCaiHo(1);
+                BemContext.GetInstance().session.setCaiHo(1);
                 break;
             default:
                 break;	
@@ -439,7 +438,7 @@ public class GameXocdia : Gamb9Scene
 		
     private void KoinBlindSet(long koin)
     {
-        RallatorContext.GetInstance().session.SetBlind(koin);
+        BemContext.GetInstance().session.SetBlind(koin);
     }
 
     private void RunTime()
@@ -509,7 +508,7 @@ public class GameXocdia : Gamb9Scene
 
         if(IsMe((int)clientPos)) {
           mBoardKoin.transform.Find("Label").GetComponent<UILabel>().text=RallatorUtil.FormatCurrency(balance);
-            RallatorContext.GetInstance().balance = balance;
+            BemContext.GetInstance().balance = balance;
         }
         else {
             UpdatePlayerBalance(clientPos_, balance);
@@ -657,15 +656,15 @@ public class GameXocdia : Gamb9Scene
     {
         base.OnDispatch (kEvent);
         switch (kEvent.eventId) {
-           case SFSConstants.ACTION_DOUBLE_BET:
+           case BemConstants.EVENT_XOCDIA_GAPDOI:
               CommonVectorValue dbcp=(CommonVectorValue)kEvent.dataObject;
               DoubleBet(dbcp);
               break;
-          case SFSConstants.ACTION_CANCEL_BET:
+          case BemConstants.EVENT_XOCDIA_HUYCUOC:
               CommonVectorValue cccp=(CommonVectorValue)kEvent.dataObject;
               CancelBet(cccp);
               break;
-          case SFSConstants.EVENT_GAME_STARTED:
+          case BemConstants.EVENT_GAME_STARTED:
               mNeedToRegisterLeaveTable=true;
               btnLamCai.SetActive(false);
               Reset();
@@ -701,17 +700,17 @@ public class GameXocdia : Gamb9Scene
               // Integer division: a bet time of 28 shows the choose-slot effect for 9.
               mEffect.AddOnEffectState("xd_choncua",TIME_BET/3);
               break;
-          case SFSConstants.EVENT_GAME_BET:
+          case BemConstants.EVENT_XOCDIA_DAT_CUA:
               CommonVectorValue proto=(CommonVectorValue)kEvent.dataObject;
               Bet(proto);
               break;
-          case SFSConstants.ROOM_VARS:
+          case BemConstants.EVENT_XOCDIA_KETQUA:
               CommonVectorValue roomVar=(CommonVectorValue)kEvent.dataObject;
               // The server list replaces the local history wholesale, including its two counters.
               arrHistory=roomVar.lstIntValue;
               updateHistory();
               break;
-          case SFSConstants.EVENT_JOIN_TABLE_DONE:
+          case BemConstants.EVENT_JOIN_TABLE_DONE:
               Debug.Log("EVENT_JOIN_TABLE_DONE");
               JoinTableResponse po = (JoinTableResponse)kEvent.dataObject;
               ArrayList arrPlayer =  TablesScene.ParseListPlayer(po);
@@ -721,7 +720,7 @@ public class GameXocdia : Gamb9Scene
                   PlayerJoin(bp);
               }
               break;
-          case SFSConstants.EVENT_SET_HOST:
+          case BemConstants.EVENT_LEAVE_TABLE_DONE:
               CommonVectorValue cvv=(CommonVectorValue)kEvent.dataObject;
               List<long> commonValues = cvv.lstIntValue;
               List<string> commonStrings = cvv.lstStringValue;
@@ -832,7 +831,7 @@ public class GameXocdia : Gamb9Scene
               CheckShowInvite ();
               int bpClientPos = GetClientPositionFromUsername (username);
               break;
-          case SFSConstants.START_GAME_BUTTON:
+          case BemConstants.EVENT_TINH_DIEM:
               // End of round: clears the play flags first, so the host button and bet clicks react
               // to the idle state while the results animate.
               mNeedToRegisterLeaveTable=false;
@@ -843,7 +842,7 @@ public class GameXocdia : Gamb9Scene
               }
               XocdiaTinhdiem((GambResultResponse)kEvent.dataObject);
               break;
-          case SFSConstants.S_CAIHO:
+          case BemConstants.EVENT_XOCDIA_REQ_CAIHO:
               mEffect.AddOnEffectState("xd_caiho",TIME_CAIHO);
               // Only the host gets the sale buttons and a countdown sized to the host-sale time.
               if(IsMe(mHostName)){
@@ -854,7 +853,7 @@ public class GameXocdia : Gamb9Scene
                   diaView.RunTimeCicle();
               }
               break;
-          case SFSConstants.S_CAIHO_KETQUA:
+          case BemConstants.EVENT_XOCDIA_CAIHO:
                 CommonVectorValue prt=(CommonVectorValue)kEvent.dataObject;
               List<long> ketQua= prt.lstIntValue;
               List <long> PlayerBalance= new List<long>();
@@ -894,7 +893,7 @@ public class GameXocdia : Gamb9Scene
                 UpdatePlayerBalance(seatposition, playerBalance);
                 if(bp!=null && IsMe(bp.username)){
                     mBoardKoin.transform.Find("Label").GetComponent<UILabel>().text=RallatorUtil.FormatCurrency(playerBalance);
-                    RallatorContext.GetInstance().balance = playerBalance;
+                    BemContext.GetInstance().balance = playerBalance;
                 }
               }
               if (isBan == 1)
@@ -935,7 +934,7 @@ public class GameXocdia : Gamb9Scene
               }
 
               break;
-          case SFSConstants.S_NEW_NHACAI:
+          case BemConstants.EVENT_XOCDIA_LAMCAI:
               CommonVectorValue newHost=(CommonVectorValue)kEvent.dataObject;
               List<long> newHostInfo = newHost.lstIntValue;
               int newHostClientPos= (int)newHostInfo[0];
@@ -1065,7 +1064,7 @@ public class GameXocdia : Gamb9Scene
 		panel.depth = 20;
 		mActionBtnGroup = panelGroupGO.AddComponent<ActionButtonGroup> ();
         float actionGroupOffsetY = 15;
-        if (RallatorContext.GetInstance().currentGameCode.Equals("lieng9p"))
+        if (BemContext.GetInstance().currentGameCode.Equals("lieng9p"))
         {
             actionGroupOffsetY = 20;
         }
@@ -1105,40 +1104,40 @@ public class GameXocdia : Gamb9Scene
         if (!mGamePlaying) { return; }
         // Bet amount is the table blind times the selected chip multiplier. For example, a blind
         // of 100 with the x10 chip sends 1000.
-        RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_CHAN_SRV, mTableBlind*mCurrentDefaultKoin);
+        BemContext.GetInstance().session.setXocdiaDeposit(TYPE_CHAN_SRV, mTableBlind*mCurrentDefaultKoin);
     }
     public void ButtonLeClick()
     {
         Debug.Log("Le Click");
         if (!mGamePlaying) { return; }
-        RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_LE_SRV, mTableBlind * mCurrentDefaultKoin);
+        BemContext.GetInstance().session.setXocdiaDeposit(TYPE_LE_SRV, mTableBlind * mCurrentDefaultKoin);
     }
     public void Button4ChanClick()
     {
         Debug.Log("4 Chan Click");
         if (!mGamePlaying) { return; }
-        RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_4TRANG, mTableBlind * mCurrentDefaultKoin);
+        BemContext.GetInstance().session.setXocdiaDeposit(TYPE_4TRANG, mTableBlind * mCurrentDefaultKoin);
     }
     public void Button4LeClick()
     {
         Debug.Log("4 Le Click");
         if (!mGamePlaying) { return; }
-        RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_4DO, mTableBlind * mCurrentDefaultKoin);
+        BemContext.GetInstance().session.setXocdiaDeposit(TYPE_4DO, mTableBlind * mCurrentDefaultKoin);
     }
     public void Button1Le3ChanClick()
     {
         Debug.Log("1Le3Chan Click");
         if (!mGamePlaying) return;
-        RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_3TRANG, mTableBlind * mCurrentDefaultKoin);
+        BemContext.GetInstance().session.setXocdiaDeposit(TYPE_3TRANG, mTableBlind * mCurrentDefaultKoin);
     }
     public void ButtonLamCaiClick() {
-      RallatorContext.GetInstance().session.lamcai();
+      BemContext.GetInstance().session.lamcai();
     }
     public void Button3Le1ChanClick()
     {
         Debug.Log("3Le1Chan Click");
         if (!mMePlaying) return;
-        RallatorContext.GetInstance().session.setXocdiaDeposit(TYPE_3DO, mTableBlind * mCurrentDefaultKoin);
+        BemContext.GetInstance().session.setXocdiaDeposit(TYPE_3DO, mTableBlind * mCurrentDefaultKoin);
     }
 
     protected void XocdiaKetqua(CommonVectorValue proto)
@@ -1951,7 +1950,7 @@ public class GameXocdia : Gamb9Scene
     {
         foreach (BasePlayer bp in mArrXdPlayer)
         {
-            if (bp.username == RallatorContext.GetInstance().username && bp.serverPos == pos)
+            if (bp.username == BemContext.GetInstance().username && bp.serverPos == pos)
             {
                 return true;
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using bm.network;
 using Object = UnityEngine.Object;
 
 public class GamesScene : BaseScene
@@ -90,23 +89,23 @@ public class GamesScene : BaseScene
 			Debug.Log ("----- num event:" + numberEvent);
 			Debug.Log ("----- num numberTransferKoin:" + numberTransferKoin);
 
-			RallatorContext.GetInstance ().numberNotifyAdminChat = numberChat;
-			RallatorContext.GetInstance ().numberNotifyEvent = numberEvent;
-			RallatorContext.GetInstance ().numberNotifyTransfer = numberTransferKoin;
+			BemContext.GetInstance ().numberNotifyAdminChat = numberChat;
+			BemContext.GetInstance ().numberNotifyEvent = numberEvent;
+			BemContext.GetInstance ().numberNotifyTransfer = numberTransferKoin;
 			mHasParseNumberNotification = true;
 		}
 
 		// A count of zero or less hides the badge instead of showing "0". The same rule applies to
 		// the menu and inbox badges below.
-		if (RallatorContext.GetInstance ().numberNotifyAdminChat > 0) {
-			mGoNotifyChat.transform.Find("Label").GetComponent<UILabel>().text = "" + RallatorContext.GetInstance().numberNotifyAdminChat;
+		if (BemContext.GetInstance ().numberNotifyAdminChat > 0) {
+			mGoNotifyChat.transform.Find("Label").GetComponent<UILabel>().text = "" + BemContext.GetInstance().numberNotifyAdminChat;
 		}else{
 			mGoNotifyChat.SetActive(false);
 		}
 
 		//NOTIFY MENU
-		int numNotifyMenu = RallatorContext.GetInstance ().numberNotifyTransfer +
-			RallatorContext.GetInstance ().numberNotifyEvent + RallatorContext.GetInstance().lstServerMsg.Count;
+		int numNotifyMenu = BemContext.GetInstance ().numberNotifyTransfer +
+			BemContext.GetInstance ().numberNotifyEvent + BemContext.GetInstance().lstServerMsg.Count;
 		
 		if (numNotifyMenu > 0) {
 			mGoNotifyMenu.transform.Find("Label").GetComponent<UILabel>().text = "" + numNotifyMenu;
@@ -115,7 +114,7 @@ public class GamesScene : BaseScene
 		}
 
 		//SHOW NOTIFY INBOX MESSAGE
-		int numberUnreadMsg = RallatorContext.GetInstance ().numberUnreadMsg;
+		int numberUnreadMsg = BemContext.GetInstance ().numberUnreadMsg;
 		if (numberUnreadMsg > 0) {
 			mGoNotifyMsg.transform.Find("Label").GetComponent<UILabel>().text = "" + numberUnreadMsg;
 		}else{
@@ -133,13 +132,13 @@ public class GamesScene : BaseScene
 		GameObject goBackground = GameObject.Find ("Button Koin/SpriteKm");
 		if (goBackground != null && goBackground.activeSelf) {
 			UISprite spriteBg = goBackground.GetComponent<UISprite> ();
-			spriteBg.spriteName = RallatorContext.GetInstance().isKoinOnSale ? "napkoin_sale" : "napkoin";
+			spriteBg.spriteName = BemContext.GetInstance().isKoinOnSale ? "napkoin_sale" : "napkoin";
 		}
 
 		ShowPanelServerMessage ();
 
 		//--- CHON GIOI TINH
-		if (RallatorContext.GetInstance().gender == 0) {
+		if (BemContext.GetInstance().gender == 0) {
 			GameObject goUiroot = GameObject.Find("UI Root");
 			if (goUiroot == null) {
 				// This return also skips the balance update, top-up check, profile slide-in and
@@ -154,8 +153,8 @@ public class GamesScene : BaseScene
 		int currentTopUpType = CommonPreference.GetInstance().GetTopupType();
 		
         //---- UPDATE BADLANCE AND TOP UP TYPE
-		RallatorContext.GetInstance().session.UpdateBalance();
-		RallatorContext.GetInstance().session.CheckTopUpType();
+		BemContext.GetInstance().session.UpdateBalance();
+		BemContext.GetInstance().session.CheckTopUpType();
 
 		CheckReceiveMsg();
 
@@ -163,7 +162,7 @@ public class GamesScene : BaseScene
 		// profile panel from sliding in.
 		Invoke ("showPanelProfile", 0.1f);
 		// The reply arrives as BC_REQUEST_TOP_RICH in OnDispatch and fills the tycoon avatars.
-		RallatorContext.GetInstance ().session.RequestTopRich ();
+		BemContext.GetInstance ().session.RequestTopRich ();
 	}
 
 	public void showPanelProfile()
@@ -200,7 +199,7 @@ public class GamesScene : BaseScene
 	/// 0 on failure.
 	/// </summary>
 	int GetNumberNotification(string prefix){
-		List<string> lstGameEvent = RallatorContext.GetInstance().lstDisableGame;
+		List<string> lstGameEvent = BemContext.GetInstance().lstDisableGame;
 		for (int i = 0; i < lstGameEvent.Count; i++) {
 			string gameEvent = lstGameEvent[i];
 			
@@ -220,12 +219,12 @@ public class GamesScene : BaseScene
 	/// disabled", so every game is shown.
 	/// </summary>
 	protected bool IsGameDisable(string game, bool debug=false){
-		if (RallatorContext.GetInstance().lstDisableGame == null) {
+		if (BemContext.GetInstance().lstDisableGame == null) {
 			return false;
 		}
 
-		for(int i=0;i<RallatorContext.GetInstance().lstDisableGame.Count;i++){
-			string gameCode = RallatorContext.GetInstance().lstDisableGame[i];
+		for(int i=0;i<BemContext.GetInstance().lstDisableGame.Count;i++){
+			string gameCode = BemContext.GetInstance().lstDisableGame[i];
 			if(debug){
 				Debug.Log("----disable  game =" + gameCode + "keke" );
 				Debug.Log ("----- is " + game + " = " + gameCode + " : " + gameCode.Equals (game));
@@ -244,7 +243,7 @@ public class GamesScene : BaseScene
 	/// "tienlenmndc". Every entry is scanned even after a hit.
 	/// </summary>
 	protected bool IsContainInStupidList(string game, bool debug = false){
-		List<string> lstDisableGame = RallatorContext.GetInstance().lstDisableGame;
+		List<string> lstDisableGame = BemContext.GetInstance().lstDisableGame;
 		if (lstDisableGame == null || lstDisableGame.Count == 0) {
 			if(debug){
 				Debug.Log("----- Null lst disable game");
@@ -405,22 +404,22 @@ public class GamesScene : BaseScene
         if (go != null)
         {
 			UILabel ulbl = go.GetComponent<UILabel>();
-			ulbl.text = RallatorUtil.FormatUsername(RallatorContext.GetInstance().screenname);
+			ulbl.text = RallatorUtil.FormatUsername(BemContext.GetInstance().screenname);
 		}
 
         go = GameObject.Find("Button Koin/Label");
         if (go != null) {
 			UILabel ulbl = go.GetComponent<UILabel>();
-			ulbl.text = RallatorUtil.FormatCurrencyAndRoundUp(RallatorContext.GetInstance().balance);
+			ulbl.text = RallatorUtil.FormatCurrencyAndRoundUp(BemContext.GetInstance().balance);
 		}
 
-		string urlAvt = RallatorContext.GetInstance().imageAvatarName;
+		string urlAvt = BemContext.GetInstance().imageAvatarName;
 		if (urlAvt != null && urlAvt != String.Empty) {
-			String urlAvtResize = RallatorUtil.GenAvatarImageUrl(RallatorContext.GetInstance().imageAvatarName, 200, 200);
+			String urlAvtResize = RallatorUtil.GenAvatarImageUrl(BemContext.GetInstance().imageAvatarName, 200, 200);
 			StartCoroutine (DownloadAndShowAvatar(urlAvtResize));
 		}
 
-		int godTopUpType = RallatorContext.GetInstance ().vipLevel;
+		int godTopUpType = BemContext.GetInstance ().vipLevel;
 		SetVip (godTopUpType);
 	}
 
@@ -568,7 +567,7 @@ public class GamesScene : BaseScene
 			break;
 		case 4:
 			ShowDelayLoadingBox();
-			RallatorContext.GetInstance().session.RequestMissionStatus();
+			BemContext.GetInstance().session.RequestMissionStatus();
 			break;
 		case 2:
 			Application.LoadLevel("SceneHelp");
@@ -604,7 +603,7 @@ public class GamesScene : BaseScene
 	/// </summary>
 	public void ButtonBackClick(){
 
-		RallatorContext.GetInstance ().session.Logout ();
+		BemContext.GetInstance ().session.Logout ();
 		Application.LoadLevel("SceneLogin");
 	}
 	
@@ -830,7 +829,7 @@ public class GamesScene : BaseScene
 		// currentGameCode must be set before LoadLevel; the tables scene reads it. Poker and xito
 		// use their own tables scene.
 		if (gameCode != null) {
-			RallatorContext.GetInstance().currentGameCode = gameCode;
+			BemContext.GetInstance().currentGameCode = gameCode;
 			Debug.Log("------------ gameCode " + gameCode);
 			if(gameCode.Equals("poker") || gameCode.Equals("xito")){
 				Application.LoadLevel("ScenePokerTables");
@@ -941,7 +940,7 @@ public class GamesScene : BaseScene
 
 		switch (kEvent.eventId) {
 
-		case GlobalConstant.LINK_ACCOUNT:
+		case BemConstants.EVENT_LINK_ACCOUNT:
             bem.proto.CommonVectorValue cvv = (bem.proto.CommonVectorValue)kEvent.dataObject;
             List<String> lstValueString = cvv.lstStringValue;
 			// The payload must hold at least four strings, in the order phone, email, phone,
@@ -958,23 +957,23 @@ public class GamesScene : BaseScene
 			pbScriptE.SetContent(phoneFirst, emailFirst, phoneSecond, emailSecond);
 			break;
 
-		case GlobalConstant.SELECT_GENDER_SUCCESS:
+		case BemConstants.EVENT_UPDATE_GENDER_DONE:
 			string msg = "Chọn giới tính thành công";
 			ShowToastMessage(msg);
 			break;
 			
-		case GlobalConstant.NOTIFY_PLAYER:
+		case BemConstants.EVENT_UPDATE_BALANCE_DONE:
 			bem.proto.CommonInt coin2 = (bem.proto.CommonInt)kEvent.dataObject;
 			long money = coin2.value;
-			RallatorContext.GetInstance().balance = money;
+			BemContext.GetInstance().balance = money;
 			GameObject go = GameObject.Find("Button Koin/Label");
 			if (go != null) {
 				UILabel ulbl = go.GetComponent<UILabel>();
-				ulbl.text = RallatorUtil.FormatCurrencyAndRoundUp(RallatorContext.GetInstance().balance);
+				ulbl.text = RallatorUtil.FormatCurrencyAndRoundUp(BemContext.GetInstance().balance);
 			}
 			
 			break;
-		case GlobalConstant.BC_REQUEST_EVENTS:
+		case BemConstants.EVENT_MISSION_STATUS_RECEIVED:
 			bem.proto.CommonVectorValue cc = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			List<String> lls = cc.lstStringValue;
 			// Each event uses three strings: sender, title and content. Extra strings beyond a
@@ -1008,7 +1007,7 @@ public class GamesScene : BaseScene
 			}
 
 			break;
-		case GlobalConstant.BC_NOTIFY_GROUP:
+		case BemConstants.EVENT_EVENTS_RECEIVED:
 			bem.proto.CommonVectorValue cc1 = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			// This is the static LoginScene list, so ShowPanelServerMessage below shows these
 			// messages and then clears the list.
@@ -1018,19 +1017,19 @@ public class GamesScene : BaseScene
 			int size2 = lls1.Count/2;
 			
 			//add message
-			RallatorContext.GetInstance().lstServerMsg.Clear();
+			BemContext.GetInstance().lstServerMsg.Clear();
 			for(int i=0; i< size2; i++){
 				string from = lls1[i*2];
 				string content = lls1[i * 2 + 1];
 				Debug.Log(from + "  :   " + content);
 				lstServerMsg2.Add(new ServerMessage(from, content));
-				RallatorContext.GetInstance().lstServerMsg.Add(new ServerMessage(from, content));
+				BemContext.GetInstance().lstServerMsg.Add(new ServerMessage(from, content));
 			}
 
 			ShowPanelServerMessage();
 			break;
 
-		case GlobalConstant.BC_REQUEST_TOP_RICH:
+		case BemConstants.EVENT_TOP_PLAYER_RECEIVED_2:
 			int numAvatar = 4;
 			// Once four users are stored, later replies are dropped. The return leaves OnDispatch;
 			// base.OnDispatch has already run by then.

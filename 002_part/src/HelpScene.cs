@@ -158,7 +158,7 @@ public class HelpScene : BaseScene
 	{
 		// The loading box is not hidden anywhere in this class.
 		ShowLoadingBox ();
-		RallatorContext.GetInstance ().session.RequestHelp (gameCode);
+		BemContext.GetInstance ().session.RequestHelp (gameCode);
 	}
 
 	protected override void OnKeyBack ()

@@ -51,12 +51,12 @@ public class HoidapScene : BaseScene
 	{
 		base.Start ();
 		mRunCheckConnection = false;
-		lstServerMsg = RallatorContext.GetInstance().lstServerMsg;
+		lstServerMsg = BemContext.GetInstance().lstServerMsg;
 
 		// The first request goes out with line 0, flag 0 and time "0".
-		RallatorContext.GetInstance ().session.hoidapRequest (line, flag, time);
+		BemContext.GetInstance ().session.hoidapRequest (line, flag, time);
 		Init ();
-		RallatorContext.GetInstance ().numberNotifyAdminChat = 0;
+		BemContext.GetInstance ().numberNotifyAdminChat = 0;
 		GameObject scrollObject = GameObject.Find ("UI Root/AnchorCenter/Scroll View");
 		if (scrollObject==null)
 			return;
@@ -75,7 +75,7 @@ public class HoidapScene : BaseScene
 		if (yPosScroll<yMin) {
 			ShowLoadingChat();
 			yPos = 125;
-			RallatorContext.GetInstance ().session.hoidapRequest (line, flag, time);
+			BemContext.GetInstance ().session.hoidapRequest (line, flag, time);
 		}
 	}
 	
@@ -124,7 +124,7 @@ public class HoidapScene : BaseScene
 		line = 0;
 		oldline = -1;
 		isShowBottom = true;
-		RallatorContext.GetInstance ().session.hoidapSend (mes);
+		BemContext.GetInstance ().session.hoidapSend (mes);
 	}
 
 	public void ButtonBackClick ()

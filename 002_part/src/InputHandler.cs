@@ -8,8 +8,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// Turns one K2Packet into shared-state updates on RallatorContext or StaticData, or into a KEvent
-/// passed to RallatorContext.ProcessKEvent.
+/// Turns one K2Packet into shared-state updates on BemContext or StaticData, or into a KEvent
+/// passed to BemContext.ProcessKEvent.
 /// </summary>
 public class InputHandler
 {
@@ -33,9 +33,9 @@ public class InputHandler
 					// Element 0 of lstIntValue and of lstStringValue must both exist; an empty
 					// list throws and the outer catch disconnects.
 					int kinhDoanhOnOff = (int)proto.lstIntValue[0];
-					RallatorContext.GetInstance().bitOn = kinhDoanhOnOff;
+					BemContext.GetInstance().bitOn = kinhDoanhOnOff;
 					string bitHelpString = (string)proto.lstStringValue[0];
-					RallatorContext.GetInstance().bitHelp = bitHelpString;
+					BemContext.GetInstance().bitHelp = bitHelpString;
 					Debug.Log("bit on = " + kinhDoanhOnOff);
 				}
 				break;
@@ -43,7 +43,7 @@ public class InputHandler
 			case 253:
 			{
 				// No body is read; the packet only triggers SendPong.
-				RallatorContext.GetInstance().session.SendPong();
+				BemContext.GetInstance().session.SendPong();
 				break;
 			}
 			case 3007:
@@ -53,17 +53,17 @@ public class InputHandler
 					LoginResponse proto = serializer.Deserialize(stream, null, typeof(bem.proto.LoginResponse)) as bem.proto.LoginResponse;
 					// hasKM is stored before the genSeed branch, so it is updated in both the seed
 					// and the normal login path.
-					RallatorContext.GetInstance().isKoinOnSale = proto.hasKM;
+					BemContext.GetInstance().isKoinOnSale = proto.hasKM;
 
 					// When genSeed is set, the seed code is sent back through TransmitAuth and
 					// lstDisableGame is left unchanged.
 					if (proto.genSeed) {
 						Debug.Log("-------- Login with seed code: " + proto.seedCode);
-						RallatorContext.GetInstance().session.TransmitAuth(proto.seedCode);
+						BemContext.GetInstance().session.TransmitAuth(proto.seedCode);
 					} else {
 						Debug.Log ("----- SEVICE GET RESUME 2");
 						if (proto.lstDisableGame != null) {
-							RallatorContext.GetInstance ().lstDisableGame = proto.lstDisableGame;
+							BemContext.GetInstance ().lstDisableGame = proto.lstDisableGame;
 							foreach (string each in proto.lstDisableGame) {
 								Debug.Log ("----- disable game:" + each);
 							}
@@ -95,15 +95,15 @@ public class InputHandler
 					// but only when no seed exchange is needed.
 					if (proto.genSeed) {
 						Debug.Log("-------- Login with seed code: " + proto.seedCode);
-						RallatorContext.GetInstance().session.TransmitAuth(proto.seedCode);
+						BemContext.GetInstance().session.TransmitAuth(proto.seedCode);
 					} else {
 						if (proto.lstDisableGame != null) {
-							RallatorContext.GetInstance().lstDisableGame = proto.lstDisableGame;
+							BemContext.GetInstance().lstDisableGame = proto.lstDisableGame;
 
 						}
 						Debug.Log("-------- Received login event");
 						KEvent kFendEvent = new KEvent(2, proto, 1);
-						RallatorContext.GetInstance().ProcessKEvent(kFendEvent);
+						BemContext.GetInstance().ProcessKEvent(kFendEvent);
 					}
 				}
 				break;
@@ -140,7 +140,7 @@ public class InputHandler
 							tempBlindList.Add (value);
 						}
 					}
-					RallatorContext.GetInstance ().mLstBlindRange = lstBlindRange;
+					BemContext.GetInstance ().mLstBlindRange = lstBlindRange;
 				}
 				break; 
 			}
@@ -197,7 +197,7 @@ public class InputHandler
 
 					KEvent eventObj = GetKEventFromData(key, packet.body);
 					if (eventObj != null) {
-						RallatorContext.GetInstance ().ProcessKEvent (eventObj);
+						BemContext.GetInstance ().ProcessKEvent (eventObj);
 					}
 					StaticData.kEventTimePlay = eventObj;
 					break;
@@ -212,7 +212,7 @@ public class InputHandler
 						if (key == 63994) {
 							Debug.Log("------------ Send event msg popup to scene");
 						}
-						RallatorContext.GetInstance ().ProcessKEvent (eventObj);
+						BemContext.GetInstance ().ProcessKEvent (eventObj);
 					} else {
 						Debug.Log("----------- Not parse service package:  " + packet.serviceId);
 					}
@@ -221,7 +221,7 @@ public class InputHandler
 			}
 		} catch (Exception ex) {
 			Debug.Log("------ Error process packet: " + ex.Message + "\\n" + ex.StackTrace);
-			RallatorContext.GetInstance().session.DisconnectSocket();
+			BemContext.GetInstance().session.DisconnectSocket();
 		}
 	}
 
@@ -249,7 +249,7 @@ public class InputHandler
                 lstLegend.Add(new IapLegend(value, kmValue));
             }
 
-            RallatorContext.GetInstance().mLstIapLegend = lstLegend;
+            BemContext.GetInstance().mLstIapLegend = lstLegend;
 
 		}catch(Exception e){
 			Debug.Log(e.Message);
@@ -265,7 +265,7 @@ public class InputHandler
         List<string> lstString = proto.lstStringValue;
 		var paymentInfo = new PaymentInfo();
 		paymentInfo.mHtmlTyGia = lstString [0];
-		RallatorContext.GetInstance ().htmlTygia = paymentInfo.mHtmlTyGia;
+		BemContext.GetInstance ().htmlTygia = paymentInfo.mHtmlTyGia;
 		int theCaoKm = (int)lstInt[0];
 		int mobiStatus = (int) lstInt [1];
 		int theCaoStatus = (int)lstInt [2];
@@ -288,7 +288,7 @@ public class InputHandler
 			Debug.Log("------- SMS syntax: "+txt+" , "+km);
 			paymentInfo.AddSmsInfo (smsInfo);
 		}
-		RallatorContext.GetInstance ().mPaymentInfo = paymentInfo;
+		BemContext.GetInstance ().mPaymentInfo = paymentInfo;
 	}
 
 	
@@ -296,8 +296,8 @@ public class InputHandler
 	private void ParseLogNap (CommonVectorValue proto){
 		try{
 			List<string> lstString = proto.lstStringValue;
-			RallatorContext.GetInstance().htmlLognap = lstString[0];
-			Debug.Log("================> log nap" + RallatorContext.GetInstance().htmlLognap);
+			BemContext.GetInstance().htmlLognap = lstString[0];
+			Debug.Log("================> log nap" + BemContext.GetInstance().htmlLognap);
 		}catch(Exception e){
 			Debug.Log(e.Message);
 		}
@@ -321,7 +321,7 @@ public class InputHandler
 			}
 
 			string html = lstString[0] + "\n\n" + "Bảng mô tả quyền lợi các VIP khi nạp tiền (Sắp xếp từ thấp lên cao)" + "\n\n" + chiTiet +"\t";
-			RallatorContext.GetInstance().htmlQuyenloi = html;
+			BemContext.GetInstance().htmlQuyenloi = html;
 			Debug.Log("================> log quyen loi" + html);
 		}catch(Exception e){
 			Debug.Log(e.Message);
@@ -347,7 +347,7 @@ public class InputHandler
 			string isLocked = lstString [endCardLegend + 1];
 			string uri = lstString [endCardLegend + 2];
 			string htmlNewCard = lstString [endCardLegend + 3];
-			RallatorContext.GetInstance().htmlNewCard = htmlNewCard;
+			BemContext.GetInstance().htmlNewCard = htmlNewCard;
 			List<long>smsLegend = new List<long>();
 			// SMS pairs are read from index 1 until the string after a pair equals "card". Each
 			// value must parse as a long, or the whole legend is abandoned through the catch.
@@ -368,7 +368,7 @@ public class InputHandler
 				}
 			}
 
-			RallatorContext.GetInstance().lstSmsLegend = smsLegend;
+			BemContext.GetInstance().lstSmsLegend = smsLegend;
 
 			List<long>cardLegend = new List<long>();
 			// The card loop also tries to parse the "xsolla" section as numbers. The resulting
@@ -382,7 +382,7 @@ public class InputHandler
 				cardLegend.Add(p);
 			}
 
-			RallatorContext.GetInstance().lstCardLegend = cardLegend;
+			BemContext.GetInstance().lstCardLegend = cardLegend;
 		}catch(Exception e){
 			Debug.Log(e.Message);
 		}
@@ -453,7 +453,7 @@ public class InputHandler
 			case 61:
 				// Id 61 depends on the current game. For "catte" it is decoded as
 				// CommonVectorValue, otherwise as PhomSendCardResponse.
-				if (RallatorContext.GetInstance().currentGameCode == "catte")
+				if (BemContext.GetInstance().currentGameCode == "catte")
 				{
 					return typeof(CommonVectorValue);
 				}

@@ -6,7 +6,6 @@ using System.Net.Sockets;
 using System.IO.IsolatedStorage;
 
 using UnityEngine;
-using Ez;
 using BestHTTP.WebSocket;
 
 /// <summary>
@@ -61,10 +60,10 @@ internal class K2WebSocket : RawSocket
 		if (socket != null && socket.IsOpen)
 		{
 			handler.mConnected = true;
-			RallatorContext context = RallatorContext.GetInstance();
-			if (RallatorContext.GetInstance().mCurrentScence != null)
+			BemContext context = BemContext.GetInstance();
+			if (BemContext.GetInstance().mCurrentScence != null)
 			{
-				RallatorContext.GetInstance().mCurrentScence.OnConnectSuccess();
+				BemContext.GetInstance().mCurrentScence.OnConnectSuccess();
 			}
 		}
 		else
@@ -166,7 +165,7 @@ internal class K2WebSocket : RawSocket
 			Debug.Log("================== RECEIVED PACKAGE:" + serviceId + " =================");
 			Debug.Log("[magic = "+ magic+ "; service = "+ serviceId+ "; size = "+ dataSize+"]");
 
-			if (!magic.Equals("CALRELIO"))
+			if (!magic.Equals(K2Socket1.MAGIC))
 			{
 				Debug.Log("=============================");
 				Debug.Log("-------- Magic fail:" + magic);

@@ -1,5 +1,4 @@
 using UnityEngine;
-using BaseCode.Utils;
 /// <summary>
 /// Handles the phone-state permission result. The mode decides whether it feeds login or register.
 /// </summary>

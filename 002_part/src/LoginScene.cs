@@ -33,10 +33,10 @@ public class LoginScene : BaseScene
 
 		// Returning to login clears the Facebook identity and the server message lists left over
 		// from the last session.
-		RallatorContext.GetInstance ().fbId = string.Empty;
-		RallatorContext.GetInstance ().fbTokenAccess = string.Empty;
-		RallatorContext.GetInstance ().lstServerMsg.Clear ();
-		RallatorContext.GetInstance ().mIgnoreAllInvitePlay = false;	// default is false
+		BemContext.GetInstance ().fbId = string.Empty;
+		BemContext.GetInstance ().fbTokenAccess = string.Empty;
+		BemContext.GetInstance ().lstServerMsg.Clear ();
+		BemContext.GetInstance ().mIgnoreAllInvitePlay = false;	// default is false
 		GamesScene.mHasParseNumberNotification = false;
 		
 		UILabel supportLable = GameObject.Find ("AnchorLeft/LabelPhones").GetComponent<UILabel> ();
@@ -138,13 +138,13 @@ public class LoginScene : BaseScene
 
 		// These fixed credential pairs show diagnostic values instead of logging in.
 		if (_usrName == "aa" && _pwd == "dd") {
-			ShowToastMessage ("Mã ứng dụng: " + RallatorConstants.CP_CODE);
+			ShowToastMessage ("Mã ứng dụng: " + BemConstants.CP_CODE);
 			return;
 		} else if (_usrName == "aa" && _pwd == "cc") {
-			ShowToastMessage ("Operator: " + RallatorContext.GetInstance ().operatorName);
+			ShowToastMessage ("Operator: " + BemContext.GetInstance ().operatorName);
 			return;
 		} else if (_usrName == "aa" && _pwd == "bb") {
-			ShowToastMessage ("DeviceId: " + RallatorContext.GetInstance ().deviceId);
+			ShowToastMessage ("DeviceId: " + BemContext.GetInstance ().deviceId);
 			return;
 		}
 
@@ -162,7 +162,7 @@ public class LoginScene : BaseScene
 	public void ButtonLoginQuickClick ()
 	{
 		ShowDelayLoadingBox();
-		string deviceId = RallatorContext.GetInstance().deviceId;
+		string deviceId = BemContext.GetInstance().deviceId;
 		// With no device id, read-phone-state permission is requested instead of logging in. The
 		// loading box was already shown before this check.
 		if(deviceId == null || deviceId.Equals(string.Empty))
@@ -255,21 +255,21 @@ public class LoginScene : BaseScene
 		case 7:
 			JoinTableResponse joinTableRes = (JoinTableResponse)kEvent.dataObject;
 			
-			RallatorContext.GetInstance ().currentGameCode = joinTableRes.turn;
+			BemContext.GetInstance ().currentGameCode = joinTableRes.turn;
 			TablesScene.DoJoinTable (joinTableRes, true);
 			// Login type 1 takes the username from the stored Facebook user id; type 2 takes it
 			// from the stored quick-login id.
-			if (RallatorContext.GetInstance ().mLastLoginType == 1) {
-				RallatorContext.GetInstance ().username = CommonPreference.GetInstance ().GetUserIdFb ();
-			} else if (RallatorContext.GetInstance ().mLastLoginType == 2) {
-				RallatorContext.GetInstance ().username = CommonPreference.GetInstance ().GetUserIdQuick ();
+			if (BemContext.GetInstance ().mLastLoginType == 1) {
+				BemContext.GetInstance ().username = CommonPreference.GetInstance ().GetUserIdFb ();
+			} else if (BemContext.GetInstance ().mLastLoginType == 2) {
+				BemContext.GetInstance ().username = CommonPreference.GetInstance ().GetUserIdQuick ();
 			}
-			RallatorContext.GetInstance ().session.RequestKmMessage ();
-			RallatorContext.GetInstance ().session.RequestResumeInfo ();
-			RallatorContext.GetInstance ().session.GetLstBlind ();
-			RallatorContext.GetInstance ().session.getTygia ();
-			RallatorContext.GetInstance ().session.getIAP ();
-			RallatorContext.GetInstance ().session.GetBitInfo();
+			BemContext.GetInstance ().session.RequestKmMessage ();
+			BemContext.GetInstance ().session.RequestResumeInfo ();
+			BemContext.GetInstance ().session.GetLstBlind ();
+			BemContext.GetInstance ().session.getTygia ();
+			BemContext.GetInstance ().session.getIAP ();
+			BemContext.GetInstance ().session.GetBitInfo();
 			break;
 		case 139:
 			Debug.Log ("-------------------------------------------- PROCESSS EVENT RECEIVED LOGIN SCENE:" + mOnChangeScene);
@@ -279,13 +279,13 @@ public class LoginScene : BaseScene
 			// list is not cleared here, so repeated events add to it, while the context list is
 			// replaced.
 			int loop = lstMessText.Count / 2;
-			RallatorContext.GetInstance ().lstServerMsg.Clear ();
+			BemContext.GetInstance ().lstServerMsg.Clear ();
 			for (int i = 0; i < loop; i++) {
 				string start = lstMessText [i * 2];
 				string end = lstMessText [i * 2 + 1];
 				
 				lstServerMsg.Add (new ServerMessage (start, end));
-				RallatorContext.GetInstance ().lstServerMsg.Add (new ServerMessage (start, end));
+				BemContext.GetInstance ().lstServerMsg.Add (new ServerMessage (start, end));
 			}
 			break;
 		default:

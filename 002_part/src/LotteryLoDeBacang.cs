@@ -46,7 +46,7 @@ public class LotteryLoDeBacang : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		mMaxKoinHave = RallatorContext.GetInstance().balance;
+		mMaxKoinHave = BemContext.GetInstance().balance;
 	}
 
 
@@ -174,7 +174,7 @@ public class LotteryLoDeBacang : MonoBehaviour {
 	}
 
 	public void ButtonBetClick(){
-		BaseScene scene = RallatorContext.GetInstance().mCurrentScence;
+		BaseScene scene = BemContext.GetInstance().mCurrentScence;
 		if (mMaxKoinHave < this.mKoinStart) {
 			scene.ShowToastMessage("Bạn không đủ số koin tối thiểu. Hãy nạp thêm koin để chơi");
 			return;
@@ -206,7 +206,7 @@ public class LotteryLoDeBacang : MonoBehaviour {
 	public void ConfirmBetLottery(int boxId, bool yesClick){
 		if (yesClick) {
 			string number = this.mInputNumber.value.Trim();
-			K2Socket1 ktSocket = RallatorContext.GetInstance().session;
+			K2Socket1 ktSocket = BemContext.GetInstance().session;
 			if (this.mType == TYPE_LO) {
 				ktSocket.LotteryBetLo(this.mKoinChoose, new List<string>() { number });
 			} else if (this.mType == TYPE_DE) {

@@ -34,7 +34,7 @@ public class LotteryLoXien : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		mMaxKoinHave = RallatorContext.GetInstance().balance;
+		mMaxKoinHave = BemContext.GetInstance().balance;
 	}
 
 
@@ -183,7 +183,7 @@ public class LotteryLoXien : MonoBehaviour {
 			return;
 		}
 
-		BaseScene scene = RallatorContext.GetInstance().mCurrentScence;
+		BaseScene scene = BemContext.GetInstance().mCurrentScence;
 		for (int i = 0; i < number; ++i){
 			GameObject go = mListTextLoXien[i];
 			UIInput uiInput = go.GetComponent<UIInput>();
@@ -260,7 +260,7 @@ public class LotteryLoXien : MonoBehaviour {
 				listSoSo.Add(number1);
 			}
 			// Lo xien is sent as one lo bet carrying several numbers.
-			RallatorContext.GetInstance().session.LotteryBetLo(this.mKoinChoose, listSoSo);
+			BemContext.GetInstance().session.LotteryBetLo(this.mKoinChoose, listSoSo);
 		}
 	}
 }

@@ -69,7 +69,7 @@ public class LotteryScene : BaseScene
     public override void Start()
     {
         base.Start();
-        RallatorContext.GetInstance().currentGameCode = "xoso";
+        BemContext.GetInstance().currentGameCode = "xoso";
 
         // Rows are looked up by name CellLotteryResult1..8; row i takes prize title i-1, and only
         // the first row is flagged as the special prize. A missing row object makes GetComponent
@@ -88,7 +88,7 @@ public class LotteryScene : BaseScene
 
         // An empty date asks the server for the default day; the bet button stays hidden until
         // that reply arrives.
-        RallatorContext.GetInstance().session.LotteryGetResult(string.Empty);
+        BemContext.GetInstance().session.LotteryGetResult(string.Empty);
     }
 
     public void Clear()
@@ -110,12 +110,12 @@ public class LotteryScene : BaseScene
     {
         // Reuses the date string from the last result reply, so navigation always follows what the
         // server reported.
-        RallatorContext.GetInstance().session.LotteryGetResult(this.mStrTommorow);
+        BemContext.GetInstance().session.LotteryGetResult(this.mStrTommorow);
     }
 
     public void ButtonGoPrevClick()
     {
-        RallatorContext.GetInstance().session.LotteryGetResult(this.mStrYesterday);
+        BemContext.GetInstance().session.LotteryGetResult(this.mStrYesterday);
     }
 
     public void ButtonBackClick()
@@ -125,7 +125,7 @@ public class LotteryScene : BaseScene
 
     public void ButtonGameHelpClick()
     {
-        RallatorContext.GetInstance().session.RequestHelp("xoso");
+        BemContext.GetInstance().session.RequestHelp("xoso");
     }
 
     public void ButtonTopClick()
@@ -144,13 +144,13 @@ public class LotteryScene : BaseScene
     public void ButtonHistoryClick()
     {
         this.ShowDelayLoadingBox();
-        RallatorContext.GetInstance().session.LotteryGetHistory();
+        BemContext.GetInstance().session.LotteryGetHistory();
     }
 
     public void ButtonGetRewardClick()
     {
         this.ShowDelayLoadingBox();
-        RallatorContext.GetInstance().session.LotteryGetReward();
+        BemContext.GetInstance().session.LotteryGetReward();
     }
 
     public void ButtonBetClick()
@@ -174,7 +174,7 @@ public class LotteryScene : BaseScene
         base.OnDispatch(kEvent);
         switch (kEvent.eventId)
         {
-        case (ServerEvent.MESSAGE_LOTTERY_HISTORY_RESULT):
+        case (BemConstants.EVENT_LOTTTERY_HISTORY_RECEIVED):
             CommonVectorValue vt = (CommonVectorValue) kEvent.dataObject;
             List<string> mstr = vt.lstStringValue;
             List<long> mint = vt.lstIntValue;
@@ -211,7 +211,7 @@ public class LotteryScene : BaseScene
             }
             break;
 
-        case (ServerEvent.MESSAGE_LOTTERY_BET_RESULT):
+        case (BemConstants.EVENT_LOTTTERY_BET_DONE):
                 CommonVectorValue vt1 = (CommonVectorValue)kEvent.dataObject;
                 List<string> mstr1 = vt1.lstStringValue;
                 List<long> mint1 = vt1.lstIntValue;
@@ -219,7 +219,7 @@ public class LotteryScene : BaseScene
                 long balance1 = mint1[0];
             // The server reply carries the new balance, which replaces the local one rather than
             // being added to it.
-            RallatorContext.GetInstance().balance = balance1;
+            BemContext.GetInstance().balance = balance1;
                 this.ShowMessageBox(strMessageSuccess1);
 
                 if (this.mGoPanelBet != null)
@@ -232,7 +232,7 @@ public class LotteryScene : BaseScene
             break;
 
 
-        case (ServerEvent.MESSAGE_LOTTERY_GET_REWARD_RESULT):
+        case (BemConstants.EVENT_LOTTTERY_REWARD_RECEIVED):
             CommonVectorValue vt2= (CommonVectorValue)kEvent.dataObject;
             List<string> mstr2 = vt2.lstStringValue;
             List<long> mint2 = vt2.lstIntValue;
@@ -240,13 +240,13 @@ public class LotteryScene : BaseScene
             long balance = mint2[0];
             long reward = mint2[1];
             this.ShowMessageBox(strMessageSuccess);
-            RallatorContext.GetInstance().balance = balance;
+            BemContext.GetInstance().balance = balance;
             // Reward is claimed once per reply; the button is hidden after success so it cannot be
             // pressed again.
             this.mBtnGetReward.SetActive(false);
             break;
 
-        case (ServerEvent.MESSAGE_LOTTERY_TOP_RESULT):
+        case (BemConstants.EVENT_LOTTTERY_TOP_RECEIVED):
             CommonVectorValue topData = (CommonVectorValue) kEvent.dataObject;
             List<string> topStrings = topData.lstStringValue;
             List<long> topNumbers = topData.lstIntValue;
@@ -269,16 +269,16 @@ public class LotteryScene : BaseScene
             this.mGoPanelTop.GetComponent<PanelTopLottery>().LoadListTop(lstTopLogs);
             break;
 
-        case (ServerEvent.MESSAGE_LOTTERY_RESULT):
+        case (BemConstants.EVENT_LOTTTERY_RESULT_RECEIVED):
             Clear();
 
             CommonVectorValue resultData = (CommonVectorValue) kEvent.dataObject;
             List<string> resultStrings = resultData.lstStringValue;
             List<long> resultNumbers = resultData.lstIntValue;
 
-            resultNumbers.PrintListLong();
+            RallatorUtil.PrintListLong(resultNumbers);
             Debug.Log("----- size lst str: " + resultStrings.Count);
-            resultStrings.PrintListString();
+            RallatorUtil.PrintListString(resultStrings);
 
             // Number layout: [0] has-result flag, [1] lo start coin, [2] de start coin, [3]/[4] lo
             // rate as a fraction, [5]-[9] whole-number rates.
@@ -355,7 +355,7 @@ public class LotteryScene : BaseScene
                 this.mGoLblNoResult.SetActive(true);
             }
             break;
-        case Constants.ServerEvent.MESSAGE_HELP_RESULT:
+        case BemConstants.EVENT_HELP_GAME:
             CommonString helpData = (CommonString) kEvent.dataObject;
             string helpText = helpData.value;
             Debug.Log("Help=" + helpText);

@@ -45,13 +45,13 @@ public class MaubinhDeck : GambDeck
 
         switch (clientPos)
         {
-            case ClientLoc.Top:
+            case BemConstants.GAME_POS_12H:
                 return new Vector2(0, w / 2f - 100);
 
-            case ClientLoc.Right:
+            case BemConstants.GAME_POS_3H:
                 return new Vector2(h / 2f - 100, 0);
 
-            case ClientLoc.Left:
+            case BemConstants.GAME_POS_9H:
                 return new Vector2(-h / 2f + 100, 0);
         }
 
@@ -82,14 +82,14 @@ public class MaubinhDeck : GambDeck
 
         // Bottom and any other value are ignored here; every later step assumes one of the three
         // side seats.
-        if (clientPos != ClientLoc.Left && clientPos != ClientLoc.Right && clientPos != ClientLoc.Top)
+        if (clientPos != BemConstants.GAME_POS_9H && clientPos != BemConstants.GAME_POS_3H && clientPos != BemConstants.GAME_POS_12H)
         {
             return;
         }
 
         switch (clientPos)
         {
-            case ClientLoc.Top:
+            case BemConstants.GAME_POS_12H:
                 // 28.925 is half of CARD_WIDTH (57.85), so the positions below are card centres,
                 // not left edges.
                 x0 = avatarPoint.x - cellW / 2f + 28.925f;
@@ -103,7 +103,7 @@ public class MaubinhDeck : GambDeck
                 lstCardUI = lstGoCard12h; 
                 break;
 
-            case ClientLoc.Right:
+            case BemConstants.GAME_POS_3H:
                 x0 = avatarPoint.x - cellW * 2 + 28.925f;
                 x1 = x0;
                 // Centres the 3-card row inside two cell widths: (2 * 161.98 - 150.8) / 2 = 86.58
@@ -115,7 +115,7 @@ public class MaubinhDeck : GambDeck
                 lstCardUI = lstGoCard3h; 
                 break;
 
-            case ClientLoc.Left:
+            case BemConstants.GAME_POS_9H:
                 x0 = avatarPoint.x + 28.925f;
                 x1 = x0;
                 x2 = x0 + (cellW * 2 - cardWH) / 2f;
@@ -145,15 +145,15 @@ public class MaubinhDeck : GambDeck
             goSpriteDone.transform.localPosition = pos;
             goSpriteDone.name = "SpriteDone_" + clientPos;
             goSpriteDone.SetActive(false);
-            if (clientPos == ClientLoc.Right)
+            if (clientPos == BemConstants.GAME_POS_3H)
             {
                 mGoSpriteDone3h = goSpriteDone;
             }
-            else if (clientPos == ClientLoc.Top)
+            else if (clientPos == BemConstants.GAME_POS_12H)
             {
                 mGoSpriteDone12h = goSpriteDone;
             }
-            else if (clientPos == ClientLoc.Left)
+            else if (clientPos == BemConstants.GAME_POS_9H)
             {
                 mGoSpriteDone9h = goSpriteDone;
             }
@@ -245,15 +245,15 @@ public class MaubinhDeck : GambDeck
     {
         GameObject goDone = null;
 
-        if (clientPos == ClientLoc.Top)
+        if (clientPos == BemConstants.GAME_POS_12H)
         {
             goDone = mGoSpriteDone12h;
         }
-        else if (clientPos == ClientLoc.Left)
+        else if (clientPos == BemConstants.GAME_POS_9H)
         {
             goDone = mGoSpriteDone9h;
         }
-        else if (clientPos == ClientLoc.Right)
+        else if (clientPos == BemConstants.GAME_POS_3H)
         {
             goDone = mGoSpriteDone3h;
         }
@@ -356,15 +356,15 @@ public class MaubinhDeck : GambDeck
 
         switch (clientPos)
         {
-            case ClientLoc.Top:
+            case BemConstants.GAME_POS_12H:
                 lstCards = lstGoCard12h;
                 break;
 
-            case ClientLoc.Right:
+            case BemConstants.GAME_POS_3H:
                 lstCards = lstGoCard3h;
                 break;
 
-            case ClientLoc.Left:
+            case BemConstants.GAME_POS_9H:
                 lstCards = lstGoCard9h;
                 break;
         }
@@ -438,15 +438,15 @@ public class MaubinhDeck : GambDeck
 
         switch (clientPos)
         {
-            case ClientLoc.Top:
+            case BemConstants.GAME_POS_12H:
                 lstCards = lstGoCard12h;
                 break;
 
-            case ClientLoc.Right:
+            case BemConstants.GAME_POS_3H:
                 lstCards = lstGoCard3h;
                 break;
 
-            case ClientLoc.Left:
+            case BemConstants.GAME_POS_9H:
                 lstCards = lstGoCard9h;
                 break;
         }

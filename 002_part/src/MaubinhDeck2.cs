@@ -45,19 +45,19 @@ public class MaubinhDeck2 : GambDeck
 
         switch (clientPos)
         {
-            case ClientLoc.Bottom:
+            case BemConstants.GAME_POS_6H:
                 card = mCard6h;
                 break;
 
-            case ClientLoc.Left:
+            case BemConstants.GAME_POS_9H:
                 card = mCard9h;
                 break;
 
-            case ClientLoc.Top:
+            case BemConstants.GAME_POS_12H:
                 card = mCard12h;
                 break;
 
-            case ClientLoc.Right:
+            case BemConstants.GAME_POS_3H:
                 card = mCard3h; 
                 break;
         }
@@ -88,19 +88,19 @@ public class MaubinhDeck2 : GambDeck
 
         switch (clientPos)
         {
-            case ClientLoc.Bottom:
+            case BemConstants.GAME_POS_6H:
                 card = mCard6h;
                 break;
 
-            case ClientLoc.Left:
+            case BemConstants.GAME_POS_9H:
                 card = mCard9h;
                 break;
 
-            case ClientLoc.Top:
+            case BemConstants.GAME_POS_12H:
                 card = mCard12h;
                 break;
 
-            case ClientLoc.Right:
+            case BemConstants.GAME_POS_3H:
                 card = mCard3h; 
                 break;
         }
@@ -115,19 +115,19 @@ public class MaubinhDeck2 : GambDeck
 
         switch (clientPos)
         {
-            case ClientLoc.Bottom:
+            case BemConstants.GAME_POS_6H:
                 card = mCard6h;
                 break;
 
-            case ClientLoc.Left:
+            case BemConstants.GAME_POS_9H:
                 card = mCard9h;
                 break;
 
-            case ClientLoc.Top:
+            case BemConstants.GAME_POS_12H:
                 card = mCard12h;
                 break;
 
-            case ClientLoc.Right:
+            case BemConstants.GAME_POS_3H:
                 card = mCard3h; 
                 break;
         }
@@ -146,25 +146,25 @@ public class MaubinhDeck2 : GambDeck
          
         switch (clientPos)
         {
-            case ClientLoc.Left:
+            case BemConstants.GAME_POS_9H:
                 float xLeft = avatarPoint.x;
                 float yLeft = avatarPoint.y + cardWH / 2f;
                 mCard9h.Init13Card( new Vector2(xLeft, yLeft));
                 break;
 
-            case ClientLoc.Top:
+            case BemConstants.GAME_POS_12H:
                 float xTop = avatarPoint.x - cellH / 2f; 
                 float yTop = avatarPoint.y;
                 mCard12h.Init13Card(new Vector2(xTop, yTop));
                 break;
 
-            case ClientLoc.Right:
+            case BemConstants.GAME_POS_3H:
                 float xRight = avatarPoint.x - cellH; 
                 float yRight = avatarPoint.y + cardWH / 2f;
                 mCard3h.Init13Card(new Vector2(xRight, yRight));
                 break;
 
-            case ClientLoc.Bottom:
+            case BemConstants.GAME_POS_6H:
                 float xBot = avatarPoint.x - cellH / 2f; 
                 float yBot = avatarPoint.y + cardWH;
                 mCard6h.Init13Card(new Vector2(xBot, yBot));
@@ -194,19 +194,19 @@ public class MaubinhDeck2 : GambDeck
 
     public void ClearCard(int clientPos)
     {
-        if (clientPos == ClientLoc.Right)
+        if (clientPos == BemConstants.GAME_POS_3H)
         {
             mCard3h.ClearCard();
         }
-        else if (clientPos == ClientLoc.Bottom)
+        else if (clientPos == BemConstants.GAME_POS_6H)
         {
             mCard6h.ClearCard();
         }
-        else if (clientPos == ClientLoc.Left)
+        else if (clientPos == BemConstants.GAME_POS_9H)
         {
             mCard9h.ClearCard(); 
         }
-        else if (clientPos == ClientLoc.Top)
+        else if (clientPos == BemConstants.GAME_POS_12H)
         {
             mCard12h.ClearCard();
         }
@@ -542,8 +542,8 @@ public class MaubinhDeck2 : GambDeck
         private float RandomNextTimeSwapCard()
         {
             // After more than 5 swaps the pause grows from 1-2 to 2-4 seconds.
-            if(mCountSwap > 5) return BemUtil.GenRandomFloat(2, 4);
-            return BemUtil.GenRandomFloat(1, 2);
+            if(mCountSwap > 5) return RallatorUtil.GenRandomFloat(2, 4);
+            return RallatorUtil.GenRandomFloat(1, 2);
         }
 
         public void UpdateListCard(float deltaTime)
@@ -561,15 +561,15 @@ public class MaubinhDeck2 : GambDeck
 
                 // Swaps with the next row, wrapping chi 3 back to chi 1, so the two rows always
                 // differ. Assumes GetRandomInt includes both ends.
-                int fromIdx = BemUtil.GetRandomInt(0, 2);
+                int fromIdx = RallatorUtil.GetRandomInt(0, 2);
                 int toIdx = fromIdx + 1;
                 if(toIdx > 2) toIdx = 0; 
 
                 List<GameObject> lstFrom = (List<GameObject>)lstChi[fromIdx];
                 List<GameObject> lstTo = (List<GameObject>)lstChi[toIdx];
 
-                int randomcardidxfrom = BemUtil.GetRandomInt(0, lstFrom.Count - 1);
-                int randomcardidxto = BemUtil.GetRandomInt(0, lstTo.Count - 1);
+                int randomcardidxfrom = RallatorUtil.GetRandomInt(0, lstFrom.Count - 1);
+                int randomcardidxto = RallatorUtil.GetRandomInt(0, lstTo.Count - 1);
                 GameObject gofrom = lstFrom[randomcardidxfrom];
                 GameObject goto1 = lstTo[randomcardidxto];
 

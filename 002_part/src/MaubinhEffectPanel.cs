@@ -102,7 +102,7 @@ public class MaubinhSap3ChiStatus : MonoBehaviour
     {
         this.mLblSap.gameObject.SetActive(false);
 
-        this.mLblKoin.text = BemUtil.FormatCurrency(koin);
+        this.mLblKoin.text = RallatorUtil.FormatCurrency(koin);
     }
 
     public Vector2 GetEffectSize()

@@ -39,8 +39,8 @@ public class NotifyScene : BaseScene
         base.Start();
         // The forum request is sent before local cells are built; its reply appends after them
         // through the shared yPos.
-        RallatorContext.GetInstance().session.getForum();
-        lstServerMsg = RallatorContext.GetInstance().lstServerMsg;
+        BemContext.GetInstance().session.getForum();
+        lstServerMsg = BemContext.GetInstance().lstServerMsg;
         Init();
 
         // Replaced after Init, so this list never holds the cells Init created.
@@ -123,7 +123,7 @@ public class NotifyScene : BaseScene
 
         switch (kEvent.eventId)
         {
-            case (ServerEvent.MESSAGE_RESPONSE_GET_FORUM):
+            case (BemConstants.EVENT_FORUM_CONTENT):
                 var vt = (CommonVectorValue)kEvent.dataObject;
                 var vl = vt.lstIntValue;
                 var vs = vt.lstStringValue;
@@ -237,7 +237,7 @@ public class NotifyScene : BaseScene
 
         // Completion is reported before the store opens; it is sent even when no rate mission
         // exists and the URL stays empty.
-        RallatorContext.GetInstance().session.MissionCompleted(MISSION_RATE_STORE, string.Empty);
+        BemContext.GetInstance().session.MissionCompleted(MISSION_RATE_STORE, string.Empty);
 
         if (!url.Equals(string.Empty))
         {

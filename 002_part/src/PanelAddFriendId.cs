@@ -1,5 +1,4 @@
 using UnityEngine;
-using bemdata;
 
 /// <summary>
 /// Dialog that sends a friend request for the typed ID.
@@ -23,13 +22,13 @@ public class PanelAddFriendId: MonoBehaviour {
 		string tId = textfield.value;
 		// An empty ID keeps the dialog open and only shows a toast when a scene is current.
 		if (string.IsNullOrEmpty(tId)) {
-			BaseScene currScene = RallatorContext.GetInstance().mCurrentScence;
+			BaseScene currScene = BemContext.GetInstance().mCurrentScence;
 			if (currScene != null) {
 				currScene.ShowToastMessage("Điền ID bạn bè!");
 			}
 			return;
 		}
-		RallatorContext.GetInstance().session.MakeFriend(tId);
+		BemContext.GetInstance().session.MakeFriend(tId);
 		Destroy (this.gameObject);
 	}
 

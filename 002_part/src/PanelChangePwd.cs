@@ -1,5 +1,4 @@
 using UnityEngine;
-using bemdata;
 
 /// <summary>
 /// Sets a new account password after checking it locally.
@@ -35,14 +34,14 @@ public class PanelChangePwd : MonoBehaviour {
 			return;
 		}
 
-		RallatorContext.GetInstance().session.ChangePassword(pwd1);
+		BemContext.GetInstance().session.ChangePassword(pwd1);
 		Destroy (this.gameObject);
 	}
 
 
 	private void showToastMsg(string msg) {
-		if (RallatorContext.GetInstance().mCurrentScence != null) {
-			RallatorContext.GetInstance().mCurrentScence.ShowToastMessage(msg);
+		if (BemContext.GetInstance().mCurrentScence != null) {
+			BemContext.GetInstance().mCurrentScence.ShowToastMessage(msg);
 		}
 	}
 

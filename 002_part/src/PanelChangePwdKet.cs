@@ -1,5 +1,4 @@
 using UnityEngine;
-using bemdata;
 
 /// <summary>
 /// Changes the vault password, which needs the old one as well.
@@ -37,14 +36,14 @@ public class PanelChangePwdKet : MonoBehaviour {
 			return;
 		}
 
-		RallatorContext.GetInstance().session.ChangePwdKet(pwdOld, pwd1);
+		BemContext.GetInstance().session.ChangePwdKet(pwdOld, pwd1);
 		Destroy (this.gameObject);
 	}
 
 
 	private void showToastMsg(string msg) {
-		if (RallatorContext.GetInstance().mCurrentScence != null) {
-			RallatorContext.GetInstance().mCurrentScence.ShowToastMessage(msg);
+		if (BemContext.GetInstance().mCurrentScence != null) {
+			BemContext.GetInstance().mCurrentScence.ShowToastMessage(msg);
 		}
 	}
 

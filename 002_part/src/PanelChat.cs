@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using bemdata;
-using bemcore;
 
 /// <summary>
 /// Chat panel with up to six preset messages and one free-text field.
@@ -66,7 +64,7 @@ public class PanelChat : MonoBehaviour {
 		float time = Time.time;
 		// A preset message can be sent at most once every 5 seconds, measured with Time.time.
 		if (time - PanelChat.mLastUseDefaultChat < 5f) {
-			RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Hãy đợi 5s để thực hiện tiếp chat mặc định");
+			BemContext.GetInstance().mCurrentScence.ShowToastMessage("Hãy đợi 5s để thực hiện tiếp chat mặc định");
 			return;
 		}
 		PanelChat.mLastUseDefaultChat = time;
@@ -75,7 +73,7 @@ public class PanelChat : MonoBehaviour {
 		if (this.callback != null) {
 			this.callback(strMsg);
 		}
-		RallatorContext.GetInstance().session.SendChatMessage(strMsg);
+		BemContext.GetInstance().session.SendChatMessage(strMsg);
 		Destroy (this.gameObject);
 	}
 	
@@ -95,7 +93,7 @@ public class PanelChat : MonoBehaviour {
 			if (this.callback != null) {
 				this.callback(strMsg);
 			}
-			RallatorContext.GetInstance().session.SendChatMessage(strMsg);
+			BemContext.GetInstance().session.SendChatMessage(strMsg);
 		}
 		Destroy (this.gameObject);
 	}

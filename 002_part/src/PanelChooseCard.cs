@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using bemdata;
 
 /// <summary>
 /// Shows two cards and reports the one the player picks to the game scene.

@@ -1,6 +1,4 @@
 using UnityEngine;
-using bemdata;
-using bemcore;
 
 /// <summary>
 /// Two-button prompt that runs the chosen avatar callback and then closes.

@@ -1,6 +1,5 @@
 using UnityEngine;
 using bem.proto;
-using bemdata;
 
 /// <summary>
 /// Dialog for typing a gift code that hands it to the registered callback.
@@ -49,9 +48,9 @@ public class PanelCodePresent : MonoBehaviour {
 
     void ShowToastMsg(string msg)
     {
-        if (RallatorContext.GetInstance().mCurrentScence != null)
+        if (BemContext.GetInstance().mCurrentScence != null)
         {
-            RallatorContext.GetInstance().mCurrentScence.ShowToastMessage(msg);
+            BemContext.GetInstance().mCurrentScence.ShowToastMessage(msg);
         }
     }
 }

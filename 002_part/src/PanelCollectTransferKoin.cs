@@ -1,8 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
 using bem.proto;
-using bemdata;
-using bemcore;
 using System;
 
 /// <summary>
@@ -64,6 +62,6 @@ public class PanelCollectTransferKoin : MonoBehaviour {
 		long valueReceive = 0; 
 		// The amount comes from the message title; text that does not parse sends 0.
 		long.TryParse(proto.title,out valueReceive) ;
-		RallatorContext.GetInstance().session.RecevieTransferKoin(proto.id,valueReceive);
+		BemContext.GetInstance().session.RecevieTransferKoin(proto.id,valueReceive);
 	}
 }

@@ -1,7 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using bemdata;
-using bemcore;
 
 /// <summary>
 /// Sets player count and stake for a new table.
@@ -42,7 +40,7 @@ public class PanelCreateTable : MonoBehaviour {
 		goPopList = this.transform.Find("Content/ControlPopupList").gameObject;
 		UIPopupList popupList = goPopList.GetComponent<UIPopupList>();
 		if(goPopList != null){
-			string currCode = RallatorContext.GetInstance().currentGameCode;
+			string currCode = BemContext.GetInstance().currentGameCode;
 			// The game code decides which player counts are offered, and the largest is selected
 			// by default.
 			if(currCode.Equals("xocdia") || currCode.Equals("taixiu")){
@@ -223,11 +221,11 @@ public class PanelCreateTable : MonoBehaviour {
 		// item; the default list's index plus 2 gives 2, 3 or 4.
 		int currMaxPlayer = 4;
 		if (this.goPopList != null) {
-			if(RallatorContext.GetInstance().currentGameCode.Equals("xocdia")){
+			if(BemContext.GetInstance().currentGameCode.Equals("xocdia")){
 				currMaxPlayer = 9;
-			} else if(RallatorContext.GetInstance().currentGameCode.Equals("xito")){
+			} else if(BemContext.GetInstance().currentGameCode.Equals("xito")){
 				currMaxPlayer = 5;
-			} else if(RallatorContext.GetInstance().currentGameCode.Equals("poker")){
+			} else if(BemContext.GetInstance().currentGameCode.Equals("poker")){
 				currMaxPlayer = 9;
 				for (int i = 0; i < lstItemsForPoker.Count; i++) {
 					if(selectedItem == lstItemsForPoker[i]) {
@@ -260,8 +258,8 @@ public class PanelCreateTable : MonoBehaviour {
 		// If the stake does not parse, nothing is sent and the panel still closes.
 		try {
 			long blindNum = long.Parse(blindStr);
-			RallatorContext.GetInstance().session.CreateGambTable(currMaxPlayer, blindNum,
-			                                                 RallatorContext.GetInstance().currentGameCode, pwd,
+			BemContext.GetInstance().session.CreateGambTable(currMaxPlayer, blindNum,
+			                                                 BemContext.GetInstance().currentGameCode, pwd,
 			                                                 tTableName);
 		} catch (System.Exception) {
 		}

@@ -14,7 +14,7 @@ public class PanelFeedback : MonoBehaviour {
         // Feedback shorter than 10 characters is rejected with a toast and the panel stays open.
         if (msg == null || msg.Length < 10)
         {
-            BaseScene currentScene = RallatorContext.GetInstance().mCurrentScence;
+            BaseScene currentScene = BemContext.GetInstance().mCurrentScence;
             if (currentScene != null)
             {
                 currentScene.ShowToastMessage("Nội dung góp ý quá ngắn. Bạn hãy nhập ít nhất 10 kí tự");
@@ -26,9 +26,9 @@ public class PanelFeedback : MonoBehaviour {
         // minimum.
         msg = "[unity - 3.9.9] " + msg;
 
-        RallatorContext.GetInstance().session.SendFeedback(msg);
+        BemContext.GetInstance().session.SendFeedback(msg);
 
-        BaseScene scene = RallatorContext.GetInstance().mCurrentScence;
+        BaseScene scene = BemContext.GetInstance().mCurrentScence;
         if (scene != null)
         {
             scene.ShowToastMessage("Đã gửi tin nhắn góp ý");

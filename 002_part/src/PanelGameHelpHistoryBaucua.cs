@@ -1,5 +1,4 @@
 using System;
-using com.lannenia.Data.InPacket;
 using UnityEngine;
 
 /// <summary>
@@ -39,7 +38,7 @@ public class PanelGameHelpHistoryBaucua : MonoBehaviour
         bgrSprite.width = (int)widthRate;
 
         // Any game code other than "baucua" opens on the first "xd" page.
-        if (RallatorContext.GetInstance().currentGameCode.Equals("baucua"))
+        if (BemContext.GetInstance().currentGameCode.Equals("baucua"))
         {
             bgr.GetComponent<UISprite>().spriteName = spriteName1;
         }
@@ -76,7 +75,7 @@ public class PanelGameHelpHistoryBaucua : MonoBehaviour
     {
         // For "baucua" the index is moved only inside a matching branch, so it stays between 1 and
         // 3 and a press on the last page does nothing.
-        if (RallatorContext.GetInstance().currentGameCode.Equals("baucua"))
+        if (BemContext.GetInstance().currentGameCode.Equals("baucua"))
         {
             if (indexHistory == 1)
             {
@@ -107,7 +106,7 @@ public class PanelGameHelpHistoryBaucua : MonoBehaviour
 
             }
         }
-        else if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
+        else if (BemContext.GetInstance().currentGameCode.Equals("xocdia"))
         {
             // For "xocdia" the index is raised before checking, with no upper bound, so presses
             // past page 4 leave the sprites as they are while the count keeps rising.
@@ -152,7 +151,7 @@ public class PanelGameHelpHistoryBaucua : MonoBehaviour
     {
         // The page index is shared with NextHistory, so both methods must agree on the same page
         // numbering.
-        if (RallatorContext.GetInstance().currentGameCode.Equals("baucua"))
+        if (BemContext.GetInstance().currentGameCode.Equals("baucua"))
         {
             if (indexHistory == 1)
             {
@@ -194,7 +193,7 @@ public class PanelGameHelpHistoryBaucua : MonoBehaviour
                 indexHistory--;
             }
         }
-        else if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
+        else if (BemContext.GetInstance().currentGameCode.Equals("xocdia"))
         {
             // The index is lowered before checking, with no lower bound, so presses before page 1
             // keep lowering it and later next presses must climb back first.

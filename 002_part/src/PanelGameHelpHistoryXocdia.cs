@@ -1,5 +1,4 @@
 using System;
-using com.lannenia.Data.InPacket;
 using UnityEngine;
 
 /// <summary>
@@ -38,7 +37,7 @@ public class PanelGameHelpHistoryXocdia : MonoBehaviour
         bgrSprite.width = (int)widthRate;
 
         // Any game code other than "baucua", including "xocdia", opens on the first "xd" page.
-        if (RallatorContext.GetInstance().currentGameCode.Equals("baucua"))
+        if (BemContext.GetInstance().currentGameCode.Equals("baucua"))
         {
             bgr.GetComponent<UISprite>().spriteName = spriteName1;
         }
@@ -72,7 +71,7 @@ public class PanelGameHelpHistoryXocdia : MonoBehaviour
     public void NextHistory()
     {
         // For "baucua" the index stays within 1 to 3, and pressing on page 3 changes nothing.
-        if (RallatorContext.GetInstance().currentGameCode.Equals("baucua"))
+        if (BemContext.GetInstance().currentGameCode.Equals("baucua"))
         {
             if (indexHistory == 1)
             {
@@ -103,7 +102,7 @@ public class PanelGameHelpHistoryXocdia : MonoBehaviour
 
             }
         }
-        else if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
+        else if (BemContext.GetInstance().currentGameCode.Equals("xocdia"))
         {
             // The index is incremented before checking, with no cap, so extra presses past page 4
             // keep counting up.
@@ -148,7 +147,7 @@ public class PanelGameHelpHistoryXocdia : MonoBehaviour
     {
         // Next and preview both read this shared index, so page numbers must match in both
         // methods.
-        if (RallatorContext.GetInstance().currentGameCode.Equals("baucua"))
+        if (BemContext.GetInstance().currentGameCode.Equals("baucua"))
         {
             if (indexHistory == 1)
             {
@@ -190,7 +189,7 @@ public class PanelGameHelpHistoryXocdia : MonoBehaviour
                 indexHistory--;
             }
         }
-        else if (RallatorContext.GetInstance().currentGameCode.Equals("xocdia"))
+        else if (BemContext.GetInstance().currentGameCode.Equals("xocdia"))
         {
             // The index is decremented before checking, with no floor, so extra presses before
             // page 1 keep counting down.

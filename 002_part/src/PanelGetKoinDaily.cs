@@ -13,8 +13,8 @@ public class PanelGetKoinDaily : MonoBehaviour {
         string key = go.GetComponent<UILabel>().text.Trim();
         // Submits the typed code under mission id 8, then asks for the mission list again so it
         // reflects the result.
-        RallatorContext.GetInstance().session.MissionCompleted(8, key);
-        RallatorContext.GetInstance().session.GetMissonNewStyle();
+        BemContext.GetInstance().session.MissionCompleted(8, key);
+        BemContext.GetInstance().session.GetMissonNewStyle();
         GameObject.Destroy(gameObject);
     }
 

@@ -32,7 +32,7 @@ public class PanelGoTable : MonoBehaviour {
             // still closes without joining.
             int tmpTableId = short.Parse(tableId);
             // The player enters a 1-based table number, while the session takes a 0-based index.
-            RallatorContext.GetInstance().session.JoinTable(tmpTableId - 1, pwd);
+            BemContext.GetInstance().session.JoinTable(tmpTableId - 1, pwd);
         }
         catch (System.Exception)
         { }

@@ -188,14 +188,14 @@ public class PanelGuiKoinKet : MonoBehaviour {
         else
         {
             // The final argument 1 selects the deposit direction of the put/pull call.
-            RallatorContext.GetInstance().session.PutPullKoinSafeBox(strPass, kundeValue, 1);
+            BemContext.GetInstance().session.PutPullKoinSafeBox(strPass, kundeValue, 1);
             GameObject.Destroy(gameObject);
         }
     }
 
     private void ShowToastMessage(string msg)
     {
-        BaseScene scene = RallatorContext.GetInstance().mCurrentScence;
+        BaseScene scene = BemContext.GetInstance().mCurrentScence;
         if (scene != null)
         {
             scene.ShowToastMessage(msg);

@@ -65,7 +65,7 @@ public class PanelHistorySicbo : MonoBehaviour {
 
     public void ButtonStandUpClick()
     {
-        RallatorContext.GetInstance().session.PokerStandUp();
+        BemContext.GetInstance().session.PokerStandUp();
         DestroyPanel();
     }
 

@@ -23,20 +23,20 @@ public class PanelHomeMenu : MonoBehaviour {
 	/// </summary>
 	void Start () {
 
-        if (RallatorContext.GetInstance().numberNotifyEvent > 0)
+        if (BemContext.GetInstance().numberNotifyEvent > 0)
         {
             UILabel lblNotifyEvent = mGoNotifyEvent.transform.Find("Label").GetComponent<UILabel>();
-            lblNotifyEvent.text = "" + RallatorContext.GetInstance().numberNotifyEvent;
+            lblNotifyEvent.text = "" + BemContext.GetInstance().numberNotifyEvent;
         }
         else
         {
             mGoNotifyEvent.SetActive(false);
         }
 
-        if (RallatorContext.GetInstance().numberNotifyTransfer > 0)
+        if (BemContext.GetInstance().numberNotifyTransfer > 0)
         {
             UILabel lblNotifyTransfer = mGoNotifyTranfer.transform.Find("Label").GetComponent<UILabel>();
-            lblNotifyTransfer.text = "" + RallatorContext.GetInstance().numberNotifyTransfer;
+            lblNotifyTransfer.text = "" + BemContext.GetInstance().numberNotifyTransfer;
         }
         else
         {
@@ -44,7 +44,7 @@ public class PanelHomeMenu : MonoBehaviour {
         }
 
         // The news badge counts stored server messages rather than a separate counter.
-        int numNotifyNews  = RallatorContext.GetInstance().lstServerMsg.Count;
+        int numNotifyNews  = BemContext.GetInstance().lstServerMsg.Count;
         if (numNotifyNews > 0)
         {
             UILabel lblNotifyNews = mGoNotifyNews.transform.Find("Label").GetComponent<UILabel>();

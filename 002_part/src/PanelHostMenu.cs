@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dalnora.Sign;
 
 /// <summary>
 /// Popup of host-only table actions; every button reports its id through callback and then destroys

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dalnora.Sign;
 
 /// <summary>
 /// In-game menu with coin receive, coin withdraw and history entries; ids 20 to 22 keep these apart
@@ -26,14 +25,14 @@ public class PanelInGameBaucuaMenu : MonoBehaviour {
     void Start () {
         // Zero or a negative count hides the pending transfer badge; otherwise the badge shows the
         // count.
-        if (RallatorContext.GetInstance().numberNotifyTransfer <= 0)
+        if (BemContext.GetInstance().numberNotifyTransfer <= 0)
         {
             mGoNotifyTransfer.SetActive(false);
         }
         else
         {
             mGoNotifyTransfer.SetActive(true);
-            mLblNotifyTranfer.text = RallatorContext.GetInstance().numberNotifyTransfer + "";
+            mLblNotifyTranfer.text = BemContext.GetInstance().numberNotifyTransfer + "";
         }
 
         // Item index 2 is hidden twice because hiding an item shifts the next one into that index,

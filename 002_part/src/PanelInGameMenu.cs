@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dalnora.Sign;
 
 /// <summary>
 /// General in-game menu; its coin and log ids sit at 10 to 12.
@@ -24,7 +23,7 @@ public class PanelInGameMenu : MonoBehaviour {
     void Start () {
         // Unlike the other menus the badge is optional here; null checks let prefabs without it
         // load, but mLblNotifyTranfer must exist whenever the badge does.
-        if (RallatorContext.GetInstance().numberNotifyTransfer <= 0)
+        if (BemContext.GetInstance().numberNotifyTransfer <= 0)
         {
             if (mGoNotifyTransfer != null) mGoNotifyTransfer.SetActive(false);
         }
@@ -32,7 +31,7 @@ public class PanelInGameMenu : MonoBehaviour {
         {
             if (mGoNotifyTransfer != null) {
             mGoNotifyTransfer.SetActive(true);
-            mLblNotifyTranfer.text = RallatorContext.GetInstance().numberNotifyTransfer + "";
+            mLblNotifyTranfer.text = BemContext.GetInstance().numberNotifyTransfer + "";
             }
         }
 

@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dalnora.Sign;
 
 /// <summary>
 /// Poker menu; adds a stand-up action (5), and its coin ids are 30 and 31.
@@ -25,14 +24,14 @@ public class PanelInGamePokerMenu : MonoBehaviour {
     {
         // Both badge fields must be assigned in the prefab, since they are used without null
         // checks.
-        if (RallatorContext.GetInstance().numberNotifyTransfer <= 0)
+        if (BemContext.GetInstance().numberNotifyTransfer <= 0)
         {
             mGoNotifyTransfer.SetActive(false);
         }
         else
         {
             mGoNotifyTransfer.SetActive(true);
-            mLblNotifyTranfer.text = RallatorContext.GetInstance().numberNotifyTransfer + "";
+            mLblNotifyTranfer.text = BemContext.GetInstance().numberNotifyTransfer + "";
         }
 
         MenuController _mc = GetComponent<MenuController>();

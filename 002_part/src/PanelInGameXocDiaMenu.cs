@@ -1,5 +1,4 @@
 using UnityEngine;
-using Dalnora.Sign;
 
 /// <summary>
 /// Xoc dia menu; coin and history ids are 40 to 42.
@@ -24,14 +23,14 @@ public class PanelInGameXocDiaMenu : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
         // Badge fields are required here, as they are used without null checks.
-        if (RallatorContext.GetInstance().numberNotifyTransfer <= 0)
+        if (BemContext.GetInstance().numberNotifyTransfer <= 0)
         {
             mGoNotifyTransfer.SetActive(false);
         }
         else
         {
             mGoNotifyTransfer.SetActive(true);
-            mLblNotifyTranfer.text = RallatorContext.GetInstance().numberNotifyTransfer + "";
+            mLblNotifyTranfer.text = BemContext.GetInstance().numberNotifyTransfer + "";
         }
 
         // Hides the two items that follow index 2 in turn, since each removal shifts the next item

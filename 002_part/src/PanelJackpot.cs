@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Dalnora.Sign;
 
 /// <summary>
 /// Shows jackpot rules and a scrolling list of prize tiers.
@@ -60,8 +59,8 @@ public class PanelJackpot : MonoBehaviour {
     /// handles the session response.
     /// </summary>
     public void ButtonLogClick() {
-        string gameCode = RallatorContext.GetInstance().currentGameCode;
-        RallatorContext.GetInstance().session.JackpotGetLogWinner(gameCode);
+        string gameCode = BemContext.GetInstance().currentGameCode;
+        BemContext.GetInstance().session.JackpotGetLogWinner(gameCode);
     }
     #region pool
     /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Dalnora.Sign;
 
 /// <summary>
 /// Lists past jackpot winners.

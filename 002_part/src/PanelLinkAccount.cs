@@ -26,7 +26,7 @@ public class PanelLinkAccount : MonoBehaviour
         if(isChecked)
         {
             // Ticking "not show again" refuses linking for this session before closing.
-            RallatorContext.GetInstance().session.RejectLinkAccount();
+            BemContext.GetInstance().session.RejectLinkAccount();
         }
         Destroy(gameObject);
     }
@@ -43,7 +43,7 @@ public class PanelLinkAccount : MonoBehaviour
     {
         // Tells the register scene that it was opened from this prompt and should link the quick
         // account.
-        RegisterScene.mNavigateFrom = (int) RegisterScene.NAVIGATEFROM.PanelLinkAccount;
+        RegisterScene.mNavigateFrom = (int) RegisterScene.NAVIGATE_FROM_GAMES_SELECT;
         RegisterScene.mLinkToQuickAccount = true;
 
         Application.LoadLevel("SceneRegister");

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Dalnora.Sign;
 
 /// <summary>
 /// Slide-in tai xiu log panel that is kept alive and moved between a shown and a hidden position

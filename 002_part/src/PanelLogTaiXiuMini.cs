@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Dalnora.Sign;
 
 /// <summary>
 /// Per-player tai xiu bet history popup that is destroyed when closed.

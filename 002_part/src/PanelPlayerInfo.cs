@@ -75,7 +75,7 @@ public class PanelPlayerInfo : MonoBehaviour {
 		
 		labelName.text = screenName;
 		infoLabel.text = RallatorUtil.FormatCurrency(player.balance);
-        vipLabel.text = "Đang chơi: " + RallatorUtil.GetGameTitleFromCode(RallatorContext.GetInstance().currentGameCode);
+        vipLabel.text = "Đang chơi: " + RallatorUtil.GetGameTitleFromCode(BemContext.GetInstance().currentGameCode);
        
 
         if(textureAvt != null) {
@@ -237,8 +237,8 @@ private Texture2D CalculateTexture(int h, int w, float r, float cx, float cy, Te
 		float timeDelaySend = 20;
 		
 		if(mLastTimeSendMakeFriend != 0f && Time.time - mLastTimeSendMakeFriend < timeDelaySend) {
-		    if(RallatorContext.GetInstance().mCurrentScence != null) {
-		        RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn phải đợi 20s để thực hiện tiếp thao tác này");
+		    if(BemContext.GetInstance().mCurrentScence != null) {
+		        BemContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn phải đợi 20s để thực hiện tiếp thao tác này");
 	        }
 			
 			return;
@@ -247,9 +247,9 @@ private Texture2D CalculateTexture(int h, int w, float r, float cx, float cy, Te
 		mLastTimeSendMakeFriend = Time.time;
 		
 		if(mPlayer != null) {
-			RallatorContext.GetInstance().session.MakeFriend(mPlayer.username);
+			BemContext.GetInstance().session.MakeFriend(mPlayer.username);
 		} else if(mUserProto != null) {
-			RallatorContext.GetInstance().session.MakeFriend(mUserProto.username);
+			BemContext.GetInstance().session.MakeFriend(mUserProto.username);
 		}
 
 		// The panel closes after a send, but not when the rate limit blocks it.
@@ -259,14 +259,14 @@ private Texture2D CalculateTexture(int h, int w, float r, float cx, float cy, Te
 	public void ButtonLetPlayClick() {
 		if(mUserProto != null) {
 			// The game code is set before joining, so the join uses the target user's game.
-			RallatorContext.GetInstance().currentGameCode = mUserProto.gameName;
-		    RallatorContext.GetInstance().session.JoinTable(mUserProto.roomId, mUserProto.tableId);			
+			BemContext.GetInstance().currentGameCode = mUserProto.gameName;
+		    BemContext.GetInstance().session.JoinTable(mUserProto.roomId, mUserProto.tableId);			
 		}
 	}
 
 	public void ButtonKickClick() {
 		if(mPlayer != null) {
-			RallatorContext.GetInstance().session.KickPlayer(mPlayer.username);
+			BemContext.GetInstance().session.KickPlayer(mPlayer.username);
 		}
 	}	
 

@@ -8,7 +8,7 @@ public class PanelQuyenLoi : MonoBehaviour
     void Start()
     {
         // Fills the panel from the shared context's HTML text when it opens.
-        SetMessage(RallatorContext.GetInstance().htmlQuyenloi);
+        SetMessage(BemContext.GetInstance().htmlQuyenloi);
     }
 
     // Update is called once per frame

@@ -11,11 +11,11 @@ public class PanelRecoverPwd : MonoBehaviour {
         string username = usernameLabel.text.Trim();
 		
 		if(username == string.Empty) {
-			RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Hãy nhập tên đăng nhập");
+			BemContext.GetInstance().mCurrentScence.ShowToastMessage("Hãy nhập tên đăng nhập");
 			return;
 		}
 		
-		bem.proto.SmsSyntax syntax = RallatorContext.GetInstance().mSyntaxRecoverPwd;
+		bem.proto.SmsSyntax syntax = BemContext.GetInstance().mSyntaxRecoverPwd;
 		
 		// The SMS body is the service code and the username separated by a space, e.g. "CODE
 		// alice".

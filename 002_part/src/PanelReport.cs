@@ -29,7 +29,7 @@ public class PanelReport : MonoBehaviour {
 		
 		// At least one reason must be checked.
 		if(!isAvtt && !isQuay && !isTalk) {
-			RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn hãy chọn lý do tố cáo");
+			BemContext.GetInstance().mCurrentScence.ShowToastMessage("Bạn hãy chọn lý do tố cáo");
 			return;
 		}
 		
@@ -48,7 +48,7 @@ public class PanelReport : MonoBehaviour {
 			behavior = REPORT_DIRTY_TALK;
 		}
 		
-		RallatorContext.GetInstance().session.ReportBadBehavior(mUsernameReported, behavior, reason);
+		BemContext.GetInstance().session.ReportBadBehavior(mUsernameReported, behavior, reason);
 		
 		ButtonCloseClick();
 	}

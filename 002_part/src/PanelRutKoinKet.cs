@@ -173,13 +173,13 @@ public class PanelRutKoinKet : MonoBehaviour {
 			ShowToastMessage("Hãy nhập mật khẩu cấp 2");
 		} else {
 	        // Withdrawal request; the final 0 argument selects the pull direction as used here.
-	        RallatorContext.GetInstance().session.PutPullKoinSafeBox(pwd2, koinValue, 0);
+	        BemContext.GetInstance().session.PutPullKoinSafeBox(pwd2, koinValue, 0);
 			Destroy(gameObject);
 		}
 	}
 	
 	private void ShowToastMessage(string msg) {
-		BaseScene scene = RallatorContext.GetInstance().mCurrentScence;
+		BaseScene scene = BemContext.GetInstance().mCurrentScence;
 		
 		if(scene != null) {
 		    scene.ShowToastMessage(msg);

@@ -9,15 +9,15 @@ public class PanelSelectGender : MonoBehaviour {
 	// Male
 	public void ButtonMaleClick() {
 		// The gender code (1 male, 2 female) is stored locally and sent to the server.
-		RallatorContext.GetInstance().gender = 1;
-		RallatorContext.GetInstance().session.UpdateGender(1);
+		BemContext.GetInstance().gender = 1;
+		BemContext.GetInstance().session.UpdateGender(1);
 		Destroy(gameObject);
 	}
 	
 	// Female
 	public void ButtonFemaleClick() {
-		RallatorContext.GetInstance().gender = 2;
-		RallatorContext.GetInstance().session.UpdateGender(2);
+		BemContext.GetInstance().gender = 2;
+		BemContext.GetInstance().session.UpdateGender(2);
 		Destroy(gameObject);
 	}
 	

@@ -24,14 +24,14 @@ public class PanelSendMessage : MonoBehaviour {
 		// Title and content must each be at least 5 characters; shorter input shows a toast and
 		// keeps the panel open.
 		if(title.Length < 5 || content.Length < 5) {
-			BaseScene scence = RallatorContext.GetInstance().mCurrentScence;
+			BaseScene scence = BemContext.GetInstance().mCurrentScence;
 			if(scence != null) {
 			    scence.ShowToastMessage("Tiêu đề và nội dung phải dài hơn 5 kí tự");
 		    }
 			return;
 		}
 		
-		RallatorContext.GetInstance().session.SendMessage(mToUser, title, content);
+		BemContext.GetInstance().session.SendMessage(mToUser, title, content);
 		
 		Destroy(gameObject);
 	}

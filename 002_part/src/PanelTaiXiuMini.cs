@@ -78,7 +78,7 @@ public class PanelTaiXiuMini : MonoBehaviour
 
         // Joining here is paired with leaving in OnDestroy. Closing the panel destroys it, which
         // ends the session membership.
-        RallatorContext.GetInstance().session.TaixiuMiniJoin();
+        BemContext.GetInstance().session.TaixiuMiniJoin();
 
         mBoxTaiInfo.SetTai();
         mBoxXiuInfo.SetXiu();
@@ -126,7 +126,7 @@ public class PanelTaiXiuMini : MonoBehaviour
     }
     private void OnDestroy()
     {
-        RallatorContext.GetInstance().session.TaiXiuMiniLeave();
+        BemContext.GetInstance().session.TaiXiuMiniLeave();
     }
     // Update is called once per frame
     void Update()
@@ -304,7 +304,7 @@ public class PanelTaiXiuMini : MonoBehaviour
             GameObject root = GameObject.Find("UI Root");
             Object preload = Resources.Load("PanelTxMiniTransferKoin", typeof(Object));
             GameObject goPanel = NGUITools.AddChild(root, (GameObject)preload);
-            goPanel.GetComponent<PanelTxMiniTransferKoin>().SetModeNhapKoin(mBalanceTaixiu, RallatorContext.GetInstance().balance);
+            goPanel.GetComponent<PanelTxMiniTransferKoin>().SetModeNhapKoin(mBalanceTaixiu, BemContext.GetInstance().balance);
         }
     }
     public void ButtonRutKoinClick()
@@ -314,14 +314,14 @@ public class PanelTaiXiuMini : MonoBehaviour
             // A withdrawal is offered only when the panel holds koin. A deposit is always offered.
             if (mBalanceTaixiu <= 0)
             {
-                RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Không có Koin trong tài xỉu");
+                BemContext.GetInstance().mCurrentScence.ShowToastMessage("Không có Koin trong tài xỉu");
             }
             else
             {
                 GameObject root = GameObject.Find("UI Root");
                 Object preload = Resources.Load("PanelTxMiniTransferKoin", typeof(Object));
                 GameObject goPanel = NGUITools.AddChild(root, (GameObject)preload);
-                goPanel.GetComponent<PanelTxMiniTransferKoin>().SetModeRutKoin(mBalanceTaixiu, RallatorContext.GetInstance().balance);
+                goPanel.GetComponent<PanelTxMiniTransferKoin>().SetModeRutKoin(mBalanceTaixiu, BemContext.GetInstance().balance);
             }
         }
     }
@@ -329,21 +329,21 @@ public class PanelTaiXiuMini : MonoBehaviour
     {
         if (mBoxInfoShow)
         {
-            RallatorContext.GetInstance().session.TaiXiuMiniGetTopKoinPlayer();
+            BemContext.GetInstance().session.TaiXiuMiniGetTopKoinPlayer();
         }
     }
     public void ButtonHistoryClick()
     {
         if (mBoxInfoShow)
         {
-            RallatorContext.GetInstance().session.TaiXiuMiniGetPlayerLog();
+            BemContext.GetInstance().session.TaiXiuMiniGetPlayerLog();
         }
     }
     public void ButtonHelpClick()
     {
         if (mBoxInfoShow)
         {
-            RallatorContext.GetInstance().session.RequestHelp("taixiusv");
+            BemContext.GetInstance().session.RequestHelp("taixiusv");
         }
     }
 
@@ -423,7 +423,7 @@ public class PanelTaiXiuMini : MonoBehaviour
     {
         switch (kEvent.eventId)
         {
-            case (int)NCMD.TAIXIU_MINI_USER_GUIDE:
+            case (int)BemConstants.EVENT_HELP_GAME_TX_MINI:
                 {
                     CommonString cmd = (CommonString)kEvent.dataObject;
                     GameObject root = GameObject.Find("UI Root");
@@ -432,7 +432,7 @@ public class PanelTaiXiuMini : MonoBehaviour
                     goHelpTxMini.GetComponent<PanelHelpTaiXiuMini>().SetTextHelp(cmd.value);
                     break;
                 }
-            case (int)NCMD.TAIXIU_MINI_PLAYER_RETURN:
+            case (int)BemConstants.EVENT_TX_MINI_TOP_KOIN_RECEIVED:
                 {
                     CommonVectorValue cmd = (CommonVectorValue)kEvent.dataObject;
                     List<string> lstNames = cmd.lstStringValue;
@@ -458,7 +458,7 @@ public class PanelTaiXiuMini : MonoBehaviour
                     }
                     break;
                 }
-            case (int)NCMD.TAIXIU_MINI_PLAYER_RETURN_LOG:
+            case (int)BemConstants.EVENT_TX_MINI_PLAYER_LOG_RECEIVED:
                 {
                     CommonVectorValue cmd = (CommonVectorValue)kEvent.dataObject;
                     List<string> lstNames = cmd.lstStringValue;
@@ -492,7 +492,7 @@ public class PanelTaiXiuMini : MonoBehaviour
                     goPanelLog.GetComponent<PanelLogTaiXiuMini>().ShowLog(lst);
                     break;
                 }
-            case (int)NCMD.TAIXIU_MINI_PLAYER_RETURN_FIRST_INFO:
+            case (int)BemConstants.EVENT_TX_MINI_STATE_UPDATED:
                 {
                     CommonVectorValue cmd = (CommonVectorValue)kEvent.dataObject;
                     List<string> lstNames = cmd.lstStringValue;
@@ -565,14 +565,14 @@ public class PanelTaiXiuMini : MonoBehaviour
                     }
                     break;
                 }
-            case (int)NCMD.TAIXIU_MINI_SHAKING:
+            case (int)BemConstants.EVENT_TX_MINI_START_SHAKING_RECEIVED:
                 {
                     mGoBoxBetTai.SetActive(false);
                     mGoBoxBetXiu.SetActive(false);
                     ShowGameState(TAIXIU_SHAKING, mTimeShake);
                     break;
                 }
-            case (int)NCMD.TAIXIU_MINI_DAT_CUA:
+            case (int)BemConstants.EVENT_TX_MINI_DAT_CUA_REQUEST_RECEIVED:
                 {
                     // Reset here so that the next round's result can open the bowl again.
                     mOpenBowl = false;
@@ -583,7 +583,7 @@ public class PanelTaiXiuMini : MonoBehaviour
                     ShowGameState(TAIXIU_DAT_CUA, mTimeDatCua);
                     break;
                 }
-            case (int)NCMD.TAIXIU_MINI_RESULT:
+            case (int)BemConstants.EVENT_TX_MINI_RESULT_RECEIVED:
                 {
                     GambPlayerResult cmd = (GambPlayerResult)kEvent.dataObject;
                     long money = cmd.money;
@@ -602,7 +602,7 @@ public class PanelTaiXiuMini : MonoBehaviour
                     }
                     break;
                 }
-            case (int)NCMD.TAIXIU_MINI_RECONECT_RESULT:
+            case (int)BemConstants.EVENT_TX_MINI_LOG_RECEIVED:
                 {
                     CommonVectorValue cmd = (CommonVectorValue)kEvent.dataObject;
                     List<string> lstNames = cmd.lstStringValue;
@@ -638,7 +638,7 @@ public class PanelTaiXiuMini : MonoBehaviour
                     }
                     break;
                 }
-            case (int)NCMD.TAIXIU_MINI_CASHIN_OUT_COPPER: // cash in and out
+            case (int)BemConstants.EVENT_TX_MINI_KOIN_TRANSFER_DONE: // cash in and out
                 {
                     CommonVectorValue cmd = (CommonVectorValue)kEvent.dataObject;
                     List<long> lstCommon = cmd.lstIntValue;
@@ -654,13 +654,13 @@ public class PanelTaiXiuMini : MonoBehaviour
                     {
                         CashInOrOut = "Rút Koin thành công";
                     }
-                    RallatorContext.GetInstance().mCurrentScence.ShowToastMessage(CashInOrOut);
+                    BemContext.GetInstance().mCurrentScence.ShowToastMessage(CashInOrOut);
                     UpdateTxBalance(balanceTaiXiu);
                     // The second value is the main account balance after the transfer.
-                    RallatorContext.GetInstance().balance = lstCommon[1];
+                    BemContext.GetInstance().balance = lstCommon[1];
                     break;
                 }
-            case (int)NCMD.TAIXIU_MINI_BROAD_CAST_BET:
+            case (int)BemConstants.EVENT_TX_MINI_DAT_CUA_DONE:
                 {
                     CommonVectorValue cmd = (CommonVectorValue)kEvent.dataObject;
                     List<long> lstCommon = cmd.lstIntValue;
@@ -685,8 +685,8 @@ public class PanelTaiXiuMini : MonoBehaviour
                         MoneyUserTotalTai = money;
                     }
                     string tmpName = string.Empty;
-                    string bcUsername = RallatorContext.GetInstance().username;
-                    string bcScreenname = RallatorContext.GetInstance().screenname;
+                    string bcUsername = BemContext.GetInstance().username;
+                    string bcScreenname = BemContext.GetInstance().screenname;
                     if(bcScreenname != null &&bcScreenname != string.Empty)    
                         tmpName = bcScreenname;
                     else tmpName = bcUsername;
@@ -707,7 +707,7 @@ public class PanelTaiXiuMini : MonoBehaviour
                     SoundMng.GetInstance().PlaySoundChipStack();
                     break;
                 }
-            case (int)NCMD.TAIXIU_MINI_USER_LOG_ORDERR:
+            case (int)BemConstants.EVENT_TX_MINI_PHIEN_DETAIL_RECEIVED:
                 {
                     CommonVectorValue cmd = (CommonVectorValue)kEvent.dataObject;
                     List<string> lstNames = cmd.lstStringValue;
@@ -791,7 +791,7 @@ public class PanelTaiXiuMini : MonoBehaviour
                     break;
                 }
 
-            case (int)NCMD.TAIXIU_MINI_BROAD_CAST_MONEY_IN_BOWL:
+            case (int)BemConstants.EVENT_TX_MINI_LIST_PLAYER_BET_RECEIVED:
                 {
                     break;
                 }
@@ -805,7 +805,7 @@ public class PanelTaiXiuMini : MonoBehaviour
         // player is asked whether to deposit. Clicking again while the box is open closes it.
         if (mBalanceTaixiu < minKoin)
         {
-            RallatorContext.GetInstance().mCurrentScence.ShowConfirmBox(11,
+            BemContext.GetInstance().mCurrentScence.ShowConfirmBox(11,
                 new ConfirmBoxCallback(ConfirmNhapKoinClose),
                 string.Format(STR_NOT_ENOUGH_KOIN, mBalanceTaixiu));
         }
@@ -824,7 +824,7 @@ public class PanelTaiXiuMini : MonoBehaviour
         long minKoin = 1000;
         if (mBalanceTaixiu < minKoin)
         {
-            RallatorContext.GetInstance().mCurrentScence.ShowConfirmBox(11,
+            BemContext.GetInstance().mCurrentScence.ShowConfirmBox(11,
                 new ConfirmBoxCallback(ConfirmNhapKoinClose),
                 string.Format(STR_NOT_ENOUGH_KOIN, mBalanceTaixiu));
         }

@@ -92,7 +92,7 @@ public class PanelTopLottery : MonoBehaviour {
 			// "2024/03/05".
 			DateTime day = DateTime.ParseExact(mStrDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
 			string date = day.ToString("yyyy/MM/dd");
-			RallatorContext.GetInstance().session.LotteryGetTopDay(date);
+			BemContext.GetInstance().session.LotteryGetTopDay(date);
 		}
 	}
 
@@ -106,7 +106,7 @@ public class PanelTopLottery : MonoBehaviour {
 
 		if (!mTopAllLoaded) {
 			mTypeOfTopLoading = TYPE_TOP_ALL;
-			RallatorContext.GetInstance().session.LotteryGetTopAlltime();
+			BemContext.GetInstance().session.LotteryGetTopAlltime();
 		}
 	}
 

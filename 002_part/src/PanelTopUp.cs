@@ -151,7 +151,7 @@ public class PanelTopUp : MonoBehaviour {
                     // When there are fewer legends than buttons the item keeps its own title.
                     if (lstIapLegend.Count-1 >= count) {
                         IapLegend legend = lstIapLegend[count];
-                        item.mTitle = BemUtil.FormatCurrency(legend.mKoinKm);
+                        item.mTitle = RallatorUtil.FormatCurrency(legend.mKoinKm);
                     }
                     bIap.SetItem(item);
 					bIap.mPanelTopUp = this;

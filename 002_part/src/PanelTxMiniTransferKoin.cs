@@ -57,7 +57,7 @@ public class PanelTxMiniTransferKoin : MonoBehaviour {
         } else if (valueSlider == 1f) {
             koinRound = (float) mKoinSliderMax;
         }
-        mTxtKoin.value = BemUtil.FormatCurrency((long)koinRound);
+        mTxtKoin.value = RallatorUtil.FormatCurrency((long)koinRound);
 
     }
 
@@ -65,8 +65,8 @@ public class PanelTxMiniTransferKoin : MonoBehaviour {
         mMode = MODE_RUT_KOIN;
         mLblTitle.text = "Lấy Koin";
         mLblBtnGo.text = "Lấy Koin";
-        mLblKoinTx.text = BemUtil.FormatCurrency(koinTx);
-        mLblKoinBalance.text = BemUtil.FormatCurrency(koinBalance);
+        mLblKoinTx.text = RallatorUtil.FormatCurrency(koinTx);
+        mLblKoinBalance.text = RallatorUtil.FormatCurrency(koinBalance);
         mKoinSliderMax = koinTx;
     }
 
@@ -74,8 +74,8 @@ public class PanelTxMiniTransferKoin : MonoBehaviour {
         mMode = MODE_NHAP_KOIN;
         mLblTitle.text = "Nhập Koin";
         mLblBtnGo.text = "Nhập Koin";
-        mLblKoinTx.text = BemUtil.FormatCurrency(koinTx);
-        mLblKoinBalance.text = BemUtil.FormatCurrency(koinBalance);
+        mLblKoinTx.text = RallatorUtil.FormatCurrency(koinTx);
+        mLblKoinBalance.text = RallatorUtil.FormatCurrency(koinBalance);
         mKoinSliderMax = koinBalance;
     }
 

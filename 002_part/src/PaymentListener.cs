@@ -18,7 +18,7 @@ public class PaymentListener
 	public PaymentListener()
 	{
 		mPaymentProcessor = new AndroidPayment();
-		mScene = RallatorContext.GetInstance().mCurrentScence;
+		mScene = BemContext.GetInstance().mCurrentScence;
 		if (mPaymentProcessor != null)
 		{
 			mPaymentProcessor.purchaseSuccessCallback = PurchaseSuccess;
@@ -79,7 +79,7 @@ public class PaymentListener
 		Debug.Log ("------- Payment ok: "+productId);
 		// The token is the JSON from a direct purchase or the raw purchase token from a standalone
 		// consume, so the server must accept both.
-		RallatorContext.GetInstance().session.VerifyIapAndroid(token);
+		BemContext.GetInstance().session.VerifyIapAndroid(token);
 	}
 
 	/**

@@ -122,7 +122,7 @@ public class PlayerInfoScene : BaseScene {
 		yield return null;
 		EtceteraAndroid.scaleImageAtPath(imagePath, 0.1f);
 		Texture2D xx = EtceteraAndroid.textureFromFileAtPath2(imagePath);
-		Texture2D roundXx = BemUtil.old_CalculateRoundTexture (xx);
+		Texture2D roundXx = RallatorUtil.old_CalculateRoundTexture (xx);
 		GameObject goTextuteAvt = GameObject.Find ("PanelInfo/TextureAvt");
 		UITexture ua = goTextuteAvt.GetComponent<UITexture>();
 		ua.mainTexture = roundXx;
@@ -155,7 +155,7 @@ public class PlayerInfoScene : BaseScene {
 			Texture2D tex = www.texture;
 			
 			if (tex != null) {
-				Texture2D roundTex = BemUtil.old_CalculateRoundTexture (tex);
+				Texture2D roundTex = RallatorUtil.old_CalculateRoundTexture (tex);
 				GameObject goTextuteAvt = GameObject.Find ("PanelInfo/TextureAvt");
 				UITexture ua = goTextuteAvt.GetComponent<UITexture>();
 				ua.mainTexture = roundTex;
@@ -387,8 +387,8 @@ public class PlayerInfoScene : BaseScene {
 			long account = BemContext.GetInstance ().balance;
 			
 			// The outside amount comes from the shared context balance, not from this reply.
-			goKoinNgoaiket.GetComponent<UILabel> ().text = BemUtil.FormatCurrency(account) + " Koin";
-			goKoinTrongKet.GetComponent<UILabel> ().text = BemUtil.FormatCurrency(balancebox) + " Koin";
+			goKoinNgoaiket.GetComponent<UILabel> ().text = RallatorUtil.FormatCurrency(account) + " Koin";
+			goKoinTrongKet.GetComponent<UILabel> ().text = RallatorUtil.FormatCurrency(balancebox) + " Koin";
 			goHuongdan.GetComponent<UILabel> ().text = noidung;
 			if (status == 0) {
 				goCaiMatKhau.GetComponent<UILabel> ().text = "Đặt mật khẩu";
@@ -417,7 +417,7 @@ public class PlayerInfoScene : BaseScene {
 			string imgAvt = userProto.imgAvatar;
 			if (imgAvt != null && imgAvt != string.Empty) {
 				// re-load avatar
-				string urlAvt = BemUtil.GenAvatarImageUrl (imgAvt, AVT_SIZE, AVT_SIZE);
+				string urlAvt = RallatorUtil.GenAvatarImageUrl (imgAvt, AVT_SIZE, AVT_SIZE);
 				StartCoroutine (DownloadAvatar (urlAvt));
 			}
 			
@@ -512,10 +512,10 @@ public class PlayerInfoScene : BaseScene {
 		}
 		string session = proto.session;
 		// Balance is formatted and rounded against the 10000000000 threshold passed here.
-		string balance = BemUtil.FormatCurrencyAndRoundUp (proto.balance, 10000000000L);
+		string balance = RallatorUtil.FormatCurrencyAndRoundUp (proto.balance, 10000000000L);
 		int level = proto.god;
-		string vipTittle = BemUtil.GetVipTittleFromLevel (level);
-		string vipImageName = BemUtil.GetVipImageNameFromLevel (level);
+		string vipTittle = RallatorUtil.GetVipTittleFromLevel (level);
+		string vipImageName = RallatorUtil.GetVipImageNameFromLevel (level);
 
 		goScreenName.GetComponent<UILabel> ().text = screenName;
 		goId.GetComponent<UILabel> ().text = "ID: " + proto.username;
@@ -527,8 +527,8 @@ public class PlayerInfoScene : BaseScene {
 		}
 		// Level 10 has no next level, so the whole progress block is hidden.
 		if (level != 10) {
-			int nextVipLevel = BemUtil.GetNextVipLevel (level);
-			string nextVipImageName = BemUtil.GetVipImageNameFromLevel (nextVipLevel);
+			int nextVipLevel = RallatorUtil.GetNextVipLevel (level);
+			string nextVipImageName = RallatorUtil.GetVipImageNameFromLevel (nextVipLevel);
 			
 			// experience is parsed as a whole percent; a value that fails to parse shows 30%.
 			int percent = 30;
@@ -538,7 +538,7 @@ public class PlayerInfoScene : BaseScene {
 			}
 			// Progress bar takes 0 to 1, so 45 becomes 0.45.
 			float valuePercent = percent * 1.0f / 100;
-			string nextVipTittle = BemUtil.GetVipTittleFromLevel (nextVipLevel);
+			string nextVipTittle = RallatorUtil.GetVipTittleFromLevel (nextVipLevel);
 			goPercent.GetComponent<UILabel> ().text = percent + "%";
 			goProgress.GetComponent<UIProgressBar> ().value = valuePercent;
 			goNextVipTitle.GetComponent<UILabel> ().text = "Cấp độ tiếp:" + nextVipTittle;
@@ -728,7 +728,7 @@ public class PlayerInfoScene : BaseScene {
 			if (mCurrentTab == BUTTON_INFO) {
 				GameObject goTextuteAvt = GameObject.Find ("TextureAvt");
 				UITexture ua = goTextuteAvt.GetComponent<UITexture>();
-				ua.mainTexture = BemUtil.CalculateTexture (AVT_SIZE, AVT_SIZE, 100, 100, 100, mTextureAvt);
+				ua.mainTexture = RallatorUtil.CalculateTexture (AVT_SIZE, AVT_SIZE, 100, 100, 100, mTextureAvt);
 			}
 		}
 	}

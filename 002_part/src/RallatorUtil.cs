@@ -314,7 +314,7 @@ public class RallatorUtil
             }
             else
             {
-                if (RallatorContext.GetInstance().balance >= lstBlindRaw[i][0] && RallatorContext.GetInstance().balance <= lstBlindRaw[i][1])
+                if (BemContext.GetInstance().balance >= lstBlindRaw[i][0] && BemContext.GetInstance().balance <= lstBlindRaw[i][1])
                 {
                     result = new List<long>();
                     for (int j = 2; j < lstBlindRaw[i].Count; j++)
@@ -832,13 +832,13 @@ public class RallatorUtil
 
     public static bool DisableGame(string game)
     {
-        if(RallatorContext.GetInstance ().lstDisableGame == null)
+        if(BemContext.GetInstance ().lstDisableGame == null)
         {
             return false;
         }
-        for (int i = 0; i < RallatorContext.GetInstance().lstDisableGame.Count; i++)
+        for (int i = 0; i < BemContext.GetInstance().lstDisableGame.Count; i++)
         {
-            if (RallatorContext.GetInstance().lstDisableGame[i].Equals(game))
+            if (BemContext.GetInstance().lstDisableGame[i].Equals(game))
             {
                 return true;
             }
@@ -961,7 +961,7 @@ public class RallatorUtil
 
     private static bool IsContainInStupidList(string game, bool debug = false)
     {
-        List<string> lstDisable = RallatorContext.GetInstance().lstDisableGame;
+        List<string> lstDisable = BemContext.GetInstance().lstDisableGame;
         if (lstDisable == null || lstDisable.Count == 0)
         {
             if (debug)
@@ -983,9 +983,9 @@ public class RallatorUtil
 
     public static void LoadScene(String sceneName)
     {
-        if (RallatorContext.GetInstance().mCurrentScence != null)
+        if (BemContext.GetInstance().mCurrentScence != null)
         {
-            RallatorContext.GetInstance().mCurrentScence.mOnChangeScene = true;
+            BemContext.GetInstance().mCurrentScence.mOnChangeScene = true;
         }
         Application.LoadLevel(sceneName);
     }

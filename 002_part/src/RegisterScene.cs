@@ -79,11 +79,11 @@ public class RegisterScene : BaseScene
 		
 		if (mLinkToQuickAccount)
 		{
-			RallatorContext.GetInstance().session.LinkToRegisterAccount(username, pwd, phone);	
+			BemContext.GetInstance().session.LinkToRegisterAccount(username, pwd, phone);	
 		}
 		else
 		{
-			string deviceId = RallatorContext.GetInstance().deviceId;
+			string deviceId = BemContext.GetInstance().deviceId;
 			if (deviceId == null || deviceId.Equals(string.Empty))
 			{
 				mTmpUsn = username; mTmpPwd = pwd; mTmpPhone = phone;
@@ -93,14 +93,14 @@ public class RegisterScene : BaseScene
 			}
 			else
 			{
-				RallatorContext.GetInstance().session.Register(username, pwd, string.Empty, phone, deviceId);	
+				BemContext.GetInstance().session.Register(username, pwd, string.Empty, phone, deviceId);	
 			}
 		}
 	}
 	
 	public void RegisterWithPreInputInformation(string deviceId)
 	{
-		RallatorContext.GetInstance().session.Register(mTmpUsn, mTmpPwd, string.Empty, mTmpPhone, deviceId);
+		BemContext.GetInstance().session.Register(mTmpUsn, mTmpPwd, string.Empty, mTmpPhone, deviceId);
 	}
 	
 	protected override void OnKeyBack()
@@ -135,7 +135,7 @@ public class RegisterScene : BaseScene
 		
 		switch (kEvent.eventId)
 		{
-		case RallatorClientEventTypes.EVENT_LINK_TO_REGISTER_ACCOUNT_RESPONSE:
+		case BemConstants.EVENT_LINK_ACCOUNT_SUCCESS:
             UIInput inputUsn = GameObject.Find("TextFieldUsername").GetComponent<UIInput>();
             UIInput inputPwd = GameObject.Find("TextFieldPassword").GetComponent<UIInput>();
 
@@ -148,13 +148,13 @@ public class RegisterScene : BaseScene
 			CommonString displayValue = new CommonString();
 			displayValue.value = "Liên kết thành công. Bạn có thể đăng nhập bằng tài khoản đăng ký hoặc chơi nhanh";
 			
-			KEvent tmpDisplayToast = new KEvent(RallatorClientEventTypes.EVENT_DISPLAY_TOAST_MESSAGE, displayValue, -1);
+			KEvent tmpDisplayToast = new KEvent(BemConstants.EVENT_DISPLAY_TOAST_MESSAGE, displayValue, -1);
 			StaticData.listUnprocessedEvent.Add(tmpDisplayToast);
 			
 			BackToPrevScene();
 			
 			break;
-		case RallatorClientEventTypes.EVENT_REQUEST_REGISTER_RESPONSE:
+		case BemConstants.EVENT_REGISTER_DONE:
 			CommonVectorValue vectorData = (CommonVectorValue) kEvent.dataObject;
 			System.Collections.Generic.List<long> lstIntRegResponse = vectorData.lstIntValue;
 			System.Collections.Generic.List<string> lstStrRegResponse = vectorData.lstStringValue;
@@ -162,7 +162,7 @@ public class RegisterScene : BaseScene
 			int regResult = (int) lstIntRegResponse[0];
 			string regMsg = lstStrRegResponse[0];
 
-			if (regResult == RallatorClientErrorCodes.NO)
+			if (regResult == BemConstants.REGISTER_FAILED)
 			{
 				ShowToastMessage(regMsg);
 			}

@@ -151,7 +151,7 @@ public class RoundEndGame : MonoBehaviour {
 
 	public void ButtonStartClick(){
 		HideContent();
-		RallatorContext.GetInstance().session.StartGame();
+		BemContext.GetInstance().session.StartGame();
 	}
 
 }

@@ -79,7 +79,7 @@ public class SceneFreeKoinPresent : BaseScene {
         GameObject panel = NGUITools.AddChild(gameObject, (GameObject)toLoad);
         panel.GetComponent<PanelExchangeCard>().onComplete((data) =>
         {
-            RallatorContext.GetInstance().session.MissionCompleted(idMission, data.ToString());
+            BemContext.GetInstance().session.MissionCompleted(idMission, data.ToString());
             Destroy(panel);
         });
     }

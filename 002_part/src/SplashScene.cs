@@ -27,10 +27,10 @@ public class SplashScene : BaseScene
     {
         Debug.Log("Set resolution");
 
-        RallatorContext.GetInstance().mIgnoreAllInvitePlay = false;
+        BemContext.GetInstance().mIgnoreAllInvitePlay = false;
         GamesScene.mHasParseNumberNotification = false;
         // Lay tên nhà mạng luôn khi vào trang splash
-        RallatorContext.GetInstance().operatorName = RallatorUtil.GetNetworkOperatorName();
+        BemContext.GetInstance().operatorName = RallatorUtil.GetNetworkOperatorName();
         mRunCheckConnection = false;
 		base.Start ();
 		CheckOkToLoginQuick();
@@ -53,7 +53,7 @@ public class SplashScene : BaseScene
 		
 		Debug.Log ("---------- Device id at splash: " + deviceId);
 		
-		RallatorContext.GetInstance().deviceId = deviceId;
+		BemContext.GetInstance().deviceId = deviceId;
 		
         try {
             Debug.Log("---- LOAD CP COI:");
@@ -65,7 +65,7 @@ public class SplashScene : BaseScene
             if (cpInfo != null && cpInfo.Length > 0)
             {
                 Debug.Log("info data:" + cpInfo);
-                RallatorConstants.CP_CODE = cpInfo;
+                BemConstants.CP_CODE = cpInfo;
             }
         } catch (System.Exception ex) {
             Debug.Log("error reading file cp info:" + ex.ToString());
@@ -116,7 +116,7 @@ public class SplashScene : BaseScene
                 string tmp = arrInfo[0];
                 if (!tmp.Trim().Equals(string.Empty))
                 {
-                    RallatorConstants.CP_CODE =  tmp;
+                    BemConstants.CP_CODE =  tmp;
                     Debug.Log("------ CP read from config: " + tmp);
                 }
             }
@@ -129,7 +129,7 @@ public class SplashScene : BaseScene
 
     public override void OnConnectSuccess()
     {
-        RallatorContext.GetInstance().session.RequestInitConfig();
+        BemContext.GetInstance().session.RequestInitConfig();
     }
 	
 	private void CheckOkToLoginQuick()
@@ -139,7 +139,7 @@ public class SplashScene : BaseScene
 		
 		bool loginOk = false;
 		
-		if (prevLoginType == RallatorClientConstants.LOGIN_REGISTER_TYPE)
+		if (prevLoginType == BemConstants.LOGIN_NORMAL)
 		{
 			string username = CommonPreference.GetInstance().GetUsername();
 			if (username != null && !username.Equals(string.Empty))
@@ -148,7 +148,7 @@ public class SplashScene : BaseScene
 				loginOk = true;
 			}
 		}
-		else if (prevLoginType == RallatorClientConstants.LOGIN_DEVICE_ID_TYPE)
+		else if (prevLoginType == BemConstants.LOGIN_QUICK)
 		{
 			string deviceId = CommonPreference.GetInstance().GetDeviceId();
 			if (deviceId != null && !deviceId.Equals(string.Empty))
@@ -169,7 +169,7 @@ public class SplashScene : BaseScene
 				loginOk = true;
 			}
 		}
-		else if (prevLoginType == RallatorClientConstants.LOGIN_FACEBOOK_TYPE)
+		else if (prevLoginType == BemConstants.LOGIN_FACEBOOK)
 		{
 			string serName = CommonPreference.GetInstance().GetScreenName();
 			string username = CommonPreference.GetInstance().GetUsername();
@@ -234,73 +234,73 @@ public class SplashScene : BaseScene
 		
 		switch (kEvent.eventId)
 		{
-		case RallatorClientEventTypes.EVENT_CHANGE_SERVER_CONNECT:
+		case BemConstants.EVENT_CHANGE_SERVER:
 			StaticData.listUnprocessedEvent.Add(kEvent);
 			break;
 
-		case RallatorClientEventTypes.EVENT_REQUEST_LOGIN_FB_RESPONSE:
+		case BemConstants.EVENT_LOGIN_FB_RESPONSE:
 			Application.LoadLevel("SceneLogin");
 			break;
-		case RallatorClientEventTypes.EVENT_LOGIN_RESPONSE:
+		case BemConstants.EVENT_LOGIN_OK:
 			CommonPreference.GetInstance().SaveLoginType(mTmpLoginType);
 			LoginResponse response = (LoginResponse) kEvent.dataObject;
 			ProcessLoginResponse(response);
 			break;
-		case RallatorClientEventTypes.EVENT_LIST_SERVER_MESSAGE_RESPONSE:
+		case BemConstants.EVENT_EVENTS_RECEIVED:
 				
 			CommonVectorValue vectorValue1 = (CommonVectorValue) kEvent.dataObject;
 			List<ServerMessage> lstMsg = LoginScene.lstServerMsg; 
 			List<string> lstParam = vectorValue1.lstStringValue;
 			
 			int len = lstParam.Count/2;
-			RallatorContext.GetInstance().lstServerMsg.Clear();
+			BemContext.GetInstance().lstServerMsg.Clear();
 			for (int i = 0; i < len; i++) 
 			{
 				string col1 = lstParam[i*2];
 				string col2 = lstParam[i*2 + 1];
 				lstMsg.Add(new ServerMessage(col1, col2));
-				RallatorContext.GetInstance().lstServerMsg.Add(new ServerMessage(col1, col2));
+				BemContext.GetInstance().lstServerMsg.Add(new ServerMessage(col1, col2));
 			}
 			break;
-			case RallatorClientEventTypes.EVENT_PLAY_GAME_RESPONSE:
+			case BemConstants.EVENT_JOIN_TABLE_DONE:
 
 			Debug.Log ("------- Join table done");
 
 			JoinTableResponse joinTableResponse = (JoinTableResponse) kEvent.dataObject;
-			RallatorContext.GetInstance().currentGameCode = joinTableResponse.turn;
+			BemContext.GetInstance().currentGameCode = joinTableResponse.turn;
 			TablesScene.DoJoinTable(joinTableResponse, true);
 
-			if (RallatorContext.GetInstance().mLastLoginType == RallatorClientConstants.LOGIN_FACEBOOK_TYPE)
+			if (BemContext.GetInstance().mLastLoginType == BemConstants.LOGIN_FACEBOOK)
 			{
-				RallatorContext.GetInstance().username = CommonPreference.GetInstance().GetUserIdFb();
+				BemContext.GetInstance().username = CommonPreference.GetInstance().GetUserIdFb();
 			}
-			else if  (RallatorContext.GetInstance().mLastLoginType == RallatorClientConstants.LOGIN_DEVICE_ID_TYPE)
+			else if  (BemContext.GetInstance().mLastLoginType == BemConstants.LOGIN_QUICK)
 			{
-				RallatorContext.GetInstance().username = CommonPreference.GetInstance().GetUserIdQuick();
+				BemContext.GetInstance().username = CommonPreference.GetInstance().GetUserIdQuick();
 				
 				
 			}
 
-			RallatorContext.GetInstance().session.RequestKmMessage();
-			RallatorContext.GetInstance().session.RequestResumeInfo();
+			BemContext.GetInstance().session.RequestKmMessage();
+			BemContext.GetInstance().session.RequestResumeInfo();
 			// Lay setting default
-			RallatorContext.GetInstance().session.GetLstBlind();
-			RallatorContext.GetInstance().session.getTygia();
-			RallatorContext.GetInstance().session.getIAP();
+			BemContext.GetInstance().session.GetLstBlind();
+			BemContext.GetInstance().session.getTygia();
+			BemContext.GetInstance().session.getIAP();
 				
-			RallatorContext.GetInstance().session.GetBitInfo();
+			BemContext.GetInstance().session.GetBitInfo();
 
 			break;
 			
-		case RallatorClientEventTypes.EVENT_INIT_INFO_RESPONSE:
+		case BemConstants.EVENT_INIT_INFO_COME:
 			InitInfoResponse initInfoResponse = (InitInfoResponse) kEvent.dataObject;
-			RallatorContext.GetInstance().mSyntaxRecoverPwd = initInfoResponse.smsRecoverPwd;
+			BemContext.GetInstance().mSyntaxRecoverPwd = initInfoResponse.smsRecoverPwd;
 			
 			bool ignoreAutoLogin = false;
 			
 			int prevLoginType = CommonPreference.GetInstance().GetLoginType();
 			
-			if (prevLoginType == RallatorClientConstants.LOGIN_REGISTER_TYPE)
+			if (prevLoginType == BemConstants.LOGIN_NORMAL)
 			{
 				string username = CommonPreference.GetInstance().GetUsername();
 				string pwd = CommonPreference.GetInstance().GetPassword();
@@ -313,7 +313,7 @@ public class SplashScene : BaseScene
 					StartLoginCountDown();
 				}
 			}
-			else if (prevLoginType == RallatorClientConstants.LOGIN_DEVICE_ID_TYPE)
+			else if (prevLoginType == BemConstants.LOGIN_QUICK)
 			{
 				string deviceId = CommonPreference.GetInstance().GetDeviceId();
 				if (deviceId != null && !deviceId.Equals(string.Empty))
@@ -323,7 +323,7 @@ public class SplashScene : BaseScene
 					StartLoginCountDown();
 				}
 			}
-			else if (prevLoginType == RallatorClientConstants.LOGIN_FACEBOOK_TYPE)
+			else if (prevLoginType == BemConstants.LOGIN_FACEBOOK)
 			{
 				DoLoginViaFb(true);
 				ignoreAutoLogin = true;	

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Elrivik;
-using bm.client.scene.impl;
 using bem.proto;
 using System.Collections;
 using System.Collections.Generic;
@@ -51,7 +49,7 @@ public class TablesPokerScene : BaseScene{
 		
 		// update label
 		GameObject goLabelGame = GameObject.Find("AnchorTopLeft/Label Game");
-		goLabelGame.GetComponent<UILabel>().text = BemUtil.GetGameTitleFromCode(BemContext.GetInstance().currentGameCode);
+		goLabelGame.GetComponent<UILabel>().text = RallatorUtil.GetGameTitleFromCode(BemContext.GetInstance().currentGameCode);
 		
 		StaticData.kEventTimePlay = null;
 		
@@ -158,7 +156,7 @@ public class TablesPokerScene : BaseScene{
 		Object obj = Resources.Load("PanelCreateTable", typeof(Object));			
 		GameObject goLogin = NGUITools.AddChild(goUIRoot, (GameObject)obj);
 		PanelCreateTable panelSignIn = goLogin.GetComponent<PanelCreateTable>();
-		List<long> lstBlind = BemUtil.GetListBlind();
+		List<long> lstBlind = RallatorUtil.GetListBlind();
 		panelSignIn.SetSliderFixedValue(lstBlind);
 	}
 	
@@ -260,7 +258,7 @@ public class TablesPokerScene : BaseScene{
 		base.OnDispatch(kEvent);
 		switch (kEvent.eventId) {
 			
-		case KEventConstant.EVT_QUICK_PLAY_RESPONSE: {
+		case BemConstants.EVENT_SET_QUICK_PLAY: {
 			CommonVectorValue vectorValue = (CommonVectorValue) kEvent.dataObject;
 			Debug.Log("-------- QUICK PLAY FROM TABLES SCEE");
 			List<long> lstIntValue = vectorValue.lstIntValue;
@@ -277,7 +275,7 @@ public class TablesPokerScene : BaseScene{
 		}
 		break;
 		
-		case KEventConstant.EVT_INVITE_USER: {
+		case BemConstants.EVENT_INVITE_RECEIVED: {
 			CommonVectorValue vectorValue = (CommonVectorValue) kEvent.dataObject;
 			List<long> lstIntValue = vectorValue.lstIntValue;
 			List<string> lstStringValue = vectorValue.lstStringValue;
@@ -306,13 +304,13 @@ public class TablesPokerScene : BaseScene{
 		}
 		break;
 		
-		case KEventConstant.EVT_INVITE_CONFIRM: {
+		case BemConstants.EVENT_RANDOM_TABLE_RECIEVED: {
 			CommonInt commonInt	= (CommonInt)kEvent.dataObject;
 			int tableId = (int) commonInt.value;
 			BemContext.GetInstance().session.JoinTable(tableId);
 		}break;
 			
-		case KEventConstant.EVT_RESPONSE_LIST_TABLE:
+		case BemConstants.EVENT_LIST_ROOM_TABLE_RECEIVED:
 			lock (objLock)
 			{
 				
@@ -362,7 +360,7 @@ public class TablesPokerScene : BaseScene{
 			}
 			break;
 			
-		case KEventConstant.EVT_JOIN_TABLE_RESPONNSE:
+		case BemConstants.EVENT_JOIN_TABLE_DONE:
 			{
 				JoinTableResponse proto = (JoinTableResponse) (kEvent.dataObject);
 				DoJoinTable(proto, false);
@@ -400,7 +398,7 @@ public class TablesPokerScene : BaseScene{
 	}
 	
 	
-	public static void DoJoinTable(JoinTableResponse proto, bool isResume) {
+	public static void DoJoinTable(JoinTableResponse proto, bool isResume = false) {
 		
 		string gameCode = BemContext.GetInstance().currentGameCode;
 		Debug.Log("---------- Join table for game: " + gameCode);

@@ -39,7 +39,7 @@ public class TablesScene : BaseScene {
 		mYCellStart = xPanelClip / 2 - HEIGHT_CELL / 2 + Y_PANEL_CLIP;
 
 		ButtonBaseCallback cb = new ButtonBaseCallback(TableCellClick);
-		string game = RallatorContext.GetInstance().currentGameCode;
+		string game = BemContext.GetInstance().currentGameCode;
 		// Only these game codes use the filtered list built by ProcessListTableInNewStyle. All
 		// other codes append every received table.
 		if (game == "bingnew" || game == "bing" || game == "solosam") {
@@ -56,10 +56,10 @@ public class TablesScene : BaseScene {
 			ShowToastMessage("Bạn bị kick khỏi bàn");
 		}
 		GameObject goLabelTitle = GameObject.Find("AnchorTopLeft/Label Game");
-		goLabelTitle.GetComponent<UILabel>().text = RallatorUtil.GetGameTitleFromCode(RallatorContext.GetInstance().currentGameCode);
+		goLabelTitle.GetComponent<UILabel>().text = RallatorUtil.GetGameTitleFromCode(BemContext.GetInstance().currentGameCode);
 
 		StaticData.kEventTimePlay = null;
-		RallatorContext.GetInstance().session.UpdateBalance();
+		BemContext.GetInstance().session.UpdateBalance();
 		// The interval is in the units CounterAction receives from Update, which are
 		// Time.deltaTime seconds. It is 15 for bingnew and 20 for every other game.
 		float timeStepRefresh = 10;
@@ -87,7 +87,7 @@ public class TablesScene : BaseScene {
 		mLstGameTable.Clear();
 		mCellPool.Reset();
 
-		RallatorContext.GetInstance().session.RequestTablePartByPart(RallatorContext.GetInstance().currentGameCode);
+		BemContext.GetInstance().session.RequestTablePartByPart(BemContext.GetInstance().currentGameCode);
 	}
 
 	void RefreshListTable() {
@@ -95,7 +95,7 @@ public class TablesScene : BaseScene {
 		// This flag routes the following table responses to the update-in-place branch in
 		// OnDispatch. That branch only changes tables already in the list and never adds new ones.
 		mOnRefreshTable = true;
-		RallatorContext.GetInstance().session.RequestTablePartByPart(RallatorContext.GetInstance().currentGameCode);
+		BemContext.GetInstance().session.RequestTablePartByPart(BemContext.GetInstance().currentGameCode);
 	}
 
 	/// <summary>
@@ -135,7 +135,7 @@ public class TablesScene : BaseScene {
 	}
 
 	public void ButtonBackClick() {
-		RallatorContext.GetInstance().session.LeaveRoom();
+		BemContext.GetInstance().session.LeaveRoom();
 		Application.LoadLevel("SceneGames");
 	}
 
@@ -145,7 +145,7 @@ public class TablesScene : BaseScene {
 
 	public void ButtonQuickPlayClick() {
 		ShowDelayLoadingBox();
-		RallatorContext.GetInstance().session.JoinRandomTable();
+		BemContext.GetInstance().session.JoinRandomTable();
 	}
 
 	public void ButtonGoToTableClick() {
@@ -165,15 +165,15 @@ public class TablesScene : BaseScene {
 			return;
 		}
 		GameObject goDialog;
-		if (RallatorContext.GetInstance().currentGameCode.Equals("solosam") ||
-			RallatorContext.GetInstance().currentGameCode.Equals("solophom") ||
-			RallatorContext.GetInstance().currentGameCode.Equals("solotienlenmn") ||
-			RallatorContext.GetInstance().currentGameCode.Equals("solotienlenmndc") ||
-			RallatorContext.GetInstance().currentGameCode.Equals("lieng9p") ||
-			RallatorContext.GetInstance().currentGameCode.Equals("sololieng") ||
-			RallatorContext.GetInstance().currentGameCode.Equals("baucua") ||
-			RallatorContext.GetInstance().currentGameCode.Equals("bacaychuong") ||
-			RallatorContext.GetInstance().currentGameCode.Equals("catte"))
+		if (BemContext.GetInstance().currentGameCode.Equals("solosam") ||
+			BemContext.GetInstance().currentGameCode.Equals("solophom") ||
+			BemContext.GetInstance().currentGameCode.Equals("solotienlenmn") ||
+			BemContext.GetInstance().currentGameCode.Equals("solotienlenmndc") ||
+			BemContext.GetInstance().currentGameCode.Equals("lieng9p") ||
+			BemContext.GetInstance().currentGameCode.Equals("sololieng") ||
+			BemContext.GetInstance().currentGameCode.Equals("baucua") ||
+			BemContext.GetInstance().currentGameCode.Equals("bacaychuong") ||
+			BemContext.GetInstance().currentGameCode.Equals("catte"))
 		{
 			UnityEngine.Object objDialog = Resources.Load("PanelCreateTableNoNumberPlayer", typeof(UnityEngine.Object));
 			goDialog = NGUITools.AddChild(uiRoot, (GameObject)objDialog);
@@ -292,7 +292,7 @@ public class TablesScene : BaseScene {
 	/// </summary>
 	List<int> GetListKoinSpecialTable() {
 		List<int> lstKoin = new List<int>();
-		long balance = RallatorContext.GetInstance().balance;
+		long balance = BemContext.GetInstance().balance;
 		if (balance < 100000) {
 			lstKoin.AddRange(new int[]{1000,2000,3000,5000});
 		} else if (balance < 1000000) {
@@ -307,7 +307,7 @@ public class TablesScene : BaseScene {
 
 	int GetGameMaxPlayer() {
     	int maxPlayer = 4;
-    	string game = RallatorContext.GetInstance().currentGameCode;
+    	string game = BemContext.GetInstance().currentGameCode;
     	// Any game code containing "solo" is treated as a two-seat game. All others get 4 seats.
     	if (game.Contains("solo")) {
     		maxPlayer = 2;
@@ -424,13 +424,13 @@ public class TablesScene : BaseScene {
                 ConfirmBoxCallback cb = new ConfirmBoxCallback(ConfirmInviteCallback);
 				// Once the player has chosen to ignore all invites, the password is still stored,
 				// but no box is shown.
-				if(!RallatorContext.GetInstance().mIgnoreAllInvitePlay)
+				if(!BemContext.GetInstance().mIgnoreAllInvitePlay)
                 ShowConfirmInviteBox(tableId, cb, inviter, "Mời chơi");
                 break;
             case 138:
 					CommonInt proto5 = (CommonInt)kEvent.dataObject;
                     int tblId = (int)proto5.value;
-                    RallatorContext.GetInstance().session.JoinTable(tblId);
+                    BemContext.GetInstance().session.JoinTable(tblId);
                     break;
             case 52:
 		        // The table ids and names are paired by index. The name list must be at least as
@@ -472,7 +472,7 @@ public class TablesScene : BaseScene {
 					float yBeg = mYCellStart;
 					float xColBeg = 0;
 					int idx = 0;
-					string shortGame = RallatorUtil.GetShortGameTitleFromCode(RallatorContext.GetInstance().currentGameCode);
+					string shortGame = RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode);
 					List<TableInfo> lstTblNew = new List<TableInfo>();
 					foreach (GambTable t in proto.lstTable) {
 						// The default name is the short game title plus the id + 1, so table 0
@@ -551,11 +551,11 @@ public class TablesScene : BaseScene {
 		if (!tblInfo.mLocked) {
 			ShowDelayLoadingBox();
 			if (mTableId >= 0) {
-				RallatorContext.GetInstance().session.JoinTable(mTableId);
+				BemContext.GetInstance().session.JoinTable(mTableId);
 			} else {
 				int maxPlayer = GetGameMaxPlayer();
 				long blind = tblInfo.mBlind;
-				RallatorContext.GetInstance().session.CreateGambTable(maxPlayer, blind, RallatorContext.GetInstance().currentGameCode, string.Empty, string.Empty);
+				BemContext.GetInstance().session.CreateGambTable(maxPlayer, blind, BemContext.GetInstance().currentGameCode, string.Empty, string.Empty);
 			}
 		} else {
 			GameObject goMainUI = GameObject.Find("UI Root");
@@ -572,7 +572,7 @@ public class TablesScene : BaseScene {
 
 	protected void TablePasswordInput(string pwd) {
 		ShowDelayLoadingBox();
-		RallatorContext.GetInstance().session.JoinTable(mTableId, pwd);
+		BemContext.GetInstance().session.JoinTable(mTableId, pwd);
 	}
 
 	/// <summary>
@@ -580,8 +580,8 @@ public class TablesScene : BaseScene {
 	/// must be set before LoadLevel, because the game scene reads them. Codes not listed here load
 	/// nothing.
 	/// </summary>
-	public static void DoJoinTable(JoinTableResponse proto, bool isResume) {
-		string game = RallatorContext.GetInstance().currentGameCode;
+	public static void DoJoinTable(JoinTableResponse proto, bool isResume = false) {
+		string game = BemContext.GetInstance().currentGameCode;
 		Debug.Log("---------- Join table for game: " + game);
 		if (game.Equals("tienlenmndc") || game.Equals("tienlenmn") || game.Equals("sam") || game.Equals("solotienlenmndc") || game.Equals("tienlenmnnhatantat") || game.Equals("solotienlenmn") || game.Equals("solosam")) {
 			ArrayList alstPlayer = TablesScene.ParseListPlayer(proto, isResume);
@@ -712,7 +712,7 @@ public class TablesScene : BaseScene {
    		// VIP level. Lieng matches by username instead.
    		int serverHost = proto.speedType;
 		StaticData.isResume = isResume;
-		string game = RallatorContext.GetInstance().currentGameCode;
+		string game = BemContext.GetInstance().currentGameCode;
 	  if (game.Equals("tienlenmndc") || game.Equals("sam") || game.Equals("tienlenmn") || game.Equals("solotienlenmndc") || game.Equals("tienlenmnnhatantat") || game.Equals("solotienlenmn") || game.Equals("solosam")) {
  			ArrayList alstPlayer = new ArrayList();
             foreach (GambPlayer t in proto.lstPlayer) {
@@ -722,12 +722,12 @@ public class TablesScene : BaseScene {
                 Debug.Log("--- Player :" + p.username);
                 if (p.serverPos == serverHost
                         && isResume) {
-                    RallatorContext.GetInstance().balance = p.balance;
-                    RallatorContext.GetInstance().username = p.username;
-                    RallatorContext.GetInstance().screenname = p.screenName;
-					RallatorContext.GetInstance().imageAvatarName = p.avatarName;
-                    RallatorContext.GetInstance().gender = p.gender;
-                    RallatorContext.GetInstance().vipLevel = p.vipLevel;
+                    BemContext.GetInstance().balance = p.balance;
+                    BemContext.GetInstance().username = p.username;
+                    BemContext.GetInstance().screenname = p.screenName;
+					BemContext.GetInstance().imageAvatarName = p.avatarName;
+                    BemContext.GetInstance().gender = p.gender;
+                    BemContext.GetInstance().vipLevel = p.vipLevel;
 				}
 				alstPlayer.Add(p);
 			}
@@ -743,12 +743,12 @@ public class TablesScene : BaseScene {
                 p.pbBlind = t.pokerMoney;
                 p.pbStatus = t.pokerStatus;
                 if (p.serverPos == serverHost && isResume) {
-                    RallatorContext.GetInstance().balance = (long)p.balance;
-					RallatorContext.GetInstance().username = p.username;
-                    RallatorContext.GetInstance().screenname = p.screenName;
-                    RallatorContext.GetInstance().imageAvatarName = p.avatarName;
-                    RallatorContext.GetInstance().gender = p.gender;
-                    RallatorContext.GetInstance().vipLevel = p.vipLevel;
+                    BemContext.GetInstance().balance = (long)p.balance;
+					BemContext.GetInstance().username = p.username;
+                    BemContext.GetInstance().screenname = p.screenName;
+                    BemContext.GetInstance().imageAvatarName = p.avatarName;
+                    BemContext.GetInstance().gender = p.gender;
+                    BemContext.GetInstance().vipLevel = p.vipLevel;
 				}
 				alstPlayer.Add(p);
 			}
@@ -760,14 +760,14 @@ public class TablesScene : BaseScene {
                 p.mTo = t.blind;
                 p.desc = t.desc;				
 				Debug.Log("------ Server pos tmp: " + p.serverPos);
-				string myUsername = RallatorContext.GetInstance().username;
+				string myUsername = BemContext.GetInstance().username;
 				if (p.username == myUsername && isResume) {
-                    RallatorContext.GetInstance().balance = (long)p.balance;
-                    RallatorContext.GetInstance().username = p.username;
-                    RallatorContext.GetInstance().screenname = p.screenName;
-                    RallatorContext.GetInstance().imageAvatarName = p.avatarName;
-                    RallatorContext.GetInstance().gender = p.gender;
-                    RallatorContext.GetInstance().vipLevel = p.vipLevel;
+                    BemContext.GetInstance().balance = (long)p.balance;
+                    BemContext.GetInstance().username = p.username;
+                    BemContext.GetInstance().screenname = p.screenName;
+                    BemContext.GetInstance().imageAvatarName = p.avatarName;
+                    BemContext.GetInstance().gender = p.gender;
+                    BemContext.GetInstance().vipLevel = p.vipLevel;
 				}
 				alstPlayer.Add(p);
 			}
@@ -784,12 +784,12 @@ public class TablesScene : BaseScene {
                 BasePlayer p = new BasePlayer(t.username, t.screenName, t.seatPosition, t.balance, t.isPlaying == 1, t.isHost == 1, t.gender, t.imgAvatar, t.quiter);
                 p.desc = t.desc;
                 if (p.serverPos == serverHost && isResume) {
-                    RallatorContext.GetInstance().balance = (long)p.balance;
-                    RallatorContext.GetInstance().username = p.username;
-                    RallatorContext.GetInstance().screenname = p.screenName;
-                    RallatorContext.GetInstance().imageAvatarName = p.avatarName;
-                    RallatorContext.GetInstance().gender = p.gender;
-                    RallatorContext.GetInstance().vipLevel = p.vipLevel;
+                    BemContext.GetInstance().balance = (long)p.balance;
+                    BemContext.GetInstance().username = p.username;
+                    BemContext.GetInstance().screenname = p.screenName;
+                    BemContext.GetInstance().imageAvatarName = p.avatarName;
+                    BemContext.GetInstance().gender = p.gender;
+                    BemContext.GetInstance().vipLevel = p.vipLevel;
 				}
 				alstPlayer.Add(p);
 			}
@@ -825,12 +825,12 @@ public class TablesScene : BaseScene {
 				
 				if (p.serverPos == serverHost && isResume) {
                     //only set specified player in resume mode
-                    RallatorContext.GetInstance().balance = (long)p.balance;
-                    RallatorContext.GetInstance().username = p.username;
-                    RallatorContext.GetInstance().screenname = p.screenName;
-                    RallatorContext.GetInstance().imageAvatarName = p.avatarName;
-                    RallatorContext.GetInstance().gender = p.gender;
-                    RallatorContext.GetInstance().vipLevel = p.vipLevel;
+                    BemContext.GetInstance().balance = (long)p.balance;
+                    BemContext.GetInstance().username = p.username;
+                    BemContext.GetInstance().screenname = p.screenName;
+                    BemContext.GetInstance().imageAvatarName = p.avatarName;
+                    BemContext.GetInstance().gender = p.gender;
+                    BemContext.GetInstance().vipLevel = p.vipLevel;
                 }
                 alstPlayer.Add(p);
             }
@@ -872,12 +872,12 @@ public class TablesScene : BaseScene {
 	            p.arrCard = lstCardTmp;
             	if (p.serverPos == serverHost && isResume) {
                     //only set specified player in resume mode
-                    RallatorContext.GetInstance().balance = (long)p.balance;
-                    RallatorContext.GetInstance().username = p.username;
-                    RallatorContext.GetInstance().screenname = p.screenName;
-                    RallatorContext.GetInstance().imageAvatarName = p.avatarName;
-                    RallatorContext.GetInstance().gender = p.gender;
-                    RallatorContext.GetInstance().vipLevel = p.vipLevel;
+                    BemContext.GetInstance().balance = (long)p.balance;
+                    BemContext.GetInstance().username = p.username;
+                    BemContext.GetInstance().screenname = p.screenName;
+                    BemContext.GetInstance().imageAvatarName = p.avatarName;
+                    BemContext.GetInstance().gender = p.gender;
+                    BemContext.GetInstance().vipLevel = p.vipLevel;
             	}
             	alstPlayer.Add(p);
             }
@@ -888,12 +888,12 @@ public class TablesScene : BaseScene {
                 XocdiaPlayer p = new XocdiaPlayer(t.username, t.screenName, t.seatPosition, t.balance, t.isPlaying == 1, t.isHost == 1, t.gender, t.imgAvatar, t.quiter);
                 p.desc = t.desc;
                 if (p.serverPos == serverHost && isResume) {
-                    RallatorContext.GetInstance().balance = (long)p.balance;
-                    RallatorContext.GetInstance().username = p.username;
-                    RallatorContext.GetInstance().screenname = p.screenName;
-                    RallatorContext.GetInstance().imageAvatarName = p.avatarName;
-                    RallatorContext.GetInstance().gender = p.gender;
-                    RallatorContext.GetInstance().vipLevel = p.vipLevel;
+                    BemContext.GetInstance().balance = (long)p.balance;
+                    BemContext.GetInstance().username = p.username;
+                    BemContext.GetInstance().screenname = p.screenName;
+                    BemContext.GetInstance().imageAvatarName = p.avatarName;
+                    BemContext.GetInstance().gender = p.gender;
+                    BemContext.GetInstance().vipLevel = p.vipLevel;
                 }
                 alstPlayer.Add(p);
             }
@@ -916,9 +916,9 @@ public class TablesScene : BaseScene {
 			// Casting the Hashtable entry gives null for a table with no stored invite.
 			string pass = (string)passForInvite[boxId];
 			if (pass.Equals(string.Empty)) {
-				RallatorContext.GetInstance().session.JoinTable(boxId);
+				BemContext.GetInstance().session.JoinTable(boxId);
 			} else {
-				RallatorContext.GetInstance().session.JoinTable(boxId, pass);
+				BemContext.GetInstance().session.JoinTable(boxId, pass);
 			}
 		}
 	}
@@ -932,14 +932,14 @@ public class TablesScene : BaseScene {
 			Debug.Log("Confirm "+boxId);
 			string pass = (string)passForInvite[boxId];
 			if (pass.Equals(string.Empty)) {
-				RallatorContext.GetInstance().session.JoinTable(boxId);
+				BemContext.GetInstance().session.JoinTable(boxId);
 			} else {
-				RallatorContext.GetInstance().session.JoinTable(boxId, pass);
+				BemContext.GetInstance().session.JoinTable(boxId, pass);
 			}
 		} else if (index == 1) {
 			Debug.Log("Confirm no");
 		} else {
-			RallatorContext.GetInstance().mIgnoreAllInvitePlay = true;
+			BemContext.GetInstance().mIgnoreAllInvitePlay = true;
 			Debug.Log("Confirm no all");
 		}
 	}

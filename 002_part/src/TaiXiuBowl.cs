@@ -65,8 +65,8 @@ public class TaiXiuBowl : MonoBehaviour {
     }
 
     private void GenRandomOffset() {
-        float xRandom = BemUtil.GenRandomFloat(-15f, 15f);
-        float yRandom = BemUtil.GenRandomFloat(-15f, 15f);
+        float xRandom = RallatorUtil.GenRandomFloat(-15f, 15f);
+        float yRandom = RallatorUtil.GenRandomFloat(-15f, 15f);
 
         mRandomOffset = new Vector2(xRandom, yRandom);
     }

@@ -175,9 +175,9 @@ public class TaiXiuBoxBet : MonoBehaviour
 			}
 			
 			if(mIsTai){
-				RallatorContext.GetInstance().session.TaiXiuMiniBetTai(koinBet);
+				BemContext.GetInstance().session.TaiXiuMiniBetTai(koinBet);
 			}else{
-				RallatorContext.GetInstance().session.TaiXiuMiniBetXiu(koinBet);
+				BemContext.GetInstance().session.TaiXiuMiniBetXiu(koinBet);
 			}
 			
 			

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using RallatorFramework;
 using System;
 
 /// <summary>
@@ -220,7 +219,7 @@ public class TaiXiuDeck : MonoBehaviour
     public void SendBetRequest(int gateId)
     {
         long koin = mBetKoinSelected;
-        RallatorContext.GetInstance().session.TaiXiuDatCua(gateId, koin);
+        BemContext.GetInstance().session.TaiXiuDatCua(gateId, koin);
     }
 
     /// <summary>
@@ -323,7 +322,7 @@ public class TaiXiuDeck : MonoBehaviour
 
     public void ButtonDetailClick()
     {
-        RallatorContext.GetInstance().session.TaiXiuXocDiaBauCuaGetHistoryDetail();
+        BemContext.GetInstance().session.TaiXiuXocDiaBauCuaGetHistoryDetail();
     }
 
     public void ButtonLogClick()
@@ -334,7 +333,7 @@ public class TaiXiuDeck : MonoBehaviour
 
     public void ButtonCancelClick()
     {
-        RallatorContext.GetInstance().session.TaiXiuCancelBet();
+        BemContext.GetInstance().session.TaiXiuCancelBet();
     }
 
     private bool mOnCountDownRebet = false;
@@ -349,19 +348,19 @@ public class TaiXiuDeck : MonoBehaviour
     {
         if (mOnCountDownRebet)
         {
-            RallatorContext.GetInstance().mCurrentScence.ShowToastMessage("Đợi " + (int)TIME_REBET + "s để sử dụng lại chức năng này");
+            BemContext.GetInstance().mCurrentScence.ShowToastMessage("Đợi " + (int)TIME_REBET + "s để sử dụng lại chức năng này");
         }
         else
         {
             mOnCountDownRebet = true;
             mCountRebet = 0;
-            RallatorContext.GetInstance().session.TaiXiuReBet();
+            BemContext.GetInstance().session.TaiXiuReBet();
         }
     }
 
     public void ButtonDoubleClick()
     {
-        RallatorContext.GetInstance().session.TaiXiuDoubleBet();
+        BemContext.GetInstance().session.TaiXiuDoubleBet();
     }
 
     void Update()

@@ -37,13 +37,13 @@ public class TienlenDeck : GambDeck
         // Other seat positions leave XCardStart at 0.
         switch (clientPos)
         {            
-            case CTableInfo.MY_CLIENT_POS: 
+            case BemConstants.GAME_POS_6H: 
                 XCardStart = screenPos.x+30+paddingW+88 * 0.325f;
                 break;
-            case CTableInfo.CLIENT_LEFT_FIRST:
+            case BemConstants.GAME_POS_9H:
                 XCardStart = screenPos.x + 30 + paddingW + 88 * 0.325f;
                 break;
-            case CTableInfo.CLIENT_RIGHT_FIRST:
+            case BemConstants.GAME_POS_3H:
                 // Right-side seats lay cards leftward of the avatar, so the full row width is
                 // subtracted.
                 XCardStart = screenPos.x - (30 + paddingW- 88 * 0.325f + totalWidthCards);

@@ -217,7 +217,7 @@ public class TopLevelScene : BaseScene
         }
         mListUser.Clear();
         mLstGoUser.Clear();
-        RallatorContext.GetInstance().session.RequestTopLevel(gameCode);
+        BemContext.GetInstance().session.RequestTopLevel(gameCode);
     }
 
     protected override void OnKeyBack()
@@ -235,10 +235,10 @@ public class TopLevelScene : BaseScene
         base.OnDispatch(kEvent);
         switch (kEvent.eventId)
         {
-            case (char)KEventDefine.EALL_JOIN_TABLE:
+            case (char)BemConstants.EVENT_JOIN_TABLE_DONE:
             {
                 JoinTableResponse response = (JoinTableResponse)kEvent.dataObject;
-                if (RallatorContext.GetInstance().currentGameCode.Equals("poker"))
+                if (BemContext.GetInstance().currentGameCode.Equals("poker"))
                 {
                     TablesPokerScene.DoJoinTable(response);
                 }
@@ -250,7 +250,7 @@ public class TopLevelScene : BaseScene
             }
             // Rows are stacked downward from the top of the panel. Example: with a view height of
             // 640, the first row is at 320 - 53 - 109 = 158, then 52, -54, and so on.
-            case (char)KEventDefine.EALL_GAME_TOP_LEVEL:
+            case (char)BemConstants.EVENT_TOP_PLAYER_RECEIVED_2:
             {
                 GameTopUser ugFrame = (GameTopUser)kEvent.dataObject;
                 

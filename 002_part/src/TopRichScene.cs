@@ -89,7 +89,7 @@ public class TopRichScene : BaseScene
         // The old row objects are not destroyed here, only forgotten by the lists.
         mListUser.Clear();
         lstGoUser.Clear();
-        RallatorContext.GetInstance().session.RequestTopRich();
+        BemContext.GetInstance().session.RequestTopRich();
     }
 
     protected override void OnKeyBack()
@@ -107,10 +107,10 @@ public class TopRichScene : BaseScene
         base.OnDispatch(kEvent);
         switch (kEvent.eventId)
         {
-            case (char)KEventDefine.EALL_JOIN_TABLE:
+            case (char)BemConstants.EVENT_JOIN_TABLE_DONE:
             {
                 JoinTableResponse response = (JoinTableResponse)kEvent.dataObject;
-                if (RallatorContext.GetInstance().currentGameCode.Equals("poker"))
+                if (BemContext.GetInstance().currentGameCode.Equals("poker"))
                 {
                     TablesPokerScene.DoJoinTable(response);
                 }
@@ -120,7 +120,7 @@ public class TopRichScene : BaseScene
                 }
                 break;
             }
-            case (char)KEventDefine.EALL_GAME_TOP_RICH:
+            case (char)BemConstants.EVENT_TOP_PLAYER_RECEIVED_2:
             {
                 GameTopUser ugFrame = (GameTopUser)kEvent.dataObject;
 

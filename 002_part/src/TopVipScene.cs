@@ -86,7 +86,7 @@ public class TopVipScene : BaseScene
     {
         mListUser.Clear();
         lstGoUser.Clear();
-        RallatorContext.GetInstance().session.RequestTopVip();
+        BemContext.GetInstance().session.RequestTopVip();
     }
 
     protected override void OnKeyBack()
@@ -104,10 +104,10 @@ public class TopVipScene : BaseScene
         base.OnDispatch(kEvent);
         switch (kEvent.eventId)
         {
-            case (char)KEventDefine.EALL_JOIN_TABLE:
+            case (char)BemConstants.EVENT_JOIN_TABLE_DONE:
             {
                 JoinTableResponse response = (JoinTableResponse)kEvent.dataObject;
-                if (RallatorContext.GetInstance().currentGameCode.Equals("poker"))
+                if (BemContext.GetInstance().currentGameCode.Equals("poker"))
                 {
                     TablesPokerScene.DoJoinTable(response);
                 }
@@ -117,7 +117,7 @@ public class TopVipScene : BaseScene
                 }
                 break;
             }
-            case (char)KEventDefine.EALL_GAME_TOP_VIP:
+            case (char)BemConstants.EVENT_TOP_PLAYER_RECEIVED_2:
             {
                 GameTopUser ugFrame = (GameTopUser)kEvent.dataObject;
 

@@ -45,8 +45,8 @@ public class TransferKoinScene:BaseScene{
 		base.Start();
 		mRunCheckConnection = false;
 		// Opening this screen counts as seeing pending transfer notifications.
-		RallatorContext.GetInstance().numberNotifyTransfer = 0;
-		RallatorContext.GetInstance().session.GetStatusTransferKoin();
+		BemContext.GetInstance().numberNotifyTransfer = 0;
+		BemContext.GetInstance().session.GetStatusTransferKoin();
 		
 		mLstGoTab.Add(mGoTabTransfer);
 		TabTopupScript scriptTabTransfer = mGoTabTransfer.GetComponent<TabTopupScript>();
@@ -178,7 +178,7 @@ public class TransferKoinScene:BaseScene{
 			// The request is asynchronous, and the old cells are cleared before the response
 			// (event 371) adds new ones. The cell list must be emptied along with the children, or
 			// scroll handling would touch destroyed objects.
-			RallatorContext.GetInstance().session.RequestLogTransferKoin();
+			BemContext.GetInstance().session.RequestLogTransferKoin();
 			foreach(Transform t in mGoScrollView.transform)
 			{
 				Destroy(t.gameObject);
@@ -191,7 +191,7 @@ public class TransferKoinScene:BaseScene{
 		case TAB_LOG_RECEIVE:
 			mGoMsgEmptyLog.SetActive(false);
 			mLayoutLog.SetActive(true);
-			RallatorContext.GetInstance().session.RequestLogReceiveKoin();
+			BemContext.GetInstance().session.RequestLogReceiveKoin();
 			foreach(Transform t in mGoScrollView.transform)
 			{
 				Destroy(t.gameObject);
@@ -299,7 +299,7 @@ public class TransferKoinScene:BaseScene{
 		Debug.Log(playerSender + " , " + number);
 		// The second password goes out with a "sPass" prefix; the receiving side expects this
 		// exact form.
-		RallatorContext.GetInstance().session.TransferKoin(playerSender,number,"sPass"+pwd);
+		BemContext.GetInstance().session.TransferKoin(playerSender,number,"sPass"+pwd);
 	}
 	
 	public void ButtonHelpClick()
@@ -441,28 +441,28 @@ public class TransferKoinScene:BaseScene{
 			GameObject cell = null;
 			cell = NGUITools.AddChild(mGoScrollView,(GameObject)cellLogPrefab);
 			CellLogTransfer scriptCell = cell.GetComponent<CellLogTransfer>();
-			int type = CellLogTransfer.TYPE_SEND_SUCCESS;
+			int type = CellLogTransfer.LOG_SEND_ALREADY_RECEIVE;
 			Debug.Log("-------- Status log:" + proto.status);
 			if(mCurrentTab == TAB_LOG_SEND)
 			{
 				if(proto.status == 0) //that bai
 				{
-					type = CellLogTransfer.TYPE_SEND_FAILED;
+					type = CellLogTransfer.LOG_SEND_NOT_RECEIVE_YET;
 				}
 				else
 				{
-					type = CellLogTransfer.TYPE_SEND_SUCCESS;
+					type = CellLogTransfer.LOG_SEND_ALREADY_RECEIVE;
 				}
 			}
 			else
 			{
 				if(proto.status == 0) //that bai
 				{
-					type = CellLogTransfer.TYPE_RECEIVE_FAILED;
+					type = CellLogTransfer.LOG_RECEIVE_NOT_YET;
 				}
 				else
 				{
-					type = CellLogTransfer.TYPE_RECEIVE_SUCCESS;
+					type = CellLogTransfer.LOG_RECEIVE_DONE;
 				}
 			}
 			scriptCell.SetData(proto,type);
@@ -478,7 +478,7 @@ public class TransferKoinScene:BaseScene{
 		long id = 0;
 		// If the title is not a number, id stays 0 and is still sent.
 		long.TryParse(proto.title,out id);
-		RallatorContext.GetInstance().session.RecevieTransferKoin(proto.id,id);
+		BemContext.GetInstance().session.RecevieTransferKoin(proto.id,id);
 	}
 	
 	public void ShowSetPwdKet()

@@ -9,7 +9,6 @@ using System.Threading;
 using System.IO.IsolatedStorage;
 
 using UnityEngine;
-using Ez;
 
 /// <summary>
 /// Raw TCP transport using SocketAsyncEventArgs. A single static event is shared by every instance
@@ -63,7 +62,7 @@ internal class UniversalSocket : RawSocket
 
 			SocketAsyncEventArgs socket_event = new SocketAsyncEventArgs();
 			socket_event.RemoteEndPoint = end_point;
-			socket_event.Completed += delegate(object s, SocketAsyncEventArgs e)
+			EventHandler<SocketAsyncEventArgs> connected = delegate(object s, SocketAsyncEventArgs e)
 			{
 				string resultConnect = e.SocketError.ToString();
 				Debug.Log("-------- Result connect socket :" + resultConnect);
@@ -72,9 +71,9 @@ internal class UniversalSocket : RawSocket
 				{
 					Debug.Log("Bat dau receive neeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeeee");
 					handler.mConnected = true;
-					if (RallatorContext.GetInstance().mCurrentScence != null)
+					if (BemContext.GetInstance().mCurrentScence != null)
 					{
-						RallatorContext.GetInstance().mCurrentScence.MarkConnectSuccess();
+						BemContext.GetInstance().mCurrentScence.MarkConnectSuccess();
 					}
 					Receive();
 				}
@@ -84,7 +83,8 @@ internal class UniversalSocket : RawSocket
 				}
 			};
 
-			mSocket.ConnectAsync(socket_event);
+			socket_event.Completed += connected;
+			if (!mSocket.ConnectAsync(socket_event)) { ThreadPool.QueueUserWorkItem(delegate { connected(mSocket, socket_event); }); }
 		}
 		catch (Exception ex)
 		{
@@ -113,7 +113,7 @@ internal class UniversalSocket : RawSocket
 				}
 
 				_clientDone.Reset();
-				mSocket.ReceiveAsync(socketEventReceiveArg);
+				if (!mSocket.ReceiveAsync(socketEventReceiveArg)) { ThreadPool.QueueUserWorkItem(delegate { SocketDataReceivedCallback(mSocket, socketEventReceiveArg); }); }
 				_clientDone.WaitOne(K2SocketHandler.TIMEOUT_MILLISECONDS);
 			}
 			else
@@ -203,7 +203,7 @@ internal class UniversalSocket : RawSocket
 		socketEventSendArg.SetBuffer(data, 0 , data.Length);
 
 		_clientDone.Reset();
-		mSocket.SendAsync(socketEventSendArg);
+		if (!mSocket.SendAsync(socketEventSendArg)) { _clientDone.Set(); }
 		_clientDone.WaitOne(K2SocketHandler.TIMEOUT_MILLISECONDS);
 	}
 
@@ -254,7 +254,7 @@ internal class UniversalSocket : RawSocket
 			Debug.Log("================== RECEIVED PACKAGE:" + serviceId + " =================");
 			Debug.Log("[magic = "+ magic+ "; service = "+ serviceId+ "; size = "+ dataSize+"]");
 
-			if (!magic.Equals("CALRELIO"))
+			if (!magic.Equals(K2Socket1.MAGIC))
 			{
 				Debug.Log("=============================");
 				Debug.Log("-------- Magic fail:" + magic);

@@ -2,9 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
-using BaseGameSupport;
 using bem.proto;
-using BmSerializerProxy;
 
 /// <summary>
 /// Poker table laid out for 9 seats, or 5 when StaticData.maxPlayer is 5.
@@ -22,6 +20,7 @@ public class GamePoker9 : GambPokerBase {
 	private long minNextTo;
 	private List<int> mLstCardIdToFlip;
 	protected Hashtable startPosOfAvatar = new Hashtable();
+	private string mPokerNote;
 
 	public GamePoker9()
 	:base() {
@@ -106,13 +105,13 @@ public class GamePoker9 : GambPokerBase {
 			HideAllAvatar();
 		}
 
-		mIsGamePlaying = false;
+		matchStarted = false;
 		if (mArrPokerPlayer != null) {
 			// One playing player is enough to mark the match as running, and a newcomer then waits
 			// for the next hand.
 			foreach (PokerPlayer p in mArrPokerPlayer) {
 				if (p.isPlaying) {
-					mIsGamePlaying = true;
+					matchStarted = true;
 				}
 				ShowInfoOnAvatar(p);
 			}
@@ -135,27 +134,27 @@ public class GamePoker9 : GambPokerBase {
 		panelEffect.name = "PanelEffect";
 		UIPanel effectPanel = panelEffect.AddComponent<UIPanel>();
 		effectPanel.depth = DEPTH_EFFECT;
-		mPokerEffect = panelEffect.AddComponent<EffectPokerPanel>();
-		mPokerEffect.getAvatarPokerScreenPos = new EffectPokerPanel.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
+		this.effectPanel = panelEffect.AddComponent<EffectPokerPanel>();
+		this.effectPanel.getAvatarPokerScreenPos = new EffectPokerPanel.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
 
 		mDeck.SetupBlindPot();
 		layoutAvatar(srv6hPos);
 		UpdateTableInfo();
 		Debug.Log("------- Call update table info");
 
-		if (mIsGamePlaying) {
-			mPokerActionGroup.SetActiveGroup(-1);
+		if (matchStarted) {
+			actionButtons.SetActiveGroup(-1);
 		}
 
 		// The top message depends on seated or watching and on whether a hand is running; a seated
 		// player alone waits for an opponent.
-		if (srv6hPos != -1 && !mIsGamePlaying) {
+		if (srv6hPos != -1 && !matchStarted) {
 			if (mArrPokerPlayer.Count > 1) {
 				AddTopMessage(poker_wait_next_game);
 			} else if (mArrPokerPlayer.Count == 1) {
 				AddTopMessage(poker_wait_player_to_play_next_game);
 			}
-		} else if (srv6hPos != -1 && mIsGamePlaying) {
+		} else if (srv6hPos != -1 && matchStarted) {
 			AddTopMessage(poker_wait_next_game_2);
 		} else if (srv6hPos == -1) {
 			AddTopMessage(poker_wait_and_sit);
@@ -194,10 +193,10 @@ public class GamePoker9 : GambPokerBase {
 		// Shows the bet as blind/double blind, e.g. blind 1000 gives "1K/2K" style values rounded
 		// to 1000.
 		string info = string.Format("{0} - Bàn:{1} - Cược: {2}/{3}",
-			BemUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode),
+			RallatorUtil.GetShortGameTitleFromCode(BemContext.GetInstance().currentGameCode),
 			StaticData.tableName,
-			BemUtil.FormatCurrencyAndRoundUp(mBlind, 1000),
-			BemUtil.FormatCurrencyAndRoundUp(2 * mBlind, 1000));
+			RallatorUtil.FormatCurrencyAndRoundUp(mBlind, 1000),
+			RallatorUtil.FormatCurrencyAndRoundUp(2 * mBlind, 1000));
 		SetTableInfo(info);
 	}
 
@@ -209,18 +208,18 @@ public class GamePoker9 : GambPokerBase {
 		lstTest.Add(new ActionItem(12, "Chia bai"));
 		// Group ids: 7 test tools, 0 turn actions (fold 0, call 1, raise 2), 1 pre-action toggles
 		// (check-or-fold 15, call-any 14).
-		mPokerActionGroup.AddActionGroup(7, lstTest, callback);
+		actionButtons.AddActionGroup(7, lstTest, callback);
 
 		List<ActionItem> lstTurn = new List<ActionItem>();
 		lstTurn.Add(new ActionItem(0, TXT_ACTION_FOLD));
 		lstTurn.Add(new ActionItem(1, TXT_ACTION_CALL));
 		lstTurn.Add(new ActionItem(2, TXT_ACTION_RAISE));
-		mPokerActionGroup.AddActionGroup(0, lstTurn, callback);
+		actionButtons.AddActionGroup(0, lstTurn, callback);
 
 		List<ActionItem> lstPreAction = new List<ActionItem>();
 		lstPreAction.Add(new ActionItem(15, TXT_CHECK_OR_FOLD, true));
 		lstPreAction.Add(new ActionItem(14, TXT_CALL_ANY, true));
-		mPokerActionGroup.AddActionGroup(1, lstPreAction, callback);
+		actionButtons.AddActionGroup(1, lstPreAction, callback);
 	}
 
 	protected override void PlayerChangeReadyStatus(string username, bool ready) {
@@ -231,7 +230,7 @@ public class GamePoker9 : GambPokerBase {
 
 	private void CheckShowBlindPot() {
 		mDeck.HideAllBindPot();
-		if (!mIsGamePlaying) {
+		if (!matchStarted) {
 			return;
 		}
 		foreach (BasePlayer p in mArrPokerPlayer) {
@@ -275,7 +274,7 @@ public class GamePoker9 : GambPokerBase {
 			} else {
 				actionRaiseOrBetIsOk = true;
 				PokerPlayer me = GetPlayer(BemContext.GetInstance().username);
-				mPokerActionGroup.ChangeActionLabel(0, 2, TXT_ACTION_OK);
+				actionButtons.ChangeActionLabel(0, 2, TXT_ACTION_OK);
 				// For an all-in raise the first press sends the stake left above the current bet
 				// at once, e.g. 5000 money and 1000 in gives 4000.
 				if (onRaiseIsAllIn) {
@@ -300,25 +299,25 @@ public class GamePoker9 : GambPokerBase {
 			// The two pre-action toggles exclude each other; ticking one clears the other.
 			actionCallAnyChecked = !actionCallAnyChecked;
 			if (actionCallAnyChecked) {
-				mPokerActionGroup.ChangeBgrButton(1, 14, "btn_checked");
+				actionButtons.ChangeBgrButton(1, 14, "btn_checked");
 			} else {
-				mPokerActionGroup.ChangeBgrButton(1, 14, "btn_uncheck");
+				actionButtons.ChangeBgrButton(1, 14, "btn_uncheck");
 			}
 			if (actionCheckOrFoldChecked) {
 				actionCheckOrFoldChecked = false;
-				mPokerActionGroup.ChangeBgrButton(1, 15, "btn_uncheck");
+				actionButtons.ChangeBgrButton(1, 15, "btn_uncheck");
 			}
 			break;
 		case 15:
 			actionCheckOrFoldChecked = !actionCheckOrFoldChecked;
 			if (actionCheckOrFoldChecked) {
-				mPokerActionGroup.ChangeBgrButton(1, 15, "btn_checked");
+				actionButtons.ChangeBgrButton(1, 15, "btn_checked");
 			} else {
-				mPokerActionGroup.ChangeBgrButton(1, 15, "btn_uncheck");
+				actionButtons.ChangeBgrButton(1, 15, "btn_uncheck");
 			}
 			if (actionCallAnyChecked) {
 				actionCallAnyChecked = false;
-				mPokerActionGroup.ChangeBgrButton(1, 14, "btn_uncheck");
+				actionButtons.ChangeBgrButton(1, 14, "btn_uncheck");
 			}
 			break;
 		}
@@ -382,16 +381,16 @@ public class GamePoker9 : GambPokerBase {
 				me = p;
 			}
 		}
-		// Each chat adds one more EffectPokerPanel to "PanelEffect" and points mPokerEffect at it.
+		// Each chat adds one more EffectPokerPanel to "PanelEffect" and points effectPanel at it.
 		GameObject panelEffect = GameObject.Find("PanelEffect");
-		mPokerEffect = panelEffect.AddComponent<EffectPokerPanel>();
-		mPokerEffect.getAvatarPokerScreenPos = new EffectPokerPanel.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
+		effectPanel = panelEffect.AddComponent<EffectPokerPanel>();
+		effectPanel.getAvatarPokerScreenPos = new EffectPokerPanel.GetAvatarPokerScreenPositionDelegate(GetAvatarPokerScreenPosition);
 		// Chat bubbles only appear for the local player once that player is in the list.
 		if (me != null && IsMe(me.username)) {
 			srv6hPos = me.serverPos;
 		}
-		if (mPokerEffect != null && me != null) {
-			mPokerEffect.AddChatToPos(srv6hPos, me.serverPos, msg);
+		if (effectPanel != null && me != null) {
+			effectPanel.AddChatToPos(srv6hPos, me.serverPos, msg);
 		}
 	}
 

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-using BaseGameSupport;
-using BmLibSerializer;
 using bem.proto;
-using BmSerializerProxy;
 
 /// <summary>
 /// Adds the sâm declare/drop step on top of the tienlen table; everything else is inherited from
@@ -78,7 +75,7 @@ public class GameSam : GameTienlen {
 		switch (kEvent.eventId) {
 			
 			//NOTIFY BAO SAM------------
-			case (int)GambEventType.TLMN_EVENT_BAO_SAM: 
+			case (int)BemConstants.EVENT_GOI_SAM_DONE: 
 				
 				CommonVectorValue vectVal1 = (CommonVectorValue)kEvent.dataObject;
 				List<long> lstInt1 = vectVal1.lstIntValue;

@@ -1,7 +1,5 @@
 using UnityEngine;
-using BaseGameSupport;
 using bem.proto;
-using BmSerializerProxy;
 /// <summary>
 /// Attaches the matching game script to "UI Root" and forwards the shared scene buttons to it.
 /// </summary>
@@ -17,68 +15,69 @@ public class GameScriptFactory: MonoBehaviour {
 	 // Every game code must appear here or the scene throws, so a new game needs a case both here
 	 // and in GetSceneScript.
 	 switch(BemContext.GetInstance().currentGameCode){
-	 	case BmCommon.GAME_TIENLENMN:
-	 	case BmCommon.GAME_SOLO_TIENLENMN:
-	 	case BmCommon.GAME_TIENLENMN_SRO:
-	 	case BmCommon.GAME_TIENLENMN_DC:
-	 	case BmCommon.GAME_SOLO_TIENLENMN_DC:
+	 	case BemConstants.GAME_TIENLEN_MN:
+	 	case BemConstants.GAME_TIENLEN_MN_SOLO:
+	 	case BemConstants.GAME_TIENLEN_MN_NHAT_AN_TAT:
+	 	case BemConstants.GAME_TIENLEN_MN_DC:
+	 	case BemConstants.GAME_TIENLEN_MN_DC_SOLO:
 	 	   uiRoot.AddComponent<GameTienlen>();
 	 	break;
 	 	
-	 	case BmCommon.GAME_SOLO_SAM:
-	 	case BmCommon.GAME_SAM:
+	 	case BemConstants.GAME_SAM_SOLO:
+	 	case BemConstants.GAME_SAM:
 	 	   uiRoot.AddComponent<GameSam>();
 	 	   break;
 	 	
-	 	case BmCommon.GAME_PHOM:	
-	 	case BmCommon.GAME_PHOM_SOLO:	
+	 	case BemConstants.GAME_PHOM:	
+	 	case BemConstants.GAME_PHOM_SOLO:	
 	 		uiRoot.AddComponent<GamePhom>();	
 	    break;
 	    	
-	 	case BmCommon.GAME_BACAY:
+	 	case BemConstants.GAME_3CAY:
 	 	   uiRoot.AddComponent<GameBacay>();
 	 	break;
 	 	
-	 	case BmCommon.GAME_LIENG:
+	 	case BemConstants.GAME_LIENG_SOLO:
+	 	case BemConstants.GAME_LIENG:
 	 	   uiRoot.AddComponent<GameLieng>();
 	 	   break;
 	 	
-	 	case BmCommon.GAME_BING:
+	 	case BemConstants.GAME_MAU_BINH:
 	 	   uiRoot.AddComponent<GameMaubinh>();
 	 	
 	 	   
 	 	   break;
 	 	  
-	 	case BmCommon.GAME_BACAYCHUONG:
+	 	case BemConstants.GAME_3CAY_CHUONG:
 	 	   uiRoot.AddComponent<GameBacayChuong>();
 	 	   break;
 	 	   
-	 	case BmCommon.GAME_LIENG9P:
+	 	case BemConstants.GAME_LIENG_9P:
 		   uiRoot.AddComponent<GameLieng9>();
 		   break;
 		   	
 		// Xóc đĩa, bầu cua and cát tê attach nothing here, so GetSceneScript only finds their
 		// scripts if they already sit on "UI Root".
-		case BmCommon.GAME_XOCDIA:
+		case BemConstants.GAME_XOCDIA:
 	    break;
 	    
-		case BmCommon.GAME_BAUCUA:
+		case BemConstants.GAME_BAUCUA:
 	    break;
 	    
-	    case BmCommon.GAME_POKER:
+	    case BemConstants.GAME_POKER:
 	     // Poker and xì tố scripts both sit on "UI Root"; each mode turns off the other, and poker
 	     // also adds GamePoker9.
 	     uiRoot.GetComponent<GameXito>().enabled = false;
 	 	 uiRoot.AddComponent<GamePoker9>();
 	 	   break;
 	 	
-	 	case BmCommon.GAME_XITO:
+	 	case BemConstants.GAME_XITO:
 		  uiRoot.GetComponent<GamePoker9>().enabled = false;
 	    break;
 	    
-	    case BmCommon.GAME_CATTE:
+	    case BemConstants.GAME_CATTE:
 	    break;
-	    case BmCommon.GAME_TAIXIU:
+	    case BemConstants.GAME_TAIXIU:
 	     uiRoot.AddComponent<GameTaiXiu>();
 	    break;
 	    default:
@@ -94,55 +93,56 @@ public class GameScriptFactory: MonoBehaviour {
 	     Debug.Log("--------- gameCode "+BemContext.GetInstance().currentGameCode);
 	 	 GameObject uiRoot = GameObject.Find("UI Root");
 	 	switch(BemContext.GetInstance().currentGameCode){
-	 	case BmCommon.GAME_TIENLENMN:
-	 	case BmCommon.GAME_TIENLENMN_DC:
-	 	case BmCommon.GAME_SOLO_TIENLENMN:
-	 	case BmCommon.GAME_TIENLENMN_SRO:
-	 	case BmCommon.GAME_SOLO_TIENLENMN_DC:
+	 	case BemConstants.GAME_TIENLEN_MN:
+	 	case BemConstants.GAME_TIENLEN_MN_DC:
+	 	case BemConstants.GAME_TIENLEN_MN_SOLO:
+	 	case BemConstants.GAME_TIENLEN_MN_NHAT_AN_TAT:
+	 	case BemConstants.GAME_TIENLEN_MN_DC_SOLO:
 	 	   return uiRoot.GetComponent<GameTienlen>();
 	 	
-	 	case BmCommon.GAME_SAM:
-	 	case BmCommon.GAME_SOLO_SAM:
+	 	case BemConstants.GAME_SAM:
+	 	case BemConstants.GAME_SAM_SOLO:
 	 	   return uiRoot.GetComponent<GameSam>();
 	 	   
-	 	case BmCommon.GAME_BACAY:
+	 	case BemConstants.GAME_3CAY:
 	 	   return uiRoot.GetComponent<GameBacay>();
 	 	
-	 	case BmCommon.GAME_LIENG:
+	 	case BemConstants.GAME_LIENG_SOLO:
+	 	case BemConstants.GAME_LIENG:
 	 	   return uiRoot.GetComponent<GameLieng>();
-	 		case BmCommon.GAME_PHOM_SOLO :
-	 	case BmCommon.GAME_PHOM :
+	 		case BemConstants.GAME_PHOM_SOLO :
+	 	case BemConstants.GAME_PHOM :
 	 	   return uiRoot.GetComponent<GamePhom>();
 	    	
-		case BmCommon.GAME_BING:
+		case BemConstants.GAME_MAU_BINH:
 	 	   return uiRoot.GetComponent<GameMaubinh>();
 	 	  
-	 	case BmCommon.GAME_BACAYCHUONG:
+	 	case BemConstants.GAME_3CAY_CHUONG:
 	 	   return uiRoot.GetComponent<GameBacayChuong>();
 	 	   
-	 	case BmCommon.GAME_LIENG9P:
+	 	case BemConstants.GAME_LIENG_9P:
 		   return uiRoot.GetComponent<GameLieng9>();
 		   	
-		case BmCommon.GAME_XOCDIA:
+		case BemConstants.GAME_XOCDIA:
 	 		
 	 		return uiRoot.GetComponent<GameXocdia>();
 	    
-		case BmCommon.GAME_POKER:
+		case BemConstants.GAME_POKER:
 	 	   return uiRoot.GetComponent<GamePoker9>();
 	 	
-	 	case BmCommon.GAME_XITO:
+	 	case BemConstants.GAME_XITO:
 	      
 	 		return uiRoot.GetComponent<GameXito>();
 	    
-	    case BmCommon.GAME_BAUCUA:
+	    case BemConstants.GAME_BAUCUA:
 	 			
 	 		return uiRoot.GetComponent<GameBaucua>();
 	    
-	    case BmCommon.GAME_CATTE:
+	    case BemConstants.GAME_CATTE:
 	 			
 	 		return uiRoot.GetComponent<GameCatte>();
 	    
-	    case BmCommon.GAME_TAIXIU:
+	    case BemConstants.GAME_TAIXIU:
 	     return uiRoot.GetComponent<GameTaiXiu>();
 	    
 	    

@@ -1,0 +1,144 @@
+// Part of the game server stand-in: init, register, the logins and the seed, logout, keep-alive.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using bem.proto;
+using Action = System.Action;
+
+namespace StandIn
+{
+	public partial class GameServer
+	{
+		readonly HashSet<string> disabledGames = new HashSet<string>();
+
+		void RegisterAccounts()
+		{
+			On(BemConstants.SERVICE_GET_INIT_CONFIG, InitConfig);
+			On(BemConstants.SERVICE_REGISTER, Register);
+			On(BemConstants.SERVICE_LOGIN, Login);
+			On(BemConstants.SERVICE_LOGIN_QUICK, LoginQuick);
+			On(BemConstants.SERVICE_LOGIN_FACEBOOK, LoginFacebook);
+			On(BemConstants.SERVICE_LOGIN_FACEBOOK_NEW, LoginFacebook);
+			On(BemConstants.SERVICE_LOGOUT, Logout);
+			On(BemConstants.SERVICE_PONG, (c, r) => c.LastPong = DateTime.Now);
+		}
+
+		void InitConfig(Conn c, Req r)
+		{
+			string cp = r.S(0, BemConstants.CP_CODE);
+			c.Send(BemConstants.SERVICE_GET_INIT_CONFIG, new InitInfoResponse {
+				smsDK = new SmsSyntax { serviceNumber = 8085, serviceCode = "DK " + cp, tag = "dk" },
+				smsRecoverPwd = new SmsSyntax { serviceNumber = 8085, serviceCode = "MK " + cp, tag = "mk" },
+				smsTang = new SmsSyntax { serviceNumber = 8185, serviceCode = "TANG " + cp, tag = "tang" } });
+		}
+
+		/// <summary>[username, password, "", phone, deviceId] -> ints [1 ok / 0 refused], strings [message].</summary>
+		void Register(Conn c, Req r)
+		{
+			string name = r.S(0).Trim(), pass = r.S(1);
+			string error = name.Length < 3 || name.Any(ch => !char.IsLetterOrDigit(ch) && ch != '_') ? "Tên tài khoản không hợp lệ"
+				: pass.Length < 6 ? "Mật khẩu phải nhiều hơn 5 kí tự"
+				: Find(name) != null ? "Tên tài khoản " + name + " đã có người dùng" : null;
+			if (error != null) {
+				c.Send(BemConstants.SERVICE_REGISTER, V(0, error));
+				return;
+			}
+			Account a = NewAccount(name, pass, StartBalance);
+			a.Phone = r.S(3);
+			a.Device = r.S(4);
+			c.Send(BemConstants.SERVICE_REGISTER, V(1, "Đăng ký thành công tài khoản " + name));
+		}
+
+		/// <summary>
+		/// LoginNormal sends [username]: the answer is a seed, and TransmitAuth then sends ints [seed],
+		/// strings [username, EncryptNew(password, seed)], which is compared with the server's own.
+		/// [username, password] logs in at once.
+		/// </summary>
+		void Login(Conn c, Req r)
+		{
+			string name = r.S(0), pass = r.S(1);
+			Account a = Find(name);
+			if (r.Ints.Count > 0) {
+				bool ok = c.Seed != 0 && c.Seed == r.I(0) && c.SeedUser == name && a != null && a.Pass != null
+					&& RallatorUtil.EncryptNew(a.Pass, c.Seed) == pass;
+				c.Seed = 0;
+				if (ok) LoggedIn(c, a); else LoginFailed(c);
+			} else if (r.Strs.Count < 2) {
+				c.Seed = rnd.Next(1000, 100000);
+				c.SeedUser = name;
+				c.Send(BemConstants.SERVICE_LOGIN, new LoginResponse { genSeed = true, seedCode = c.Seed });
+			} else if (a != null && a.Pass != null && a.Pass == pass) LoggedIn(c, a);
+			else LoginFailed(c);
+		}
+
+		void LoginFailed(Conn c)
+		{
+			c.Send(BemConstants.SERVICE_ERROR, Str("Tên đăng nhập hoặc mật khẩu không đúng"));
+		}
+
+		/// <summary>[deviceId, ...]: the device's account, made on its first login.</summary>
+		void LoginQuick(Conn c, Req r)
+		{
+			string device = r.S(0);
+			if (device == "") { c.Send(BemConstants.SERVICE_ERROR, Str("Không đọc được mã thiết bị")); return; }
+			Account a = accounts.Values.FirstOrDefault(x => x.Pass == null && !x.Bot && x.FbId == null && x.Device == device);
+			if (a == null) {
+				a = NewAccount("guest" + nextId, null, StartBalance);
+				a.Device = device;
+			}
+			LoggedIn(c, a);
+		}
+
+		/// <summary>[facebook user id, access token] (or [token] alone): that user's account, made on first login.</summary>
+		void LoginFacebook(Conn c, Req r)
+		{
+			string fbId = r.S(0), token = r.S(1, fbId);
+			if (fbId == "" || token == "") { c.Send(BemConstants.SERVICE_ERROR, Str("Đăng nhập Facebook không thành công")); return; }
+			Account a = accounts.Values.FirstOrDefault(x => x.FbId == fbId);
+			if (a == null) {
+				a = NewAccount("fb" + fbId, null, StartBalance);
+				a.FbId = fbId;
+			}
+			LoggedIn(c, a);
+		}
+
+		void LoggedIn(Conn c, Account a)
+		{
+			if (a.Conn != null && a.Conn != c) {
+				a.Conn.Send(BemConstants.SERVICE_DUPLICATE_LOGIN, Str("Tài khoản đã đăng nhập ở nơi khác"));
+				a.Conn.Acc = null;
+			}
+			if (c.Acc != null && c.Acc != a) Unbind(c);
+			c.Acc = a;
+			a.Conn = c;
+			c.Send(BemConstants.SERVICE_LOGIN, LoginReply(a));
+		}
+
+		LoginResponse LoginReply(Account a)
+		{
+			LoginResponse res = new LoginResponse { user = a.ToUser(), hasKM = true, unreadMsg = a.Inbox.Count(m => m.status == 0) };
+			res.lstDisableGame.AddRange(disabledGames);
+			return res;
+		}
+
+		void Logout(Conn c, Req r)
+		{
+			if (c.Acc == null) return;
+			string name = c.Acc.Name;
+			Unbind(c);
+			c.Send(BemConstants.SERVICE_LOGOUT, Str(name));
+		}
+
+		void OnDisconnect(Conn c)
+		{
+			if (c.Acc != null) Unbind(c);
+		}
+
+		void Unbind(Conn c)
+		{
+			LeaveAll(c.Acc);
+			if (c.Acc.Conn == c) c.Acc.Conn = null;
+			c.Acc = null;
+		}
+	}
+}

@@ -1,0 +1,66 @@
+// Part of the game server stand-in: the post-login settings, balance and top lists.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using bem.proto;
+using Action = System.Action;
+
+namespace StandIn
+{
+	public partial class GameServer
+	{
+		/// <summary>Blind ranges: min balance, max balance, the blinds allowed in that range.</summary>
+		static readonly long[][] blindRanges = {
+			new long[] { 0, 100000, 100, 500, 1000, 2000 },
+			new long[] { 100000, 1000000, 1000, 5000, 10000, 20000 },
+			new long[] { 1000000, 1000000000, 10000, 50000, 100000, 500000 } };
+		/// <summary>Top-up by SMS: bonus %, price, text, number, kind.</summary>
+		static readonly object[][] smsOptions = {
+			new object[] { 0, 10000, "NAP10 ", "8085", "sms" },
+			new object[] { 10, 50000, "NAP50 ", "8785", "sms" } };
+		/// <summary>In-app purchase: koin per package and its bonus multiplier.</summary>
+		static readonly long[][] iapRates = { new long[] { 20000, 1 }, new long[] { 110000, 1 }, new long[] { 250000, 2 } };
+		const int CardBonusPercent = 20;
+
+		void RegisterLobby()
+		{
+			On(BemConstants.SERVICE_MESSAGE_KM, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_MESSAGE_KM, V("Khuyến mãi",
+				"Nạp thẻ được tặng thêm " + CardBonusPercent + "%", "Chào " + c.Acc.Screen)); });
+			On(BemConstants.SERVICE_GET_RESUME_INFO, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_GET_RESUME_INFO, LoginReply(c.Acc)); });
+			On(BemConstants.LIST_BLINDS, (c, r) => c.Send(BemConstants.LIST_BLINDS, V(blindRanges.Select(b => b.Concat(new long[] { -1 })))));
+			On(BemConstants.SERVICE_GET_PAYMENT_INFO, PaymentInfo);
+			On(BemConstants.BEM_TYGIAIAP, (c, r) => c.Send(BemConstants.BEM_TYGIAIAP,
+				V(iapRates.Select(x => x[0]), iapRates.Select(x => x[1].ToString()))));
+			On(BemConstants.SERVICE_CARD_BIT, (c, r) => c.Send(BemConstants.SERVICE_CARD_BIT, V(1, "Đổi thẻ: nhập mã thẻ và số seri")));
+			On(BemConstants.SERVICE_INAPP_CHECK, (c, r) => c.Send(BemConstants.SERVICE_INAPP_CHECK, Int(BemConstants.TOPUP_NORMAL)));
+			On(BemConstants.SERVICE_UPDATE_BALANCE, (c, r) => { if (Me(c) != null) SendBalance(c.Acc); });
+			On(BemConstants.SERVICE_GET_TOP_PLAYER_2, TopPlayers);
+		}
+
+		/// <summary>The account of a logged-in connection, or an error to the client.</summary>
+		Account Me(Conn c)
+		{
+			if (c.Acc == null) c.Send(BemConstants.SERVICE_ERROR, Str("Bạn chưa đăng nhập"));
+			return c.Acc;
+		}
+
+		/// <summary>ints [cardBonus, mobiOn, cardOn, iapOn, (bonus, price)*], strings [html, (text, to, kind)*].</summary>
+		void PaymentInfo(Conn c, Req r)
+		{
+			string user = c.Acc != null ? c.Acc.Name : "";
+			string html = "1 VND = 1 Koin; " + string.Join("; ", smsOptions.Select(o => o[1] + " VND: " + o[2] + user + " gửi " + o[3]));
+			c.Send(BemConstants.SERVICE_GET_PAYMENT_INFO, V(CardBonusPercent, 1, 1, 1,
+				smsOptions.Select(o => new[] { o[0], o[1] }), html, smsOptions.Select(o => new[] { (string)o[2] + user, o[3], o[4] })));
+		}
+
+		/// <summary>[type 1 rich / 2 vip / 3 level], [gameCode] -> the accounts ranked by it.</summary>
+		void TopPlayers(Conn c, Req r)
+		{
+			int type = (int)r.I(0);
+			Func<Account, long> key = type == 2 ? a => a.Vip * 1000000000000L + a.Balance : type == 3 ? a => a.Level : (Func<Account, long>)(a => a.Balance);
+			GameTopUser top = new GameTopUser { gameName = r.S(0) };
+			top.lstUser.AddRange(accounts.Values.OrderByDescending(key).Take(10).Select(a => a.ToUser()));
+			c.Send(BemConstants.SERVICE_GET_TOP_PLAYER_2, top);
+		}
+	}
+}

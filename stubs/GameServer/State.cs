@@ -1,0 +1,76 @@
+// Part of the game server stand-in: the in-memory accounts and what each one holds.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using bem.proto;
+using Action = System.Action;
+
+namespace StandIn
+{
+	public class Account
+	{
+		public int Id;
+		public string Name, Pass, Screen, Device, FbId, Phone = "", Avatar = "", Pwd2 = "";
+		public long Balance, Safe, TxBalance;
+		public int Gender = 1, Level = 1, Vip, Win, Lose;
+		public bool Bot, BlockMsg;
+		public Conn Conn;
+		public readonly HashSet<string> Friends = new HashSet<string>();
+		public readonly List<Message> Inbox = new List<Message>();
+		public readonly List<Message> Transfers = new List<Message>();
+
+		public User ToUser()
+		{
+			return new User { id = Id, username = Name, screenName = Screen, balance = Balance, gender = Gender,
+				imgAvatar = Avatar, level = Level, star = Vip, mobile = Phone, winMatch = Win, looseMatch = Lose,
+				online = Conn != null || Bot ? 1 : 0, status = Vip };
+		}
+	}
+
+	public partial class GameServer
+	{
+		public const long StartBalance = 500000;
+		readonly Dictionary<string, Account> accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
+		int nextId = 1, nextMsgId = 1;
+
+		internal Account NewAccount(string name, string pass, long balance)
+		{
+			Account a = new Account { Id = nextId++, Name = name, Pass = pass, Screen = name, Balance = balance };
+			accounts[name] = a;
+			return a;
+		}
+
+		internal Account Find(string name)
+		{
+			Account a;
+			return name != null && accounts.TryGetValue(name, out a) ? a : null;
+		}
+
+		internal IEnumerable<Account> Online { get { return accounts.Values.Where(a => a.Conn != null); } }
+
+		/// <summary>A few bot players, so that tables can fill and top lists have people in them.</summary>
+		void SeedState()
+		{
+			string[] names = { "bot_an", "bot_binh", "bot_cuong", "bot_dung", "bot_giang", "bot_hoa", "bot_khanh", "bot_lan" };
+			foreach (string n in names) {
+				Account b = NewAccount(n, null, 100000 + rnd.Next(1, 5000) * 1000L);
+				b.Bot = true;
+				b.Screen = char.ToUpper(n[4]) + n.Substring(5);
+				b.Gender = 1 + rnd.Next(2);
+				b.Level = 1 + rnd.Next(20);
+				b.Vip = rnd.Next(6);
+			}
+		}
+
+		internal void AddMessage(Account to, string from, string title, string text)
+		{
+			to.Inbox.Insert(0, new Message { id = nextMsgId++, sender = from, title = title, message = text,
+				date = DateTime.Now.ToString("dd/MM/yyyy HH:mm") });
+		}
+
+		internal void SendBalance(Account a)
+		{
+			if (a.Conn != null) a.Conn.Send(BemConstants.SERVICE_UPDATE_BALANCE, Int(a.Balance));
+		}
+	}
+}

@@ -1,0 +1,214 @@
+// Stand-in for the Unity player: loads SplashScene, runs frames in real time and takes commands from standard input.
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Globalization;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using UnityEngine;
+
+static class Program
+{
+	/// <summary>Scene name (build order, SplashScene first) and the scripts on its "UI Root".</summary>
+	static readonly string[][] Scenes = {
+		new[] { "SplashScene", "SplashScene" },
+		new[] { "SceneLogin", "LoginScene" },
+		new[] { "SceneRegister", "RegisterScene" },
+		new[] { "SceneGames", "GamesScene" },
+		new[] { "SceneTables", "TablesScene" },
+		new[] { "ScenePokerTables", "TablesPokerScene" },
+		new[] { "SceneGame4", "GameScriptFactory" },
+		new[] { "SceneGame9", "GameScriptFactory" },
+		new[] { "SceneGame4New", "GameScriptFactory2" },
+		new[] { "SceneGameTaiXiu", "GameScriptFactory" },
+		new[] { "SceneGameXocdia", "GameScriptFactory", "GameXocdia" },
+		new[] { "SceneGameBauCua", "GameScriptFactory", "GameBaucua" },
+		new[] { "SceneGameCatte", "GameScriptFactory", "GameCatte" },
+		// The factory's Start turns GameXito off for poker (before GameXito's Start) and adds GamePoker9.
+		new[] { "ScenePokerGame9", "GameScriptFactory", "GameXito" },
+		new[] { "SceneFriend", "FriendScene" },
+		new[] { "SceneKoinTransfer", "TransferKoinScene" },
+		new[] { "ScenePlayerInfo", "PlayerInfoScene" },
+		new[] { "SceneHelp", "HelpScene" },
+		new[] { "SceneNotify", "NotifyScene" },
+		new[] { "SceneHoiDapAM", "HoidapScene" },
+		new[] { "SceneFreeKoin", "FreeKoinScene" },
+		new[] { "SceneFreeKoinFacebook", "FreeKoinFacebookScene" },
+		new[] { "SceneFreeKoinPresent", "SceneFreeKoinPresent" },
+		new[] { "SceneTopLevel", "TopLevelScene" },
+		new[] { "SceneTopRich", "TopRichScene" },
+		new[] { "SceneTopVip", "TopVipScene" },
+		new[] { "SceneGameLottery", "LotteryScene" },
+		new[] { "ScenePokerTutorial" },
+	};
+
+	static int Main(string[] args)
+	{
+		string data = Environment.GetEnvironmentVariable("PLAYER_DATA")
+			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-player");
+		string assets = FindUp("002_part/StreamingAssets");
+		for (int i = 0; i + 1 < args.Length; i += 2)
+		{
+			if (args[i] == "--data") data = args[i + 1];
+			else if (args[i] == "--assets") assets = args[i + 1];
+		}
+		Directory.CreateDirectory(data);
+		UnityPlayer.PersistentDataPath = Path.GetFullPath(data);
+		UnityPlayer.StreamingAssetsPath = Path.GetFullPath(assets);
+		Console.WriteLine("# data " + UnityPlayer.PersistentDataPath + ", assets " + UnityPlayer.StreamingAssetsPath);
+
+		foreach (string[] scene in Scenes)
+		{
+			List<Type> scripts = new List<Type>();
+			for (int i = 1; i < scene.Length; i++)
+			{
+				Type t = Type.GetType(scene[i] + ", Game");
+				if (t != null) scripts.Add(t);
+				else Console.WriteLine("# warning: " + scene[0] + ": class " + scene[i] + " is not in the build, skipped");
+			}
+			UnityPlayer.RegisterScene(scene[0], scripts.ToArray());
+		}
+
+		BlockingCollection<string> commands = new BlockingCollection<string>();
+		Thread reader = new Thread(() => {
+			string line;
+			while ((line = Console.ReadLine()) != null) commands.Add(line);
+			commands.CompleteAdding();
+		});
+		reader.IsBackground = true;
+		reader.Start();
+
+		UnityPlayer.LoadFirstScene();
+		Stopwatch clock = Stopwatch.StartNew();
+		double last = 0, waitUntil = 0;
+		while (!UnityPlayer.QuitRequested)
+		{
+			double now = clock.Elapsed.TotalSeconds;
+			UnityPlayer.Frame((float)Math.Min(now - last, 0.1));
+			last = now;
+			string cmd;
+			if (now >= waitUntil && commands.TryTake(out cmd))
+			{
+				Console.WriteLine("> " + cmd);
+				try
+				{
+					double wait = Run(cmd.Trim());
+					if (wait < 0) break;
+					waitUntil = now + wait;
+				}
+				catch (Exception e) { Console.WriteLine("! " + e.Message); }
+			}
+			else if (now >= waitUntil && commands.IsCompleted) break;
+			Thread.Sleep(Math.Max(0, 33 - (int)((clock.Elapsed.TotalSeconds - now) * 1000)));
+		}
+		Console.WriteLine("# quit");
+		return 0;
+	}
+
+	/// <summary>Runs one command; returns the seconds to wait before the next (-1: quit).</summary>
+	static double Run(string line)
+	{
+		string[] w = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
+		if (w.Length == 0) return 0;
+		string rest = w.Length > 1 ? w[1].Trim() : "";
+		switch (w[0])
+		{
+			case "quit": return -1;
+			case "wait": return double.Parse(rest, CultureInfo.InvariantCulture);
+			case "show": Show(); return 0;
+			case "key": UnityPlayer.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), rest, true)); return 0;
+			case "click": UnityPlayer.Click(Find(rest, out _)); return 0;
+			case "type":
+				string text;
+				GameObject input = Find(rest, out text);
+				UnityPlayer.Type(input, text);
+				return 0;
+			case "call": Call(rest); return 0;
+			default: throw new ArgumentException("commands: show, call <Class>.<Method> [args], click <path>, type <path> <text>, key <KeyCode>, wait <seconds>, quit");
+		}
+	}
+
+	/// <summary>The screen: the scene, then each active label, input and button with its object path.</summary>
+	static void Show()
+	{
+		Console.WriteLine("scene " + UnityPlayer.CurrentScene);
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.parent == null) ShowTree(t);
+	}
+
+	static void ShowTree(Transform t)
+	{
+		if (!t.gameObject.activeInHierarchy) return;
+		string path = PathOf(t);
+		foreach (UILabel l in t.GetComponents<UILabel>()) if (l.enabled) Console.WriteLine("label  " + path + ": " + l.text);
+		foreach (UIInput i in t.GetComponents<UIInput>()) if (i.enabled) Console.WriteLine("input  " + path + ": " + i.value);
+		foreach (UIButton b in t.GetComponents<UIButton>()) if (b.enabled) Console.WriteLine("button " + path + (b.isEnabled ? "" : " (disabled)"));
+		foreach (Transform c in t) ShowTree(c);
+	}
+
+	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
+
+	/// <summary>The active object whose path is (or ends with) the longest leading part of s that names one; the rest is left in tail.</summary>
+	static GameObject Find(string s, out string tail)
+	{
+		string[] words = s.Split(' ');
+		Transform[] all = UnityEngine.Object.FindObjectsOfType<Transform>();
+		for (int n = words.Length; n > 0; n--)
+		{
+			string path = string.Join(" ", words, 0, n);
+			foreach (Transform t in all)
+			{
+				string p = PathOf(t);
+				if (p == path || p.EndsWith("/" + path))
+				{
+					tail = string.Join(" ", words, n, words.Length - n);
+					return t.gameObject;
+				}
+			}
+		}
+		throw new ArgumentException("no active object at " + s);
+	}
+
+	/// <summary>What a button wired in the editor does: that public method of the scene's component of that class.</summary>
+	static void Call(string s)
+	{
+		string[] w = s.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		int dot = w.Length > 0 ? w[0].LastIndexOf('.') : -1;
+		if (dot < 0) throw new ArgumentException("call <Class>.<Method> [args]");
+		string cls = w[0].Substring(0, dot), name = w[0].Substring(dot + 1);
+		Type type = Type.GetType(cls + ", Game") ?? Type.GetType(cls + ", UnityEngine");
+		if (type == null) throw new ArgumentException("no class " + cls + " in the build");
+		UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(type);
+		if (found.Length == 0) throw new ArgumentException("no active " + cls + " in the scene");
+		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance))
+		{
+			ParameterInfo[] ps = m.GetParameters();
+			if (m.Name != name || ps.Length != w.Length - 1) continue;
+			object[] a = new object[ps.Length];
+			for (int i = 0; i < ps.Length; i++) a[i] = Arg(w[i + 1], ps[i].ParameterType);
+			object r;
+			try { r = m.Invoke(found[0], a); }
+			catch (TargetInvocationException e) { Console.WriteLine("! " + e.InnerException); return; }
+			if (m.ReturnType != typeof(void)) Console.WriteLine("= " + r);
+			return;
+		}
+		throw new ArgumentException("no public " + cls + "." + name + " with " + (w.Length - 1) + " argument(s)");
+	}
+
+	static object Arg(string s, Type t)
+	{
+		if (t == typeof(GameObject)) return Find(s, out _);
+		if (t.IsEnum) return Enum.Parse(t, s, true);
+		return Convert.ChangeType(s, t, CultureInfo.InvariantCulture);
+	}
+
+	static string FindUp(string rel)
+	{
+		foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+			for (DirectoryInfo d = new DirectoryInfo(start); d != null; d = d.Parent)
+				if (Directory.Exists(Path.Combine(d.FullName, rel))) return Path.Combine(d.FullName, rel);
+		return rel;
+	}
+}

@@ -1,0 +1,36 @@
+// Stand-in for UnityEngine.Resources: every asset loads as a blank placeholder (prefabs as empty GameObjects).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public static class Resources
+	{
+		internal static readonly Dictionary<string, Object> cache = new Dictionary<string, Object>();
+
+		public static Object Load(string path) { return Load(path, typeof(Object)); }
+		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
+
+		/// <summary>The blank asset for that path and type, the same one on each call: a GameObject (not in the scene) for prefabs.</summary>
+		public static Object Load(string path, Type systemTypeInstance)
+		{
+			Type type = systemTypeInstance;
+			if (type == typeof(Object))
+			{
+				type = typeof(GameObject);
+				foreach (KeyValuePair<string, Type> f in UnityPlayer.AssetFolders) if (path.StartsWith(f.Key)) type = f.Value;
+			}
+			string key = type.FullName + ":" + path;
+			if (cache.TryGetValue(key, out Object found) && found) return found;
+			string name = path.Substring(path.LastIndexOf('/') + 1);
+			Object asset;
+			if (type == typeof(GameObject)) asset = new GameObject(name, true);
+			else if (typeof(Component).IsAssignableFrom(type)) asset = new GameObject(name, true).GetComponent(type);
+			else if (typeof(Object).IsAssignableFrom(type) && !type.IsAbstract) asset = (Object)Activator.CreateInstance(type, true);
+			else return null;
+			asset.name = name;
+			cache[key] = asset;
+			return asset;
+		}
+	}
+}

@@ -1,0 +1,85 @@
+// The player's side of the stand-in (not Unity API): the scene table and the frame loop that the console player and the tests drive.
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+	public static class UnityPlayer
+	{
+		internal static float realTime;
+
+		/// <summary>Folder of Application.persistentDataPath (PlayerPrefs file); set before the first use.</summary>
+		public static string PersistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-player-data");
+		/// <summary>Folder of Application.streamingAssetsPath.</summary>
+		public static string StreamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
+		/// <summary>Name of the loaded scene ("" before the first load).</summary>
+		public static string CurrentScene { get { return Engine.sceneName; } }
+		/// <summary>Resources folders whose untyped loads are not prefabs, with their asset type (the client's sounds).</summary>
+		public static readonly Dictionary<string, Type> AssetFolders = new Dictionary<string, Type> { { "Sounds/", typeof(AudioClip) } };
+		/// <summary>True once the client called Application.Quit.</summary>
+		public static bool QuitRequested { get; internal set; }
+
+		/// <summary>Adds a scene: its name and the scripts put on its "UI Root"; build index = order of registration.</summary>
+		public static void RegisterScene(string name, params Type[] scripts)
+		{
+			Engine.scenes.Add(new System.Collections.Generic.KeyValuePair<string, Type[]>(name, scripts));
+		}
+
+		/// <summary>Destroys every object, forgets the scenes and sets the clock to 0 (for tests).</summary>
+		public static void Reset()
+		{
+			Engine.Reset();
+			realTime = 0f;
+			QuitRequested = false;
+		}
+
+		/// <summary>Loads the scene of build index 0 now.</summary>
+		public static void LoadFirstScene() { LoadScene(Engine.scenes[0].Key); }
+
+		/// <summary>Loads the scene now (at the end of the frame when called from a script).</summary>
+		public static void LoadScene(string name)
+		{
+			if (Engine.inFrame) Engine.RequestLoad(name);
+			else Engine.DoLoad(name);
+		}
+
+		/// <summary>Runs one frame of deltaSeconds: Start, Update, invokes, coroutines, LateUpdate, end-of-frame destroys and scene loads.</summary>
+		public static void Frame(float deltaSeconds)
+		{
+			realTime += deltaSeconds;
+			Engine.Frame(deltaSeconds);
+		}
+
+		/// <summary>Runs frames of step seconds for that much simulated time, sleeping ~5 ms of real time between frames.</summary>
+		public static void RunFor(float seconds, float step = 0.05f)
+		{
+			for (float t = 0f; t < seconds - 1e-4f; t += step)
+			{
+				Frame(step);
+				System.Threading.Thread.Sleep(5);
+			}
+		}
+
+		/// <summary>Runs 0.05 s frames until cond is true (checked before each frame) or timeoutSeconds of simulated time passed; returns cond.</summary>
+		public static bool RunUntil(Func<bool> cond, float timeoutSeconds)
+		{
+			for (float t = 0f; t < timeoutSeconds; t += 0.05f)
+			{
+				if (cond()) return true;
+				Frame(0.05f);
+				System.Threading.Thread.Sleep(5);
+			}
+			return cond();
+		}
+
+		/// <summary>Presses a key: Input.GetKeyDown(key) is true during the next frame.</summary>
+		public static void PressKey(KeyCode key) { lock (Input.pressed) Input.pressed.Add(key); }
+
+		/// <summary>A click as NGUI delivers it: the OnClick message to the object (buttons, toggles, listeners, scripts).</summary>
+		public static void Click(GameObject go) { go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); }
+
+		/// <summary>Typing into an input: sets its UIInput.value.</summary>
+		public static void Type(GameObject go, string text) { go.GetComponent<UIInput>().value = text; }
+	}
+}
