@@ -13,7 +13,7 @@ public class GameLieng : GameLieng9
     /// first is mine.
     /// </summary>
     private static readonly int[] SERVER_SEATS = { 6, 3, 0, 9 };
-    private static readonly int[] CLIENT_SLOTS = { 0, 6, 4, 2 };
+    private static readonly int[] CLIENT_SLOTS = { 0, 2, 4, 6 };
     private static readonly string[] SEAT_NAMES = { "6h", "3h", "12h", "9h" };
 
     /// <summary>

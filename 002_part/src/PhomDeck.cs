@@ -250,10 +250,10 @@ public class PhomDeck : GambDeck {
 			int first = lstId[0];
 			int last = lstId[lstId.Count - 1];
 			if (first / 4 == last / 4) {
-				if (cardId == first) {
+				if (cardId / 4 == first / 4) {
 					return phom;
 				}
-			} else if (cardId == first - 1 || cardId == last + 1) {
+			} else if (cardId == first - 4 || cardId == last + 4) {
 				return phom;
 			}
 		}

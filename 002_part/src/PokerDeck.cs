@@ -251,7 +251,7 @@ public class PokerDeck : CatteDeck {
             }
         }
         FlyChip(GetSeatPotPos(srv6hPos, srvPos), GetCommonPotPosOnTbl(index), pokerPot.money);
-        htbCommonBlindPot[index] = pokerPot.money;
+        htbCommonBlindPot[index] += pokerPot.money;
         GameObject goCommon = mLstCommonPot[index];
         goCommon.GetComponent<PokerPotBlind>().SetKoin(htbCommonBlindPot[index]);
         goCommon.SetActive(true);

@@ -9,6 +9,7 @@ namespace StandIn
 		public static void Main(string[] args)
 		{
 			int port = args.Length > 0 ? int.Parse(args[0]) : 7070;
+			GameServer.Verbose = Array.IndexOf(args, "-v") >= 0;
 			GameServer server = GameServer.Start(port);
 			Console.WriteLine("game server stand-in listening on 127.0.0.1:" + server.Port);
 			Thread.Sleep(Timeout.Infinite);

@@ -11,17 +11,12 @@ using Xunit;
 /// A deal and a play reach the table scenes as the server sends them (service id and body through
 /// InputHandler); the tables must then hold the right cards and pots.
 /// </summary>
-[Collection("Engine")]
 public class DeckTests
 {
     static T Load<T>(string scene, string gameCode, ArrayList players, Type script) where T : BaseScene
     {
         UnityPlayer.Reset();
         UnityPlayer.RegisterScene(scene, script);
-        // Port 1 refuses at once, so the scene's connection check never reaches a server.
-        var servers = ServerManager.GetInstance().GetListServerInfo();
-        servers.Add(new ServerInfo("127.0.0.1", 1, 99, "none", 1));
-        ServerManager.GetInstance().SelectServer(servers.Count - 1);
         var ctx = BemContext.GetInstance();
         ctx.username = "me";
         ctx.currentGameCode = gameCode;
@@ -30,7 +25,10 @@ public class DeckTests
         StaticData.tableName = "1";
         StaticData.isResume = false;
         UnityPlayer.LoadScene(scene);
-        UnityPlayer.Frame(0.05f);
+        // A factory adds the game script in its Start; the script is kept off the network before
+        // its first Update.
+        if (script != typeof(T))
+            UnityPlayer.Frame(0.05f);
         T game = GameObject.Find("UI Root").GetComponent<T>();
         game.mRunCheckConnection = false;
         UnityPlayer.RunFor(0.2f);

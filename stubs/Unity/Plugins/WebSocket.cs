@@ -80,9 +80,10 @@ namespace BestHTTP.WebSocket
 					{
 						ushort code = (ushort)(r.CloseStatus ?? WebSocketCloseStatus.Empty);
 						string reason = r.CloseStatusDescription ?? "";
-						if (ws.State == WebSocketState.CloseReceived)
-							await ws.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
 						PluginRunner.Post(() => { if (OnClosed != null) OnClosed(this, code, reason); });
+						// The reply to the server's close; its task may wait for the server to drop the connection.
+						if (ws.State == WebSocketState.CloseReceived)
+							_ = ws.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, "", CancellationToken.None);
 						return;
 					}
 					message.Write(buffer, 0, r.Count);

@@ -26,12 +26,12 @@ namespace UnityEngine
 		static readonly Assembly engineAssembly = typeof(Engine).Assembly;
 
 		// ---- messages ----
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 
 		/// <summary>The method a message of that name reaches: declared in the script or its bases (any access), with 0 or 1 parameter.</summary>
 		internal static MethodInfo FindMethod(Type type, string name, bool withArg)
 		{
-			string key = type.AssemblyQualifiedName + ":" + name + ":" + withArg;
+			var key = (type, name, withArg);
 			MethodInfo found;
 			lock (methods)
 				if (methods.TryGetValue(key, out found)) return found;
@@ -119,7 +119,6 @@ namespace UnityEngine
 			if (was == now || go.asset || go.destroyed) return;
 			foreach (GameObject g in Subtree(go, false))
 			{
-				if (g != go && !g.activeSelf) continue;
 				foreach (Component c in g.components.ToArray())
 				{
 					if (c.destroyed || !(c is Behaviour b)) continue;
