@@ -45,9 +45,14 @@ namespace StandIn
 			listener = new TcpListener(IPAddress.Loopback, port);
 			listener.Start();
 			Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			SeedState();
 			RegisterAccounts();
 			RegisterLobby();
-			SeedState();
+			RegisterSocial();
+			RegisterKoin();
+			RegisterMini();
+			RegisterDice();
+			RegisterTables();
 		}
 
 		public void Stop()

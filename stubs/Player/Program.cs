@@ -9,10 +9,10 @@ using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	/// <summary>Scene name (build order, SplashScene first) and the scripts on its "UI Root".</summary>
-	static readonly string[][] Scenes = {
+	public static readonly string[][] Scenes = {
 		new[] { "SplashScene", "SplashScene" },
 		new[] { "SceneLogin", "LoginScene" },
 		new[] { "SceneRegister", "RegisterScene" },
@@ -58,18 +58,7 @@ static class Program
 		UnityPlayer.PersistentDataPath = Path.GetFullPath(data);
 		UnityPlayer.StreamingAssetsPath = Path.GetFullPath(assets);
 		Console.WriteLine("# data " + UnityPlayer.PersistentDataPath + ", assets " + UnityPlayer.StreamingAssetsPath);
-
-		foreach (string[] scene in Scenes)
-		{
-			List<Type> scripts = new List<Type>();
-			for (int i = 1; i < scene.Length; i++)
-			{
-				Type t = Type.GetType(scene[i] + ", Game");
-				if (t != null) scripts.Add(t);
-				else Console.WriteLine("# warning: " + scene[0] + ": class " + scene[i] + " is not in the build, skipped");
-			}
-			UnityPlayer.RegisterScene(scene[0], scripts.ToArray());
-		}
+		RegisterScenes();
 
 		BlockingCollection<string> commands = new BlockingCollection<string>();
 		Thread reader = new Thread(() => {
@@ -107,6 +96,22 @@ static class Program
 		return 0;
 	}
 
+	/// <summary>Registers the scene table with the engine stand-in (the tests use it too).</summary>
+	public static void RegisterScenes()
+	{
+		foreach (string[] scene in Scenes)
+		{
+			List<Type> scripts = new List<Type>();
+			for (int i = 1; i < scene.Length; i++)
+			{
+				Type t = Type.GetType(scene[i] + ", Game");
+				if (t != null) scripts.Add(t);
+				else Console.WriteLine("# warning: " + scene[0] + ": class " + scene[i] + " is not in the build, skipped");
+			}
+			UnityPlayer.RegisterScene(scene[0], scripts.ToArray());
+		}
+	}
+
 	/// <summary>Runs one command; returns the seconds to wait before the next (-1: quit).</summary>
 	static double Run(string line)
 	{
@@ -122,7 +127,7 @@ static class Program
 			case "click": UnityPlayer.Click(Find(rest, out _)); return 0;
 			case "type":
 				string text;
-				GameObject input = Find(rest, out text);
+				GameObject input = Find(rest, out text, true);
 				UnityPlayer.Type(input, text);
 				return 0;
 			case "call": Call(rest); return 0;
@@ -150,8 +155,9 @@ static class Program
 
 	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
 
-	/// <summary>The active object whose path is (or ends with) the longest leading part of s that names one; the rest is left in tail.</summary>
-	static GameObject Find(string s, out string tail)
+	/// <summary>The active object whose path is (or ends with) the longest leading part of s that names one; the rest is left in tail.
+	/// With make, a first word that names none is found as the scene's scripts find it (made on first use).</summary>
+	static GameObject Find(string s, out string tail, bool make = false)
 	{
 		string[] words = s.Split(' ');
 		Transform[] all = UnityEngine.Object.FindObjectsOfType<Transform>();
@@ -168,6 +174,8 @@ static class Program
 				}
 			}
 		}
+		tail = string.Join(" ", words, 1, words.Length - 1);
+		if (make) return GameObject.Find(words[0]);
 		throw new ArgumentException("no active object at " + s);
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.AndroidJavaObject and AndroidJavaClass: there is no Java here; calls are logged and give nothing.
+// Stand-in for UnityEngine.AndroidJavaObject and AndroidJavaClass: there is no Java here; calls are logged and give nothing, but the phone's id.
 using System;
 
 namespace UnityEngine
@@ -20,7 +20,12 @@ namespace UnityEngine
 		}
 
 		public void Call(string methodName, params object[] args) { Nothing<object>(className + "." + methodName); }
-		public T Call<T>(string methodName, params object[] args) { return Nothing<T>(className + "." + methodName); }
+		public T Call<T>(string methodName, params object[] args)
+		{
+			// The phone's own id (IMEI) is the one thing this device answers.
+			if (className == "android.telephony.TelephonyManager" && methodName == "getDeviceId" && typeof(T) == typeof(string)) return (T)(object)SystemInfo.deviceUniqueIdentifier;
+			return Nothing<T>(className + "." + methodName);
+		}
 		public T GetStatic<T>(string fieldName) { return Nothing<T>(className + "." + fieldName); }
 		public void Dispose() { }
 	}

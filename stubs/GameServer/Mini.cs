@@ -1,0 +1,319 @@
+// Part of the game server stand-in: tai xiu mini (timed sessions), lottery, missions, help, forum and Q&A.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using bem.proto;
+using Action = System.Action;
+
+namespace StandIn
+{
+	public class TxBet { public Account A; public bool Tai; public long Koin, Won; public long Time; }
+	public class TxSession { public int Id; public int Dice = -1; public long Start; public readonly List<TxBet> Bets = new List<TxBet>(); }
+
+	public class LotteryBet { public Account A; public string Date; public int Type; public long Koin; public List<string> Numbers; public long Won = -1; public bool Paid; }
+
+	public partial class GameServer
+	{
+		public static int TxBetSeconds = 40, TxShakeSeconds = 5, TxResultSeconds = 10;
+		public const int TxBetState = 320, TxShakeState = 249, TxResultState = 247;
+		public const int LotteryDrawHour = 18;
+		readonly HashSet<Account> txWatchers = new HashSet<Account>();
+		readonly List<TxSession> txDone = new List<TxSession>();
+		TxSession tx;
+		int txState;
+		DateTime txStateEnd;
+
+		readonly Dictionary<string, List<string[]>> draws = new Dictionary<string, List<string[]>>();
+		readonly List<LotteryBet> lotteryBets = new List<LotteryBet>();
+		readonly Dictionary<string, HashSet<int>> missionsDone = new Dictionary<string, HashSet<int>>();
+		readonly Dictionary<string, List<string[]>> questions = new Dictionary<string, List<string[]>>();
+
+		void RegisterMini()
+		{
+			On(BemConstants.SERVICE_TX_MINI_JOIN, (c, r) => { if (Me(c) != null) { txWatchers.Add(c.Acc); c.Send(BemConstants.SERVICE_TX_MINI_GET_STATE, TxState(c.Acc)); } });
+			On(BemConstants.SERVICE_TX_MINI_LEAVE, (c, r) => { if (c.Acc != null) TxLeave(c.Acc); });
+			On(BemConstants.SERVICE_TX_MINI_DAT_CUA, TxBetOn);
+			On(BemConstants.SERVICE_TX_MINI_KOIN_TRANSFER, (c, r) => {
+				if (Me(c) == null) return;
+				Account a = c.Acc;
+				long koin = r.I(1);
+				bool into = r.I(0) == 1;
+				if (koin <= 0 || koin > (into ? a.Balance : a.TxBalance)) { c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Không đủ Koin")); return; }
+				a.Balance += into ? -koin : koin;
+				a.TxBalance += into ? koin : -koin;
+				c.Send(BemConstants.SERVICE_TX_MINI_KOIN_TRANSFER, V(a.TxBalance, a.Balance));
+			});
+			On(BemConstants.SERVICE_TX_MINI_GET_TOP_KOIN, (c, r) => {
+				var top = txDone.SelectMany(s => s.Bets).Where(b => b.Won > 0).GroupBy(b => b.A).Select(g => new { A = g.Key, Won = g.Sum(b => b.Won) })
+					.OrderByDescending(x => x.Won).Take(10).ToList();
+				c.Send(BemConstants.SERVICE_TX_MINI_GET_TOP_KOIN, V(top.Select((x, i) => new[] { i + 1, x.Won }), top.Select(x => x.A.Screen)));
+			});
+			On(BemConstants.SERVICE_TX_MINI_GET_PLAYER_LOG, (c, r) => {
+				if (Me(c) == null) return;
+				var mine = txDone.SelectMany(s => s.Bets.Where(b => b.A == c.Acc).Select(b => new { S = s, B = b })).Reverse().Take(30).ToList();
+				c.Send(BemConstants.SERVICE_TX_MINI_GET_PLAYER_LOG, V(mine.Select(x => new long[] { c.Acc.Id, x.S.Id, x.B.Time, x.B.Tai ? 1 : 0, x.B.Koin, x.B.Won - x.B.Koin, x.S.Dice, 0 }),
+					mine.Select(x => new[] { x.B.Tai ? "Tài" : "Xỉu", TxTai(x.S.Dice) ? "Tài" : "Xỉu", "" })));
+			});
+			On(BemConstants.SERVICE_TX_MINI_REQUEST_PHIEN_DETAIL, (c, r) => {
+				TxSession s = txDone.FirstOrDefault(x => x.Id == r.I(0)) ?? tx;
+				List<TxBet> tai = s.Bets.Where(b => b.Tai).ToList(), xiu = s.Bets.Where(b => !b.Tai).ToList();
+				Func<TxBet, long[]> row = b => new[] { b.Time, b.Koin, b.Won };
+				c.Send(BemConstants.SERVICE_TX_MINI_REQUEST_PHIEN_DETAIL, V(s.Id, tai.Select(row), -1, xiu.Select(row), tai.Select(b => b.A.Screen), "-1", xiu.Select(b => b.A.Screen)));
+			});
+			On(BemConstants.SERVICE_HELP_GAME, (c, r) => c.Send(BemConstants.SERVICE_HELP_GAME, Str(Help(r.S(0)))));
+			On(BemConstants.SERVICE_FORUM_CONTENT, (c, r) => c.Send(BemConstants.SERVICE_FORUM_CONTENT, V(news.SelectMany(n => n))));
+			On(BemConstants.SERVICE_REQUEST_EVENTS, (c, r) => c.Send(BemConstants.SERVICE_REQUEST_EVENTS, V(news.Select(n => new[] { "Hệ thống", n[1] }))));
+			On(BemConstants.SERVICE_HOIDAP_REQUEST, (c, r) => { if (Me(c) != null) Questions(c, (int)r.I(0)); });
+			On(BemConstants.SERVICE_HOIDAP_ADMIN, (c, r) => {
+				if (Me(c) == null || r.S(0).Trim() == "") return;
+				Thread(c.Acc).Add(new[] { r.S(0), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "0" });
+				Questions(c, 0);
+			});
+			On(BemConstants.SERVICE_GET_MISSION_STATUS, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_GET_MISSION_STATUS, V(Missions(c.Acc).Select(m => new[] { "Nhiệm vụ", (string)m[3], (string)m[4] }))); });
+			On(BemConstants.SERVICE_MISSION_NEW_STYLE, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_MISSION_NEW_STYLE, MissionList(Missions(c.Acc))); });
+			On(BemConstants.SERVICE_MISSON_FACEBOOK, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_MISSON_FACEBOOK, MissionList(FbMissions(c.Acc))); });
+			On(BemConstants.SERVICE_MISSION_SHARE_BATTLE, (c, r) => {
+				if (Me(c) == null) return;
+				List<Table> played = tables.Values.Where(t => t.Log.Any(l => l[0] == c.Acc.Id)).ToList();
+				c.Send(BemConstants.SERVICE_MISSION_SHARE_BATTLE, V(played.SelectMany(t => t.Log.Where(l => l[0] == c.Acc.Id).Select(l => new[] { l[4], l[2] })),
+					played.SelectMany(t => t.Log.Where(l => l[0] == c.Acc.Id).Select(l => t.Game))));
+			});
+			On(BemConstants.SERVICE_MISSON_DONE, MissionDone);
+			On(BemConstants.SERVICE_INVITE_FB, (c, r) => { if (Me(c) != null && r.Strs.Count > 0) Reward(c, 5, 1000L * r.Strs.Count, "Mời bạn bè"); });
+			On(BemConstants.SERVICE_LOTTERY_GET_RESULT, LotteryResult);
+			On(BemConstants.SERVICE_LOTTERY_BET, LotteryBetOn);
+			On(BemConstants.SERVICE_LOTTERY_GET_REWARD, (c, r) => {
+				if (Me(c) == null) return;
+				List<LotteryBet> due = lotteryBets.Where(b => b.A == c.Acc && !b.Paid && Drawn(b.Date)).ToList();
+				long won = due.Sum(b => Won(b));
+				foreach (LotteryBet b in due) b.Paid = true;
+				c.Acc.Balance += won;
+				c.Send(BemConstants.SERVICE_LOTTERY_GET_REWARD, V(c.Acc.Balance, won, won > 0 ? "Bạn nhận được " + won + " Koin" : "Bạn chưa có thưởng"));
+			});
+			On(BemConstants.SERVICE_LOTTERY_GET_TOP, (c, r) => {
+				var top = lotteryBets.Where(b => Drawn(b.Date) && (r.S(0) == "" || b.Date == r.S(0)) && Won(b) > 0).GroupBy(b => b.A)
+					.Select(g => new { A = g.Key, Won = g.Sum(b => Won(b)) }).OrderByDescending(x => x.Won).Take(10).ToList();
+				c.Send(BemConstants.SERVICE_LOTTERY_GET_TOP, V(top.Select(x => x.Won), r.S(0), top.Select(x => new[] { x.A.Screen, x.A.Name, "" })));
+			});
+			On(BemConstants.SERVICE_LOTTERY_GET_HISTORY, (c, r) => {
+				if (Me(c) == null) return;
+				List<LotteryBet> mine = lotteryBets.Where(b => b.A == c.Acc).Reverse().Take(30).ToList();
+				c.Send(BemConstants.SERVICE_LOTTERY_GET_HISTORY, V(mine.Select(b => new[] { Drawn(b.Date) ? Won(b) > 0 ? 1 : 2 : 0, Drawn(b.Date) ? Won(b) : 0 }),
+					mine.Select(b => new[] { new[] { "", "Lô", "Đề", "Ba càng" }[Math.Min(3, b.Type)] + " " + b.Date, string.Join(",", b.Numbers) + ": " + b.Koin + " Koin" })));
+			});
+			TxNext();
+		}
+
+		// ---- tai xiu mini: betting, shaking, result, again ----
+
+		static bool TxTai(int dice) { return dice >= 0 && dice / 100 + dice / 10 % 10 + dice % 10 >= 11; }
+
+		void TxNext()
+		{
+			tx = new TxSession { Id = (tx != null ? tx.Id : 1000) + 1, Start = Now() };
+			TxPhase(TxBetState, TxBetSeconds);
+			foreach (Account a in txWatchers.Where(x => x.Conn != null)) a.Conn.Send(BemConstants.SERVICE_TX_MINI_DAT_CUA_REQUEST, V(tx.Id));
+			Account bot = accounts.Values.Where(x => x.Bot).ElementAt(rnd.Next(accounts.Values.Count(x => x.Bot)));
+			After(TxBetSeconds * 500, () => tx.Bets.Add(new TxBet { A = bot, Tai = rnd.Next(2) == 0, Koin = 1000 * rnd.Next(1, 50), Time = Now() }));
+			After(TxBetSeconds * 1000, () => {
+				TxPhase(TxShakeState, TxShakeSeconds);
+				foreach (Account a in txWatchers.Where(x => x.Conn != null)) a.Conn.Send(BemConstants.SERVICE_TX_MINI_START_SHAKING);
+				After(TxShakeSeconds * 1000, TxResult);
+			});
+		}
+
+		void TxPhase(int state, int seconds) { txState = state; txStateEnd = DateTime.Now.AddMilliseconds(seconds * 1000 * TimeScale); }
+
+		void TxResult()
+		{
+			tx.Dice = rnd.Next(1, 7) * 100 + rnd.Next(1, 7) * 10 + rnd.Next(1, 7);
+			bool tai = TxTai(tx.Dice);
+			foreach (TxBet b in tx.Bets) { b.Won = b.Tai == tai ? b.Koin * 2 : 0; b.A.TxBalance += b.Won; }
+			txDone.Add(tx);
+			TxPhase(TxResultState, TxResultSeconds);
+			foreach (Account a in txWatchers.Where(x => x.Conn != null)) {
+				long money = tx.Bets.Where(b => b.A == a).Sum(b => b.Won - b.Koin);
+				a.Conn.Send(BemConstants.SERVICE_TX_MINI_RESULT, new GambPlayerResult { username = a.Name, money = money, balance = a.TxBalance, point = tx.Dice });
+				a.Conn.Send(BemConstants.SERVICE_TX_MINI_LOG_RETURN, V(TxLast(), tx.Dice));
+			}
+			After(TxResultSeconds * 1000, TxNext);
+		}
+
+		IEnumerable<long> TxLast() { return txDone.Skip(Math.Max(0, txDone.Count - 20)).SelectMany(s => new long[] { s.Id, s.Dice }); }
+
+		/// <summary>[times d*1000000+s*1000+r, session, tai players, xiu players, my tai, tai total, my xiu, xiu total, state, ms left, tx balance, (session, dice)*, session].</summary>
+		CommonVectorValue TxState(Account a)
+		{
+			Func<bool, IEnumerable<TxBet>> side = t => tx.Bets.Where(b => b.Tai == t);
+			return V(TxBetSeconds * 1000000L + TxShakeSeconds * 1000 + TxResultSeconds, tx.Id, side(true).Select(b => b.A).Distinct().Count(),
+				side(false).Select(b => b.A).Distinct().Count(), side(true).Where(b => b.A == a).Sum(b => b.Koin), side(true).Sum(b => b.Koin),
+				side(false).Where(b => b.A == a).Sum(b => b.Koin), side(false).Sum(b => b.Koin), txState,
+				Math.Max(0, (long)(txStateEnd - DateTime.Now).TotalMilliseconds), a.TxBalance, TxLast(), tx.Id);
+		}
+
+		/// <summary>[1 tai / 0 xiu, koin] from the tai xiu balance, one side a session.</summary>
+		void TxBetOn(Conn c, Req r)
+		{
+			if (Me(c) == null) return;
+			Account a = c.Acc;
+			bool tai = r.I(0) == 1;
+			long koin = r.I(1);
+			string error = txState != TxBetState ? "Đã hết thời gian đặt cửa" : koin <= 0 || koin > a.TxBalance ? "Không đủ Koin tài xỉu, hãy nhập thêm Koin"
+				: tx.Bets.Any(b => b.A == a && b.Tai != tai) ? "Chỉ được đặt một cửa mỗi phiên" : null;
+			if (error != null) { c.Send(BemConstants.SERVICE_MSG_POPUP, Str(error)); return; }
+			a.TxBalance -= koin;
+			tx.Bets.Add(new TxBet { A = a, Tai = tai, Koin = koin, Time = Now() });
+			Func<bool, IEnumerable<TxBet>> side = t => tx.Bets.Where(b => b.Tai == t);
+			c.Send(BemConstants.SERVICE_TX_MINI_DAT_CUA, V(tai, side(tai).Where(b => b.A == a).Sum(b => b.Koin), side(true).Sum(b => b.Koin), side(false).Sum(b => b.Koin),
+				side(true).Select(b => b.A).Distinct().Count(), side(false).Select(b => b.A).Distinct().Count(), a.TxBalance, tx.Bets.Where(b => b.A == a).Sum(b => b.Koin)));
+		}
+
+		void TxLeave(Account a) { txWatchers.Remove(a); }
+
+		// ---- lottery: a draw a day at LotteryDrawHour; lo, de, ba cang, xien ----
+
+		const long LoStart = 23000, DeStart = 1000, RateLoNum = 80, RateLoDen = 23, RateDe = 70, Rate3Cang = 400;
+		static readonly long[] RateXien = { 10, 40, 100 };
+
+		static string Day(DateTime d) { return d.ToString("dd/MM/yyyy"); }
+		static DateTime Date(string s) { DateTime d; return DateTime.TryParseExact(s, "dd/MM/yyyy", null, System.Globalization.DateTimeStyles.None, out d) ? d : DateTime.Today; }
+		static bool Drawn(string date) { DateTime d = Date(date); return d < DateTime.Today || DateTime.Now.Hour >= LotteryDrawHour && d == DateTime.Today; }
+
+		/// <summary>The day's 27 numbers in 8 prize rows (special first), drawn on first look.</summary>
+		List<string[]> Draw(string date)
+		{
+			List<string[]> rows;
+			if (draws.TryGetValue(date, out rows)) return rows;
+			int[] count = { 1, 1, 2, 6, 4, 6, 3, 4 }, digits = { 5, 5, 5, 5, 4, 4, 3, 2 };
+			rows = count.Select((n, i) => Enumerable.Range(0, n).Select(_ => rnd.Next((int)Math.Pow(10, digits[i])).ToString().PadLeft(digits[i], '0')).ToArray()).ToList();
+			return draws[date] = rows;
+		}
+
+		void LotteryResult(Conn c, Req r)
+		{
+			DateTime d = r.S(0) == "" ? DateTime.Today : Date(r.S(0));
+			if (d > DateTime.Today) d = DateTime.Today;
+			string day = Day(d);
+			bool has = Drawn(day);
+			c.Send(BemConstants.SERVICE_LOTTERY_GET_RESULT, V(has, LoStart, DeStart, RateLoNum, RateLoDen, RateXien, RateDe, Rate3Cang,
+				Day(d.AddDays(-1)), day, d < DateTime.Today ? Day(d.AddDays(1)) : "", has ? Draw(day).SelectMany(row => row.Concat(new[] { "-1" })) : Enumerable.Empty<string>()));
+		}
+
+		/// <summary>[type 1 lo (2..4 numbers: xien) / 2 de / 3 ba cang, koin], [numbers]: on today's draw, before it is drawn.</summary>
+		void LotteryBetOn(Conn c, Req r)
+		{
+			if (Me(c) == null) return;
+			int type = (int)r.I(0);
+			long koin = r.I(1);
+			List<string> numbers = r.Strs.Select(s => s.Trim()).ToList();
+			int len = type == 3 ? 3 : 2;
+			string error = Drawn(Day(DateTime.Today)) ? "Đã hết giờ đặt hôm nay" : numbers.Count == 0 || numbers.Count > 4 || numbers.Any(n => n.Length != len || !n.All(char.IsDigit)) ? "Số không hợp lệ"
+				: koin <= 0 || koin > c.Acc.Balance ? "Không đủ Koin" : null;
+			if (error != null) { c.Send(BemConstants.SERVICE_LOTTERY_BET, V(c.Acc.Balance, error)); return; }
+			c.Acc.Balance -= koin;
+			lotteryBets.Add(new LotteryBet { A = c.Acc, Date = Day(DateTime.Today), Type = type, Koin = koin, Numbers = numbers });
+			c.Send(BemConstants.SERVICE_LOTTERY_BET, V(c.Acc.Balance, "Đặt thành công " + string.Join(",", numbers)));
+		}
+
+		/// <summary>Lo pays per appearance of the last two digits, de on the special prize, ba cang on its last three, xien when all appear.</summary>
+		long Won(LotteryBet b)
+		{
+			if (b.Won >= 0 || !Drawn(b.Date)) return Math.Max(0, b.Won);
+			List<string> all = Draw(b.Date).SelectMany(x => x).ToList();
+			string special = Draw(b.Date)[0][0];
+			Func<string, int> hits = n => all.Count(x => x.EndsWith(n));
+			if (b.Type == 2) b.Won = special.EndsWith(b.Numbers[0]) ? b.Koin / DeStart * DeStart * RateDe : 0;
+			else if (b.Type == 3) b.Won = special.EndsWith(b.Numbers[0]) ? b.Koin * Rate3Cang : 0;
+			else if (b.Numbers.Count == 1) b.Won = b.Koin / LoStart * 1000 * RateLoNum * hits(b.Numbers[0]);
+			else b.Won = b.Numbers.All(n => hits(n) > 0) ? b.Koin * RateXien[b.Numbers.Count - 2] : 0;
+			return b.Won;
+		}
+
+		// ---- missions ----
+
+		HashSet<int> Done(Account a)
+		{
+			HashSet<int> d;
+			if (!missionsDone.TryGetValue(a.Name, out d)) missionsDone[a.Name] = d = new HashSet<int>();
+			return d;
+		}
+
+		/// <summary>[id, koin, 0 open / 1 done, title, message, action].</summary>
+		List<object[]> Missions(Account a)
+		{
+			HashSet<int> d = Done(a);
+			return new List<object[]> {
+				new object[] { 8, 5000, d.Contains(8 * 100000 + DateTime.Today.DayOfYear) ? 1 : 0, "Quà hằng ngày", "Nhận Koin mỗi ngày", "daily" + a.Id },
+				new object[] { 6, 10000, d.Contains(6) ? 1 : 0, "Facebook", "Chia sẻ trò chơi lên Facebook", "facebook" },
+				new object[] { 4, 5000, d.Contains(4) ? 1 : 0, "Đánh giá", "Đánh giá trò chơi trên cửa hàng", "https://store.example/app" },
+				new object[] { 10, 20000, d.Contains(10) || a.Phone != "" ? 1 : 0, "Xác thực số điện thoại", "Nhắn tin xác thực số điện thoại", "XT " + a.Name },
+				new object[] { 12, 0, 0, "Đổi quà", "Đổi Koin lấy quà", "present" },
+				new object[] { 14, 10000, d.Contains(14) ? 1 : 0, "Mã quà tặng", "Nhập mã quà tặng", "code" } };
+		}
+
+		List<object[]> FbMissions(Account a)
+		{
+			HashSet<int> d = Done(a);
+			return new List<object[]> {
+				new object[] { 5, 1000, 0, "Mời bạn", "Mỗi bạn được mời: 1000 Koin", "invite" },
+				new object[] { 7, 5000, d.Contains(7) ? 1 : 0, "Thích trang", "Thích trang của trò chơi", "like" },
+				new object[] { 9, 5000, d.Contains(9) ? 1 : 0, "Chia sẻ", "Chia sẻ trò chơi", "share" },
+				new object[] { 11, 2000, d.Contains(11) ? 1 : 0, "Chia sẻ ván thắng", "Chia sẻ một ván thắng", "battle" } };
+		}
+
+		static CommonVectorValue MissionList(List<object[]> ms)
+		{
+			return V(ms.Select(m => new[] { m[0], m[1], m[2] }), ms.Select(m => new[] { m[3], m[4], m[5] }));
+		}
+
+		/// <summary>[id], [data] (or [int.MinValue], [action] for the gift form): pays an open mission once (daily: once a day).</summary>
+		void MissionDone(Conn c, Req r)
+		{
+			if (Me(c) == null) return;
+			int id = (int)r.I(0);
+			if (id == int.MinValue) { c.Send(BemConstants.SERVICE_MISSON_DONE, V(-12, r.S(0))); return; }
+			object[] m = Missions(c.Acc).Concat(FbMissions(c.Acc)).FirstOrDefault(x => (int)x[0] == id);
+			if (m == null || (int)m[2] == 1 || id == 12) { c.Send(BemConstants.SERVICE_MISSON_DONE, V(0, "")); c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Nhiệm vụ đã hoàn thành hoặc không có")); return; }
+			if (id == 14 && r.S(0).Trim().Length < 4) { c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Mã quà tặng không hợp lệ")); return; }
+			Reward(c, id == 8 ? 8 * 100000 + DateTime.Today.DayOfYear : id, Convert.ToInt64(m[1]), (string)m[3]);
+		}
+
+		void Reward(Conn c, int key, long koin, string what)
+		{
+			Done(c.Acc).Add(key);
+			c.Acc.Balance += koin;
+			c.Send(BemConstants.SERVICE_MISSON_DONE, V(koin, what));
+			c.Send(BemConstants.SERVICE_MSG_POPUP, Str(what + ": bạn nhận được " + koin + " Koin"));
+			SendBalance(c.Acc);
+		}
+
+		// ---- help, news, Q&A ----
+
+		static readonly string[][] news = {
+			new[] { "Chào mừng", "Chào mừng bạn đến với máy chủ thử nghiệm" },
+			new[] { "Tài xỉu", "Phiên tài xỉu mới mỗi " + (TxBetSeconds + TxShakeSeconds + TxResultSeconds) + " giây" } };
+
+		static string Help(string game)
+		{
+			switch (game) {
+			case "taixiusv": return "Đặt Tài (tổng 11-18) hoặc Xỉu (3-10) trong " + TxBetSeconds + " giây; thắng nhận gấp đôi.";
+			case "xoso": return "Lô: 2 số cuối của mọi giải; Đề: 2 số cuối giải đặc biệt; Ba càng: 3 số cuối giải đặc biệt. Mở thưởng " + LotteryDrawHour + " giờ.";
+			default: return RallatorUtil.GetGameTitleFromCode(game) + ": người hết bài trước hoặc điểm cao nhất thắng; người thua trả theo mức cược của bàn.";
+			}
+		}
+
+		List<string[]> Thread(Account a)
+		{
+			List<string[]> t;
+			if (!questions.TryGetValue(a.Name, out t)) questions[a.Name] = t = new List<string[]>();
+			return t;
+		}
+
+		/// <summary>ints [flag, type per message], strings [content, time]* from the offset on.</summary>
+		void Questions(Conn c, int from)
+		{
+			List<string[]> t = Thread(c.Acc).Skip(from).ToList();
+			c.Send(BemConstants.SERVICE_HOIDAP_ADMIN, V(0, t.Select(q => long.Parse(q[2])), t.Select(q => new[] { q[0], q[1] })));
+		}
+	}
+}
