@@ -20,6 +20,8 @@ namespace StandIn
 			On(BemConstants.SERVICE_LOGIN_FACEBOOK, LoginFacebook);
 			On(BemConstants.SERVICE_LOGIN_FACEBOOK_NEW, LoginFacebook);
 			On(BemConstants.SERVICE_LOGOUT, Logout);
+			On(BemConstants.SERVICE_LINK_ACCOUNT, LinkAccount);
+			On(BemConstants.SERVICE_REJECT_LINK_ACCOUNT, (c, r) => { });
 			On(BemConstants.SERVICE_PONG, (c, r) => c.LastPong = DateTime.Now);
 		}
 
@@ -71,6 +73,23 @@ namespace StandIn
 			else LoginFailed(c);
 		}
 
+		/// <summary>[username, password, phone]: the quick (device) account takes a name and password; its koin stay.</summary>
+		void LinkAccount(Conn c, Req r)
+		{
+			if (Me(c) == null) return;
+			Account a = c.Acc;
+			string name = r.S(0).Trim(), pass = r.S(1);
+			string error = a.Pass != null ? "Tài khoản đã có mật khẩu" : name.Length < 3 || pass.Length < 6 ? "Tên hoặc mật khẩu không hợp lệ"
+				: Find(name) != null ? "Tên tài khoản " + name + " đã có người dùng" : null;
+			if (error != null) { c.Send(BemConstants.SERVICE_ERROR, Str(error)); return; }
+			accounts.Remove(a.Name);
+			a.Name = a.Screen = name;
+			a.Pass = pass;
+			a.Phone = r.S(2);
+			accounts[name] = a;
+			c.Send(BemConstants.SERVICE_LINK_ACCOUNT_SUCCESS);
+		}
+
 		void LoginFailed(Conn c)
 		{
 			c.Send(BemConstants.SERVICE_ERROR, Str("Tên đăng nhập hoặc mật khẩu không đúng"));
@@ -81,10 +100,11 @@ namespace StandIn
 		{
 			string device = r.S(0);
 			if (device == "") { c.Send(BemConstants.SERVICE_ERROR, Str("Không đọc được mã thiết bị")); return; }
-			Account a = accounts.Values.FirstOrDefault(x => x.Pass == null && !x.Bot && x.FbId == null && x.Device == device);
+			Account a = accounts.Values.FirstOrDefault(x => x.Quick && x.Device == device);
 			if (a == null) {
 				a = NewAccount("guest" + nextId, null, StartBalance);
 				a.Device = device;
+				a.Quick = true;
 			}
 			LoggedIn(c, a);
 		}

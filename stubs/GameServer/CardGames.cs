@@ -59,6 +59,7 @@ namespace StandIn
 		readonly HashSet<Seat> passed = new HashSet<Seat>();
 		readonly HashSet<Seat> samAnswered = new HashSet<Seat>();
 		bool Sam { get { return T.Game.Contains("sam"); } }
+		bool SamDone { get { return P.All(x => x.Out || samAnswered.Contains(x)); } }
 		int dealt;
 
 		public override void Start()
@@ -77,7 +78,7 @@ namespace StandIn
 		public override void Act(Seat s, int serviceId, Req r)
 		{
 			if (serviceId == BemConstants.SERVICE_GOI_SAM) { if (Sam) SamAnswer(s, (int)r.I(0)); return; }
-			if (Sam && samAnswered.Count < P.Count) { Refuse(s, "Đang chờ báo sâm"); return; }
+			if (Sam && !SamDone) { Refuse(s, "Đang chờ báo sâm"); return; }
 			if (s != Cur) { Refuse(s, "Chưa đến lượt của bạn"); return; }
 			if (serviceId == BemConstants.SERVICE_DROP_CARD) {
 				List<int> cards = r.Ints.Select(x => (int)x).Distinct().ToList();
@@ -92,7 +93,7 @@ namespace StandIn
 		void SamAnswer(Seat s, int mode)
 		{
 			if (!samAnswered.Add(s)) return;
-			bool all = samAnswered.Count == P.Count;
+			bool all = SamDone;
 			All(BemConstants.SERVICE_GOI_SAM, GameServer.V(mode, s.Name, all ? Cur.Name : ""));
 			if (all) BotTurn();
 		}
@@ -555,6 +556,7 @@ namespace StandIn
 			if (g.Contains("phom")) return new PhomRound();
 			if (g == "bacay" || g == "bacaychuong") return new BacayRound();
 			if (g.Contains("lieng")) return new LiengRound();
+			if (g == "poker") return new PokerRound();
 			if (g == "bing" || g == "bingnew") return new MaubinhRound();
 			return null;
 		}

@@ -52,6 +52,7 @@ namespace StandIn
 			RegisterKoin();
 			RegisterMini();
 			RegisterDice();
+			RegisterPoker();
 			RegisterTables();
 		}
 

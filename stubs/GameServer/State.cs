@@ -13,7 +13,7 @@ namespace StandIn
 		public string Name, Pass, Screen, Device, FbId, Phone = "", Avatar = "", Pwd2 = "";
 		public long Balance, Safe, TxBalance;
 		public int Gender = 1, Level = 1, Vip, Win, Lose;
-		public bool Bot, BlockMsg;
+		public bool Bot, BlockMsg, Quick;
 		public Conn Conn;
 		public readonly HashSet<string> Friends = new HashSet<string>();
 		public readonly List<Message> Inbox = new List<Message>();

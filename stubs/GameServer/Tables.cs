@@ -13,7 +13,7 @@ namespace StandIn
 		public int Pos;
 		public bool Ready, Playing, Out;
 		public List<int> Hand = new List<int>();
-		public long Bet;
+		public long Bet, Chips;
 		public string Name { get { return A.Name; } }
 		public bool Bot { get { return A.Bot; } }
 	}
@@ -23,7 +23,7 @@ namespace StandIn
 		public int Id;
 		public string Game, Name, Pwd = "";
 		public long Blind;
-		public int Max, QuickSecs = 20;
+		public int Max, QuickSecs = 20, Dealer = -1;
 		public bool Quick;
 		public Account Host;
 		public Round Round;
@@ -107,7 +107,7 @@ namespace StandIn
 			On(BemConstants.SERVICE_TX_XD_BC_GET_HISTORY_DETAIL, (c, r) => InTable(c, (t, s) => c.Send(BemConstants.SERVICE_TX_XD_BC_GET_HISTORY_DETAIL,
 				V(t.Log.SelectMany(x => x), t.LogText.SelectMany(x => new[] { x, t.Game, "" })))));
 			foreach (int id in new[] { 55, 56, 57, 58, 61, 63, 72, 76, 78, 85, 86, 89, 98, 200, 197, 198, 199, 202, 206, 208, 500, 501, 506, 507, 508, 509, 510, 517, 518, 519 })
-				if (!handlers.ContainsKey(id)) On(id, (c, r) => InTable(c, (t, s) => { if (t.Round != null) t.Round.Act(s, id, r); }));
+				if (!handlers.ContainsKey(id)) On(id, (c, r) => InTable(c, (t, s) => { if (t.Playing) t.Round.Act(s, id, r); }));
 		}
 
 		static int[] SeatsOf(string game)
@@ -231,8 +231,9 @@ namespace StandIn
 			foreach (Account b in accounts.Values.Where(x => x.Bot && TableOf(x) == null && x.Balance >= t.Blind * 5).ToList()) {
 				if (t.Seats.Count >= want || !t.Humans.Any() || t.Playing) break;
 				Sit(t, b);
+				if (t.Game == "poker") BuyIn(t, t.SeatOf(b), Math.Min(b.Balance, t.Blind * 100));
 			}
-			if (t.Host != null && t.Host.Bot) After(BotDelayMs, () => { if (t.Humans.All(s => s.Ready) && !t.Playing) StartRound(t); });
+			if (t.Host != null && t.Host.Bot && t.Game != "poker") After(BotDelayMs, () => { if (t.Humans.All(s => s.Ready) && !t.Playing) StartRound(t); });
 		}
 
 		JoinTableResponse JoinReply(Table t, Seat to, IEnumerable<Seat> seats)
@@ -252,7 +253,7 @@ namespace StandIn
 		{
 			GambPlayer p = new GambPlayer { id = s.A.Id, username = s.Name, screenName = s.A.Screen, seatPosition = s.Pos, balance = s.A.Balance,
 				isHost = t.Host == s.A ? 1 : 0, isReady = s.Ready ? 1 : 0, isPlaying = s.Playing ? 1 : 0, gender = s.A.Gender,
-				imgAvatar = s.A.Avatar, level = s.A.Level, star = s.A.Vip, blind = s.Bet, pokerMoney = s.Bet, tlNumCardLeft = s.Hand.Count };
+				imgAvatar = s.A.Avatar, level = s.A.Level, star = s.A.Vip, blind = s.Bet, pokerMoney = s.Chips, pokerPotMoney = s.Bet, tlNumCardLeft = s.Hand.Count };
 			return p;
 		}
 
@@ -313,6 +314,8 @@ namespace StandIn
 			if (t == null) return;
 			Seat s = t.SeatOf(a);
 			if (t.Playing && s.Playing) t.Round.Left(s);
+			a.Balance += s.Chips;
+			s.Chips = 0;
 			int oldHost = t.Host != null && t.SeatOf(t.Host) != null ? t.SeatOf(t.Host).Pos : -1;
 			CommonVectorValue msg;
 			t.Seats.Remove(s);
@@ -334,7 +337,7 @@ namespace StandIn
 		void StartRound(Table t)
 		{
 			if (t.Playing) return;
-			List<Seat> players = t.Seats.Where(s => s.A.Balance >= t.Blind).ToList();
+			List<Seat> players = t.Seats.Where(s => t.Game == "poker" ? s.Chips >= t.Blind : s.A.Balance >= t.Blind).ToList();
 			if (players.Count < 2 && Array.IndexOf(houseGames, t.Game) < 0) {
 				Seat host = t.SeatOf(t.Host);
 				if (host != null && host.A.Conn != null) host.A.Conn.Send(BemConstants.SERVICE_ERROR, Str("Cần ít nhất 2 người chơi"));
