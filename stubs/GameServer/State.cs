@@ -40,7 +40,7 @@ namespace StandIn
 			return a;
 		}
 
-		internal Account Find(string name)
+		public Account Find(string name)
 		{
 			Account a;
 			return name != null && accounts.TryGetValue(name, out a) ? a : null;

@@ -131,26 +131,48 @@ public static class Program
 				UnityPlayer.Type(input, text);
 				return 0;
 			case "call": Call(rest); return 0;
-			default: throw new ArgumentException("commands: show, call <Class>.<Method> [args], click <path>, type <path> <text>, key <KeyCode>, wait <seconds>, quit");
+			default: throw new ArgumentException("commands: show, call [<path>] <Class>.<Method> [args], click <path>, type <path> <text>, key <KeyCode>, wait <seconds>, quit");
 		}
 	}
 
-	/// <summary>The screen: the scene, then each active label, input and button with its object path.</summary>
+	/// <summary>The screen: the scene, then each active label, input and button with its object path (#n: the n-th of that path).
+	/// A project script's public parameterless *Click method on an object is shown as a button too: what the editor wires to a button.</summary>
 	static void Show()
 	{
 		Console.WriteLine("scene " + UnityPlayer.CurrentScene);
-		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-			if (t.parent == null) ShowTree(t);
+		foreach (KeyValuePair<string, Transform> e in Walk())
+		{
+			Transform t = e.Value;
+			string path = e.Key;
+			foreach (UILabel l in t.GetComponents<UILabel>()) if (l.enabled) Console.WriteLine("label  " + path + ": " + l.text);
+			foreach (UIInput i in t.GetComponents<UIInput>()) if (i.enabled) Console.WriteLine("input  " + path + ": " + i.value);
+			foreach (UIButton b in t.GetComponents<UIButton>()) if (b.enabled) Console.WriteLine("button " + path + (b.isEnabled ? "" : " (disabled)"));
+			UISprite sprite = t.GetComponent<UISprite>();
+			foreach (MonoBehaviour m in t.GetComponents<MonoBehaviour>())
+				if (m.GetType().Assembly.GetName().Name == "Game")
+					foreach (MethodInfo mi in m.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
+						if (mi.Name.EndsWith("Click") && mi.GetParameters().Length == 0 && mi.ReturnType == typeof(void))
+							Console.WriteLine("button " + path + ": " + m.GetType().Name + "." + mi.Name + (sprite != null && !string.IsNullOrEmpty(sprite.spriteName) ? " [" + sprite.spriteName + "]" : ""));
+		}
 	}
 
-	static void ShowTree(Transform t)
+	/// <summary>Every active object, depth first, by its path; a path that stands more than once gets #2, #3 ...</summary>
+	static List<KeyValuePair<string, Transform>> Walk()
 	{
-		if (!t.gameObject.activeInHierarchy) return;
-		string path = PathOf(t);
-		foreach (UILabel l in t.GetComponents<UILabel>()) if (l.enabled) Console.WriteLine("label  " + path + ": " + l.text);
-		foreach (UIInput i in t.GetComponents<UIInput>()) if (i.enabled) Console.WriteLine("input  " + path + ": " + i.value);
-		foreach (UIButton b in t.GetComponents<UIButton>()) if (b.enabled) Console.WriteLine("button " + path + (b.isEnabled ? "" : " (disabled)"));
-		foreach (Transform c in t) ShowTree(c);
+		List<KeyValuePair<string, Transform>> all = new List<KeyValuePair<string, Transform>>();
+		Dictionary<string, int> seen = new Dictionary<string, int>();
+		Action<Transform> walk = null;
+		walk = t => {
+			if (!t.gameObject.activeInHierarchy) return;
+			string path = PathOf(t);
+			int n;
+			seen[path] = n = seen.TryGetValue(path, out n) ? n + 1 : 1;
+			all.Add(new KeyValuePair<string, Transform>(n > 1 ? path + "#" + n : path, t));
+			foreach (Transform c in t) walk(c);
+		};
+		foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+			if (t.parent == null) walk(t);
+		return all;
 	}
 
 	static string PathOf(Transform t) { return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name; }
@@ -160,17 +182,16 @@ public static class Program
 	static GameObject Find(string s, out string tail, bool make = false)
 	{
 		string[] words = s.Split(' ');
-		Transform[] all = UnityEngine.Object.FindObjectsOfType<Transform>();
+		List<KeyValuePair<string, Transform>> all = Walk();
 		for (int n = words.Length; n > 0; n--)
 		{
 			string path = string.Join(" ", words, 0, n);
-			foreach (Transform t in all)
+			foreach (KeyValuePair<string, Transform> e in all)
 			{
-				string p = PathOf(t);
-				if (p == path || p.EndsWith("/" + path))
+				if (e.Key == path || e.Key.EndsWith("/" + path))
 				{
 					tail = string.Join(" ", words, n, words.Length - n);
-					return t.gameObject;
+					return e.Value.gameObject;
 				}
 			}
 		}
@@ -182,13 +203,15 @@ public static class Program
 	/// <summary>What a button wired in the editor does: that public method of the scene's component of that class.</summary>
 	static void Call(string s)
 	{
+		GameObject on = null;
+		if (!System.Text.RegularExpressions.Regex.IsMatch(s, @"^\w+\.\w+( |$)")) { on = Find(s, out s); }
 		string[] w = s.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		int dot = w.Length > 0 ? w[0].LastIndexOf('.') : -1;
 		if (dot < 0) throw new ArgumentException("call <Class>.<Method> [args]");
 		string cls = w[0].Substring(0, dot), name = w[0].Substring(dot + 1);
 		Type type = Type.GetType(cls + ", Game") ?? Type.GetType(cls + ", UnityEngine");
 		if (type == null) throw new ArgumentException("no class " + cls + " in the build");
-		UnityEngine.Object[] found = UnityEngine.Object.FindObjectsOfType(type);
+		UnityEngine.Object[] found = on != null ? new UnityEngine.Object[] { on.GetComponent(type) } : UnityEngine.Object.FindObjectsOfType(type);
 		if (found.Length == 0) throw new ArgumentException("no active " + cls + " in the scene");
 		foreach (MethodInfo m in type.GetMethods(BindingFlags.Public | BindingFlags.Instance))
 		{

@@ -1,31 +1,11 @@
-using System.Reflection;
 using StandIn;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>The start chain's jobs: the player's scenes in the engine stand-in against the server stand-in on a free loopback port.</summary>
-public class StartChainTests : IDisposable
+public class StartChainTests : JobTest
 {
-	readonly string dir = Directory.CreateTempSubdirectory("startchain-").FullName;
-	readonly GameServer server = GameServer.Start(0);
-
-	public StartChainTests()
-	{
-		File.WriteAllText(Path.Combine(dir, "servers.txt"), "127.0.0.1 " + server.Port + " 1 local 1\n");
-		UnityPlayer.PersistentDataPath = dir;
-		UnityPlayer.StreamingAssetsPath = dir;
-		StartPlayer();
-	}
-
-	public void Dispose()
-	{
-		BemContext.GetInstance().DisconnectSocket();
-		server.Stop();
-		UnityPlayer.Reset();
-		Directory.Delete(dir, true);
-	}
-
 	[Fact]
 	public void RegisterKeepsTheAccountAndShowsTheServersMessage()
 	{
@@ -79,51 +59,5 @@ public class StartChainTests : IDisposable
 		Assert.Equal("SceneGames", UnityPlayer.CurrentScene);
 		UnityPlayer.Frame(0.05f);
 		Assert.Equal("alice01", Label("Button Info/Label"));
-	}
-
-	/// <summary>The player starts (again): the session closed, a fresh engine with the player's scene table, the first scene.</summary>
-	static void StartPlayer()
-	{
-		BemContext.GetInstance().DisconnectSocket();
-		Thread.Sleep(200); // the closed transport's last callbacks still clear the session's connected flag
-		UnityPlayer.Reset();
-		Program.RegisterScenes();
-		UnityPlayer.LoadFirstScene();
-	}
-
-	static void WaitFor(string scene)
-	{
-		Assert.True(UnityPlayer.RunUntil(() => UnityPlayer.CurrentScene == scene, 10), "on " + UnityPlayer.CurrentScene + ", not " + scene);
-		UnityPlayer.Frame(0.05f);
-	}
-
-	static void Register(string name, string password)
-	{
-		WaitFor("SceneLogin");
-		Object.FindObjectOfType<LoginScene>().ButtonRegisterClick();
-		WaitFor("SceneRegister");
-		UnityPlayer.Type(GameObject.Find("TextFieldUsername"), name);
-		UnityPlayer.Type(GameObject.Find("TextFieldPassword"), password);
-		UnityPlayer.Type(GameObject.Find("TextFieldPassword2"), password);
-		UnityPlayer.Type(GameObject.Find("TextFieldPhone"), "0912345678");
-		Object.FindObjectOfType<RegisterScene>().ButtonRegisterClick();
-		WaitFor("SceneLogin");
-	}
-
-	static void LogIn(string name, string password)
-	{
-		UnityPlayer.Type(GameObject.Find("TextFieldUsername"), name);
-		UnityPlayer.Type(GameObject.Find("TextFieldPassword"), password);
-		Object.FindObjectOfType<LoginScene>().ButtonLoginClick();
-	}
-
-	static bool Shows(string text) { return Object.FindObjectsOfType<UILabel>().Any(l => l.gameObject.activeInHierarchy && l.text == text); }
-	static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
-	static string Input(string path) { return GameObject.Find(path).GetComponent<UIInput>().value; }
-
-	/// <summary>The server's account of that name (its lookup is internal to the stand-in).</summary>
-	Account Held(string name)
-	{
-		return (Account)typeof(GameServer).GetMethod("Find", BindingFlags.NonPublic | BindingFlags.Instance, new[] { typeof(string) }).Invoke(server, new object[] { name });
 	}
 }
