@@ -19,7 +19,7 @@ namespace bem.proto
 		public string roomName;
 		public int tableId;
 		public string tableName;
-		public string gameName;
+		public string gameName = "";
 		public int god;
 		public int winMatch;
 		public int looseMatch;

@@ -588,7 +588,7 @@ public class InputHandler
 				return typeof(CommonInt);
 
 			case 500:
-				return typeof(GambPlayer);
+				return BemContext.GetInstance().currentGameCode == "bingnew" ? typeof(JoinTableResponse) : typeof(GambPlayer);
 			case 504:
 				return typeof(DealHoleCards);
 			case 512:

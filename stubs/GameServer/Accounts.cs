@@ -10,6 +10,9 @@ namespace StandIn
 	public partial class GameServer
 	{
 		readonly HashSet<string> disabledGames = new HashSet<string>();
+		readonly HashSet<string> linkRefused = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+		/// <summary>The newest client version, recommended or forced ("" = none), and where to get it.</summary>
+		public string RecommendVersion = "", ForceVersion = "", UpdateUrl = "https://store.example/app";
 
 		void RegisterAccounts()
 		{
@@ -21,7 +24,7 @@ namespace StandIn
 			On(BemConstants.SERVICE_LOGIN_FACEBOOK_NEW, LoginFacebook);
 			On(BemConstants.SERVICE_LOGOUT, Logout);
 			On(BemConstants.SERVICE_LINK_ACCOUNT, LinkAccount);
-			On(BemConstants.SERVICE_REJECT_LINK_ACCOUNT, (c, r) => { });
+			On(BemConstants.SERVICE_REJECT_LINK_ACCOUNT, (c, r) => { if (Me(c) != null) linkRefused.Add(c.Acc.Name); });
 			On(BemConstants.SERVICE_PONG, (c, r) => c.LastPong = DateTime.Now);
 		}
 
@@ -131,13 +134,21 @@ namespace StandIn
 			if (c.Acc != null && c.Acc != a) Unbind(c);
 			c.Acc = a;
 			a.Conn = c;
+			if (Rejoin(c, a)) return;
 			c.Send(BemConstants.SERVICE_LOGIN, LoginReply(a));
+			handlers[BemConstants.SERVICE_REQUEST_EVENTS](c, null);
+			if (a.Pass == null && !linkRefused.Contains(a.Name))
+				c.Send(BemConstants.SERVICE_LINK_ACCOUNT, V("Liên kết tài khoản", "Tài khoản của bạn chưa có mật khẩu. Hãy liên kết với một tài khoản đăng ký để giữ Koin khi đổi máy.",
+					"Koin và cấp VIP được giữ nguyên", "Không hiện lại"));
 		}
 
 		LoginResponse LoginReply(Account a)
 		{
 			LoginResponse res = new LoginResponse { user = a.ToUser(), hasKM = true, unreadMsg = a.Inbox.Count(m => m.status == 0) };
-			res.lstDisableGame.AddRange(disabledGames);
+			res.lstDisableGame.AddRange(disabledGames.Concat(Notices(a)));
+			if (RecommendVersion != "" || ForceVersion != "")
+				res.version = new bem.proto.Version { versionRcmUpdate = RecommendVersion, versionForceUpdate = ForceVersion, wap = UpdateUrl,
+					msgRcmUpdate = "Đã có phiên bản " + RecommendVersion + ", bạn có muốn cập nhật?", msgForceUpdate = "Hãy cập nhật lên phiên bản " + ForceVersion + " để tiếp tục chơi" };
 			return res;
 		}
 

@@ -5,6 +5,8 @@ using System.Linq;
 using bem.proto;
 using Action = System.Action;
 
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Game.Tests")]
+
 namespace StandIn
 {
 	/// <summary>Players in seat order and whose turn it is; a bot on turn moves after a short delay.</summary>
@@ -58,6 +60,7 @@ namespace StandIn
 		Seat lastBy;
 		readonly HashSet<Seat> passed = new HashSet<Seat>();
 		readonly HashSet<Seat> samAnswered = new HashSet<Seat>();
+		Seat samBy;
 		bool Sam { get { return T.Game.Contains("sam"); } }
 		bool SamDone { get { return P.All(x => x.Out || samAnswered.Contains(x)); } }
 		int dealt;
@@ -65,7 +68,7 @@ namespace StandIn
 		public override void Start()
 		{
 			Seat();
-			List<int> deck = S.Deck();
+			List<int> deck = S.Cards();
 			dealt = Sam ? 10 : 13;
 			foreach (Seat s in P) { s.Hand = deck.Take(dealt).OrderBy(c => c).ToList(); deck.RemoveRange(0, dealt); }
 			Seat first = P.FirstOrDefault(s => s.Name == T.Winner) ?? P.OrderBy(s => s.Hand.Min()).First();
@@ -90,9 +93,11 @@ namespace StandIn
 			}
 		}
 
+		/// <summary>Mode 0 declares sam (the first to declare leads), 1 declines.</summary>
 		void SamAnswer(Seat s, int mode)
 		{
 			if (!samAnswered.Add(s)) return;
+			if (mode == 0 && samBy == null) { samBy = s; Turn = P.IndexOf(s); }
 			bool all = SamDone;
 			All(BemConstants.SERVICE_GOI_SAM, GameServer.V(mode, s.Name, all ? Cur.Name : ""));
 			if (all) BotTurn();
@@ -171,27 +176,29 @@ namespace StandIn
 				won += pay;
 				res.Add(new GambPlayerResult { username = s.Name, money = -pay, lstCardId = s.Hand.ToList(), point = full ? 2 : 0 });
 			}
-			res.Insert(0, new GambPlayerResult { username = winner.Name, money = won, lstCardId = winner.Hand.ToList(), bigWinner = 1 });
+			res.Insert(0, new GambPlayerResult { username = winner.Name, money = won, lstCardId = winner.Hand.ToList() });
 			S.Settle(T, res);
 		}
 	}
 
-	/// <summary>Phom: draw or catch, drop; after four drops each, every player lays melds and the lowest points win.</summary>
+	/// <summary>Phom: draw or catch, drop; after a player's fourth drop they lay their melds and may send cards to melds laid before; then the lowest points win.</summary>
 	public class PhomRound : TurnRound
 	{
 		List<int> deck;
 		readonly Dictionary<Seat, List<int>> dropped = new Dictionary<Seat, List<int>>();
 		readonly Dictionary<Seat, List<List<int>>> laid = new Dictionary<Seat, List<List<int>>>();
+		readonly Dictionary<Seat, int> drops = new Dictionary<Seat, int>();
 		bool drew;
-		int haTurn = -1;
+		Seat haBy, guiBy, lastBy;
 
+		/// <summary>The last round's winner starts, with ten cards.</summary>
 		public override void Start()
 		{
 			Seat();
-			deck = S.Deck();
-			Seat first = P[0];
-			Turn = 0;
-			foreach (Seat s in P) { int n = s == first ? 10 : 9; s.Hand = deck.Take(n).ToList(); deck.RemoveRange(0, n); dropped[s] = new List<int>(); }
+			deck = S.Cards();
+			Seat first = P.FirstOrDefault(s => s.Name == T.Winner) ?? P[0];
+			Turn = P.IndexOf(first);
+			foreach (Seat s in P) { int n = s == first ? 10 : 9; s.Hand = deck.Take(n).ToList(); deck.RemoveRange(0, n); dropped[s] = new List<int>(); drops[s] = 0; }
 			drew = true;
 			foreach (Seat s in P) if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand, first.Name));
 			BotTurn();
@@ -202,11 +209,11 @@ namespace StandIn
 			if (serviceId == BemConstants.SERVICE_PHOM_HA_PHOM || serviceId == BemConstants.SERVICE_PHOM_U) {
 				List<List<int>> groups = Groups(r.Ints).Where(g => g.All(s.Hand.Contains)).ToList();
 				if (serviceId == BemConstants.SERVICE_PHOM_U) { laid[s] = groups; foreach (int c in groups.SelectMany(g => g)) s.Hand.Remove(c); Finish(s); }
-				else if (haTurn >= 0 && P[haTurn] == s) Ha(s, groups);
+				else if (haBy == s && guiBy == null) Ha(s, groups);
 				return;
 			}
-			if (serviceId == 61 && r.Ints.Count == 0) return;
-			if (s != Cur || haTurn >= 0) { Refuse(s, "Chưa đến lượt của bạn"); return; }
+			if (serviceId == BemConstants.SERVICE_PHOM_GUI) { if (s == guiBy) Gui(s, r.Ints.Select(x => (int)x).Distinct().ToList()); return; }
+			if (s != Cur || haBy != null) { Refuse(s, "Chưa đến lượt của bạn"); return; }
 			if (serviceId == BemConstants.SERVICE_PHOM_DRAW_CARD && !drew) Draw(s);
 			else if (serviceId == BemConstants.SERVICE_PHOM_CATCH_CARD && !drew) Catch(s);
 			else if (serviceId == BemConstants.SERVICE_DROP_CARD && drew && s.Hand.Contains((int)r.I(0, -1))) Drop(s, (int)r.I(0));
@@ -230,11 +237,11 @@ namespace StandIn
 			BotTurn();
 		}
 
-		/// <summary>Takes the previous player's last drop; the dropper pays the catcher one blind.</summary>
+		/// <summary>Takes the card just dropped; the dropper pays the catcher one blind.</summary>
 		void Catch(Seat s)
 		{
-			Seat prev = P[(Turn + P.Count - 1) % P.Count];
-			if (dropped[prev].Count == 0) { Refuse(s, "Không có bài để ăn"); return; }
+			Seat prev = lastBy;
+			if (prev == null || dropped[prev].Count == 0) { Refuse(s, "Không có bài để ăn"); return; }
 			int card = dropped[prev].Last();
 			dropped[prev].RemoveAt(dropped[prev].Count - 1);
 			s.Hand.Add(card);
@@ -245,35 +252,86 @@ namespace StandIn
 			All(BemConstants.SERVICE_PHOM_CATCH_CARD, GameServer.V(card, pay, s.A.Balance, prev.A.Balance, -1, pay, s.Name));
 		}
 
+		/// <summary>After the fourth drop the dropper stays on turn (the client waits for the next step) and is asked to lay down.</summary>
 		void Drop(Seat s, int card)
 		{
 			s.Hand.Remove(card);
 			dropped[s].Add(card);
+			lastBy = s;
 			drew = false;
-			bool lastDrop = P.All(x => dropped[x].Count >= 4 || x.Out) || deck.Count == 0;
-			Turn = P.IndexOf(After(s, x => x.Out));
-			All(BemConstants.SERVICE_DROP_CARD, GameServer.V(card, s.Name, lastDrop ? "" : Cur.Name));
-			if (lastDrop) { haTurn = Turn; AskHa(); } else BotTurn();
-		}
-
-		void AskHa()
-		{
-			Seat s = P[haTurn];
+			bool last = ++drops[s] >= 4 || deck.Count == 0;
+			Turn = P.IndexOf(After(s, x => x.Out || laid.ContainsKey(x)));
+			All(BemConstants.SERVICE_DROP_CARD, GameServer.V(card, s.Name, last ? s.Name : Cur.Name));
+			if (!last) { BotTurn(); return; }
+			haBy = s;
 			if (s.Bot) Later(GameServer.BotDelayMs, () => Ha(s, Melds(s.Hand)));
 			else if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_PHOM_REQUEST_HA_PHOM);
 		}
 
+		bool AllLaid { get { return P.All(x => x.Out || laid.ContainsKey(x)); } }
+
+		/// <summary>Lays the melds; then asks for cards to send when some fit, else the next player draws.</summary>
 		void Ha(Seat s, List<List<int>> groups)
 		{
 			laid[s] = groups;
 			foreach (int c in groups.SelectMany(g => g)) s.Hand.Remove(c);
-			int next = P.FindIndex(haTurn + 1, x => !x.Out);
-			PhomListBo bo = new PhomListBo { userHa = s.Name, turn = next >= 0 ? P[next].Name : "" };
+			bool gui = Sendable(s, s.Hand).Count > 0;
+			PhomListBo bo = new PhomListBo { userHa = s.Name, turn = gui || AllLaid ? "" : Cur.Name };
 			foreach (List<int> g in groups) bo.listPhom.Add(GameServer.V(g));
 			All(BemConstants.SERVICE_PHOM_HA_PHOM, bo);
-			if (next < 0) { Finish(null); return; }
-			haTurn = next;
-			AskHa();
+			if (!gui) { Laid(); return; }
+			guiBy = s;
+			if (s.Bot) Later(GameServer.BotDelayMs, () => Gui(s, Sendable(s, s.Hand).Keys.ToList()));
+			else if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_PHOM_REQUEST_GUI);
+		}
+
+		void Laid()
+		{
+			haBy = guiBy = null;
+			if (AllLaid) Finish(null); else BotTurn();
+		}
+
+		public override void Left(Seat s)
+		{
+			base.Left(s);
+			if (!Over && haBy == s) Laid();
+		}
+
+		/// <summary>Which of the cards extend a meld laid by another player (a set by rank, a run at either end, also through cards sent before them), and whose meld.</summary>
+		Dictionary<int, KeyValuePair<Seat, List<int>>> Sendable(Seat s, List<int> cards)
+		{
+			Dictionary<int, KeyValuePair<Seat, List<int>>> to = new Dictionary<int, KeyValuePair<Seat, List<int>>>();
+			List<KeyValuePair<Seat, List<int>>> melds = laid.Where(x => x.Key != s).SelectMany(x => x.Value.Select(m => new KeyValuePair<Seat, List<int>>(x.Key, m))).ToList();
+			for (bool more = true; more; ) {
+				more = false;
+				foreach (int c in cards.Where(c => !to.ContainsKey(c)).ToList()) {
+					KeyValuePair<Seat, List<int>> m = melds.FirstOrDefault(x => {
+						List<int> all = x.Value.Concat(to.Where(t => t.Value.Value == x.Value).Select(t => t.Key)).ToList();
+						return all.All(y => y / 4 == all[0] / 4) ? c / 4 == all[0] / 4 : all.Contains(c - 4) || all.Contains(c + 4);
+					});
+					if (m.Key == null) continue;
+					to[c] = m;
+					more = true;
+				}
+			}
+			return to;
+		}
+
+		/// <summary>Sends the cards (none: declines); each joins the meld it extends. Refused unless every card fits one.</summary>
+		void Gui(Seat s, List<int> cards)
+		{
+			Dictionary<int, KeyValuePair<Seat, List<int>>> to = Sendable(s, cards.Where(s.Hand.Contains).ToList());
+			if (to.Count < cards.Count) { Refuse(s, "Không gửi được quân này"); return; }
+			guiBy = null;
+			PhomSendCardResponse res = new PhomSendCardResponse { username = s.Name, turn = AllLaid ? "" : Cur.Name };
+			foreach (IGrouping<Seat, int> g in to.GroupBy(x => x.Value.Key, x => x.Key)) {
+				PhomSendCard sc = new PhomSendCard { toUser = g.Key.Name };
+				sc.lstCardId.AddRange(g);
+				res.lstSendCard.Add(sc);
+			}
+			foreach (KeyValuePair<int, KeyValuePair<Seat, List<int>>> c in to) { s.Hand.Remove(c.Key); c.Value.Value.Add(c.Key); }
+			All(BemConstants.SERVICE_PHOM_GUI, res);
+			Laid();
 		}
 
 		/// <summary>Runs of one suit first, then sets of one rank, from the cards left.</summary>
@@ -302,10 +360,11 @@ namespace StandIn
 			Drop(s, (free.Count > 0 ? free : s.Hand).OrderByDescending(c => c / 4).First());
 		}
 
-		/// <summary>The winner (U, or the lowest points) takes from each: 1..3 blinds by place, 4 if burnt, 5 on U.</summary>
+		/// <summary>The winner (U, or the lowest points) takes from each: 1..3 blinds by place, 4 if burnt (point 1000: "Cháy"), 5 on U.</summary>
 		protected override void Finish(Seat u)
 		{
 			Func<Seat, int> points = x => x.Out ? 1000 : !laid.ContainsKey(x) || laid[x].Count == 0 ? 500 + x.Hand.Sum(c => c / 4 + 1) : x.Hand.Sum(c => c / 4 + 1);
+			Func<Seat, int> shown = x => points(x) >= 500 ? 1000 : points(x);
 			List<Seat> order = u != null ? new[] { u }.Concat(P.Where(x => x != u)).ToList() : P.OrderBy(points).ToList();
 			List<GambPlayerResult> res = new List<GambPlayerResult>();
 			long won = 0;
@@ -313,30 +372,36 @@ namespace StandIn
 				Seat s = order[i];
 				long pay = Math.Min(s.A.Balance, T.Blind * (u != null ? 5 : points(s) >= 500 ? 4 : i));
 				won += pay;
-				res.Add(new GambPlayerResult { username = s.Name, money = -pay, point = points(s) % 500, lstCardId = s.Hand.ToList(), position = i });
+				res.Add(new GambPlayerResult { username = s.Name, money = -pay, point = shown(s), lstCardId = s.Hand.ToList(), position = i });
 			}
-			res.Insert(0, new GambPlayerResult { username = order[0].Name, money = won, point = points(order[0]) % 500, lstCardId = order[0].Hand.ToList(), bigWinner = 1 });
+			res.Insert(0, new GambPlayerResult { username = order[0].Name, money = won, point = shown(order[0]), lstCardId = order[0].Hand.ToList(), bigWinner = u != null ? 2 : 0 });
 			S.Settle(T, res);
 		}
 	}
 
 	/// <summary>
 	/// Ba cay: three cards face down, flipped by the players; the highest point (sum mod 10) takes each bet.
-	/// Ba cay chuong: a betting phase first (88), then every player is compared with the banker (the host).
+	/// Ba cay chuong: a betting phase first (88) with side bets between players (86 asks, 89 accepts), then every
+	/// player is compared with the banker (the host, a bot) and each side bet between its two players.
 	/// </summary>
 	public class BacayRound : Round
 	{
-		readonly HashSet<Seat> flipped = new HashSet<Seat>();
+		readonly Dictionary<Seat, List<int>> shown = new Dictionary<Seat, List<int>>();
+		readonly Dictionary<KeyValuePair<Seat, Seat>, long> asked = new Dictionary<KeyValuePair<Seat, Seat>, long>();
+		readonly List<KeyValuePair<KeyValuePair<Seat, Seat>, long>> sides = new List<KeyValuePair<KeyValuePair<Seat, Seat>, long>>();
 		List<Seat> P;
 		bool dealt;
 		bool Chuong { get { return T.Game == "bacaychuong"; } }
 
+		/// <summary>In ba cay chuong a bot player offers the first human player a side bet of one blind.</summary>
 		public override void Start()
 		{
 			P = T.Seats.Where(s => s.Playing).ToList();
 			foreach (Seat s in P) s.Bet = Math.Max(s.Bet, T.Blind);
 			if (!Chuong) { Deal(); return; }
 			All(BemConstants.SERVICE_CHUONG_START_BLIND, GameServer.V(P.Select(s => new[] { s.Pos, s.Bet })));
+			Seat bot = P.FirstOrDefault(x => x.Bot && x.A != T.Host), human = P.FirstOrDefault(x => !x.Bot && x.A != T.Host);
+			if (bot != null && human != null) Later(GameServer.BotDelayMs, () => AskSide(bot, human.Pos, T.Blind));
 			Later(BemConstants.TIME_BACAY * 1000, Deal);
 		}
 
@@ -347,65 +412,103 @@ namespace StandIn
 			All(BemConstants.SERVICE_SET_BLIND, Chuong ? GameServer.V(s.Pos, s.Bet) : GameServer.V(s.Bet, s.Name));
 		}
 
+		bool Bettor(Seat s) { return s != null && P.Contains(s) && s.A != T.Host; }
+
+		/// <summary>[koin, seat asked]: sent on to that player (a bot accepts); at most half of either balance, at most five blinds.</summary>
+		void AskSide(Seat s, int pos, long koin)
+		{
+			Seat to = P.FirstOrDefault(x => x.Pos == pos);
+			if (dealt || !Bettor(s) || !Bettor(to) || to == s || Sided(s, to)) return;
+			koin = Math.Max(T.Blind, Math.Min(Math.Min(koin, T.Blind * 5), Math.Min(s.A.Balance, to.A.Balance) / 2));
+			asked[new KeyValuePair<Seat, Seat>(s, to)] = koin;
+			if (to.Bot) Later(GameServer.BotDelayMs, () => Accept(to, s.Pos));
+			else if (to.A.Conn != null) to.A.Conn.Send(BemConstants.SERVICE_CHUONG_REQUEST_PRIVATE_BET, GameServer.V(s.Pos, koin));
+		}
+
+		/// <summary>[seat that asked]: both players get the other's seat and the stake (89).</summary>
+		void Accept(Seat s, int pos)
+		{
+			Seat from = P.FirstOrDefault(x => x.Pos == pos);
+			KeyValuePair<Seat, Seat> key = new KeyValuePair<Seat, Seat>(from, s);
+			long koin;
+			if (dealt || !asked.TryGetValue(key, out koin) || Sided(from, s)) return;
+			sides.Add(new KeyValuePair<KeyValuePair<Seat, Seat>, long>(key, koin));
+			if (from.A.Conn != null) from.A.Conn.Send(BemConstants.SERVICE_CHUONG_CONFIRM_PRIVATE_BET, GameServer.V(s.Pos, koin));
+			if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_CHUONG_CONFIRM_PRIVATE_BET, GameServer.V(from.Pos, koin));
+		}
+
+		bool Sided(Seat a, Seat b) { return sides.Any(x => x.Key.Key == a && x.Key.Value == b || x.Key.Key == b && x.Key.Value == a); }
+
 		void Deal()
 		{
 			dealt = true;
-			List<int> deck = S.Deck();
+			List<int> deck = S.Cards();
 			foreach (Seat s in P) {
 				s.Hand = deck.Take(3).ToList();
 				deck.RemoveRange(0, 3);
+				shown[s] = new List<int>();
 				if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand));
-				if (s.Bot) { Seat b = s; Later(GameServer.BotDelayMs * 2, () => Flip(b)); }
+				if (s.Bot) { Seat b = s; Later(GameServer.BotDelayMs * 2, () => Flip(b, b.Hand)); }
 			}
-			Later(BemConstants.TIME_BACAY * 1000, () => { foreach (Seat s in P.ToList()) Flip(s); });
+			Later(BemConstants.TIME_BACAY * 1000, () => { foreach (Seat s in P.ToList()) Flip(s, s.Hand); });
 		}
 
 		public override void Act(Seat s, int serviceId, Req r)
 		{
-			if (serviceId == BemConstants.SERVICE_BACAY_FLIP_CARD && dealt) Flip(s);
+			if (serviceId == BemConstants.SERVICE_BACAY_FLIP_CARD && dealt) Flip(s, r.Ints.Select(x => (int)x).ToList());
+			else if (serviceId == BemConstants.SERVICE_CHUONG_REQUEST_PRIVATE_BET && Chuong) AskSide(s, (int)r.I(1), r.I(0));
+			else if (serviceId == BemConstants.SERVICE_CHUONG_CONFIRM_PRIVATE_BET && Chuong) Accept(s, (int)r.I(0));
 		}
 
 		public override void Resume(Seat s)
 		{
-			s.A.Conn.Send(BemConstants.SERVICE_RESUME_GAME, GameServer.V(0, s.Hand, flipped.Contains(s) ? 3 : 0));
+			s.A.Conn.Send(BemConstants.SERVICE_RESUME_GAME, GameServer.V(0, s.Hand, shown.ContainsKey(s) ? shown[s].Count : 0));
 		}
 
-		public override void Left(Seat s) { Flip(s); }
+		public override void Left(Seat s) { if (dealt) Flip(s, s.Hand); }
 
 		internal static int Point(List<int> cards) { return cards.Sum(c => Math.Min(10, c / 4 + 1)) % 10; }
 
-		void Flip(Seat s)
+		/// <summary>Shows those of the player's cards not shown yet; when every hand is shown, the round is settled.</summary>
+		void Flip(Seat s, List<int> cards)
 		{
-			if (Over || !P.Contains(s) || !flipped.Add(s)) return;
-			All(BemConstants.SERVICE_BACAY_FLIP_CARD, GameServer.V(s.Hand, s.Name));
-			if (flipped.Count < P.Count) return;
+			if (Over || !P.Contains(s)) return;
+			List<int> now = cards.Where(c => s.Hand.Contains(c) && !shown[s].Contains(c)).Distinct().ToList();
+			if (now.Count == 0) return;
+			shown[s].AddRange(now);
+			All(BemConstants.SERVICE_BACAY_FLIP_CARD, GameServer.V(now, s.Name));
+			if (P.Any(x => shown[x].Count < 3)) return;
 			Func<Seat, int> rank = x => Point(x.Hand) * 1000 + x.Hand.Max(c => c % 4 * 100 + c / 4);
 			Seat best = Chuong ? P.FirstOrDefault(x => x.A == T.Host) ?? P[0] : P.OrderByDescending(rank).First();
-			List<GambPlayerResult> res = new List<GambPlayerResult>();
-			long won = 0;
+			Dictionary<Seat, long> money = P.ToDictionary(x => x, x => 0L);
 			foreach (Seat x in P.Where(x => x != best)) {
 				long pay = !Chuong || rank(x) < rank(best) ? Math.Min(x.A.Balance, x.Bet) : -Math.Min(best.A.Balance, x.Bet);
-				won += pay;
-				res.Add(new GambPlayerResult { username = x.Name, money = -pay, point = Point(x.Hand), lstCardId = x.Hand });
+				money[x] -= pay;
+				money[best] += pay;
 			}
-			res.Add(new GambPlayerResult { username = best.Name, money = won, point = Point(best.Hand), lstCardId = best.Hand, bigWinner = 1 });
-			S.Settle(T, res);
+			foreach (KeyValuePair<KeyValuePair<Seat, Seat>, long> side in sides) {
+				Seat w = rank(side.Key.Key) > rank(side.Key.Value) ? side.Key.Key : side.Key.Value;
+				money[w] += side.Value;
+				money[w == side.Key.Key ? side.Key.Value : side.Key.Key] -= side.Value;
+			}
+			S.Settle(T, P.Select(x => new GambPlayerResult { username = x.Name, money = money[x], point = Point(x.Hand), lstCardId = x.Hand }));
+			if (Chuong) S.Again(T);
 		}
 	}
 
 	/// <summary>Lieng: three cards, bets in turn (to = call or raise, up bo = fold); the last in, or the best point, takes the pot.</summary>
 	public class LiengRound : TurnRound
 	{
-		readonly HashSet<Seat> acted = new HashSet<Seat>();
+		readonly HashSet<Seat> acted = new HashSet<Seat>(), raised = new HashSet<Seat>();
 		long Top { get { return P.Max(x => x.Bet); } }
 
 		public override void Start()
 		{
 			Seat();
-			List<int> deck = S.Deck();
+			List<int> deck = S.Cards();
 			foreach (Seat s in P) { s.Hand = deck.Take(3).ToList(); deck.RemoveRange(0, 3); s.Bet = T.Blind; }
 			Turn = 0;
-			foreach (Seat s in P) if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(0, -1, s.Hand, Cur.Name));
+			foreach (Seat s in P) if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(0, Point(s.Hand), s.Hand, Cur.Name));
 			BotTurn();
 		}
 
@@ -446,47 +549,73 @@ namespace StandIn
 			if (done) Finish(null); else BotTurn();
 		}
 
+		/// <summary>A strong hand (anh or better) raises one blind once; a weak one folds to a big bet; else it calls.</summary>
 		protected override void BotMove(Seat s)
 		{
-			if (BacayRound.Point(s.Hand) < 3 && Top - s.Bet > T.Blind * 2) Fold(s); else To(s, Top - s.Bet);
+			long call = Top - s.Bet;
+			if (Point(s.Hand) >= 1000 && raised.Add(s)) To(s, call + T.Blind);
+			else if (Point(s.Hand) < 3 && call > T.Blind * 2) Fold(s);
+			else To(s, call);
+		}
+
+		/// <summary>The hand as the client names it: 3000 sap (three of a rank), 2000 lieng (three ranks in a row, A low or high), 1000 anh (J, Q, K only), else the ba cay point.</summary>
+		internal static int Point(List<int> cards)
+		{
+			List<int> r = cards.Select(c => c / 4).OrderBy(x => x).ToList();
+			if (r.Distinct().Count() == 1) return 3000;
+			if (r[1] == r[0] + 1 && r[2] == r[1] + 1 || r.SequenceEqual(new[] { 0, 11, 12 })) return 2000;
+			if (r[0] >= 10) return 1000;
+			return BacayRound.Point(cards);
 		}
 
 		public override void Left(Seat s) { if (!s.Out) { if (Cur == s) Fold(s); else s.Out = true; } }
 
 		protected override void Finish(Seat w)
 		{
-			Seat best = P.Where(x => !x.Out).OrderByDescending(x => BacayRound.Point(x.Hand) * 1000 + x.Hand.Max(c => c % 4 * 100 + c / 4)).First();
+			Seat best = P.Where(x => !x.Out).OrderByDescending(x => Point(x.Hand) * 1000L + x.Hand.Max(c => c % 4 * 100 + c / 4)).First();
 			List<GambPlayerResult> res = P.Where(x => x != best).Select(x => new GambPlayerResult { username = x.Name,
-				money = -Math.Min(x.A.Balance, x.Bet), point = BacayRound.Point(x.Hand), lstCardId = x.Hand }).ToList();
-			res.Add(new GambPlayerResult { username = best.Name, money = -res.Sum(x => x.money), point = BacayRound.Point(best.Hand), lstCardId = best.Hand, bigWinner = 1 });
+				money = -Math.Min(x.A.Balance, x.Bet), point = x.Out ? -1 : Point(x.Hand), lstCardId = x.Hand }).ToList();
+			res.Add(new GambPlayerResult { username = best.Name, money = -res.Sum(x => x.money), point = Point(best.Hand), lstCardId = best.Hand });
 			S.Settle(T, res);
+			S.Again(T);
 		}
 	}
 
-	/// <summary>Mau binh: 13 cards arranged in three rows; rows are compared pairwise, one blind a row.</summary>
+	/// <summary>
+	/// Mau binh: 13 cards arranged in three rows; rows are compared pairwise, one blind a row (99 for each row, then 62).
+	/// Mau binh chi at (bingnew): rows come top row first; each ace more than another player's wins one blind more; the
+	/// result alone (62) carries every player's rows and scores; players who stand watch; the next round follows by itself.
+	/// </summary>
 	public class MaubinhRound : Round
 	{
-		readonly Dictionary<Seat, List<int>> rows = new Dictionary<Seat, List<int>>();
+		/// <summary>Seconds from a chi at result to the next round, as the result tells the client.</summary>
+		internal const int NextSeconds = 30;
+		/// <summary>Each player's rows as played: bottom 5, middle 5, top 3.</summary>
+		internal readonly Dictionary<Seat, List<int>> rows = new Dictionary<Seat, List<int>>();
 		List<Seat> P;
+		bool comparing;
+		bool ChiAt { get { return T.Game == "bingnew"; } }
 
 		public override void Start()
 		{
-			P = T.Seats.Where(s => s.Playing).ToList();
-			List<int> deck = S.Deck();
+			P = T.Seats.Where(s => s.Playing && s.Pos >= 0).ToList();
+			List<int> deck = S.Cards();
 			foreach (Seat s in P) {
 				s.Hand = deck.Take(13).ToList();
 				deck.RemoveRange(0, 13);
 				if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand));
 				if (s.Bot) { Seat b = s; Later(GameServer.BotDelayMs * 3, () => Done(b, Arrange(b.Hand))); }
 			}
+			foreach (Seat s in T.Seats.Where(x => x.Pos < 0)) { s.Playing = false; if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V()); }
 			Later(BemConstants.TIME_MAUBINH * 1000, () => { foreach (Seat s in P.Where(x => !rows.ContainsKey(x)).ToList()) Done(s, Arrange(s.Hand)); });
 		}
 
-		/// <summary>[1 done / 0 rearranging, bottom 5, middle 5, top 3].</summary>
+		/// <summary>[1 done / 0 rearranging, bottom 5, middle 5, top 3] (chi at: top 3, middle 5, bottom 5).</summary>
 		public override void Act(Seat s, int serviceId, Req r)
 		{
-			if (serviceId != BemConstants.SERVICE_BINH_ARRANGE_DONE || !P.Contains(s)) return;
+			if (serviceId != BemConstants.SERVICE_BINH_ARRANGE_DONE || !P.Contains(s) || comparing) return;
 			List<int> cards = r.Ints.Skip(1).Select(x => (int)x).ToList();
+			if (ChiAt) cards = cards.Skip(8).Concat(cards.Skip(3).Take(5)).Concat(cards.Take(3)).ToList();
 			if (r.I(0) == 0) { rows.Remove(s); All(BemConstants.SERVICE_BINH_ARRANGE_DONE, GameServer.V(0, s.Name)); return; }
 			Done(s, cards.Count == 13 && cards.All(s.Hand.Contains) ? cards : Arrange(s.Hand));
 		}
@@ -506,7 +635,7 @@ namespace StandIn
 			if (Over) return;
 			rows[s] = cards;
 			All(BemConstants.SERVICE_BINH_ARRANGE_DONE, GameServer.V(1, s.Name));
-			if (rows.Count == P.Count) Later(GameServer.BotDelayMs, Compare);
+			if (rows.Count == P.Count) Later(GameServer.BotDelayMs, () => { if (comparing || rows.Count < P.Count) return; comparing = true; Compare(); });
 		}
 
 		/// <summary>
@@ -530,25 +659,82 @@ namespace StandIn
 
 		void Compare()
 		{
-			Dictionary<Seat, long> money = P.ToDictionary(s => s, s => 0L);
 			int[][] parts = { new[] { 0, 5 }, new[] { 5, 5 }, new[] { 10, 3 } };
-			foreach (int[] part in parts) {
-				Dictionary<Seat, List<int>> chi = P.ToDictionary(s => s, s => rows[s].Skip(part[0]).Take(part[1]).ToList());
+			Dictionary<Seat, long[]> won = P.ToDictionary(s => s, s => new long[3]);
+			Dictionary<Seat, int[]> kinds = P.ToDictionary(s => s, s => new int[3]);
+			for (int i = 0; i < 3; i++) {
+				Dictionary<Seat, List<int>> chi = P.ToDictionary(s => s, s => rows[s].Skip(parts[i][0]).Take(parts[i][1]).ToList());
 				Dictionary<Seat, long> key = P.ToDictionary(s => s, s => Strength(chi[s]));
-				Dictionary<Seat, int> type = P.ToDictionary(s => s, s => 8 - (int)(key[s] / 759375));
-				Dictionary<Seat, long> diff = P.ToDictionary(s => s, s => 0L);
-				foreach (Seat a in P) foreach (Seat b in P)
-					if (key[a] > key[b]) { diff[a] += T.Blind; diff[b] -= T.Blind; }
-				foreach (Seat s in P) money[s] += diff[s];
-				All(BemConstants.SERVICE_BINH_COMPARE_CHI, GameServer.V(P.SelectMany(s => chi[s]), P.Select(s => new[] { s.Name, type[s].ToString(), "", diff[s].ToString() })));
+				foreach (Seat a in P) {
+					kinds[a][i] = 8 - (int)(key[a] / 759375);
+					foreach (Seat b in P) if (key[a] > key[b]) { won[a][i]++; won[b][i]--; }
+				}
+				if (!ChiAt) All(BemConstants.SERVICE_BINH_COMPARE_CHI, GameServer.V(P.SelectMany(s => chi[s]),
+					P.Select(s => new[] { s.Name, kinds[s][i].ToString(), "", (won[s][i] * T.Blind).ToString() })));
 			}
-			Later(GameServer.BotDelayMs * 2, () => S.Settle(T, P.Select(s => new GambPlayerResult { username = s.Name,
-				money = Math.Max(-s.A.Balance, money[s]), lstCardId = rows[s] })));
+			if (!ChiAt) {
+				Later(GameServer.BotDelayMs * 2, () => S.Settle(T, P.Select(s => new GambPlayerResult { username = s.Name,
+					money = Math.Max(-s.A.Balance, won[s].Sum() * T.Blind), lstCardId = rows[s] })));
+				return;
+			}
+			Func<Seat, int> aces = s => s.Hand.Count(c => c / 4 == 0);
+			Dictionary<Seat, long> at = P.ToDictionary(s => s, s => P.Sum(b => (long)(aces(s) - aces(b))));
+			List<GambPlayerResult> res = P.Select(s => new GambPlayerResult { username = s.Name, money = Math.Max(-s.A.Balance, (won[s].Sum() + at[s]) * T.Blind),
+				lstCardId = rows[s].Skip(10).Concat(rows[s].Skip(5).Take(5)).Concat(rows[s].Take(5))
+					.Concat(new[] { kinds[s][0], (int)won[s][0], kinds[s][1], (int)won[s][1], kinds[s][2], (int)won[s][2], 1, (int)at[s], 0, (int)won[s].Sum(), 0, -1 }).ToList() }).ToList();
+			S.Settle(T, res, res.OrderByDescending(x => x.money).First().username + "@" + NextSeconds);
+			S.Again(T, NextSeconds * 1000);
 		}
 	}
 
 	public partial class GameServer
 	{
+		/// <summary>The next deal's deck, as a test lays it out (the rest of the 52 ids follow in order); null: shuffled.</summary>
+		public static List<int> NextDeck;
+
+		internal List<int> Cards()
+		{
+			List<int> d = NextDeck == null ? Deck() : NextDeck.Concat(Enumerable.Range(0, 52).Except(NextDeck)).ToList();
+			NextDeck = null;
+			return d;
+		}
+
+		/// <summary>
+		/// Before the first player sits: ba cay tables get a bot host (the banker in ba cay chuong, with two bot players);
+		/// the games with no start button (ba cay chuong, lieng, mau binh chi at) run their rounds by themselves.
+		/// </summary>
+		void BotsFirst(Table t)
+		{
+			if (t.Seats.Count > 0) return;
+			if (t.Game.StartsWith("bacay"))
+				foreach (Account b in accounts.Values.Where(x => x.Bot && TableOf(x) == null && x.Balance >= t.Blind * 5).Take(t.Game == "bacay" ? 2 : 3).ToList()) Sit(t, b);
+			if (t.Game == "bacaychuong" || t.Game.Contains("lieng")) Again(t);
+			if (t.Game == "bingnew") Again(t, 10000); // the countdown the table shows (JoinTableResponse.maxTo)
+		}
+
+		/// <summary>The next round, once two sit, while a player is at the table.</summary>
+		internal void Again(Table t, int ms = 0)
+		{
+			After(ms > 0 ? ms : BotDelayMs * 5, () => { if (t.Playing || !t.Humans.Any()) return; if (t.Seats.Count(x => x.Pos >= 0) > 1) StartRound(t); else Again(t, ms); });
+		}
+
+		/// <summary>Mau binh chi at, 500 [seat]: a standing player sits down; all get the table with that player (268).</summary>
+		internal void BinhSit(Table t, Seat s, int pos)
+		{
+			string error = s.Pos >= 0 ? "Bạn đã ngồi vào bàn" : Array.IndexOf(SeatsOf(t.Game), pos) < 0 || t.Seats.Any(x => x.Pos == pos) ? "Vị trí này đã có người ngồi" : null;
+			if (error != null) { s.A.Conn.Send(BemConstants.SERVICE_ERROR, Str(error)); return; }
+			s.Pos = pos;
+			Broadcast(t, BemConstants.SERVICE_POKER_BUYIN, JoinReply(t, s, new[] { s }));
+		}
+
+		/// <summary>Mau binh chi at, 501: a player not in a round stands up and watches; all get [name, host] (267).</summary>
+		internal void BinhStand(Table t, Seat s)
+		{
+			if (t.Playing && s.Playing) { s.A.Conn.Send(BemConstants.SERVICE_ERROR, Str("Hãy đợi ván chơi kết thúc để đứng dậy")); return; }
+			Broadcast(t, BemConstants.SERVICE_POKER_STAND_UP, V(s.Name, t.Host != null ? t.Host.Name : ""));
+			s.Pos = -1;
+		}
+
 		Round NewRound(Table t)
 		{
 			string g = t.Game;
@@ -557,6 +743,7 @@ namespace StandIn
 			if (g == "bacay" || g == "bacaychuong") return new BacayRound();
 			if (g.Contains("lieng")) return new LiengRound();
 			if (g == "poker") return new PokerRound();
+			if (g == "xito" || g == "catte") return g == "xito" ? new XitoRound() : (Round)new CatteRound();
 			if (g == "bing" || g == "bingnew") return new MaubinhRound();
 			return null;
 		}

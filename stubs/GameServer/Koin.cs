@@ -13,7 +13,6 @@ namespace StandIn
 		const int TransferFeePercent = 2;
 		readonly Dictionary<string, long> jackpots = new Dictionary<string, long>();
 		readonly List<Tuple<string, long, long>> jackpotWinners = new List<Tuple<string, long, long>>();
-		readonly Dictionary<string, long> cardsUsed = new Dictionary<string, long>();
 
 		void RegisterKoin()
 		{
@@ -66,13 +65,10 @@ namespace StandIn
 				c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Giao dịch chưa được thanh toán"));
 				c.Send(BemConstants.SERVICE_INAPP_ADD_KOIN, Int(0));
 			});
-			On(BemConstants.SERVICE_JACKPOT_GET_STATUS, (c, r) => {
-				long pot = Jackpot(r.S(0));
-				c.Send(BemConstants.SERVICE_JACKPOT_GET_STATUS, V(r.S(0), pot.ToString(), (pot / 2).ToString(), (pot / 10).ToString(),
-					DateTime.Now.DayOfYear, (long)(DateTime.Today.AddDays(1) - DateTime.Now).TotalSeconds, 0));
-			});
+			On(BemConstants.SERVICE_JACKPOT_GET_STATUS, (c, r) => c.Send(BemConstants.SERVICE_JACKPOT_GET_STATUS, V(r.S(0), "Hũ " + RallatorUtil.GetGameTitleFromCode(r.S(0)),
+				"Mỗi ván góp " + JackpotSharePercent + "% mức cược vào hũ", "Người trúng nhận toàn bộ hũ", JackpotRule(r.S(0)), "Toàn bộ hũ", jackpotWinners.Count, Jackpot(r.S(0)), 0)));
 			On(BemConstants.SERVICE_JACKPOT_GET_LOG_WINNER, (c, r) => {
-				List<Tuple<string, long, long>> w = jackpotWinners.Where(x => x.Item1.StartsWith(r.S(0) + ":")).ToList();
+				List<Tuple<string, long, long>> w = jackpotWinners.Where(x => x.Item1.StartsWith(r.S(0) + ":")).Reverse().ToList();
 				c.Send(BemConstants.SERVICE_JACKPOT_GET_LOG_WINNER, V(r.S(0), w.Select(x => x.Item1.Substring(x.Item1.IndexOf(':') + 1)), w.Select(x => new[] { x.Item2, x.Item3 })));
 			});
 		}
@@ -101,7 +97,7 @@ namespace StandIn
 			Message m = new Message { id = nextMsgId++, sender = a.Name, message = to.Name, title = koin.ToString(), date = DateTime.Now.ToString("dd/MM/yyyy HH:mm"), avatar = a.Avatar };
 			a.Transfers.Insert(0, m);
 			to.Transfers.Insert(0, m);
-			AddMessage(to, a.Name, "Nhận Koin", a.Screen + " đã chuyển cho bạn " + koin + " Koin");
+			AddMessage(to, Sender(a), "Nhận Koin", a.Screen + " đã chuyển cho bạn " + koin + " Koin");
 			SendBalance(a);
 			c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Đã chuyển " + koin + " Koin cho " + to.Screen + " (phí " + fee + ")"));
 		}
@@ -130,32 +126,38 @@ namespace StandIn
 			c.Send(BemConstants.SERVICE_PUT_SAFE_BOX, V(a.Safe, a.Balance));
 		}
 
-		/// <summary>[issuer, code, serial]: each card once; its value is the code's last digit times 10000.</summary>
+		/// <summary>[issuer, code, serial]: no card provider stands behind this stand-in, so no card is paid.</summary>
 		void TopUpCard(Conn c, Req r)
 		{
 			if (Me(c) == null) return;
-			string code = r.S(1), serial = r.S(2);
-			if (code.Length < 8 || serial.Length < 8 || !code.All(char.IsDigit) || cardsUsed.ContainsKey(r.S(0) + code)) {
-				c.Send(BemConstants.SERVICE_NAP_THE_CAO, V(0, "Thẻ không hợp lệ hoặc đã sử dụng"));
-				c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Thẻ không hợp lệ hoặc đã sử dụng"));
-				return;
-			}
-			long value = Math.Max(1, code[code.Length - 1] - '0') * 10000, koin = value * (100 + CardBonusPercent) / 100;
-			cardsUsed[r.S(0) + code] = value;
-			c.Acc.Balance += koin;
-			c.Acc.Vip = (int)Math.Min(5, c.Acc.Vip + value / VipStep);
-			c.Acc.Transfers.Add(new Message { id = nextMsgId++, sender = "napthe", message = c.Acc.Name, title = koin.ToString(), status = 1, date = DateTime.Now.ToString("dd/MM/yyyy HH:mm") });
-			c.Send(BemConstants.SERVICE_NAP_THE_CAO, V(1, "Nạp thành công " + koin + " Koin"));
-			c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Nạp thành công " + koin + " Koin"));
-			SendBalance(c.Acc);
+			c.Send(BemConstants.SERVICE_NAP_THE_CAO, V(0, "Thẻ không hợp lệ hoặc đã sử dụng"));
+			c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Thẻ không hợp lệ hoặc đã sử dụng"));
 		}
 
-		internal long Jackpot(string game) { long j; return jackpots.TryGetValue(game ?? "", out j) ? j : 1000000; }
+		const int JackpotSharePercent = 10;
+		const long JackpotBase = 1000000;
+
+		internal long Jackpot(string game) { long j; return jackpots.TryGetValue(game ?? "", out j) ? j : JackpotBase; }
 
 		/// <summary>Every round feeds its game's pot.</summary>
 		internal void AddJackpot(string game, long koin)
 		{
 			jackpots[game] = Jackpot(game) + koin;
+		}
+
+		static string JackpotRule(string game)
+		{
+			return game == "xocdia" ? "Ra 4 đỏ hoặc 4 trắng, cược lớn nhất vào cửa đó" : game == "baucua" ? "Ba con giống nhau, cược lớn nhất vào con đó"
+				: game == "taixiu" ? "Bộ ba, cược lớn nhất vào mặt đó" : "Chưa mở ở bàn này";
+		}
+
+		/// <summary>The game's pot goes to the winner (the log keeps the name) and starts again; the caller pays it.</summary>
+		public long TakeJackpot(string game, string winner)
+		{
+			long pot = Jackpot(game);
+			jackpots[game] = JackpotBase;
+			jackpotWinners.Add(Tuple.Create(game + ":" + winner, pot, Now()));
+			return pot;
 		}
 	}
 }

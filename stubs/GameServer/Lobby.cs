@@ -44,13 +44,20 @@ namespace StandIn
 			return c.Acc;
 		}
 
-		/// <summary>ints [cardBonus, mobiOn, cardOn, iapOn, (bonus, price)*], strings [html, (text, to, kind)*].</summary>
+		/// <summary>The counts the lobby shows as badges, sent among the disabled games: open missions, koin sent to the player not yet taken.</summary>
+		IEnumerable<string> Notices(Account a)
+		{
+			yield return "nhiemVu:" + Missions(a).Count(m => (int)m[2] == 0);
+			yield return "transferKoin:" + a.Transfers.Count(m => m.message == a.Name && m.sender != a.Name && m.status == 0);
+		}
+
+		/// <summary>ints [cardBonus, mobiOn, cardOn, iapOn, (koin given, price)*], strings [html, (text, to, kind)*].</summary>
 		void PaymentInfo(Conn c, Req r)
 		{
 			string user = c.Acc != null ? c.Acc.Name : "";
 			string html = "1 VND = 1 Koin; " + string.Join("; ", smsOptions.Select(o => o[1] + " VND: " + o[2] + user + " gửi " + o[3]));
 			c.Send(BemConstants.SERVICE_GET_PAYMENT_INFO, V(CardBonusPercent, 1, 1, 1,
-				smsOptions.Select(o => new[] { o[0], o[1] }), html, smsOptions.Select(o => new[] { (string)o[2] + user, o[3], o[4] })));
+				smsOptions.Select(o => new[] { Convert.ToInt64(o[1]) * (100 + (int)o[0]) / 100, Convert.ToInt64(o[1]) }), html, smsOptions.Select(o => new[] { (string)o[2] + user, o[3], o[4] })));
 		}
 
 		/// <summary>[type 1 rich / 2 vip / 3 level], [gameCode] -> the accounts ranked by it.</summary>
@@ -59,7 +66,7 @@ namespace StandIn
 			int type = (int)r.I(0);
 			Func<Account, long> key = type == 2 ? a => a.Vip * 1000000000000L + a.Balance : type == 3 ? a => a.Level : (Func<Account, long>)(a => a.Balance);
 			GameTopUser top = new GameTopUser { gameName = r.S(0) };
-			top.lstUser.AddRange(accounts.Values.OrderByDescending(key).Take(10).Select(a => a.ToUser()));
+			top.lstUser.AddRange(accounts.Values.OrderByDescending(key).Take(10).Select(Seated));
 			c.Send(BemConstants.SERVICE_GET_TOP_PLAYER_2, top);
 		}
 	}

@@ -16,7 +16,7 @@ namespace StandIn
 	{
 		public static int TxBetSeconds = 40, TxShakeSeconds = 5, TxResultSeconds = 10;
 		public const int TxBetState = 320, TxShakeState = 249, TxResultState = 247;
-		public const int LotteryDrawHour = 18;
+		public static int LotteryDrawHour = 18;
 		readonly HashSet<Account> txWatchers = new HashSet<Account>();
 		readonly List<TxSession> txDone = new List<TxSession>();
 		TxSession tx;
@@ -42,6 +42,7 @@ namespace StandIn
 				a.Balance += into ? -koin : koin;
 				a.TxBalance += into ? koin : -koin;
 				c.Send(BemConstants.SERVICE_TX_MINI_KOIN_TRANSFER, V(a.TxBalance, a.Balance));
+				SendBalance(a);
 			});
 			On(BemConstants.SERVICE_TX_MINI_GET_TOP_KOIN, (c, r) => {
 				var top = txDone.SelectMany(s => s.Bets).Where(b => b.Won > 0).GroupBy(b => b.A).Select(g => new { A = g.Key, Won = g.Sum(b => b.Won) })
@@ -51,32 +52,31 @@ namespace StandIn
 			On(BemConstants.SERVICE_TX_MINI_GET_PLAYER_LOG, (c, r) => {
 				if (Me(c) == null) return;
 				var mine = txDone.SelectMany(s => s.Bets.Where(b => b.A == c.Acc).Select(b => new { S = s, B = b })).Reverse().Take(30).ToList();
-				c.Send(BemConstants.SERVICE_TX_MINI_GET_PLAYER_LOG, V(mine.Select(x => new long[] { c.Acc.Id, x.S.Id, x.B.Time, x.B.Tai ? 1 : 0, x.B.Koin, x.B.Won - x.B.Koin, x.S.Dice, 0 }),
+				c.Send(BemConstants.SERVICE_TX_MINI_GET_PLAYER_LOG, V(mine.Select(x => new long[] { c.Acc.Id, x.S.Id, x.B.Time, x.B.Tai ? 1 : 0, x.B.Won - x.B.Koin, x.B.Won, x.B.Koin, 0 }),
 					mine.Select(x => new[] { x.B.Tai ? "Tài" : "Xỉu", TxTai(x.S.Dice) ? "Tài" : "Xỉu", "" })));
 			});
 			On(BemConstants.SERVICE_TX_MINI_REQUEST_PHIEN_DETAIL, (c, r) => {
 				TxSession s = txDone.FirstOrDefault(x => x.Id == r.I(0)) ?? tx;
 				List<TxBet> tai = s.Bets.Where(b => b.Tai).ToList(), xiu = s.Bets.Where(b => !b.Tai).ToList();
-				Func<TxBet, long[]> row = b => new[] { b.Time, b.Koin, b.Won };
-				c.Send(BemConstants.SERVICE_TX_MINI_REQUEST_PHIEN_DETAIL, V(s.Id, tai.Select(row), -1, xiu.Select(row), tai.Select(b => b.A.Screen), "-1", xiu.Select(b => b.A.Screen)));
+				Func<TxBet, long[]> row = b => new[] { b.Time, b.Won, b.Koin };
+				c.Send(BemConstants.SERVICE_TX_MINI_REQUEST_PHIEN_DETAIL, V(s.Dice, tai.Select(row), -1, xiu.Select(row), tai.Select(b => b.A.Screen), "-1", xiu.Select(b => b.A.Screen)));
 			});
 			On(BemConstants.SERVICE_HELP_GAME, (c, r) => c.Send(BemConstants.SERVICE_HELP_GAME, Str(Help(r.S(0)))));
-			On(BemConstants.SERVICE_FORUM_CONTENT, (c, r) => c.Send(BemConstants.SERVICE_FORUM_CONTENT, V(news.SelectMany(n => n))));
+			On(BemConstants.SERVICE_FORUM_CONTENT, (c, r) => c.Send(BemConstants.SERVICE_FORUM_CONTENT, V(news.SelectMany((n, i) => new[] { n[0], BemConstants.BASE_HELP_URL + "/forum/" + (i + 1) }))));
 			On(BemConstants.SERVICE_REQUEST_EVENTS, (c, r) => c.Send(BemConstants.SERVICE_REQUEST_EVENTS, V(news.Select(n => new[] { "Hệ thống", n[1] }))));
 			On(BemConstants.SERVICE_HOIDAP_REQUEST, (c, r) => { if (Me(c) != null) Questions(c, (int)r.I(0)); });
 			On(BemConstants.SERVICE_HOIDAP_ADMIN, (c, r) => {
 				if (Me(c) == null || r.S(0).Trim() == "") return;
-				Thread(c.Acc).Add(new[] { r.S(0), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), "0" });
+				Thread(c.Acc).Add(new[] { r.S(0), DateTimeOffset.Now.ToUnixTimeMilliseconds().ToString(), "0" });
 				Questions(c, 0);
 			});
 			On(BemConstants.SERVICE_GET_MISSION_STATUS, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_GET_MISSION_STATUS, V(Missions(c.Acc).Select(m => new[] { "Nhiệm vụ", (string)m[3], (string)m[4] }))); });
 			On(BemConstants.SERVICE_MISSION_NEW_STYLE, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_MISSION_NEW_STYLE, MissionList(Missions(c.Acc))); });
-			On(BemConstants.SERVICE_MISSON_FACEBOOK, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_MISSON_FACEBOOK, MissionList(FbMissions(c.Acc))); });
+			On(BemConstants.SERVICE_MISSON_FACEBOOK, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_MISSON_FACEBOOK, MissionList(FbMissions(c.Acc, r.S(0) != ""))); });
 			On(BemConstants.SERVICE_MISSION_SHARE_BATTLE, (c, r) => {
 				if (Me(c) == null) return;
-				List<Table> played = tables.Values.Where(t => t.Log.Any(l => l[0] == c.Acc.Id)).ToList();
-				c.Send(BemConstants.SERVICE_MISSION_SHARE_BATTLE, V(played.SelectMany(t => t.Log.Where(l => l[0] == c.Acc.Id).Select(l => new[] { l[4], l[2] })),
-					played.SelectMany(t => t.Log.Where(l => l[0] == c.Acc.Id).Select(l => t.Game))));
+				List<object[]> won = Battles(c.Acc);
+				c.Send(BemConstants.SERVICE_MISSION_SHARE_BATTLE, V(won.Select(b => new[] { b[0], b[1], 0 }), won.Select(b => new[] { b[2], b[3], "battle" })));
 			});
 			On(BemConstants.SERVICE_MISSON_DONE, MissionDone);
 			On(BemConstants.SERVICE_INVITE_FB, (c, r) => { if (Me(c) != null && r.Strs.Count > 0) Reward(c, 5, 1000L * r.Strs.Count, "Mời bạn bè"); });
@@ -91,15 +91,15 @@ namespace StandIn
 				c.Send(BemConstants.SERVICE_LOTTERY_GET_REWARD, V(c.Acc.Balance, won, won > 0 ? "Bạn nhận được " + won + " Koin" : "Bạn chưa có thưởng"));
 			});
 			On(BemConstants.SERVICE_LOTTERY_GET_TOP, (c, r) => {
-				var top = lotteryBets.Where(b => Drawn(b.Date) && (r.S(0) == "" || b.Date == r.S(0)) && Won(b) > 0).GroupBy(b => b.A)
+				var top = lotteryBets.Where(b => Drawn(b.Date) && (r.S(0) == "" || b.Date == Day(Date(r.S(0)))) && Won(b) > 0).GroupBy(b => b.A)
 					.Select(g => new { A = g.Key, Won = g.Sum(b => Won(b)) }).OrderByDescending(x => x.Won).Take(10).ToList();
 				c.Send(BemConstants.SERVICE_LOTTERY_GET_TOP, V(top.Select(x => x.Won), r.S(0), top.Select(x => new[] { x.A.Screen, x.A.Name, "" })));
 			});
 			On(BemConstants.SERVICE_LOTTERY_GET_HISTORY, (c, r) => {
 				if (Me(c) == null) return;
 				List<LotteryBet> mine = lotteryBets.Where(b => b.A == c.Acc).Reverse().Take(30).ToList();
-				c.Send(BemConstants.SERVICE_LOTTERY_GET_HISTORY, V(mine.Select(b => new[] { Drawn(b.Date) ? Won(b) > 0 ? 1 : 2 : 0, Drawn(b.Date) ? Won(b) : 0 }),
-					mine.Select(b => new[] { new[] { "", "Lô", "Đề", "Ba càng" }[Math.Min(3, b.Type)] + " " + b.Date, string.Join(",", b.Numbers) + ": " + b.Koin + " Koin" })));
+				c.Send(BemConstants.SERVICE_LOTTERY_GET_HISTORY, V(mine.Select(b => new[] { b.Koin, !Drawn(b.Date) ? 0 : Won(b) > 0 ? Won(b) : -1 }),
+					mine.Select(b => new[] { b.Date, new[] { "", "Lô", "Đề", "Ba càng" }[Math.Min(3, b.Type)] + " " + string.Join(",", b.Numbers) })));
 			});
 			TxNext();
 		}
@@ -141,14 +141,14 @@ namespace StandIn
 
 		IEnumerable<long> TxLast() { return txDone.Skip(Math.Max(0, txDone.Count - 20)).SelectMany(s => new long[] { s.Id, s.Dice }); }
 
-		/// <summary>[times d*1000000+s*1000+r, session, tai players, xiu players, my tai, tai total, my xiu, xiu total, state, ms left, tx balance, (session, dice)*, session].</summary>
+		/// <summary>[times d*1000000+s*1000+r, session, tai players, xiu players, my tai, tai total, my xiu, xiu total, state, ms left, tx balance, ((session, dice)+, session)?].</summary>
 		CommonVectorValue TxState(Account a)
 		{
 			Func<bool, IEnumerable<TxBet>> side = t => tx.Bets.Where(b => b.Tai == t);
 			return V(TxBetSeconds * 1000000L + TxShakeSeconds * 1000 + TxResultSeconds, tx.Id, side(true).Select(b => b.A).Distinct().Count(),
 				side(false).Select(b => b.A).Distinct().Count(), side(true).Where(b => b.A == a).Sum(b => b.Koin), side(true).Sum(b => b.Koin),
 				side(false).Where(b => b.A == a).Sum(b => b.Koin), side(false).Sum(b => b.Koin), txState,
-				Math.Max(0, (long)(txStateEnd - DateTime.Now).TotalMilliseconds), a.TxBalance, TxLast(), tx.Id);
+				Math.Max(0, (long)(txStateEnd - DateTime.Now).TotalMilliseconds), a.TxBalance, TxLast(), txDone.Count > 0 ? (object)tx.Id : null);
 		}
 
 		/// <summary>[1 tai / 0 xiu, koin] from the tai xiu balance, one side a session.</summary>
@@ -176,11 +176,11 @@ namespace StandIn
 		static readonly long[] RateXien = { 10, 40, 100 };
 
 		static string Day(DateTime d) { return d.ToString("dd/MM/yyyy"); }
-		static DateTime Date(string s) { DateTime d; return DateTime.TryParseExact(s, "dd/MM/yyyy", null, System.Globalization.DateTimeStyles.None, out d) ? d : DateTime.Today; }
+		static DateTime Date(string s) { DateTime d; return DateTime.TryParseExact(s, new[] { "dd/MM/yyyy", "yyyy/MM/dd" }, null, System.Globalization.DateTimeStyles.None, out d) ? d : DateTime.Today; }
 		static bool Drawn(string date) { DateTime d = Date(date); return d < DateTime.Today || DateTime.Now.Hour >= LotteryDrawHour && d == DateTime.Today; }
 
 		/// <summary>The day's 27 numbers in 8 prize rows (special first), drawn on first look.</summary>
-		List<string[]> Draw(string date)
+		public List<string[]> Draw(string date)
 		{
 			List<string[]> rows;
 			if (draws.TryGetValue(date, out rows)) return rows;
@@ -209,7 +209,7 @@ namespace StandIn
 			int len = type == 3 ? 3 : 2;
 			string error = Drawn(Day(DateTime.Today)) ? "Đã hết giờ đặt hôm nay" : numbers.Count == 0 || numbers.Count > 4 || numbers.Any(n => n.Length != len || !n.All(char.IsDigit)) ? "Số không hợp lệ"
 				: koin <= 0 || koin > c.Acc.Balance ? "Không đủ Koin" : null;
-			if (error != null) { c.Send(BemConstants.SERVICE_LOTTERY_BET, V(c.Acc.Balance, error)); return; }
+			if (error != null) { c.Send(BemConstants.SERVICE_MSG_POPUP, Str(error)); return; }
 			c.Acc.Balance -= koin;
 			lotteryBets.Add(new LotteryBet { A = c.Acc, Date = Day(DateTime.Today), Type = type, Koin = koin, Numbers = numbers });
 			c.Send(BemConstants.SERVICE_LOTTERY_BET, V(c.Acc.Balance, "Đặt thành công " + string.Join(",", numbers)));
@@ -246,19 +246,30 @@ namespace StandIn
 				new object[] { 8, 5000, d.Contains(8 * 100000 + DateTime.Today.DayOfYear) ? 1 : 0, "Quà hằng ngày", "Nhận Koin mỗi ngày", "daily" + a.Id },
 				new object[] { 6, 10000, d.Contains(6) ? 1 : 0, "Facebook", "Chia sẻ trò chơi lên Facebook", "facebook" },
 				new object[] { 4, 5000, d.Contains(4) ? 1 : 0, "Đánh giá", "Đánh giá trò chơi trên cửa hàng", "https://store.example/app" },
-				new object[] { 10, 20000, d.Contains(10) || a.Phone != "" ? 1 : 0, "Xác thực số điện thoại", "Nhắn tin xác thực số điện thoại", "XT " + a.Name },
-				new object[] { 12, 0, 0, "Đổi quà", "Đổi Koin lấy quà", "present" },
-				new object[] { 14, 10000, d.Contains(14) ? 1 : 0, "Mã quà tặng", "Nhập mã quà tặng", "code" } };
+				new object[] { 10, 20000, d.Contains(10) ? 1 : 0, "Xác thực số điện thoại", "Nhắn tin XT " + a.Name + " tới 8085 để xác thực số điện thoại", "8085@@@XT " + a.Name },
+				new object[] { 12, 0, 0, "Đổi quà", "Đổi Koin lấy thẻ cào", "Đổi quà@@@Đổi " + PresentKoin + " Koin lấy một thẻ cào " + PresentCard + "đ (Vina, Mobi, Viettel)@@@Mã giới thiệu của bạn: " + a.Name },
+				new object[] { 14, 10000, d.Contains(14) ? 1 : 0, "Mã giới thiệu", "Nhập mã giới thiệu của một người bạn", "code" } };
 		}
 
-		List<object[]> FbMissions(Account a)
+		const long PresentKoin = 120000, PresentCard = 100000;
+		const string GameLink = "https://store.example/app";
+
+		/// <summary>Like: 0 without Facebook, 1 once signed in (tap to like), 2 when paid.</summary>
+		List<object[]> FbMissions(Account a, bool fb)
 		{
 			HashSet<int> d = Done(a);
 			return new List<object[]> {
 				new object[] { 5, 1000, 0, "Mời bạn", "Mỗi bạn được mời: 1000 Koin", "invite" },
-				new object[] { 7, 5000, d.Contains(7) ? 1 : 0, "Thích trang", "Thích trang của trò chơi", "like" },
-				new object[] { 9, 5000, d.Contains(9) ? 1 : 0, "Chia sẻ", "Chia sẻ trò chơi", "share" },
+				new object[] { 7, 5000, d.Contains(7) ? 2 : fb ? 1 : 0, "Thích trang", "Thích trang của trò chơi", "gamebai" },
+				new object[] { 9, 5000, d.Contains(9) ? 1 : 0, "Chia sẻ", "Chia sẻ trò chơi", GameLink },
 				new object[] { 11, 2000, d.Contains(11) ? 1 : 0, "Chia sẻ ván thắng", "Chia sẻ một ván thắng", "battle" } };
+		}
+
+		/// <summary>The player's won rounds: [id, koin won, game title, when].</summary>
+		List<object[]> Battles(Account a)
+		{
+			return tables.Values.SelectMany(t => t.Log.Where(l => l[0] == a.Id && l[4] > 0).Select(l => new object[] {
+				(int)(t.Id * 100000 + l[1]), l[4], RallatorUtil.GetGameTitleFromCode(t.Game), "Thắng " + l[4] + " Koin tại " + t.Name })).ToList();
 		}
 
 		static CommonVectorValue MissionList(List<object[]> ms)
@@ -266,15 +277,37 @@ namespace StandIn
 			return V(ms.Select(m => new[] { m[0], m[1], m[2] }), ms.Select(m => new[] { m[3], m[4], m[5] }));
 		}
 
-		/// <summary>[id], [data] (or [int.MinValue], [action] for the gift form): pays an open mission once (daily: once a day).</summary>
+		/// <summary>
+		/// [id], [data]: pays an open mission once (daily: once a day, with its code; 14: another player's code; 12: a card for
+		/// PresentKoin, data the carrier). [int.MinValue], [action]: the gift form; [battle id], ["battle"]: that battle's picture to share.
+		/// </summary>
 		void MissionDone(Conn c, Req r)
 		{
 			if (Me(c) == null) return;
+			Account a = c.Acc;
 			int id = (int)r.I(0);
 			if (id == int.MinValue) { c.Send(BemConstants.SERVICE_MISSON_DONE, V(-12, r.S(0))); return; }
-			object[] m = Missions(c.Acc).Concat(FbMissions(c.Acc)).FirstOrDefault(x => (int)x[0] == id);
-			if (m == null || (int)m[2] == 1 || id == 12) { c.Send(BemConstants.SERVICE_MISSON_DONE, V(0, "")); c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Nhiệm vụ đã hoàn thành hoặc không có")); return; }
-			if (id == 14 && r.S(0).Trim().Length < 4) { c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Mã quà tặng không hợp lệ")); return; }
+			if (r.S(0) == "battle") {
+				if (Battles(a).Any(b => (int)b[0] == id)) c.Send(BemConstants.SERVICE_MISSON_DONE, V(id, GameLink + "/battle/" + id + ".png"));
+				return;
+			}
+			object[] m = Missions(a).Concat(FbMissions(a, r.S(0) != "")).FirstOrDefault(x => (int)x[0] == id);
+			Account friend = Find(r.S(0).Trim());
+			string[] carriers = { "", "Vina", "Mobi", "Viettel" };
+			string error = m == null || (int)m[2] != (id == 7 ? 1 : 0) || id == 10 ? "Nhiệm vụ đã hoàn thành hoặc không có"
+				: id == 8 && r.S(0).Trim() != (string)m[5] ? "Mã nhận Koin không đúng"
+				: id == 14 && (friend == null || friend == a || friend.Bot) ? "Mã giới thiệu không hợp lệ"
+				: id == 12 && (r.S(0).Length != 1 || r.S(0)[0] < '1' || r.S(0)[0] > '3') ? "Hãy chọn nhà mạng"
+				: id == 12 && a.Balance < PresentKoin ? "Bạn cần " + PresentKoin + " Koin để đổi quà" : null;
+			if (error != null) { c.Send(BemConstants.SERVICE_MSG_POPUP, Str(error)); return; }
+			if (id == 12) {
+				string card = "Thẻ " + carriers[r.S(0)[0] - '0'] + " " + PresentCard + "đ";
+				a.Balance -= PresentKoin;
+				AddMessage(a, "Hệ thống@0", "Đổi quà", card + ": mã thẻ " + rnd.Next(100000, 1000000) + rnd.Next(100000, 1000000) + ", serial " + rnd.Next(10000000, 100000000));
+				c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Đã đổi " + card + ", mã thẻ ở trong hộp thư"));
+				SendBalance(a);
+				return;
+			}
 			Reward(c, id == 8 ? 8 * 100000 + DateTime.Today.DayOfYear : id, Convert.ToInt64(m[1]), (string)m[3]);
 		}
 
@@ -282,7 +315,6 @@ namespace StandIn
 		{
 			Done(c.Acc).Add(key);
 			c.Acc.Balance += koin;
-			c.Send(BemConstants.SERVICE_MISSON_DONE, V(koin, what));
 			c.Send(BemConstants.SERVICE_MSG_POPUP, Str(what + ": bạn nhận được " + koin + " Koin"));
 			SendBalance(c.Acc);
 		}

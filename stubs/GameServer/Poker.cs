@@ -1,4 +1,4 @@
-// Part of the game server stand-in: poker (hold'em): buy-in, blinds, hole cards, four streets, one pot, showdown.
+// Part of the game server stand-in: poker (hold'em): buy-in to a free seat, blinds (the table's and twice it), hole cards, four streets, one pot, showdown.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -25,17 +25,17 @@ namespace StandIn
 		{
 			Seat();
 			P = P.Where(s => s.Chips > 0).OrderBy(s => s.Pos).ToList();
-			deck = S.Deck();
+			deck = S.Cards();
 			int dealer = Math.Max(0, P.FindIndex(s => s.Pos > T.Dealer));
 			T.Dealer = P[dealer].Pos;
 			Seat sb = P[P.Count == 2 ? dealer : (dealer + 1) % P.Count], bb = P[(P.IndexOf(sb) + 1) % P.Count];
 			foreach (Seat s in P) { s.Hand = deck.Take(2).ToList(); deck.RemoveRange(0, 2); paid[s] = 0; }
-			Put(sb, T.Blind / 2);
-			Put(bb, T.Blind);
-			minRaise = T.Blind;
+			Put(sb, T.Blind);
+			Put(bb, T.Blind * 2);
+			minRaise = T.Blind * 2;
 			Turn = (P.IndexOf(bb) + 1) % P.Count;
 			foreach (Seat s in T.Seats.Where(x => x.A.Conn != null)) {
-				DealHoleCards d = new DealHoleCards { dealerPosition = T.Dealer, smallBlind = T.Blind / 2, bigBlind = T.Blind, smallBlindPos = sb.Pos };
+				DealHoleCards d = new DealHoleCards { dealerPosition = T.Dealer, smallBlind = T.Blind, bigBlind = T.Blind * 2, smallBlindPos = sb.Pos };
 				d.bigBlindPos.Add(bb.Pos);
 				d.listUser.AddRange(P.Select(x => x.Pos));
 				if (P.Contains(s)) d.cards.AddRange(s.Hand);
@@ -103,7 +103,7 @@ namespace StandIn
 				deck.RemoveRange(0, n);
 				foreach (Seat x in P) x.Bet = 0;
 				acted.Clear();
-				minRaise = T.Blind;
+				minRaise = T.Blind * 2;
 				Turn = P.IndexOf(toAct.OrderBy(x => (x.Pos - T.Dealer + 99) % 100).First());
 				All(BemConstants.SERVICE_POKER_TURN, GameServer.V(Cur.Pos, last, Choices(Cur)));
 				All(BemConstants.SERVICE_POKER_DEAL_COMMON_CARDS, street);
@@ -127,7 +127,7 @@ namespace StandIn
 			long call = Top - s.Bet;
 			if (strength >= 3 * 759375L && Top < T.Blind * 4 && s.Chips > call + minRaise) Raise(s, Top + minRaise);
 			else if (call == 0) Done(s, 3);
-			else if (strength >= 759375L || call <= T.Blind) { Put(s, call); Done(s, 4); }
+			else if (strength >= 759375L || call <= T.Blind * 2) { Put(s, call); Done(s, 4); }
 			else Done(s, 7);
 		}
 
@@ -190,20 +190,24 @@ namespace StandIn
 		void RegisterPoker()
 		{
 			On(BemConstants.SERVICE_POKER_BUYIN, (c, r) => InTable(c, (t, s) => {
+				if (t.Game == "bingnew") { BinhSit(t, s, (int)r.I(0)); return; }
 				long koin = Math.Min(r.I(0), s.A.Balance);
 				int seat = (int)r.I(1, s.Pos);
-				if (koin < t.Blind * 10) { c.Send(BemConstants.SERVICE_ERROR, Str("Cần mua vào ít nhất " + t.Blind * 10 + " Koin")); return; }
-				if (seat != s.Pos && seat >= 0 && seat < t.Max && t.Seats.All(x => x.Pos != seat)) s.Pos = seat;
+				string error = s.Chips > 0 ? "Bạn đã ngồi vào bàn" : koin < t.Blind * 10 ? "Cần mua vào ít nhất " + t.Blind * 10 + " Koin"
+					: seat < 0 || seat >= t.Max || t.Seats.Any(x => x != s && x.Pos == seat) ? "Vị trí này đã có người ngồi" : null;
+				if (error != null) { c.Send(BemConstants.SERVICE_ERROR, Str(error)); return; }
+				s.Pos = seat;
 				BuyIn(t, s, koin);
 			}));
 			On(BemConstants.SERVICE_POKER_STAND_UP, (c, r) => InTable(c, (t, s) => {
-				if (t.Playing && s.Playing) t.Round.Left(s);
+				if (t.Game == "bingnew") { BinhStand(t, s); return; }
+				if (t.Playing && s.Playing) { c.Send(BemConstants.SERVICE_ERROR, Str("Hãy đợi ván chơi kết thúc để đứng dậy")); return; }
 				s.A.Balance += s.Chips;
 				s.Chips = 0;
 				Broadcast(t, BemConstants.SERVICE_POKER_STAND_UP, V(s.Name, t.Host != null ? t.Host.Name : ""));
 			}));
 			On(BemConstants.POKER_PING_TOSTART, (c, r) => InTable(c, (t, s) => {
-				if (!t.Playing && t.Seats.Count(x => x.Chips >= t.Blind) >= 2) After(BotDelayMs, () => StartRound(t));
+				if (!t.Playing && t.Seats.Count(x => x.Chips >= t.Blind) >= 2 && t.Humans.Any(x => x.Chips >= t.Blind)) After(BotDelayMs, () => StartRound(t));
 			}));
 		}
 
@@ -218,7 +222,7 @@ namespace StandIn
 		/// <summary>Bots buy in again when their chips run low (274).</summary>
 		internal void PokerRebuy(Table t)
 		{
-			foreach (Seat b in t.Seats.Where(x => x.Bot && x.Chips < t.Blind * 2)) {
+			foreach (Seat b in t.Seats.Where(x => x.Bot && x.Chips < t.Blind * 4)) {
 				long koin = Math.Min(b.A.Balance, t.Blind * 100);
 				b.A.Balance -= koin;
 				b.Chips += koin;

@@ -18,7 +18,7 @@ namespace StandIn
 				if (to == null || to == c.Acc) { c.Send(BemConstants.SERVICE_ERROR, Str("Không tìm thấy người chơi " + r.S(0))); return; }
 				c.Acc.Friends.Add(to.Name);
 				to.Friends.Add(c.Acc.Name);
-				AddMessage(to, c.Acc.Name, "Kết bạn", c.Acc.Screen + " đã kết bạn với bạn");
+				AddMessage(to, Sender(c.Acc), "Kết bạn", c.Acc.Screen + " đã kết bạn với bạn");
 				if (to.Conn != null) to.Conn.Send(BemConstants.SERVICE_REQUEST_MAKE_FRIEND, V(c.Acc.Name, c.Acc.Screen));
 				c.Send(BemConstants.SERVICE_REPLY_MAKE_FRIEND_REQUEST, V(1, to.Name));
 				c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Bạn và " + to.Screen + " đã là bạn bè"));
@@ -41,7 +41,7 @@ namespace StandIn
 				Account to = Find(r.S(0));
 				if (to == null || to.Bot) c.Send(BemConstants.SERVICE_SEND_MSG, Str("Không tìm thấy người nhận " + r.S(0)));
 				else if (to.BlockMsg) c.Send(BemConstants.SERVICE_SEND_MSG, Str(to.Screen + " không nhận tin nhắn"));
-				else { AddMessage(to, c.Acc.Name, r.S(1), r.S(2)); c.Send(BemConstants.SERVICE_SEND_MSG, Str("Đã gửi tin nhắn tới " + to.Screen)); }
+				else { AddMessage(to, Sender(c.Acc), r.S(1), r.S(2)); c.Send(BemConstants.SERVICE_SEND_MSG, Str("Đã gửi tin nhắn tới " + to.Screen)); }
 			});
 			On(BemConstants.SERVICE_DELETE_MSG, (c, r) => { if (Me(c) != null) c.Acc.Inbox.RemoveAll(m => m.id == r.I(0)); });
 			On(BemConstants.SERVICE_MARK_MAIL_READ, (c, r) => { if (Me(c) != null) foreach (Message m in c.Acc.Inbox.Where(m => m.id == r.I(0))) m.status = 1; });
@@ -49,6 +49,12 @@ namespace StandIn
 				Account a = Find(r.S(0)) ?? c.Acc;
 				if (a == null) { c.Send(BemConstants.SERVICE_ERROR, Str("Không tìm thấy người chơi")); return; }
 				User u = a.ToUser();
+				long paid = a.Transfers.Where(m => m.sender == "napthe").Sum(m => long.Parse(m.title)), next = (a.Vip + 1) * VipStep;
+				u.god = a.Vip;
+				u.relationship = a != c.Acc ? "0" : a.Pass != null ? "1" : "2";
+				u.session = (accounts.Values.Count(x => x.Balance > a.Balance) + 1).ToString();
+				u.experience = Math.Min(100, paid * 100 / next).ToString();
+				u.addtionInfor = "Nạp thêm " + Math.Max(0, next - paid) + " Koin để lên cấp tiếp";
 				u.exp.Add(new ExperienceInfo { level = a.Level, winMatch = a.Win, looseMatch = a.Lose, experience = (a.Win * 10).ToString(), gameTitle = "Tổng" });
 				c.Send(BemConstants.SERVICE_REQUEST_USER_INFO, u);
 			});
@@ -70,13 +76,16 @@ namespace StandIn
 			On(BemConstants.SERVICE_SET_AVATAR, (c, r) => { if (Me(c) != null) c.Acc.Avatar = r.S(0); });
 			On(BemConstants.SERVICE_REPORT, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Đã ghi nhận báo cáo về " + r.S(0))); });
 			On(BemConstants.SERVICE_FEED_BACK, (c, r) => {
-				feedback.Add((c.Acc != null ? c.Acc.Name : "?") + ": " + r.S(0));
+				Feedback.Add((c.Acc != null ? c.Acc.Name : "?") + ": " + r.S(0));
 				c.Send(BemConstants.SERVICE_FEED_BACK, Str("Cảm ơn bạn đã góp ý"));
 			});
 			On(BemConstants.SERVICE_CHECK_SERVER_STATUS, (c, r) => c.Send(BemConstants.SERVICE_CHECK_SERVER_STATUS, Int(r.S(1) == Port.ToString() ? 0 : 1)));
 		}
 
-		readonly List<string> feedback = new List<string>();
+		public readonly List<string> Feedback = new List<string>();
+
+		/// <summary>A message's sender: "username@id" (the client shows and replies to the part before '@').</summary>
+		static string Sender(Account a) { return a.Name + "@" + a.Id; }
 
 		/// <summary>[username] -> that player's friends, then each one's game, table and balance (29).</summary>
 		void Friends(Conn c, Req r)

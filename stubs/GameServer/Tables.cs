@@ -104,8 +104,6 @@ namespace StandIn
 			On(BemConstants.SERVICE_RESUME_GAME, (c, r) => InTable(c, (t, s) => { if (t.Playing) t.Round.Resume(s); }));
 			On(BemConstants.SERVICE_GET_HISTORY_DETAIL, (c, r) => InTable(c, (t, s) => c.Send(BemConstants.SERVICE_GET_HISTORY_DETAIL,
 				V(t.Log.SelectMany(x => x), t.LogText.SelectMany(x => new[] { x, "" })))));
-			On(BemConstants.SERVICE_TX_XD_BC_GET_HISTORY_DETAIL, (c, r) => InTable(c, (t, s) => c.Send(BemConstants.SERVICE_TX_XD_BC_GET_HISTORY_DETAIL,
-				V(t.Log.SelectMany(x => x), t.LogText.SelectMany(x => new[] { x, t.Game, "" })))));
 			foreach (int id in new[] { 55, 56, 57, 58, 61, 63, 72, 76, 78, 85, 86, 89, 98, 200, 197, 198, 199, 202, 206, 208, 500, 501, 506, 507, 508, 509, 510, 517, 518, 519 })
 				if (!handlers.ContainsKey(id)) On(id, (c, r) => InTable(c, (t, s) => { if (t.Playing) t.Round.Act(s, id, r); }));
 		}
@@ -156,11 +154,13 @@ namespace StandIn
 			else a();
 		}
 
-		/// <summary>[gameCode] -> the game's tables.</summary>
+		/// <summary>[gameCode] -> the names the hosts gave (3528), then the game's tables.</summary>
 		void ListTables(Conn c, Req r)
 		{
 			string game = r.S(0);
 			gameOf[c] = game;
+			List<Table> named = TablesOf(game).Where(t => t.Name != t.Game + " " + (t.Id + 1)).ToList();
+			if (named.Count > 0) c.Send(BemConstants.SERVICE_GET_LIST_TABLE_NAME, V(named.Select(t => t.Id), named.Select(t => t.Name)));
 			ListGambTableResponse res = new ListGambTableResponse { gameCode = game, balance = c.Acc != null ? c.Acc.Balance : 0 };
 			foreach (Table t in TablesOf(game))
 				res.lstTable.Add(new GambTable { id = t.Id, blind = t.Blind, numPlayer = t.Seats.Count, maxPlayer = t.Max,
@@ -188,7 +188,7 @@ namespace StandIn
 			List<Table> l = TablesOf(game);
 			Table t = new Table { Id = tables.Count, Game = game, Blind = Math.Max(1, r.I(1)), Pwd = r.S(1) };
 			t.Max = Math.Max(2, Math.Min((int)r.I(0, 4), SeatsOf(game).Length));
-			t.Name = r.S(2, game + " " + (t.Id + 1));
+			t.Name = r.S(2).Trim() != "" ? r.S(2).Trim() : game + " " + (t.Id + 1);
 			tables[t.Id] = t;
 			l.Add(t);
 			Join(c, t, t.Pwd);
@@ -206,10 +206,18 @@ namespace StandIn
 			if (error != null) { c.Send(BemConstants.SERVICE_ERROR, Str(error)); return; }
 			Table old = TableOf(a);
 			if (old != null && old != t) Leave(a, false);
-			if (t.SeatOf(a) == null) Sit(t, a);
+			if (t.SeatOf(a) == null) { BotsFirst(t); Sit(t, a); }
 			else c.Send(BemConstants.SERVICE_JOIN_TABLE, JoinReply(t, t.SeatOf(a), t.Seats));
 			if (Array.IndexOf(houseGames, t.Game) < 0) After(BotDelayMs, () => FillBots(t));
 			else StartHouse(t);
+		}
+
+		/// <summary>A login with a kept seat gets its table (51) instead of the login answer; the client resumes the round.</summary>
+		internal bool Rejoin(Conn c, Account a)
+		{
+			Table t = TableOf(a);
+			if (t != null) c.Send(BemConstants.SERVICE_JOIN_TABLE, JoinReply(t, t.SeatOf(a), t.Seats));
+			return t != null;
 		}
 
 		static int MinBlinds(string game) { return Array.IndexOf(houseGames, game) >= 0 ? 1 : 5; }
@@ -219,7 +227,8 @@ namespace StandIn
 			int pos = SeatsOf(t.Game).Take(t.Max).First(p => t.Seats.All(s => s.Pos != p));
 			Seat seat = new Seat { A = a, Pos = pos, Ready = a.Bot };
 			t.Seats.Add(seat);
-			if (t.Host == null || t.SeatOf(t.Host) == null || (t.Host.Bot && !a.Bot)) t.Host = a;
+			if (t.Game == "xito") XitoSit(t, seat);
+			if (t.Game != "xocdia" && (t.Host == null || t.SeatOf(t.Host) == null || (t.Host.Bot && !a.Bot && !t.Game.StartsWith("bacay")))) t.Host = a;
 			foreach (Seat s in t.Humans.ToList())
 				if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_JOIN_TABLE, JoinReply(t, s, s == seat ? t.Seats : new List<Seat> { seat }));
 		}
@@ -233,7 +242,7 @@ namespace StandIn
 				Sit(t, b);
 				if (t.Game == "poker") BuyIn(t, t.SeatOf(b), Math.Min(b.Balance, t.Blind * 100));
 			}
-			if (t.Host != null && t.Host.Bot && t.Game != "poker") After(BotDelayMs, () => { if (t.Humans.All(s => s.Ready) && !t.Playing) StartRound(t); });
+			if (t.Host != null && t.Host.Bot && !BuysIn(t.Game)) After(BotDelayMs, () => { if (t.Humans.All(s => s.Ready) && !t.Playing) StartRound(t); });
 		}
 
 		JoinTableResponse JoinReply(Table t, Seat to, IEnumerable<Seat> seats)
@@ -243,9 +252,9 @@ namespace StandIn
 			if (t.Game == "bacay") res.maxTo = t.Blind * 10;
 			if (t.Game == "bacaychuong") { res.maxTo = t.Blind * 10; res.chickenKoin = t.Blind * 5; res.olpTotalQuestion = 0; res.speedType = 1530; }
 			if (t.Game == "lieng" || t.Game == "sololieng" || t.Game == "lieng9p") res.speedType = (int)Math.Min(int.MaxValue, t.Blind * 10);
-			if (t.Game == "catte" || t.Game == "xocdia" || t.Game == "baucua" || t.Game == "taixiu") res.speedType = t.QuickSecs;
+			if (t.Game == "catte" || t.Game == "xocdia" || t.Game == "baucua" || t.Game == "taixiu") res.speedType = t.Game == "catte" ? t.QuickSecs : HouseRound.Times(t.Game);
 			if (t.Game == "bingnew") res.maxTo = 10;
-			foreach (Seat s in seats) res.lstPlayer.Add(PlayerOf(t, s));
+			foreach (Seat s in seats) if (!BuysIn(t.Game) || s.Chips > 0 || s.Playing) res.lstPlayer.Add(PlayerOf(t, s));
 			return res;
 		}
 
@@ -254,6 +263,7 @@ namespace StandIn
 			GambPlayer p = new GambPlayer { id = s.A.Id, username = s.Name, screenName = s.A.Screen, seatPosition = s.Pos, balance = s.A.Balance,
 				isHost = t.Host == s.A ? 1 : 0, isReady = s.Ready ? 1 : 0, isPlaying = s.Playing ? 1 : 0, gender = s.A.Gender,
 				imgAvatar = s.A.Avatar, level = s.A.Level, star = s.A.Vip, blind = s.Bet, pokerMoney = s.Chips, pokerPotMoney = s.Bet, tlNumCardLeft = s.Hand.Count };
+			if (t.Game == "catte") p.phomLstPlayCard.Add(-1);
 			return p;
 		}
 
@@ -301,9 +311,11 @@ namespace StandIn
 			});
 		}
 
+		/// <summary>Gone from the server; a card round in play keeps the seat until it ends (the player may log in and resume).</summary>
 		void LeaveAll(Account a)
 		{
-			if (TableOf(a) != null) Leave(a, false);
+			Table t = TableOf(a);
+			if (t != null && !(t.Playing && t.SeatOf(a).Playing && Array.IndexOf(houseGames, t.Game) < 0 && !BuysIn(t.Game))) Leave(a, false);
 			TxLeave(a);
 		}
 
@@ -319,7 +331,7 @@ namespace StandIn
 			int oldHost = t.Host != null && t.SeatOf(t.Host) != null ? t.SeatOf(t.Host).Pos : -1;
 			CommonVectorValue msg;
 			t.Seats.Remove(s);
-			if (t.Host == a) t.Host = (t.Humans.FirstOrDefault() ?? t.Seats.FirstOrDefault())?.A;
+			if (t.Host == a) t.Host = t.Game == "xocdia" ? null : (t.Humans.FirstOrDefault() ?? t.Seats.FirstOrDefault())?.A;
 			string turn = t.Playing ? t.Round is TurnRound ? ((TurnRound)t.Round).TurnName : "" : "";
 			int hostPos = t.Host != null ? t.SeatOf(t.Host).Pos : -1;
 			int x = t.Game == "bacaychuong" ? oldHost : t.Game.Contains("tienlen") || t.Game.Contains("sam") ? 0 : s.Pos;
@@ -337,7 +349,7 @@ namespace StandIn
 		void StartRound(Table t)
 		{
 			if (t.Playing) return;
-			List<Seat> players = t.Seats.Where(s => t.Game == "poker" ? s.Chips >= t.Blind : s.A.Balance >= t.Blind).ToList();
+			List<Seat> players = t.Seats.Where(s => BuysIn(t.Game) ? s.Chips >= t.Blind : s.A.Balance >= t.Blind).ToList();
 			if (players.Count < 2 && Array.IndexOf(houseGames, t.Game) < 0) {
 				Seat host = t.SeatOf(t.Host);
 				if (host != null && host.A.Conn != null) host.A.Conn.Send(BemConstants.SERVICE_ERROR, Str("Cần ít nhất 2 người chơi"));
@@ -345,7 +357,7 @@ namespace StandIn
 			}
 			Round round = NewRound(t);
 			if (round == null) { Broadcast(t, BemConstants.SERVICE_ERROR, Str("Trò chơi này chưa có ở máy chủ")); return; }
-			foreach (Seat s in t.Seats) { s.Playing = players.Contains(s); s.Ready = s.Bot; s.Hand.Clear(); s.Bet = 0; s.Out = false; }
+			foreach (Seat s in t.Seats) { s.Playing = players.Contains(s); s.Ready = s.Bot; s.Hand.Clear(); s.Bet = t.Game == "bacay" ? s.Bet : 0; s.Out = false; }
 			round.S = this;
 			round.T = t;
 			t.Round = round;
@@ -371,6 +383,7 @@ namespace StandIn
 			if (t.Round != null) t.Round.Over = true;
 			Broadcast(t, BemConstants.SERVICE_TINH_DIEM, res);
 			foreach (Seat s in t.Seats) s.Playing = false;
+			foreach (Seat s in t.Humans.Where(x => x.A.Conn == null).ToList()) Leave(s.A, false);
 			foreach (Seat s in t.Seats.Where(x => x.Bot && x.A.Balance < t.Blind * 5).ToList()) Leave(s.A, false);
 			if (t.Host != null && t.Host.Bot && t.Humans.Any()) After(BotDelayMs * 5, () => { if (!t.Playing && t.Humans.All(s => s.Ready)) StartRound(t); });
 		}

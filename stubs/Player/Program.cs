@@ -110,6 +110,43 @@ public static class Program
 			}
 			UnityPlayer.RegisterScene(scene[0], scripts.ToArray());
 		}
+		// Prefab layout the jobs need: the tai xiu mini round history strip (10 buttons wide), dice and their places; the four lô xiên number fields; the create-table stake slider wired to its panel; the lobby scene's four tycoon avatars.
+		UnityPlayer.PrefabLayouts["PanelTaiXiuMini"] = p => {
+			PanelTaiXiuMini tx = p.GetComponent<PanelTaiXiuMini>();
+			tx.mBoxHistoryScript.mGoPointEnd.transform.localPosition = new Vector3(300f, 0f, 0f);
+			tx.mListGoDice = new[] { p.transform.Find("Dice1").gameObject, p.transform.Find("Dice2").gameObject, p.transform.Find("Dice3").gameObject };
+			tx.mListDicePosition = new[] { p.transform.Find("DicePlaces").gameObject };
+		};
+		foreach (string create in new[] { "PanelCreateTable", "PanelCreateTableNoNumberPlayer" })
+			UnityPlayer.PrefabLayouts[create] = p => {
+				PanelCreateTable panel = p.GetComponent<PanelCreateTable>();
+				panel.mGoTextBlind = p.transform.Find("Content/TextBlind").gameObject;
+				p.transform.Find("Content/ControlSlider").GetComponent<UISlider>().onChange.Add(new EventDelegate(panel, "ValueSliderChanged"));
+			};
+		UnityPlayer.PrefabLayouts["SceneGames"] = root => {
+			for (int i = 1; i <= 4; i++) root.GetComponent<GamesScene>().mLstTycoon.Add(root.transform.Find("Tycoon" + i).gameObject);
+		};
+		// The tai xiu table's bowl with three dice and their places, and its gates (ids as the server stand-in counts them: 0 xỉu, 1 tài, 2..7 the faces 1..6).
+		UnityPlayer.PrefabLayouts["SceneGameTaiXiu"] = root => {
+			Transform plate = root.transform.Find("PanelPlateAndBowl");
+			plate.GetComponent<TaiXiuPlateNBowl>().mListGoDice = new[] { plate.Find("Dice1").gameObject, plate.Find("Dice2").gameObject, plate.Find("Dice3").gameObject };
+			plate.GetComponent<TaiXiuPlateNBowl>().mListDicePosition = new[] { plate.Find("DicePlaces").gameObject };
+			root.transform.Find("GroupGateLeft/GateXiu").GetComponent<GateTaiXiuScript>().mGateId = 0;
+			root.transform.Find("GroupGateRight/GateTai").GetComponent<GateTaiXiuScript>().mGateId = 1;
+			for (int i = 1; i <= 6; i++) root.transform.Find("Group1/GateFace" + i).GetComponent<GateTaiXiuScript>().mGateId = i + 1;
+		};
+		// The koin slider panels (prefab, slider, script): the slider runs the script's ValueChanged.
+		foreach (string[] k in new[] { new[] { "PanelSetBlind", "Content/ControlSlider", "PanelKoinSlider" }, new[] { "PanelBuyIn", "Content/ControlSlider", "PanelKoinSlider" }, new[] { "PanelRaise", "VerSeekBar/ControlSlider", "PanelRaise" } })
+			UnityPlayer.PrefabLayouts[k[0]] = p => p.transform.Find(k[1]).GetComponent<UISlider>().onChange.Add(new EventDelegate((MonoBehaviour)p.GetComponent(k[2]), "ValueChanged"));
+		UnityPlayer.PrefabLayouts["Lottery/PanelBetLottery"] = p => {
+			LotteryLoXien xien = p.GetComponent<PanelBetLottery>().mGroupLoXien.GetComponent<LotteryLoXien>();
+			for (int i = 1; i <= 4; i++) xien.mListTextLoXien.Add(xien.transform.Find("InputNumber" + i).gameObject);
+		};
+		// The safe's password prefabs carry their panel scripts.
+		UnityPlayer.PrefabLayouts["PanelDatMKKet"] = p => p.AddComponent<PanelSetPwdKet>();
+		UnityPlayer.PrefabLayouts["PanelDoiMKKet"] = p => p.AddComponent<PanelChangePwdKet>();
+		// The gift code dialog's label is its input's.
+		UnityPlayer.PrefabLayouts["PanelCodePresent"] = p => p.GetComponent<PanelCodePresent>().codeLbl = p.transform.Find("Content/TextCode/Label").GetComponent<UILabel>();
 	}
 
 	/// <summary>Runs one command; returns the seconds to wait before the next (-1: quit).</summary>
@@ -131,7 +168,8 @@ public static class Program
 				UnityPlayer.Type(input, text);
 				return 0;
 			case "call": Call(rest); return 0;
-			default: throw new ArgumentException("commands: show, call [<path>] <Class>.<Method> [args], click <path>, type <path> <text>, key <KeyCode>, wait <seconds>, quit");
+			case "drag": Drag(rest); return 0;
+			default: throw new ArgumentException("commands: show, call [<path>] <Class>.<Method> [args], click <path>, drag <path> <onto path>, type <path> <text>, key <KeyCode>, wait <seconds>, quit");
 		}
 	}
 
@@ -148,6 +186,7 @@ public static class Program
 			foreach (UIInput i in t.GetComponents<UIInput>()) if (i.enabled) Console.WriteLine("input  " + path + ": " + i.value);
 			foreach (UIButton b in t.GetComponents<UIButton>()) if (b.enabled) Console.WriteLine("button " + path + (b.isEnabled ? "" : " (disabled)"));
 			UISprite sprite = t.GetComponent<UISprite>();
+			foreach (UIEventListener ev in t.GetComponents<UIEventListener>()) if (ev.onClick != null || ev.onPress != null) Console.WriteLine("button " + path + ": " + (ev.onClick != null ? "tap" : "drag") + " [" + sprite.spriteName + "]");
 			foreach (MonoBehaviour m in t.GetComponents<MonoBehaviour>())
 				if (m.GetType().Assembly.GetName().Name == "Game")
 					foreach (MethodInfo mi in m.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance | BindingFlags.DeclaredOnly))
@@ -198,6 +237,17 @@ public static class Program
 		tail = string.Join(" ", words, 1, words.Length - 1);
 		if (make) return GameObject.Find(words[0]);
 		throw new ArgumentException("no active object at " + s);
+	}
+
+	/// <summary>A finger drag of one object onto another beside it: press, move by their distance in screen pixels (640 units high), release.</summary>
+	static void Drag(string s)
+	{
+		string to;
+		GameObject from = Find(s, out to);
+		Vector3 d = (Find(to, out _).transform.localPosition - from.transform.localPosition) * Screen.height / 640f;
+		from.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnDrag", new Vector2(d.x, d.y), SendMessageOptions.DontRequireReceiver);
+		from.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>What a button wired in the editor does: that public method of the scene's component of that class.</summary>

@@ -11,6 +11,7 @@ public abstract class JobTest : IDisposable
 
 	protected JobTest()
 	{
+		ThreadPool.SetMinThreads(64, 64); // the client's socket blocks a pool thread per read; the in-process server's timers need free ones
 		File.WriteAllText(Path.Combine(dir, "servers.txt"), "127.0.0.1 " + server.Port + " 1 local 1\n");
 		UnityPlayer.PersistentDataPath = dir;
 		UnityPlayer.StreamingAssetsPath = dir;

@@ -13,6 +13,12 @@ public class EventDelegate
 	public EventDelegate(Callback call) { mCallback = call; }
 	public EventDelegate(MonoBehaviour target, string methodName) { mTarget = target; mMethodName = methodName; }
 
+	/// <summary>The copy an instantiated prefab gets: a target inside the copied tree becomes its copy.</summary>
+	internal EventDelegate Remap(Dictionary<Object, Object> map)
+	{
+		return mTarget != null && map.TryGetValue(mTarget, out Object t) ? new EventDelegate((MonoBehaviour)t, mMethodName) : this;
+	}
+
 	/// <summary>Calls the callback (a target's method by name, any access).</summary>
 	public bool Execute()
 	{

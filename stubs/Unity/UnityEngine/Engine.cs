@@ -141,6 +141,12 @@ namespace UnityEngine
 			return typeof(Component).IsAssignableFrom(t) && !t.IsAbstract && t != typeof(Transform);
 		}
 
+		/// <summary>A scene script type (under a project base class of the table's scene scripts): GetComponent makes no blank of one, a scene has just its own.</summary>
+		internal static bool SceneScript(Type t)
+		{
+			return scenes.Exists(s => Array.Exists(s.Value, x => x.BaseType.Assembly != engineAssembly && x.BaseType.IsAssignableFrom(t)));
+		}
+
 		internal static Component AddComponent(GameObject go, Type type)
 		{
 			if (!CanAdd(type)) throw new ArgumentException("Can't add component of type " + type);
@@ -202,7 +208,7 @@ namespace UnityEngine
 
 		/// <summary>What a scene would have set: still-null serialized fields of the script get blank objects,
 		/// made as children named after the field (arrays and lists of them empty; hidden fields get no object); a field of a script
-		/// type that the hierarchy's root object has (the scene's scripts) gets that one.</summary>
+		/// type that the hierarchy's root object has (the scene's scripts) gets that one, and stays null when none has (a scene script is never made blank).</summary>
 		internal static void FillFields(Component c)
 		{
 			Type type = c.GetType();
@@ -220,6 +226,7 @@ namespace UnityEngine
 						else if (f.IsDefined(typeof(HideInInspector), true)) continue;
 						else if (ft.Assembly != engineAssembly && typeof(Component).IsAssignableFrom(ft) && Existing(c, ft) is Component known)
 							f.SetValue(c, known);
+						else if (SceneScript(ft)) continue;
 						else if (ft == typeof(GameObject) || CanAdd(ft) || ft == typeof(Transform))
 						{
 							GameObject child = NewChild(c.gameObject, f.Name);
@@ -265,7 +272,7 @@ namespace UnityEngine
 				if (g.destroyed || g.name != parts[parts.Length - 1]) continue;
 				Transform t = g.transform.mParent;
 				bool ok = true;
-				for (int i = parts.Length - 2; i >= 0 && ok; i--, t = t.mParent)
+				for (int i = parts.Length - 2; i >= 0 && ok; i--, t = t?.mParent)
 					ok = t != null && t.go.name == parts[i];
 				if (ok && rootOnly && t != null) ok = false;
 				if (!ok) continue;
@@ -339,6 +346,7 @@ namespace UnityEngine
 		static object Remap(object v, Dictionary<Object, Object> map)
 		{
 			if (v is Object o) return map.TryGetValue(o, out Object m) ? m : o;
+			if (v is EventDelegate d) return d.Remap(map);
 			if (v is Array a)
 			{
 				Array n = (Array)a.Clone();
@@ -562,6 +570,7 @@ namespace UnityEngine
 			GameObject root = new GameObject("UI Root");
 			root.AddComponent<UIRoot>();
 			foreach (Type t in scenes[index].Value) root.AddComponent(t);
+			if (UnityPlayer.PrefabLayouts.TryGetValue(name, out Action<GameObject> layout)) layout(root);
 		}
 
 		internal static void Reset()

@@ -55,11 +55,11 @@ namespace UnityEngine
 			return null;
 		}
 
-		/// <summary>The component of that type; a blank one is added when the object has none.</summary>
+		/// <summary>The component of that type; a blank one is added when the object has none (but never a scene script).</summary>
 		public Component GetComponent(Type type)
 		{
 			Component c = Search(type);
-			if (c == null && Engine.CanAdd(type))
+			if (c == null && Engine.CanAdd(type) && !Engine.SceneScript(type))
 			{
 				c = AddComponent(type);
 				Engine.StartBlank(c);

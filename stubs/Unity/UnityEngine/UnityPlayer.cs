@@ -17,6 +17,8 @@ namespace UnityEngine
 		public static string CurrentScene { get { return Engine.sceneName; } }
 		/// <summary>Resources folders whose untyped loads are not prefabs, with their asset type (the client's sounds).</summary>
 		public static readonly Dictionary<string, Type> AssetFolders = new Dictionary<string, Type> { { "Sounds/", typeof(AudioClip) } };
+		/// <summary>What the editor laid out in a prefab that a blank one lacks, by Resources path or scene name (the player's table); run on the loaded prefab or the scene's "UI Root".</summary>
+		public static readonly Dictionary<string, Action<GameObject>> PrefabLayouts = new Dictionary<string, Action<GameObject>>();
 		/// <summary>True once the client called Application.Quit.</summary>
 		public static bool QuitRequested { get; internal set; }
 
@@ -76,8 +78,13 @@ namespace UnityEngine
 		/// <summary>Presses a key: Input.GetKeyDown(key) is true during the next frame.</summary>
 		public static void PressKey(KeyCode key) { lock (Input.pressed) Input.pressed.Add(key); }
 
-		/// <summary>A click as NGUI delivers it: the OnClick message to the object (buttons, toggles, listeners, scripts).</summary>
-		public static void Click(GameObject go) { go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver); }
+		/// <summary>A tap as NGUI delivers it: OnPress(true), OnPress(false), then OnClick to the object (buttons, toggles, listeners, scripts).</summary>
+		public static void Click(GameObject go)
+		{
+			go.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+			go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+		}
 
 		/// <summary>Typing into an input: sets its UIInput.value.</summary>
 		public static void Type(GameObject go, string text) { go.GetComponent<UIInput>().value = text; }

@@ -1,0 +1,185 @@
+using System.Net.Sockets;
+using bem.proto;
+using StandIn;
+using UnityEngine;
+using Xunit;
+using Object = UnityEngine.Object;
+
+/// <summary>Xi to from the lobby; poker and cat te (no lobby button) through a player seated there: play together, a top list's "let play"; delays shortened.</summary>
+public class PokerTests : JobTest, IDisposable
+{
+	readonly double scale = GameServer.TimeScale;
+
+	public PokerTests()
+	{
+		GameServer.TimeScale = 0.2;
+	}
+
+	void IDisposable.Dispose()
+	{
+		GameServer.TimeScale = scale;
+		GameServer.NextDeck = null;
+		Dispose();
+	}
+
+	/// <summary>bob01, logged in on a connection of its own, sits at the game's first table; alice01 (his friend) logs in here.</summary>
+	TcpClient Bob(string game)
+	{
+		Register("bob01", "secret1");
+		Register("alice01", "secret1");
+		Held("bob01").Friends.Add("alice01");
+		Held("alice01").Friends.Add("bob01");
+		TcpClient tcp = new TcpClient("127.0.0.1", server.Port);
+		foreach (var (service, ints, strs) in new[] { (BemConstants.SERVICE_LOGIN, new long[0], new[] { "bob01", "secret1" }),
+			(BemConstants.SERVICE_GET_TABLE_PART_BY_PART, new long[0], new[] { game }), (BemConstants.SERVICE_JOIN_TABLE, new long[] { 0, 0 }, new string[0]) }) {
+			CommonVectorValue v = new CommonVectorValue();
+			v.lstIntValue.AddRange(ints);
+			v.lstStringValue.AddRange(strs);
+			MemoryStream ms = new MemoryStream();
+			new BmLibSerializer().Serialize(ms, v);
+			byte[] body = ms.ToArray(), head = { (byte)'K', (byte)'2', 0, 0, 0, 0, 0, 0, 0, 0 };
+			for (int i = 0; i < 4; i++) { head[2 + i] = (byte)(service >> (24 - 8 * i)); head[6 + i] = (byte)(body.Length >> (24 - 8 * i)); }
+			tcp.GetStream().Write(head.Concat(body).ToArray());
+		}
+		Assert.True(SpinWait.SpinUntil(() => server.TableOf(Held("bob01"))?.Seats.Count == 3, 5000)); // two bots sat down
+		LogIn("alice01", "secret1");
+		WaitFor("SceneGames");
+		return tcp;
+	}
+
+	static ButtonBaseScript Action(string label)
+	{
+		return Object.FindObjectsOfType<ButtonBaseScript>().FirstOrDefault(b => b.gameObject.activeInHierarchy
+			&& b.transform.parent.name == "PanelGameAction" && b.GetComponentsInChildren<UILabel>().Any(l => l.text == label));
+	}
+
+	/// <summary>Presses the action button of that label once it shows, and waits until the server's answer takes it away.</summary>
+	static void Press(string label, bool stays = false)
+	{
+		Assert.True(UnityPlayer.RunUntil(() => Action(label) != null, 10), "no " + label);
+		Action(label).ButtonClick();
+		UnityPlayer.Frame(0.05f);
+		if (!stays) UnityPlayer.RunUntil(() => Action(label) == null, 2);
+	}
+
+	/// <summary>A free seat's sit-down, then the buy-in panel's least (20 blinds).</summary>
+	static void SitDown(int seat)
+	{
+		AvatarPokerScript avatar = GameObject.Find("Avatar_" + seat).GetComponent<AvatarPokerScript>();
+		Assert.True(UnityPlayer.RunUntil(() => avatar.currentStatus == AvatarPokerScript.STATUS_SITTING, 10));
+		avatar.ClickSitDown();
+		UnityPlayer.Frame(0.05f);
+		Object.FindObjectOfType<PanelKoinSlider>().ButtonOkClick();
+	}
+
+	static List<int> Ids(object cards) { return ((List<GameObject>)cards).Select(c => c.GetComponent<CardScript>().cardId).ToList(); }
+
+	[Fact]
+	public void XitoStandSitBuyInShowACardBetAndFold()
+	{
+		InLobby("xito01");
+		Object.FindObjectsOfType<ButtonBaseScript>().First(b => b.GetComponent<UISprite>().spriteName == "game_xito").ButtonClick();
+		WaitFor("ScenePokerTables");
+		Func<CellGambPokerTable> cell = () => Object.FindObjectsOfType<CellGambPokerTable>().FirstOrDefault(c => c.tableProto != null && c.tableProto.blind == 100);
+		Assert.True(UnityPlayer.RunUntil(() => cell() != null, 10));
+		cell().GetComponent<ButtonBaseScript>().ButtonClick();
+		WaitFor("ScenePokerGame9");
+		GameXito game = Object.FindObjectOfType<GameXito>();
+		Assert.Equal("10.000", Label("UI Root/goMyAVatar/Label Koin")); // joining seats me with 100 blinds
+
+		game.ButtonMenuClick();
+		Object.FindObjectOfType<PanelInGamePokerMenu>().ButtonStandupClick();
+		// Me: A♠ Q♠, An 3♠ 4♣, Binh 5♦ 6♥; then J♠ 7♦ 8♥, 10♠ 9♦ 2♦; An and Binh 2♣ 3♣. No pairs: An's 9 high wins.
+		GameServer.NextDeck = new List<int> { 0, 44, 8, 13, 18, 23, 40, 26, 31, 36, 34, 6, 5, 9 };
+		SitDown(0);
+		Assert.True(UnityPlayer.RunUntil(() => Label("UI Root/goMyAVatar/Label Koin") == "2.000", 10));
+		Assert.Equal(GameServer.StartBalance - 2000, Held("xito01").Balance);
+
+		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<PanelChooseCard>() != null, 10));
+		Object.FindObjectOfType<PanelChooseCard>().card1Click();
+		Press("Bỏ tố"); // my ace shows highest: I speak first
+		Assert.Equal(new[] { 44, 0 }, Ids(game.mDeck.htbListCard[0]).Take(2));
+		Press("Tố", true);
+		Object.FindObjectOfType<PanelKoinSlider>().ButtonOkClick(); // the least raise, one blind
+		UnityPlayer.RunUntil(() => Action("Tố") == null, 2);
+		Press("Úp bỏ");
+		Assert.True(ShowsSoon("-200")); // ante and bet lost
+		Assert.Equal("1.800", Label("UI Root/goMyAVatar/Label Koin"));
+	}
+
+	[Fact]
+	public void PokerSitBetPreActionFoldStandUpAndTutorial()
+	{
+		using TcpClient bob = Bob("poker");
+		Object.FindObjectOfType<GamesScene>().ButtonFriendClick(); // poker has no lobby button: play together with bob
+		WaitFor("SceneFriend");
+		Assert.True(ShowsSoon("Đang chơi Poker"));
+		Object.FindObjectOfType<FriendScene>().ButtonPlayTogether();
+		WaitFor("ScenePokerGame9");
+		GamePoker9 game = Object.FindObjectOfType<GamePoker9>();
+		Assert.True(ShowsSoon("Hãy chọn vị trí để ngồi xuống bàn chơi.")); // bob only watches
+		Assert.True(UnityPlayer.RunUntil(() => Shows("An") && Shows("Binh"), 10));
+		// An A♠ A♣, Binh 2♠ 2♣, me K♠ Q♠; the board 6♠ 7♣ 10♦, K♥, 3♣: the bots' pairs call, An's aces win.
+		GameServer.NextDeck = new List<int> { 0, 1, 4, 5, 48, 44, 20, 25, 38, 51, 9 };
+		SitDown(8); // after the bots: An deals, Binh and I post the blinds
+		Assert.True(UnityPlayer.RunUntil(() => game.srv6hPos == 8, 10));
+		Press("Xem bài"); // the big blind checks
+		Press("Cược", true);
+		Press("Đồng ý"); // the raise panel's least: one big blind (200)
+		Press("Xem/Bỏ", true); // checks for me on the turn
+		Press("Bỏ bài"); // on the river
+		Assert.True(UnityPlayer.RunUntil(() => game.onQueue, 10));
+		game.ButtonMenuClick();
+		Object.FindObjectOfType<PanelInGamePokerMenu>().ButtonStandupClick();
+		AvatarPokerScript seat = GameObject.Find("Avatar_8").GetComponent<AvatarPokerScript>();
+		Assert.True(UnityPlayer.RunUntil(() => seat.currentStatus == AvatarPokerScript.STATUS_SITTING, 20));
+		Assert.Equal(GameServer.StartBalance - 400, Held("alice01").Balance); // the big blind and the bet, 200 each
+
+		game.ButtonMenuClick();
+		Object.FindObjectOfType<PanelInGamePokerMenu>().ButtonTutorialClick();
+		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectsOfType<ConfirmBoxScript>().Any(b => b.name == "PanelGameHelpBox(Clone)"), 10));
+	}
+
+	[Fact]
+	public void CatteTricksPlayDiscardAndEndInAResult()
+	{
+		TcpClient bob = Bob("catte");
+		Object.FindObjectsOfType<ButtonBaseScript>().First(b => b.GetComponent<UISprite>().spriteName == "icon_daigia").ButtonClick();
+		WaitFor("SceneTopRich"); // cat te has no lobby button (nor play together): "let play" bob in the top list
+		Func<CellTopRich> cell = () => Object.FindObjectsOfType<CellTopRich>().FirstOrDefault(c => c.protoUser.username == "bob01");
+		Assert.True(UnityPlayer.RunUntil(() => cell() != null, 10));
+		cell().GetComponent<ButtonBaseScript>().ButtonClick();
+		UnityPlayer.Frame(0.05f);
+		Object.FindObjectOfType<PanelPlayerInfo>().ButtonLetPlayClick();
+		WaitFor("SceneGameCatte");
+		bob.Close(); // bob leaves: I host
+		// An leads his spades from the ace down, Binh holds clubs, my eight of spades beats An's seven in the second trick.
+		Table table = server.TableOf(Held("alice01"));
+		table.Winner = "bot_an";
+		Dictionary<string, int[]> hands = new Dictionary<string, int[]> { ["bot_an"] = new[] { 0, 8, 12, 16, 20, 24 },
+			["bot_binh"] = new[] { 1, 9, 13, 17, 21, 25 }, ["alice01"] = new[] { 4, 28, 32, 5, 6, 7 } };
+		GameServer.NextDeck = table.Seats.OrderBy(x => x.Pos).SelectMany(x => hands[x.Name]).ToList();
+		Press("Bắt đầu");
+		CardDragDropScript hand = GameObject.Find("PanelCard6h").GetComponent<CardDragDropScript>();
+		Func<int, CardScript> card = id => hand.GetComponentsInChildren<CardScript>().FirstOrDefault(c => c.cardId == id);
+		Action<int, string> play = (id, label) => {
+			Assert.True(UnityPlayer.RunUntil(() => Action(label) != null, 10));
+			if (!card(id).selected) UnityPlayer.Click(card(id).gameObject); // a tap raises one card
+			Press(label);
+		};
+		play(28, "Đánh bài"); // nothing beats An's ace
+		Assert.True(ShowsSoon("Quân bài không chặn được, hãy thiệp bài"));
+		play(4, "Thiệp bài");
+		play(28, "Đánh bài");
+		Assert.True(UnityPlayer.RunUntil(() => Action("Đánh bài") != null, 10)); // my trick: I lead
+		Assert.Equal(4, hand.GetComponentsInChildren<CardScript>().Length);
+		Assert.True(UnityPlayer.RunUntil(() => {
+			if (Action("Đánh bài") != null) play(hand.GetComponentsInChildren<CardScript>().OrderBy(c => (c.cardId + 48) % 52).Last().cardId, "Đánh bài");
+			return Action("Ván mới") != null;
+		}, 60));
+		// I take tricks 2 to 4 and both last cards; Binh took none ("chết tùng") and pays two blinds, An one.
+		Assert.True(Shows("Chết tùng"));
+		Assert.Equal(GameServer.StartBalance + 300, Held("alice01").Balance);
+		Assert.Equal("500.300", Label("UI Root/goMyAVatar/Label Koin"));
+	}
+}
