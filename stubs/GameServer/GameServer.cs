@@ -78,6 +78,9 @@ namespace StandIn
 
 		void On(int serviceId, Action<Conn, Req> handler) { handlers[serviceId] = handler; }
 
+		/// <summary>Reads the state under its lock (for tests, beside the handlers' threads).</summary>
+		public T Locked<T>(Func<T> read) { lock (gate) return read(); }
+
 		internal void Dispatch(Conn c, int serviceId, byte[] body)
 		{
 			lock (gate) {

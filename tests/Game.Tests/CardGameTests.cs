@@ -88,7 +88,7 @@ public class CardGameTests : JobTest, IDisposable
 	}
 
 	/// <summary>My table on the server.</summary>
-	Table Mine() { return server.TableOf(Held("card01")); }
+	Table Mine() { return server.Locked(() => server.TableOf(Held("card01"))); }
 
 	[Fact]
 	public void PhomRoundSortsCatchesLaysDownAndSendsACard()

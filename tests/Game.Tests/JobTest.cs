@@ -1,3 +1,5 @@
+using System.Net.Sockets;
+using bem.proto;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -77,4 +79,25 @@ public abstract class JobTest : IDisposable
 
 	/// <summary>The server's account of that name.</summary>
 	protected Account Held(string name) { return server.Find(name); }
+
+	/// <summary>Another player's connection to the server stand-in.</summary>
+	protected TcpClient Connect() { return new TcpClient("127.0.0.1", server.Port); }
+
+	/// <summary>Sends a frame as the client's session does.</summary>
+	protected static void Send(TcpClient tcp, int service, CommonVectorValue body)
+	{
+		MemoryStream ms = new MemoryStream();
+		new BmLibSerializer().Serialize(ms, body);
+		byte[] b = ms.ToArray(), head = { (byte)'K', (byte)'2', 0, 0, 0, 0, 0, 0, 0, 0 };
+		for (int i = 0; i < 4; i++) { head[2 + i] = (byte)(service >> (24 - 8 * i)); head[6 + i] = (byte)(b.Length >> (24 - 8 * i)); }
+		tcp.GetStream().Write(head.Concat(b).ToArray());
+	}
+
+	protected static CommonVectorValue V(long[] ints, params string[] strs)
+	{
+		CommonVectorValue v = new CommonVectorValue();
+		v.lstIntValue.AddRange(ints);
+		v.lstStringValue.AddRange(strs);
+		return v;
+	}
 }

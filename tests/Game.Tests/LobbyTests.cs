@@ -96,20 +96,11 @@ public class LobbyTests : JobTest, IDisposable
 	/// <summary>Another player on a connection of its own, registered and logged in, sending frames as the client's session does.</summary>
 	TcpClient Other(string name)
 	{
-		TcpClient tcp = new TcpClient("127.0.0.1", server.Port);
+		TcpClient tcp = Connect();
 		Send(tcp, BemConstants.SERVICE_REGISTER, V(new long[0], name, "secret1", "", "0900000000", "dev-" + name));
 		Send(tcp, BemConstants.SERVICE_LOGIN, V(new long[0], name, "secret1"));
 		Assert.True(UnityPlayer.RunUntil(() => Held(name) != null && Held(name).Conn != null, 10));
 		return tcp;
-	}
-
-	static void Send(TcpClient tcp, int service, CommonVectorValue body)
-	{
-		MemoryStream ms = new MemoryStream();
-		new BmLibSerializer().Serialize(ms, body);
-		byte[] b = ms.ToArray(), head = { (byte)'K', (byte)'2', 0, 0, 0, 0, 0, 0, 0, 0 };
-		for (int i = 0; i < 4; i++) { head[2 + i] = (byte)(service >> (24 - 8 * i)); head[6 + i] = (byte)(b.Length >> (24 - 8 * i)); }
-		tcp.GetStream().Write(head.Concat(b).ToArray());
 	}
 
 	/// <summary>Reads the frames that came; true once one of that service came.</summary>
@@ -125,13 +116,6 @@ public class LobbyTests : JobTest, IDisposable
 		return false;
 	}
 
-	static CommonVectorValue V(long[] ints, params string[] strs)
-	{
-		CommonVectorValue v = new CommonVectorValue();
-		v.lstIntValue.AddRange(ints);
-		v.lstStringValue.AddRange(strs);
-		return v;
-	}
 
 	[Fact]
 	public void LobbyShowsNewsTycoonsAndTheMenuWithItsBadges()

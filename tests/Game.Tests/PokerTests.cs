@@ -29,19 +29,11 @@ public class PokerTests : JobTest, IDisposable
 		Register("alice01", "secret1");
 		Held("bob01").Friends.Add("alice01");
 		Held("alice01").Friends.Add("bob01");
-		TcpClient tcp = new TcpClient("127.0.0.1", server.Port);
-		foreach (var (service, ints, strs) in new[] { (BemConstants.SERVICE_LOGIN, new long[0], new[] { "bob01", "secret1" }),
-			(BemConstants.SERVICE_GET_TABLE_PART_BY_PART, new long[0], new[] { game }), (BemConstants.SERVICE_JOIN_TABLE, new long[] { 0, 0 }, new string[0]) }) {
-			CommonVectorValue v = new CommonVectorValue();
-			v.lstIntValue.AddRange(ints);
-			v.lstStringValue.AddRange(strs);
-			MemoryStream ms = new MemoryStream();
-			new BmLibSerializer().Serialize(ms, v);
-			byte[] body = ms.ToArray(), head = { (byte)'K', (byte)'2', 0, 0, 0, 0, 0, 0, 0, 0 };
-			for (int i = 0; i < 4; i++) { head[2 + i] = (byte)(service >> (24 - 8 * i)); head[6 + i] = (byte)(body.Length >> (24 - 8 * i)); }
-			tcp.GetStream().Write(head.Concat(body).ToArray());
-		}
-		Assert.True(SpinWait.SpinUntil(() => server.TableOf(Held("bob01"))?.Seats.Count == 3, 5000)); // two bots sat down
+		TcpClient tcp = Connect();
+		Send(tcp, BemConstants.SERVICE_LOGIN, V(new long[0], "bob01", "secret1"));
+		Send(tcp, BemConstants.SERVICE_GET_TABLE_PART_BY_PART, V(new long[0], game));
+		Send(tcp, BemConstants.SERVICE_JOIN_TABLE, V(new long[] { 0, 0 }));
+		Assert.True(SpinWait.SpinUntil(() => server.Locked(() => server.TableOf(Held("bob01"))?.Seats.Count) == 3, 5000)); // two bots sat down
 		LogIn("alice01", "secret1");
 		WaitFor("SceneGames");
 		return tcp;
@@ -153,8 +145,9 @@ public class PokerTests : JobTest, IDisposable
 		Object.FindObjectOfType<PanelPlayerInfo>().ButtonLetPlayClick();
 		WaitFor("SceneGameCatte");
 		bob.Close(); // bob leaves: I host
+		Table table = server.Locked(() => server.TableOf(Held("alice01")));
+		Assert.True(UnityPlayer.RunUntil(() => server.Locked(() => table.Seats.All(x => x.Name != "bob01")), 10));
 		// An leads his spades from the ace down, Binh holds clubs, my eight of spades beats An's seven in the second trick.
-		Table table = server.TableOf(Held("alice01"));
 		table.Winner = "bot_an";
 		Dictionary<string, int[]> hands = new Dictionary<string, int[]> { ["bot_an"] = new[] { 0, 8, 12, 16, 20, 24 },
 			["bot_binh"] = new[] { 1, 9, 13, 17, 21, 25 }, ["alice01"] = new[] { 4, 28, 32, 5, 6, 7 } };

@@ -27,24 +27,11 @@ public class SocialTests : JobTest
 	/// <summary>Another player on a connection of its own, sending frames as the client's session does.</summary>
 	TcpClient Other(params (int service, CommonVectorValue body)[] requests)
 	{
-		TcpClient tcp = new TcpClient("127.0.0.1", server.Port);
-		foreach (var r in requests) {
-			MemoryStream ms = new MemoryStream();
-			new BmLibSerializer().Serialize(ms, r.body);
-			byte[] body = ms.ToArray(), head = { (byte)'K', (byte)'2', 0, 0, 0, 0, 0, 0, 0, 0 };
-			for (int i = 0; i < 4; i++) { head[2 + i] = (byte)(r.service >> (24 - 8 * i)); head[6 + i] = (byte)(body.Length >> (24 - 8 * i)); }
-			tcp.GetStream().Write(head.Concat(body).ToArray());
-		}
+		TcpClient tcp = Connect();
+		foreach (var r in requests) Send(tcp, r.service, r.body);
 		return tcp;
 	}
 
-	static CommonVectorValue V(long[] ints, params string[] strs)
-	{
-		CommonVectorValue v = new CommonVectorValue();
-		v.lstIntValue.AddRange(ints);
-		v.lstStringValue.AddRange(strs);
-		return v;
-	}
 
 	[Fact]
 	public void AFriendAddedFromTheTopListShowsInTheFriendList()
