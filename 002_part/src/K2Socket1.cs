@@ -119,17 +119,12 @@ public class K2Socket1 : K2SocketHandler
 		return cvv;
 	}
 
-	private static IEnumerable<long> Longs(List<int> values)
-	{
-		return values.Select(v => (long)v);
-	}
-
 	/// <summary>
 	/// Groups of ints, each followed by -1.
 	/// </summary>
 	private static IEnumerable<long> Groups(List<List<int>> groups)
 	{
-		return groups.SelectMany(g => Longs(g).Concat(Ints(-1)));
+		return groups.SelectMany(g => RallatorUtil.ConvertListIntToLong(g).Concat(Ints(-1)));
 	}
 
 	public void SendPong() { Send(BemConstants.SERVICE_PONG, null); }
@@ -252,24 +247,24 @@ public class K2Socket1 : K2SocketHandler
 	public void PokerStandUp() { Send(BemConstants.SERVICE_POKER_STAND_UP, null); }
 
 	// Ba cay, lieng, tien len, sam, phom, mau binh, catte
-	public void BacayFlipCard(List<int> cardIds) { Send(BemConstants.SERVICE_BACAY_FLIP_CARD, Cvv(Longs(cardIds))); }
+	public void BacayFlipCard(List<int> cardIds) { Send(BemConstants.SERVICE_BACAY_FLIP_CARD, Cvv(RallatorUtil.ConvertListIntToLong(cardIds))); }
 	public void BacayFlipCard(int cardId) { Send(BemConstants.SERVICE_BACAY_FLIP_CARD, Cvv(Ints(cardId))); }
 	public void rallatorBaCayChuongPrivateBlind(long koin, int serverPos) { Send(BemConstants.SERVICE_CHUONG_REQUEST_PRIVATE_BET, Cvv(Ints(koin, serverPos))); }
 	public void rallatorBaCayChuongConfirmPrivateBlind(int serverPos) { Send(BemConstants.SERVICE_CHUONG_CONFIRM_PRIVATE_BET, Cvv(Ints(serverPos))); }
 	public void LiengTo(long koin) { Send(BemConstants.SERVICE_LIENG_TO, Cvv(Ints(koin))); }
 	public void LiengUpBo() { Send(BemConstants.SERVICE_LIENG_UP_BO, null); }
-	public void TLDropCard(List<int> cardIds) { Send(BemConstants.SERVICE_DROP_CARD, Cvv(Longs(cardIds))); }
+	public void TLDropCard(List<int> cardIds) { Send(BemConstants.SERVICE_DROP_CARD, Cvv(RallatorUtil.ConvertListIntToLong(cardIds))); }
 	public void TLSkipTurn() { Send(BemConstants.SERVICE_TL_SKIP_TURN, null); }
 	public void SamBaoSam() { Send(BemConstants.SERVICE_GOI_SAM, Cvv(Ints(0))); }
 	public void SamBoSam() { Send(BemConstants.SERVICE_GOI_SAM, Cvv(Ints(1))); }
 	public void PhomDrawCard() { Send(BemConstants.SERVICE_PHOM_DRAW_CARD, null); }
-	public void PhomCatchCard(List<int> cardIds) { Send(BemConstants.SERVICE_PHOM_CATCH_CARD, Cvv(Longs(cardIds))); }
+	public void PhomCatchCard(List<int> cardIds) { Send(BemConstants.SERVICE_PHOM_CATCH_CARD, Cvv(RallatorUtil.ConvertListIntToLong(cardIds))); }
 	public void PhomDropCard(int cardId) { Send(BemConstants.SERVICE_DROP_CARD, Cvv(Ints(cardId))); }
 	public void PhomHa(List<List<int>> phoms) { Send(BemConstants.SERVICE_PHOM_HA_PHOM, Cvv(Groups(phoms))); }
-	public void PhomGui(List<int> cardIds) { Send(BemConstants.SERVICE_PHOM_GUI, Cvv(Longs(cardIds))); }
+	public void PhomGui(List<int> cardIds) { Send(BemConstants.SERVICE_PHOM_GUI, Cvv(RallatorUtil.ConvertListIntToLong(cardIds))); }
 	public void PhomDenyGui() { Send(61, null); }
 	public void PhomU(List<List<int>> phoms) { Send(BemConstants.SERVICE_PHOM_U, Cvv(Groups(phoms))); }
-	public void BinhArrangeCardDone(List<int> doneAndCardIds) { Send(BemConstants.SERVICE_BINH_ARRANGE_DONE, Cvv(Longs(doneAndCardIds))); }
+	public void BinhArrangeCardDone(List<int> doneAndCardIds) { Send(BemConstants.SERVICE_BINH_ARRANGE_DONE, Cvv(RallatorUtil.ConvertListIntToLong(doneAndCardIds))); }
 	public void catteThiep(int cardId) { Send(61, Cvv(Ints(cardId))); }
 
 	// Poker and xi to

@@ -33,13 +33,13 @@ public class PokerDeck : CatteDeck {
     }
 
     public void SetupBlindPot() {
-        CreateSeatPots(gameObject);
+        SetupBlindPot(gameObject);
     }
 
     /// <summary>
-    /// One hidden pot for each of the nine server seats, under parent.
+    /// One hidden pot for each of the nine server seats, under parent (xi to: the game's UI Root).
     /// </summary>
-    protected void CreateSeatPots(GameObject parent) {
+    public void SetupBlindPot(GameObject parent) {
         Object res = Resources.Load("PokerPotBlind", typeof(Object));
         for (int i = 0; i < 9; i++) {
             GameObject go = NGUITools.AddChild(parent, (GameObject)res);

@@ -9,13 +9,6 @@ public class XitoDeck : PokerDeck {
 
     public GameObject xitoPot;
 
-    /// <summary>
-    /// The seats' pots go under parent, the game's UI Root.
-    /// </summary>
-    public void SetupBlindPot(GameObject parent) {
-        CreateSeatPots(parent);
-    }
-
     public void setBoardKoin(long koin) {
         xitoPot.GetComponent<PokerPotBlind>().SetKoin(koin);
     }

@@ -3,13 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using bem.proto;
-using Action = System.Action;
 
 namespace StandIn
 {
 	public partial class GameServer
 	{
-		readonly HashSet<string> disabledGames = new HashSet<string>();
 		readonly HashSet<string> linkRefused = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 		/// <summary>The newest client version, recommended or forced ("" = none), and where to get it.</summary>
 		public string RecommendVersion = "", ForceVersion = "", UpdateUrl = "https://store.example/app";
@@ -25,7 +23,7 @@ namespace StandIn
 			On(BemConstants.SERVICE_LOGOUT, Logout);
 			On(BemConstants.SERVICE_LINK_ACCOUNT, LinkAccount);
 			On(BemConstants.SERVICE_REJECT_LINK_ACCOUNT, (c, r) => { if (Me(c) != null) linkRefused.Add(c.Acc.Name); });
-			On(BemConstants.SERVICE_PONG, (c, r) => c.LastPong = DateTime.Now);
+			On(BemConstants.SERVICE_PONG, (c, r) => { });
 		}
 
 		void InitConfig(Conn c, Req r)
@@ -145,7 +143,7 @@ namespace StandIn
 		LoginResponse LoginReply(Account a)
 		{
 			LoginResponse res = new LoginResponse { user = a.ToUser(), hasKM = true, unreadMsg = a.Inbox.Count(m => m.status == 0) };
-			res.lstDisableGame.AddRange(disabledGames.Concat(Notices(a)));
+			res.lstDisableGame.AddRange(Notices(a));
 			if (RecommendVersion != "" || ForceVersion != "")
 				res.version = new bem.proto.Version { versionRcmUpdate = RecommendVersion, versionForceUpdate = ForceVersion, wap = UpdateUrl,
 					msgRcmUpdate = "Đã có phiên bản " + RecommendVersion + ", bạn có muốn cập nhật?", msgForceUpdate = "Hãy cập nhật lên phiên bản " + ForceVersion + " để tiếp tục chơi" };

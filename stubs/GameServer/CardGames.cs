@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using bem.proto;
-using Action = System.Action;
 
 [assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Game.Tests")]
 
@@ -16,10 +15,12 @@ namespace StandIn
 		public int Turn;
 		public Seat Cur { get { return P[Turn]; } }
 		public string TurnName { get { return Over ? "" : Cur.Name; } }
+		protected long Top { get { return P.Max(x => x.Bet); } }
 
-		protected void Seat()
+		/// <summary>The players in play, by seat number or else in the client's table order.</summary>
+		protected void Seat(bool bySeat = false)
 		{
-			P = T.Seats.Where(s => s.Playing).OrderBy(s => Array.IndexOf(new[] { 6, 3, 0, 9, 1, 2, 4, 5, 7, 8 }, s.Pos)).ToList();
+			P = T.Seats.Where(s => s.Playing).OrderBy(s => bySeat ? s.Pos : Array.IndexOf(new[] { 6, 3, 0, 9, 1, 2, 4, 5, 7, 8 }, s.Pos)).ToList();
 		}
 
 		protected Seat After(Seat s, Func<Seat, bool> skip)
@@ -35,13 +36,7 @@ namespace StandIn
 			if (s.Bot) Later(GameServer.BotDelayMs, () => { if (Cur == s) BotMove(s); });
 		}
 
-		protected virtual void BotMove(Seat s) { }
-
-		protected bool Refuse(Seat s, string why)
-		{
-			if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_ERROR, GameServer.Str(why));
-			return false;
-		}
+		protected abstract void BotMove(Seat s);
 
 		public override void Left(Seat s)
 		{
@@ -70,10 +65,10 @@ namespace StandIn
 			Seat();
 			List<int> deck = S.Cards();
 			dealt = Sam ? 10 : 13;
-			foreach (Seat s in P) { s.Hand = deck.Take(dealt).OrderBy(c => c).ToList(); deck.RemoveRange(0, dealt); }
+			foreach (Seat s in P) s.Hand = Take(deck, dealt).OrderBy(c => c).ToList();
 			Seat first = P.FirstOrDefault(s => s.Name == T.Winner) ?? P.OrderBy(s => s.Hand.Min()).First();
 			Turn = P.IndexOf(first);
-			foreach (Seat s in P) if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand, first.Name));
+			foreach (Seat s in P) s.A.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand, first.Name));
 			if (Sam) foreach (Seat s in P.Where(x => x.Bot)) { Seat b = s; Later(GameServer.BotDelayMs, () => SamAnswer(b, 1)); }
 			else BotTurn();
 		}
@@ -198,9 +193,9 @@ namespace StandIn
 			deck = S.Cards();
 			Seat first = P.FirstOrDefault(s => s.Name == T.Winner) ?? P[0];
 			Turn = P.IndexOf(first);
-			foreach (Seat s in P) { int n = s == first ? 10 : 9; s.Hand = deck.Take(n).ToList(); deck.RemoveRange(0, n); dropped[s] = new List<int>(); drops[s] = 0; }
+			foreach (Seat s in P) { s.Hand = Take(deck, s == first ? 10 : 9); dropped[s] = new List<int>(); drops[s] = 0; }
 			drew = true;
-			foreach (Seat s in P) if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand, first.Name));
+			foreach (Seat s in P) s.A.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand, first.Name));
 			BotTurn();
 		}
 
@@ -233,7 +228,7 @@ namespace StandIn
 			deck.RemoveAt(0);
 			s.Hand.Add(card);
 			drew = true;
-			foreach (Seat x in T.Seats) if (x.A.Conn != null) x.A.Conn.Send(BemConstants.SERVICE_PHOM_DRAW_CARD, x == s ? GameServer.V(card, s.Name) : GameServer.V(s.Name));
+			foreach (Seat x in T.Seats) x.A.Send(BemConstants.SERVICE_PHOM_DRAW_CARD, x == s ? GameServer.V(card, s.Name) : GameServer.V(s.Name));
 			BotTurn();
 		}
 
@@ -265,7 +260,7 @@ namespace StandIn
 			if (!last) { BotTurn(); return; }
 			haBy = s;
 			if (s.Bot) Later(GameServer.BotDelayMs, () => Ha(s, Melds(s.Hand)));
-			else if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_PHOM_REQUEST_HA_PHOM);
+			else s.A.Send(BemConstants.SERVICE_PHOM_REQUEST_HA_PHOM);
 		}
 
 		bool AllLaid { get { return P.All(x => x.Out || laid.ContainsKey(x)); } }
@@ -282,7 +277,7 @@ namespace StandIn
 			if (!gui) { Laid(); return; }
 			guiBy = s;
 			if (s.Bot) Later(GameServer.BotDelayMs, () => Gui(s, Sendable(s, s.Hand).Keys.ToList()));
-			else if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_PHOM_REQUEST_GUI);
+			else s.A.Send(BemConstants.SERVICE_PHOM_REQUEST_GUI);
 		}
 
 		void Laid()
@@ -422,7 +417,7 @@ namespace StandIn
 			koin = Math.Max(T.Blind, Math.Min(Math.Min(koin, T.Blind * 5), Math.Min(s.A.Balance, to.A.Balance) / 2));
 			asked[new KeyValuePair<Seat, Seat>(s, to)] = koin;
 			if (to.Bot) Later(GameServer.BotDelayMs, () => Accept(to, s.Pos));
-			else if (to.A.Conn != null) to.A.Conn.Send(BemConstants.SERVICE_CHUONG_REQUEST_PRIVATE_BET, GameServer.V(s.Pos, koin));
+			else to.A.Send(BemConstants.SERVICE_CHUONG_REQUEST_PRIVATE_BET, GameServer.V(s.Pos, koin));
 		}
 
 		/// <summary>[seat that asked]: both players get the other's seat and the stake (89).</summary>
@@ -433,8 +428,8 @@ namespace StandIn
 			long koin;
 			if (dealt || !asked.TryGetValue(key, out koin) || Sided(from, s)) return;
 			sides.Add(new KeyValuePair<KeyValuePair<Seat, Seat>, long>(key, koin));
-			if (from.A.Conn != null) from.A.Conn.Send(BemConstants.SERVICE_CHUONG_CONFIRM_PRIVATE_BET, GameServer.V(s.Pos, koin));
-			if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_CHUONG_CONFIRM_PRIVATE_BET, GameServer.V(from.Pos, koin));
+			from.A.Send(BemConstants.SERVICE_CHUONG_CONFIRM_PRIVATE_BET, GameServer.V(s.Pos, koin));
+			s.A.Send(BemConstants.SERVICE_CHUONG_CONFIRM_PRIVATE_BET, GameServer.V(from.Pos, koin));
 		}
 
 		bool Sided(Seat a, Seat b) { return sides.Any(x => x.Key.Key == a && x.Key.Value == b || x.Key.Key == b && x.Key.Value == a); }
@@ -444,10 +439,9 @@ namespace StandIn
 			dealt = true;
 			List<int> deck = S.Cards();
 			foreach (Seat s in P) {
-				s.Hand = deck.Take(3).ToList();
-				deck.RemoveRange(0, 3);
+				s.Hand = Take(deck, 3);
 				shown[s] = new List<int>();
-				if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand));
+				s.A.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand));
 				if (s.Bot) { Seat b = s; Later(GameServer.BotDelayMs * 2, () => Flip(b, b.Hand)); }
 			}
 			Later(BemConstants.TIME_BACAY * 1000, () => { foreach (Seat s in P.ToList()) Flip(s, s.Hand); });
@@ -500,15 +494,14 @@ namespace StandIn
 	public class LiengRound : TurnRound
 	{
 		readonly HashSet<Seat> acted = new HashSet<Seat>(), raised = new HashSet<Seat>();
-		long Top { get { return P.Max(x => x.Bet); } }
 
 		public override void Start()
 		{
 			Seat();
 			List<int> deck = S.Cards();
-			foreach (Seat s in P) { s.Hand = deck.Take(3).ToList(); deck.RemoveRange(0, 3); s.Bet = T.Blind; }
+			foreach (Seat s in P) { s.Hand = Take(deck, 3); s.Bet = T.Blind; }
 			Turn = 0;
-			foreach (Seat s in P) if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(0, Point(s.Hand), s.Hand, Cur.Name));
+			foreach (Seat s in P) s.A.Send(BemConstants.SERVICE_START_GAME, GameServer.V(0, Point(s.Hand), s.Hand, Cur.Name));
 			BotTurn();
 		}
 
@@ -601,12 +594,11 @@ namespace StandIn
 			P = T.Seats.Where(s => s.Playing && s.Pos >= 0).ToList();
 			List<int> deck = S.Cards();
 			foreach (Seat s in P) {
-				s.Hand = deck.Take(13).ToList();
-				deck.RemoveRange(0, 13);
-				if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand));
+				s.Hand = Take(deck, 13);
+				s.A.Send(BemConstants.SERVICE_START_GAME, GameServer.V(s.Hand));
 				if (s.Bot) { Seat b = s; Later(GameServer.BotDelayMs * 3, () => Done(b, Arrange(b.Hand))); }
 			}
-			foreach (Seat s in T.Seats.Where(x => x.Pos < 0)) { s.Playing = false; if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V()); }
+			foreach (Seat s in T.Seats.Where(x => x.Pos < 0)) { s.Playing = false; s.A.Send(BemConstants.SERVICE_START_GAME, GameServer.V()); }
 			Later(BemConstants.TIME_MAUBINH * 1000, () => { foreach (Seat s in P.Where(x => !rows.ContainsKey(x)).ToList()) Done(s, Arrange(s.Hand)); });
 		}
 
@@ -627,7 +619,7 @@ namespace StandIn
 		/// <summary>Strongest five at the bottom, next five in the middle, the rest on top.</summary>
 		static List<int> Arrange(List<int> hand)
 		{
-			return hand.OrderByDescending(c => hand.Count(x => x / 4 == c / 4) * 100 + (c / 4 == 0 ? 13 : c / 4)).ToList();
+			return hand.OrderByDescending(c => hand.Count(x => x / 4 == c / 4) * 100 + Rank(c)).ToList();
 		}
 
 		void Done(Seat s, List<int> cards)
@@ -644,7 +636,7 @@ namespace StandIn
 		/// </summary>
 		internal static long Strength(List<int> cards)
 		{
-			List<int> v = cards.Select(c => c / 4 == 0 ? 13 : c / 4).ToList();
+			List<int> v = cards.Select(Rank).ToList();
 			List<IGrouping<int, int>> g = v.GroupBy(x => x).OrderByDescending(x => x.Count()).ThenByDescending(x => x.Key).ToList();
 			List<int> d = v.Distinct().OrderBy(x => x).ToList();
 			bool five = cards.Count == 5, flush = five && cards.All(c => c % 4 == cards[0] % 4);
@@ -694,7 +686,9 @@ namespace StandIn
 
 		internal List<int> Cards()
 		{
-			List<int> d = NextDeck == null ? Deck() : NextDeck.Concat(Enumerable.Range(0, 52).Except(NextDeck)).ToList();
+			List<int> d = Enumerable.Range(0, 52).ToList();
+			if (NextDeck != null) d = NextDeck.Concat(d.Except(NextDeck)).ToList();
+			else for (int i = d.Count - 1; i > 0; i--) { int j = rnd.Next(i + 1); int x = d[i]; d[i] = d[j]; d[j] = x; }
 			NextDeck = null;
 			return d;
 		}
@@ -707,7 +701,7 @@ namespace StandIn
 		{
 			if (t.Seats.Count > 0) return;
 			if (t.Game.StartsWith("bacay"))
-				foreach (Account b in accounts.Values.Where(x => x.Bot && TableOf(x) == null && x.Balance >= t.Blind * 5).Take(t.Game == "bacay" ? 2 : 3).ToList()) Sit(t, b);
+				foreach (Account b in FreeBots(t).Take(t.Game == "bacay" ? 2 : 3)) Sit(t, b);
 			if (t.Game == "bacaychuong" || t.Game.Contains("lieng")) Again(t);
 			if (t.Game == "bingnew") Again(t, 10000); // the countdown the table shows (JoinTableResponse.maxTo)
 		}
@@ -722,17 +716,9 @@ namespace StandIn
 		internal void BinhSit(Table t, Seat s, int pos)
 		{
 			string error = s.Pos >= 0 ? "Bạn đã ngồi vào bàn" : Array.IndexOf(SeatsOf(t.Game), pos) < 0 || t.Seats.Any(x => x.Pos == pos) ? "Vị trí này đã có người ngồi" : null;
-			if (error != null) { s.A.Conn.Send(BemConstants.SERVICE_ERROR, Str(error)); return; }
+			if (error != null) { s.A.Send(BemConstants.SERVICE_ERROR, Str(error)); return; }
 			s.Pos = pos;
 			Broadcast(t, BemConstants.SERVICE_POKER_BUYIN, JoinReply(t, s, new[] { s }));
-		}
-
-		/// <summary>Mau binh chi at, 501: a player not in a round stands up and watches; all get [name, host] (267).</summary>
-		internal void BinhStand(Table t, Seat s)
-		{
-			if (t.Playing && s.Playing) { s.A.Conn.Send(BemConstants.SERVICE_ERROR, Str("Hãy đợi ván chơi kết thúc để đứng dậy")); return; }
-			Broadcast(t, BemConstants.SERVICE_POKER_STAND_UP, V(s.Name, t.Host != null ? t.Host.Name : ""));
-			s.Pos = -1;
 		}
 
 		Round NewRound(Table t)

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using bem.proto;
-using Action = System.Action;
 
 namespace StandIn
 {
@@ -65,8 +64,8 @@ namespace StandIn
 			selling = false;
 			int slot = choice == 2 ? 0 : choice == 3 ? 1 : -1;
 			if (slot >= 0) foreach (KeyValuePair<Seat, long[]> e in bets) { e.Key.A.Balance += e.Value[slot]; e.Value[slot] = 0; }
-			foreach (Seat x in T.Humans) if (x.A.Conn != null)
-				x.A.Conn.Send(BemConstants.XOCDIA_CAI_HO, GameServer.V(Totals, Mine(x), banker.Pos,
+			foreach (Seat x in T.Humans)
+				x.A.Send(BemConstants.XOCDIA_CAI_HO, GameServer.V(Totals, Mine(x), banker.Pos,
 					Enumerable.Range(0, 9).Select(c => T.Seats.Where(s => (s.Pos - x.Pos + 9) % 9 == c).Select(s => s.A.Balance).FirstOrDefault()), choice));
 			Later(ShakeSeconds * 1000, Roll);
 		}
@@ -84,7 +83,7 @@ namespace StandIn
 				: serviceId == BemConstants.XOCDIA_DAT_CUA_1 ? (r.I(1) > s.A.Balance ? "Bạn không đủ Koin" : null)
 				: serviceId == BemConstants.XOCDIA_DATLAI ? (!S.LastBets.TryGetValue(T.Id + ":" + s.Name, out last) ? "Ván trước bạn chưa đặt cửa" : last.Sum() > s.A.Balance ? "Bạn không đủ Koin" : null)
 				: serviceId == BemConstants.XOCDIA_GAPDOI ? (sum == 0 ? "Bạn chưa đặt cửa" : sum > s.A.Balance ? "Bạn không đủ Koin để gấp đôi" : null) : null;
-			if (error != null) { if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_ERROR, GameServer.Str(error)); return; }
+			if (error != null) { Refuse(s, error); return; }
 			if (serviceId == BemConstants.XOCDIA_DAT_CUA_1) Place(s, (int)r.I(0), r.I(1));
 			else if (serviceId == BemConstants.XOCDIA_DATLAI) { last = S.LastBets[T.Id + ":" + s.Name]; for (int i = 0; i < Slots; i++) Place(s, i, last[i]); }
 			else if (serviceId == BemConstants.XOCDIA_GAPDOI && Tx) for (int i = 0; i < Slots; i++) Place(s, i, mine[i]);
@@ -96,7 +95,7 @@ namespace StandIn
 					mine[i] = twice ? 2 * m : 0;
 					if (Tx && m > 0) Tell(s, i, 0);
 				}
-				if (!Tx) foreach (Seat x in T.Humans) if (x.A.Conn != null) x.A.Conn.Send(serviceId, GameServer.V(Totals, Mine(x), s.Pos, s.A.Balance));
+				if (!Tx) foreach (Seat x in T.Humans) x.A.Send(serviceId, GameServer.V(Totals, Mine(x), s.Pos, s.A.Balance));
 			}
 		}
 
@@ -111,8 +110,8 @@ namespace StandIn
 		/// <summary>xoc dia / bau cua: [totals, the receiver's bets, seat, slot, koin, balance]; tai xiu: [seat, balance, gate, koin (0: gate cleared), chips to add, own total].</summary>
 		void Tell(Seat s, int slot, long koin)
 		{
-			foreach (Seat x in T.Humans) if (x.A.Conn != null)
-				x.A.Conn.Send(BemConstants.XOCDIA_DAT_CUA_1, Tx ? GameServer.V(s.Pos, s.A.Balance, slot, koin, koin, Mine(s).Sum())
+			foreach (Seat x in T.Humans)
+				x.A.Send(BemConstants.XOCDIA_DAT_CUA_1, Tx ? GameServer.V(s.Pos, s.A.Balance, slot, koin, koin, Mine(s).Sum())
 					: GameServer.V(Totals, Mine(x), s.Pos, slot, koin, s.A.Balance));
 		}
 
@@ -186,15 +185,10 @@ namespace StandIn
 		/// <summary>By "table:player": the bets of the last round they bet in there (repeat bet).</summary>
 		internal readonly Dictionary<string, long[]> LastBets = new Dictionary<string, long[]>();
 
-		internal List<long> History(Table t) { List<long> h; if (!histories.TryGetValue(t, out h)) histories[t] = h = new List<long>(); return h; }
+		internal List<long> History(Table t) { return Entry(histories, t); }
 
 		/// <summary>A player's house rounds, newest first: [id, table, time, 0, won, balance], bets, result.</summary>
-		internal List<Tuple<long[], string, string>> HouseLog(Account a)
-		{
-			List<Tuple<long[], string, string>> l;
-			if (!houseLogs.TryGetValue(a, out l)) houseLogs[a] = l = new List<Tuple<long[], string, string>>();
-			return l;
-		}
+		internal List<Tuple<long[], string, string>> HouseLog(Account a) { return Entry(houseLogs, a); }
 
 		/// <summary>A house table rolls while someone sits at it.</summary>
 		internal void StartHouse(Table t)

@@ -15,8 +15,6 @@ namespace StandIn
 	/// <summary>Listens on 127.0.0.1; every handler and timer runs under one lock over the state.</summary>
 	public partial class GameServer
 	{
-		/// <summary>The two bytes every frame starts with: K2Socket1's own.</summary>
-		internal static readonly byte[] Magic = { (byte)K2Socket1.MAGIC[0], (byte)K2Socket1.MAGIC[1] };
 		public static bool Verbose;
 		public static int PingSeconds = 20;
 		/// <summary>Scales every game delay (bot moves, phases); tests may shorten it.</summary>
@@ -158,7 +156,6 @@ namespace StandIn
 		public Account Acc;
 		public int Seed;
 		public string SeedUser;
-		public DateTime LastPong = DateTime.Now;
 
 		public Conn(GameServer server, TcpClient tcp)
 		{
@@ -172,8 +169,8 @@ namespace StandIn
 		{
 			byte[] body = GameServer.Serialize(proto);
 			byte[] frame = new byte[10 + body.Length];
-			frame[0] = GameServer.Magic[0];
-			frame[1] = GameServer.Magic[1];
+			frame[0] = (byte)K2Socket1.MAGIC[0];
+			frame[1] = (byte)K2Socket1.MAGIC[1];
 			BigEndian(serviceId, frame, 2);
 			BigEndian(body.Length, frame, 6);
 			body.CopyTo(frame, 10);

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using bem.proto;
-using Action = System.Action;
 
 namespace StandIn
 {
@@ -54,9 +53,7 @@ namespace StandIn
 				c.Send(BemConstants.SERVICE_CHANGE_PASS_SECONDARY, V(ok));
 				c.Send(BemConstants.SERVICE_MSG_POPUP, Str(ok ? "Đổi mật khẩu cấp 2 thành công" : "Mật khẩu cấp 2 cũ không đúng"));
 			});
-			On(BemConstants.SERVICE_LOGNAP, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_LOGNAP, V(c.Acc.Transfers.Count(m => m.sender == "napthe") == 0
-				? "Chưa có giao dịch nạp" : string.Join("\n", c.Acc.Transfers.Where(m => m.sender == "napthe").Select(m => m.date + ": " + m.title + " Koin"))));
-			});
+			On(BemConstants.SERVICE_LOGNAP, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_LOGNAP, V("Chưa có giao dịch nạp")); });
 			On(BemConstants.SERVICE_QUYENLOI, (c, r) => c.Send(BemConstants.SERVICE_QUYENLOI, V("VIP tăng theo tổng Koin đã nạp", Enumerable.Range(1, 5),
 				Enumerable.Range(1, 5).Select(l => "Nạp từ " + VipStep * l + " Koin, thưởng " + l * 5 + "% khi nạp"))));
 			On(BemConstants.SERVICE_NAP_THE_CAO, TopUpCard);

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using bem.proto;
-using Action = System.Action;
 
 namespace StandIn
 {

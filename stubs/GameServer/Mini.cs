@@ -3,12 +3,11 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using bem.proto;
-using Action = System.Action;
 
 namespace StandIn
 {
 	public class TxBet { public Account A; public bool Tai; public long Koin, Won; public long Time; }
-	public class TxSession { public int Id; public int Dice = -1; public long Start; public readonly List<TxBet> Bets = new List<TxBet>(); }
+	public class TxSession { public int Id; public int Dice = -1; public readonly List<TxBet> Bets = new List<TxBet>(); }
 
 	public class LotteryBet { public Account A; public string Date; public int Type; public long Koin; public List<string> Numbers; public long Won = -1; public bool Paid; }
 
@@ -67,7 +66,7 @@ namespace StandIn
 			On(BemConstants.SERVICE_HOIDAP_REQUEST, (c, r) => { if (Me(c) != null) Questions(c, (int)r.I(0)); });
 			On(BemConstants.SERVICE_HOIDAP_ADMIN, (c, r) => {
 				if (Me(c) == null || r.S(0).Trim() == "") return;
-				Thread(c.Acc).Add(new[] { r.S(0), DateTimeOffset.Now.ToUnixTimeMilliseconds().ToString(), "0" });
+				Entry(questions, c.Acc.Name).Add(new[] { r.S(0), Now().ToString(), "0" });
 				Questions(c, 0);
 			});
 			On(BemConstants.SERVICE_GET_MISSION_STATUS, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_GET_MISSION_STATUS, V(Missions(c.Acc).Select(m => new[] { "Nhiệm vụ", (string)m[3], (string)m[4] }))); });
@@ -110,14 +109,14 @@ namespace StandIn
 
 		void TxNext()
 		{
-			tx = new TxSession { Id = (tx != null ? tx.Id : 1000) + 1, Start = Now() };
+			tx = new TxSession { Id = (tx != null ? tx.Id : 1000) + 1 };
 			TxPhase(TxBetState, TxBetSeconds);
-			foreach (Account a in txWatchers.Where(x => x.Conn != null)) a.Conn.Send(BemConstants.SERVICE_TX_MINI_DAT_CUA_REQUEST, V(tx.Id));
+			foreach (Account a in txWatchers) a.Send(BemConstants.SERVICE_TX_MINI_DAT_CUA_REQUEST, V(tx.Id));
 			Account bot = accounts.Values.Where(x => x.Bot).ElementAt(rnd.Next(accounts.Values.Count(x => x.Bot)));
 			After(TxBetSeconds * 500, () => tx.Bets.Add(new TxBet { A = bot, Tai = rnd.Next(2) == 0, Koin = 1000 * rnd.Next(1, 50), Time = Now() }));
 			After(TxBetSeconds * 1000, () => {
 				TxPhase(TxShakeState, TxShakeSeconds);
-				foreach (Account a in txWatchers.Where(x => x.Conn != null)) a.Conn.Send(BemConstants.SERVICE_TX_MINI_START_SHAKING);
+				foreach (Account a in txWatchers) a.Send(BemConstants.SERVICE_TX_MINI_START_SHAKING);
 				After(TxShakeSeconds * 1000, TxResult);
 			});
 		}
@@ -131,23 +130,24 @@ namespace StandIn
 			foreach (TxBet b in tx.Bets) { b.Won = b.Tai == tai ? b.Koin * 2 : 0; b.A.TxBalance += b.Won; }
 			txDone.Add(tx);
 			TxPhase(TxResultState, TxResultSeconds);
-			foreach (Account a in txWatchers.Where(x => x.Conn != null)) {
+			foreach (Account a in txWatchers) {
 				long money = tx.Bets.Where(b => b.A == a).Sum(b => b.Won - b.Koin);
-				a.Conn.Send(BemConstants.SERVICE_TX_MINI_RESULT, new GambPlayerResult { username = a.Name, money = money, balance = a.TxBalance, point = tx.Dice });
-				a.Conn.Send(BemConstants.SERVICE_TX_MINI_LOG_RETURN, V(TxLast(), tx.Dice));
+				a.Send(BemConstants.SERVICE_TX_MINI_RESULT, new GambPlayerResult { username = a.Name, money = money, balance = a.TxBalance, point = tx.Dice });
+				a.Send(BemConstants.SERVICE_TX_MINI_LOG_RETURN, V(TxLast(), tx.Dice));
 			}
 			After(TxResultSeconds * 1000, TxNext);
 		}
+
+		IEnumerable<TxBet> TxSide(bool tai) { return tx.Bets.Where(b => b.Tai == tai); }
 
 		IEnumerable<long> TxLast() { return txDone.Skip(Math.Max(0, txDone.Count - 20)).SelectMany(s => new long[] { s.Id, s.Dice }); }
 
 		/// <summary>[times d*1000000+s*1000+r, session, tai players, xiu players, my tai, tai total, my xiu, xiu total, state, ms left, tx balance, ((session, dice)+, session)?].</summary>
 		CommonVectorValue TxState(Account a)
 		{
-			Func<bool, IEnumerable<TxBet>> side = t => tx.Bets.Where(b => b.Tai == t);
-			return V(TxBetSeconds * 1000000L + TxShakeSeconds * 1000 + TxResultSeconds, tx.Id, side(true).Select(b => b.A).Distinct().Count(),
-				side(false).Select(b => b.A).Distinct().Count(), side(true).Where(b => b.A == a).Sum(b => b.Koin), side(true).Sum(b => b.Koin),
-				side(false).Where(b => b.A == a).Sum(b => b.Koin), side(false).Sum(b => b.Koin), txState,
+			return V(TxBetSeconds * 1000000L + TxShakeSeconds * 1000 + TxResultSeconds, tx.Id, TxSide(true).Select(b => b.A).Distinct().Count(),
+				TxSide(false).Select(b => b.A).Distinct().Count(), TxSide(true).Where(b => b.A == a).Sum(b => b.Koin), TxSide(true).Sum(b => b.Koin),
+				TxSide(false).Where(b => b.A == a).Sum(b => b.Koin), TxSide(false).Sum(b => b.Koin), txState,
 				Math.Max(0, (long)(txStateEnd - DateTime.Now).TotalMilliseconds), a.TxBalance, TxLast(), txDone.Count > 0 ? (object)tx.Id : null);
 		}
 
@@ -163,9 +163,8 @@ namespace StandIn
 			if (error != null) { c.Send(BemConstants.SERVICE_MSG_POPUP, Str(error)); return; }
 			a.TxBalance -= koin;
 			tx.Bets.Add(new TxBet { A = a, Tai = tai, Koin = koin, Time = Now() });
-			Func<bool, IEnumerable<TxBet>> side = t => tx.Bets.Where(b => b.Tai == t);
-			c.Send(BemConstants.SERVICE_TX_MINI_DAT_CUA, V(tai, side(tai).Where(b => b.A == a).Sum(b => b.Koin), side(true).Sum(b => b.Koin), side(false).Sum(b => b.Koin),
-				side(true).Select(b => b.A).Distinct().Count(), side(false).Select(b => b.A).Distinct().Count(), a.TxBalance, tx.Bets.Where(b => b.A == a).Sum(b => b.Koin)));
+			c.Send(BemConstants.SERVICE_TX_MINI_DAT_CUA, V(tai, TxSide(tai).Where(b => b.A == a).Sum(b => b.Koin), TxSide(true).Sum(b => b.Koin), TxSide(false).Sum(b => b.Koin),
+				TxSide(true).Select(b => b.A).Distinct().Count(), TxSide(false).Select(b => b.A).Distinct().Count(), a.TxBalance, tx.Bets.Where(b => b.A == a).Sum(b => b.Koin)));
 		}
 
 		void TxLeave(Account a) { txWatchers.Remove(a); }
@@ -231,21 +230,14 @@ namespace StandIn
 
 		// ---- missions ----
 
-		HashSet<int> Done(Account a)
-		{
-			HashSet<int> d;
-			if (!missionsDone.TryGetValue(a.Name, out d)) missionsDone[a.Name] = d = new HashSet<int>();
-			return d;
-		}
-
 		/// <summary>[id, koin, 0 open / 1 done, title, message, action].</summary>
 		List<object[]> Missions(Account a)
 		{
-			HashSet<int> d = Done(a);
+			HashSet<int> d = Entry(missionsDone, a.Name);
 			return new List<object[]> {
-				new object[] { 8, 5000, d.Contains(8 * 100000 + DateTime.Today.DayOfYear) ? 1 : 0, "Quà hằng ngày", "Nhận Koin mỗi ngày", "daily" + a.Id },
+				new object[] { 8, 5000, d.Contains(DailyKey) ? 1 : 0, "Quà hằng ngày", "Nhận Koin mỗi ngày", "daily" + a.Id },
 				new object[] { 6, 10000, d.Contains(6) ? 1 : 0, "Facebook", "Chia sẻ trò chơi lên Facebook", "facebook" },
-				new object[] { 4, 5000, d.Contains(4) ? 1 : 0, "Đánh giá", "Đánh giá trò chơi trên cửa hàng", "https://store.example/app" },
+				new object[] { 4, 5000, d.Contains(4) ? 1 : 0, "Đánh giá", "Đánh giá trò chơi trên cửa hàng", GameLink },
 				new object[] { 10, 20000, d.Contains(10) ? 1 : 0, "Xác thực số điện thoại", "Nhắn tin XT " + a.Name + " tới 8085 để xác thực số điện thoại", "8085@@@XT " + a.Name },
 				new object[] { 12, 0, 0, "Đổi quà", "Đổi Koin lấy thẻ cào", "Đổi quà@@@Đổi " + PresentKoin + " Koin lấy một thẻ cào " + PresentCard + "đ (Vina, Mobi, Viettel)@@@Mã giới thiệu của bạn: " + a.Name },
 				new object[] { 14, 10000, d.Contains(14) ? 1 : 0, "Mã giới thiệu", "Nhập mã giới thiệu của một người bạn", "code" } };
@@ -253,11 +245,13 @@ namespace StandIn
 
 		const long PresentKoin = 120000, PresentCard = 100000;
 		const string GameLink = "https://store.example/app";
+		/// <summary>The daily gift's mark: one a day.</summary>
+		static int DailyKey { get { return 8 * 100000 + DateTime.Today.DayOfYear; } }
 
 		/// <summary>Like: 0 without Facebook, 1 once signed in (tap to like), 2 when paid.</summary>
 		List<object[]> FbMissions(Account a, bool fb)
 		{
-			HashSet<int> d = Done(a);
+			HashSet<int> d = Entry(missionsDone, a.Name);
 			return new List<object[]> {
 				new object[] { 5, 1000, 0, "Mời bạn", "Mỗi bạn được mời: 1000 Koin", "invite" },
 				new object[] { 7, 5000, d.Contains(7) ? 2 : fb ? 1 : 0, "Thích trang", "Thích trang của trò chơi", "gamebai" },
@@ -308,12 +302,12 @@ namespace StandIn
 				SendBalance(a);
 				return;
 			}
-			Reward(c, id == 8 ? 8 * 100000 + DateTime.Today.DayOfYear : id, Convert.ToInt64(m[1]), (string)m[3]);
+			Reward(c, id == 8 ? DailyKey : id, Convert.ToInt64(m[1]), (string)m[3]);
 		}
 
 		void Reward(Conn c, int key, long koin, string what)
 		{
-			Done(c.Acc).Add(key);
+			Entry(missionsDone, c.Acc.Name).Add(key);
 			c.Acc.Balance += koin;
 			c.Send(BemConstants.SERVICE_MSG_POPUP, Str(what + ": bạn nhận được " + koin + " Koin"));
 			SendBalance(c.Acc);
@@ -334,17 +328,10 @@ namespace StandIn
 			}
 		}
 
-		List<string[]> Thread(Account a)
-		{
-			List<string[]> t;
-			if (!questions.TryGetValue(a.Name, out t)) questions[a.Name] = t = new List<string[]>();
-			return t;
-		}
-
 		/// <summary>ints [flag, type per message], strings [content, time]* from the offset on.</summary>
 		void Questions(Conn c, int from)
 		{
-			List<string[]> t = Thread(c.Acc).Skip(from).ToList();
+			List<string[]> t = Entry(questions, c.Acc.Name).Skip(from).ToList();
 			c.Send(BemConstants.SERVICE_HOIDAP_ADMIN, V(0, t.Select(q => long.Parse(q[2])), t.Select(q => new[] { q[0], q[1] })));
 		}
 	}

@@ -3,33 +3,44 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using bem.proto;
-using Action = System.Action;
 
 namespace StandIn
 {
+	/// <summary>Poker and xi to: bets come from the chips bought in; the pot is all that was put in.</summary>
+	public abstract class ChipRound : TurnRound
+	{
+		protected readonly Dictionary<Seat, long> paid = new Dictionary<Seat, long>();
+		protected long Pot { get { return paid.Values.Sum(); } }
+
+		protected void Put(Seat s, long koin)
+		{
+			koin = Math.Min(koin, s.Chips);
+			s.Chips -= koin;
+			s.Bet += koin;
+			paid[s] += koin;
+		}
+	}
+
 	/// <summary>
 	/// A hand. Turn payload (511): [next seat, last player's chips, last seat, last action (3 check, 4 call, 5 bet,
 	/// 6 raise, 7 fold; 4..6 followed by that player's street total), the next player's choices
 	/// (3 check / 4 call + total to match, 5 bet / 6 raise + min raise, 7 fold)].
 	/// </summary>
-	public class PokerRound : TurnRound
+	public class PokerRound : ChipRound
 	{
 		List<int> deck;
 		readonly List<int> board = new List<int>();
 		readonly HashSet<Seat> acted = new HashSet<Seat>();
-		readonly Dictionary<Seat, long> paid = new Dictionary<Seat, long>();
-		long Top { get { return P.Max(x => x.Bet); } }
 		long minRaise;
 
 		public override void Start()
 		{
-			Seat();
-			P = P.Where(s => s.Chips > 0).OrderBy(s => s.Pos).ToList();
+			Seat(true);
 			deck = S.Cards();
 			int dealer = Math.Max(0, P.FindIndex(s => s.Pos > T.Dealer));
 			T.Dealer = P[dealer].Pos;
 			Seat sb = P[P.Count == 2 ? dealer : (dealer + 1) % P.Count], bb = P[(P.IndexOf(sb) + 1) % P.Count];
-			foreach (Seat s in P) { s.Hand = deck.Take(2).ToList(); deck.RemoveRange(0, 2); paid[s] = 0; }
+			foreach (Seat s in P) { s.Hand = Take(deck, 2); paid[s] = 0; }
 			Put(sb, T.Blind);
 			Put(bb, T.Blind * 2);
 			minRaise = T.Blind * 2;
@@ -43,14 +54,6 @@ namespace StandIn
 				s.A.Conn.Send(BemConstants.SERVICE_POKER_DEAL, d);
 			}
 			BotTurn();
-		}
-
-		void Put(Seat s, long koin)
-		{
-			koin = Math.Min(koin, s.Chips);
-			s.Chips -= koin;
-			s.Bet += koin;
-			paid[s] += koin;
 		}
 
 		IEnumerable<long> Choices(Seat s)
@@ -97,10 +100,9 @@ namespace StandIn
 			if (streetOver) {
 				CommonPokerProto street = new CommonPokerProto();
 				street.aMoney.AddRange(PotMoves());
-				int n = board.Count == 0 ? 3 : 1;
-				street.aCard.AddRange(deck.Take(n));
-				board.AddRange(deck.Take(n));
-				deck.RemoveRange(0, n);
+				List<int> cards = Take(deck, board.Count == 0 ? 3 : 1);
+				street.aCard.AddRange(cards);
+				board.AddRange(cards);
 				foreach (Seat x in P) x.Bet = 0;
 				acted.Clear();
 				minRaise = T.Blind * 2;
@@ -117,7 +119,7 @@ namespace StandIn
 		/// <summary>[pots, pot total, (seat, pot index, koin) for each street bet].</summary>
 		IEnumerable<long> PotMoves()
 		{
-			return new[] { 1, paid.Values.Sum() }.Concat(P.Where(x => x.Bet > 0).SelectMany(x => new[] { x.Pos, 0, x.Bet }));
+			return new[] { 1, Pot }.Concat(P.Where(x => x.Bet > 0).SelectMany(x => new[] { x.Pos, 0, x.Bet }));
 		}
 
 		/// <summary>Raises once a street with three of a kind or better; calls with a pair or a small bet; else checks or folds.</summary>
@@ -156,7 +158,7 @@ namespace StandIn
 			List<Seat> live = P.Where(x => !x.Out).ToList();
 			List<int> rest = deck.Take(live.Count > 1 ? 5 - board.Count : 0).ToList();
 			board.AddRange(rest);
-			long pot = paid.Values.Sum();
+			long pot = Pot;
 			long top = live.Max(x => Best(x.Hand.Concat(board).ToList()));
 			List<Seat> winners = live.Count == 1 ? live : live.Where(x => Best(x.Hand.Concat(board).ToList()) == top).ToList();
 			ListSmallPotProto res = new ListSmallPotProto();
@@ -176,7 +178,7 @@ namespace StandIn
 			foreach (Seat x in P) {
 				long won = winners.Contains(x) ? pot / winners.Count - paid[x] : -paid[x];
 				res.aUserMoney.AddRange(new[] { x.Pos, x.A.Balance, x.Chips, winners.Contains(x) ? 1 : 0, Math.Max(0, won) });
-				if (!x.Bot) { T.Log.Insert(0, new long[] { x.A.Id, T.Log.Count + 1, GameServer.Now(), T.Id, won, x.A.Balance }); T.LogText.Insert(0, "poker: " + (won >= 0 ? "thắng" : "thua")); }
+				S.LogRound(T, x.A, won);
 			}
 			foreach (Seat x in T.Seats) { x.Bet = 0; x.Playing = false; }
 			T.Winner = winners[0].Name;
@@ -199,16 +201,15 @@ namespace StandIn
 				s.Pos = seat;
 				BuyIn(t, s, koin);
 			}));
+			// a player not in a round stands up (in mau binh chi at, to watch); all get [name, host]
 			On(BemConstants.SERVICE_POKER_STAND_UP, (c, r) => InTable(c, (t, s) => {
-				if (t.Game == "bingnew") { BinhStand(t, s); return; }
 				if (t.Playing && s.Playing) { c.Send(BemConstants.SERVICE_ERROR, Str("Hãy đợi ván chơi kết thúc để đứng dậy")); return; }
 				s.A.Balance += s.Chips;
 				s.Chips = 0;
-				Broadcast(t, BemConstants.SERVICE_POKER_STAND_UP, V(s.Name, t.Host != null ? t.Host.Name : ""));
+				Broadcast(t, BemConstants.SERVICE_POKER_STAND_UP, V(s.Name, t.HostName));
+				if (t.Game == "bingnew") s.Pos = -1;
 			}));
-			On(BemConstants.POKER_PING_TOSTART, (c, r) => InTable(c, (t, s) => {
-				if (!t.Playing && t.Seats.Count(x => x.Chips >= t.Blind) >= 2 && t.Humans.Any(x => x.Chips >= t.Blind)) After(BotDelayMs, () => StartRound(t));
-			}));
+			On(BemConstants.POKER_PING_TOSTART, (c, r) => InTable(c, (t, s) => { if (CanDeal(t)) After(BotDelayMs, () => StartRound(t)); }));
 		}
 
 		void BuyIn(Table t, Seat s, long koin)
@@ -216,8 +217,11 @@ namespace StandIn
 			s.A.Balance -= koin;
 			s.Chips += koin;
 			Broadcast(t, BemConstants.SERVICE_POKER_BUYIN, PlayerOf(t, s));
-			if (!t.Playing && t.Seats.Count(x => x.Chips >= t.Blind) >= 2 && t.Humans.Any(x => x.Chips >= t.Blind)) After(BotDelayMs * 2, () => StartRound(t));
+			if (CanDeal(t)) After(BotDelayMs * 2, () => StartRound(t));
 		}
+
+		/// <summary>A hand can start when two can pay the blind and one of them is a person.</summary>
+		internal static bool CanDeal(Table t) { return !t.Playing && t.Seats.Count(x => x.Chips >= t.Blind) >= 2 && t.Humans.Any(x => x.Chips >= t.Blind); }
 
 		/// <summary>Bots buy in again when their chips run low (274).</summary>
 		internal void PokerRebuy(Table t)

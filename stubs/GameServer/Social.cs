@@ -1,9 +1,7 @@
 // Part of the game server stand-in: friends, messages, profile and account settings.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using bem.proto;
-using Action = System.Action;
 
 namespace StandIn
 {
@@ -19,7 +17,7 @@ namespace StandIn
 				c.Acc.Friends.Add(to.Name);
 				to.Friends.Add(c.Acc.Name);
 				AddMessage(to, Sender(c.Acc), "Kết bạn", c.Acc.Screen + " đã kết bạn với bạn");
-				if (to.Conn != null) to.Conn.Send(BemConstants.SERVICE_REQUEST_MAKE_FRIEND, V(c.Acc.Name, c.Acc.Screen));
+				to.Send(BemConstants.SERVICE_REQUEST_MAKE_FRIEND, V(c.Acc.Name, c.Acc.Screen));
 				c.Send(BemConstants.SERVICE_REPLY_MAKE_FRIEND_REQUEST, V(1, to.Name));
 				c.Send(BemConstants.SERVICE_MSG_POPUP, Str("Bạn và " + to.Screen + " đã là bạn bè"));
 			});
@@ -49,12 +47,11 @@ namespace StandIn
 				Account a = Find(r.S(0)) ?? c.Acc;
 				if (a == null) { c.Send(BemConstants.SERVICE_ERROR, Str("Không tìm thấy người chơi")); return; }
 				User u = a.ToUser();
-				long paid = a.Transfers.Where(m => m.sender == "napthe").Sum(m => long.Parse(m.title)), next = (a.Vip + 1) * VipStep;
 				u.god = a.Vip;
 				u.relationship = a != c.Acc ? "0" : a.Pass != null ? "1" : "2";
 				u.session = (accounts.Values.Count(x => x.Balance > a.Balance) + 1).ToString();
-				u.experience = Math.Min(100, paid * 100 / next).ToString();
-				u.addtionInfor = "Nạp thêm " + Math.Max(0, next - paid) + " Koin để lên cấp tiếp";
+				u.experience = "0";
+				u.addtionInfor = "Nạp thêm " + (a.Vip + 1) * VipStep + " Koin để lên cấp tiếp";
 				u.exp.Add(new ExperienceInfo { level = a.Level, winMatch = a.Win, looseMatch = a.Lose, experience = (a.Win * 10).ToString(), gameTitle = "Tổng" });
 				c.Send(BemConstants.SERVICE_REQUEST_USER_INFO, u);
 			});
@@ -87,6 +84,15 @@ namespace StandIn
 		/// <summary>A message's sender: "username@id" (the client shows and replies to the part before '@').</summary>
 		static string Sender(Account a) { return a.Name + "@" + a.Id; }
 
+		/// <summary>A listed player with the table where they sit: a top list's "let play" joins it.</summary>
+		internal User Seated(Account a)
+		{
+			User u = a.ToUser();
+			Table t = TableOf(a);
+			if (t != null) { u.tableId = t.Id; u.tableName = t.Name; u.gameName = t.Game; }
+			return u;
+		}
+
 		/// <summary>[username] -> that player's friends, then each one's game, table and balance (29).</summary>
 		void Friends(Conn c, Req r)
 		{
@@ -94,12 +100,7 @@ namespace StandIn
 			if (a == null) return;
 			List<Account> friends = a.Friends.Select(Find).Where(f => f != null).ToList();
 			ListUserResponse res = new ListUserResponse();
-			foreach (Account f in friends) {
-				User u = f.ToUser();
-				Table t = TableOf(f);
-				if (t != null) { u.tableId = t.Id; u.tableName = t.Name; u.gameName = t.Game; }
-				res.lstUser.Add(u);
-			}
+			res.lstUser.AddRange(friends.Select(Seated));
 			c.Send(BemConstants.SERVICE_GET_LIST_FRIEND_2, res);
 			c.Send(BemConstants.SERVICE_UPDATE_FRIEND_INFO, V(friends.Select(f => {
 				Table t = TableOf(f);

@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using bem.proto;
-using Action = System.Action;
 
 namespace StandIn
 {
@@ -25,6 +24,9 @@ namespace StandIn
 				imgAvatar = Avatar, level = Level, star = Vip, mobile = Phone, winMatch = Win, looseMatch = Lose,
 				online = Conn != null || Bot ? 1 : 0, status = Vip };
 		}
+
+		/// <summary>Sends when the player is connected.</summary>
+		public void Send(int serviceId, object proto = null) { if (Conn != null) Conn.Send(serviceId, proto); }
 	}
 
 	public partial class GameServer
@@ -68,9 +70,14 @@ namespace StandIn
 				date = DateTime.Now.ToString("dd/MM/yyyy HH:mm") });
 		}
 
-		internal void SendBalance(Account a)
+		internal void SendBalance(Account a) { a.Send(BemConstants.SERVICE_UPDATE_BALANCE, Int(a.Balance)); }
+
+		/// <summary>The key's entry, made empty on first use.</summary>
+		static T Entry<K, T>(Dictionary<K, T> d, K key) where T : new()
 		{
-			if (a.Conn != null) a.Conn.Send(BemConstants.SERVICE_UPDATE_BALANCE, Int(a.Balance));
+			T v;
+			if (!d.TryGetValue(key, out v)) d[key] = v = new T();
+			return v;
 		}
 	}
 }

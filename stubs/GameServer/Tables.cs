@@ -35,6 +35,7 @@ namespace StandIn
 		public bool Playing { get { return Round != null && !Round.Over; } }
 		public Seat SeatOf(Account a) { return Seats.FirstOrDefault(s => s.A == a); }
 		public Seat SeatOf(string name) { return Seats.FirstOrDefault(s => s.Name == name); }
+		public string HostName { get { return Host != null ? Host.Name : ""; } }
 		public IEnumerable<Seat> Humans { get { return Seats.Where(s => !s.Bot); } }
 	}
 
@@ -50,6 +51,18 @@ namespace StandIn
 		public virtual void Left(Seat s) { }
 		public void All(int serviceId, object proto) { S.Broadcast(T, serviceId, proto); }
 		public void Later(int ms, Action a) { S.After(ms, () => { if (!Over && T.Round == this) a(); }); }
+		protected void Refuse(Seat s, string why) { s.A.Send(BemConstants.SERVICE_ERROR, GameServer.Str(why)); }
+
+		/// <summary>The first n cards, taken off the deck.</summary>
+		protected static List<int> Take(List<int> deck, int n)
+		{
+			List<int> l = deck.Take(n).ToList();
+			deck.RemoveRange(0, n);
+			return l;
+		}
+
+		/// <summary>A card's rank with the ace high (id / 4: 0 ace, 1..12 two to king).</summary>
+		internal static int Rank(int card) { return card / 4 == 0 ? 13 : card / 4; }
 	}
 
 	public partial class GameServer
@@ -123,13 +136,17 @@ namespace StandIn
 			if (tablesByGame.TryGetValue(game, out l)) return l;
 			l = tablesByGame[game] = new List<Table>();
 			foreach (long[] range in blindRanges)
-				for (int i = 2; i < range.Length; i++) {
-					Table t = new Table { Id = tables.Count, Game = game, Blind = range[i], Max = SeatsOf(game).Length };
-					t.Name = game + " " + (t.Id + 1);
-					tables[t.Id] = t;
-					l.Add(t);
-				}
+				for (int i = 2; i < range.Length; i++) AddTable(game, range[i]);
 			return l;
+		}
+
+		Table AddTable(string game, long blind)
+		{
+			Table t = new Table { Id = tables.Count, Game = game, Blind = blind, Max = SeatsOf(game).Length };
+			t.Name = game + " " + (t.Id + 1);
+			tables[t.Id] = t;
+			tablesByGame[game].Add(t);
+			return t;
 		}
 
 		Table Find(int id) { Table t; return tables.TryGetValue(id, out t) ? t : null; }
@@ -138,7 +155,7 @@ namespace StandIn
 
 		internal void Broadcast(Table t, int serviceId, object proto)
 		{
-			foreach (Seat s in t.Humans.ToList()) if (s.A.Conn != null) s.A.Conn.Send(serviceId, proto);
+			foreach (Seat s in t.Humans.ToList()) s.A.Send(serviceId, proto);
 		}
 
 		void InTable(Conn c, Action<Table, Seat> a)
@@ -185,12 +202,11 @@ namespace StandIn
 		{
 			if (Me(c) == null) return;
 			string game = r.S(0, gameOf.ContainsKey(c) ? gameOf[c] : "");
-			List<Table> l = TablesOf(game);
-			Table t = new Table { Id = tables.Count, Game = game, Blind = Math.Max(1, r.I(1)), Pwd = r.S(1) };
+			TablesOf(game);
+			Table t = AddTable(game, Math.Max(1, r.I(1)));
+			t.Pwd = r.S(1);
 			t.Max = Math.Max(2, Math.Min((int)r.I(0, 4), SeatsOf(game).Length));
-			t.Name = r.S(2).Trim() != "" ? r.S(2).Trim() : game + " " + (t.Id + 1);
-			tables[t.Id] = t;
-			l.Add(t);
+			if (r.S(2).Trim() != "") t.Name = r.S(2).Trim();
 			Join(c, t, t.Pwd);
 		}
 
@@ -229,15 +245,14 @@ namespace StandIn
 			t.Seats.Add(seat);
 			if (t.Game == "xito") XitoSit(t, seat);
 			if (t.Game != "xocdia" && (t.Host == null || t.SeatOf(t.Host) == null || (t.Host.Bot && !a.Bot && !t.Game.StartsWith("bacay")))) t.Host = a;
-			foreach (Seat s in t.Humans.ToList())
-				if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_JOIN_TABLE, JoinReply(t, s, s == seat ? t.Seats : new List<Seat> { seat }));
+			foreach (Seat s in t.Humans.ToList()) s.A.Send(BemConstants.SERVICE_JOIN_TABLE, JoinReply(t, s, s == seat ? t.Seats : new List<Seat> { seat }));
 		}
 
 		/// <summary>Bots sit while a human is alone; they leave when no human is left.</summary>
 		void FillBots(Table t)
 		{
 			int want = t.Game == "poker" || t.Game == "xito" ? 3 : Math.Min(t.Max, 3);
-			foreach (Account b in accounts.Values.Where(x => x.Bot && TableOf(x) == null && x.Balance >= t.Blind * 5).ToList()) {
+			foreach (Account b in FreeBots(t)) {
 				if (t.Seats.Count >= want || !t.Humans.Any() || t.Playing) break;
 				Sit(t, b);
 				if (t.Game == "poker") BuyIn(t, t.SeatOf(b), Math.Min(b.Balance, t.Blind * 100));
@@ -245,10 +260,13 @@ namespace StandIn
 			if (t.Host != null && t.Host.Bot && !BuysIn(t.Game)) After(BotDelayMs, () => { if (t.Humans.All(s => s.Ready) && !t.Playing) StartRound(t); });
 		}
 
+		/// <summary>Bots at no table who can sit at this one.</summary>
+		List<Account> FreeBots(Table t) { return accounts.Values.Where(x => x.Bot && TableOf(x) == null && x.Balance >= t.Blind * 5).ToList(); }
+
 		JoinTableResponse JoinReply(Table t, Seat to, IEnumerable<Seat> seats)
 		{
 			JoinTableResponse res = new JoinTableResponse { blind = t.Blind, tableName = t.Name, turn = t.Game, roomId = 0,
-				maxTo = t.Max, speedType = to.Pos, chickenKoin = Jackpot(t.Game), olpCurrentQuestionNumber = t.Host != null && t.SeatOf(t.Host) != null ? t.SeatOf(t.Host).Pos : 0 };
+				maxTo = t.Max, speedType = to.Pos, chickenKoin = Jackpot(t.Game), olpCurrentQuestionNumber = t.SeatOf(t.Host)?.Pos ?? 0 };
 			if (t.Game == "bacay") res.maxTo = t.Blind * 10;
 			if (t.Game == "bacaychuong") { res.maxTo = t.Blind * 10; res.chickenKoin = t.Blind * 5; res.olpTotalQuestion = 0; res.speedType = 1530; }
 			if (t.Game == "lieng" || t.Game == "sololieng" || t.Game == "lieng9p") res.speedType = (int)Math.Min(int.MaxValue, t.Blind * 10);
@@ -328,15 +346,14 @@ namespace StandIn
 			if (t.Playing && s.Playing) t.Round.Left(s);
 			a.Balance += s.Chips;
 			s.Chips = 0;
-			int oldHost = t.Host != null && t.SeatOf(t.Host) != null ? t.SeatOf(t.Host).Pos : -1;
-			CommonVectorValue msg;
+			int oldHost = t.SeatOf(t.Host)?.Pos ?? -1;
 			t.Seats.Remove(s);
 			if (t.Host == a) t.Host = t.Game == "xocdia" ? null : (t.Humans.FirstOrDefault() ?? t.Seats.FirstOrDefault())?.A;
 			string turn = t.Playing ? t.Round is TurnRound ? ((TurnRound)t.Round).TurnName : "" : "";
-			int hostPos = t.Host != null ? t.SeatOf(t.Host).Pos : -1;
+			int hostPos = t.SeatOf(t.Host)?.Pos ?? -1;
 			int x = t.Game == "bacaychuong" ? oldHost : t.Game.Contains("tienlen") || t.Game.Contains("sam") ? 0 : s.Pos;
-			msg = V(kicked, x, hostPos, a.Name, t.Host != null ? t.Host.Name : "", turn);
-			if (a.Conn != null) a.Conn.Send(BemConstants.SERVICE_LEAVE_TABLE, msg);
+			CommonVectorValue msg = V(kicked, x, hostPos, a.Name, t.HostName, turn);
+			a.Send(BemConstants.SERVICE_LEAVE_TABLE, msg);
 			Broadcast(t, BemConstants.SERVICE_LEAVE_TABLE, msg);
 			if (!t.Humans.Any()) {
 				if (t.Round != null) t.Round.Over = true;
@@ -351,8 +368,7 @@ namespace StandIn
 			if (t.Playing) return;
 			List<Seat> players = t.Seats.Where(s => BuysIn(t.Game) ? s.Chips >= t.Blind : s.A.Balance >= t.Blind).ToList();
 			if (players.Count < 2 && Array.IndexOf(houseGames, t.Game) < 0) {
-				Seat host = t.SeatOf(t.Host);
-				if (host != null && host.A.Conn != null) host.A.Conn.Send(BemConstants.SERVICE_ERROR, Str("Cần ít nhất 2 người chơi"));
+				t.SeatOf(t.Host)?.A.Send(BemConstants.SERVICE_ERROR, Str("Cần ít nhất 2 người chơi"));
 				return;
 			}
 			Round round = NewRound(t);
@@ -367,7 +383,7 @@ namespace StandIn
 		/// <summary>Ends a round: balances move, the result goes out (62), the table waits for the next.</summary>
 		internal void Settle(Table t, IEnumerable<GambPlayerResult> results, string host = null)
 		{
-			GambResultResponse res = new GambResultResponse { hostPlayer = host ?? (t.Host != null ? t.Host.Name : "") };
+			GambResultResponse res = new GambResultResponse { hostPlayer = host ?? t.HostName };
 			GambPlayerResult top = null;
 			foreach (GambPlayerResult r in results) {
 				if (top == null || r.money > top.money) top = r;
@@ -376,7 +392,7 @@ namespace StandIn
 				if (r.money > 0) a.Win++; else if (r.money < 0) a.Lose++;
 				r.balance = a.Balance;
 				res.lstResult.Add(r);
-				if (!a.Bot) { t.Log.Insert(0, new long[] { a.Id, t.Log.Count + 1, Now(), t.Id, r.money, a.Balance }); t.LogText.Insert(0, t.Game + ": " + (r.money >= 0 ? "thắng" : "thua")); }
+				LogRound(t, a, r.money);
 			}
 			t.Winner = top != null ? top.username : null;
 			AddJackpot(t.Game, t.Blind / 10);
@@ -388,14 +404,14 @@ namespace StandIn
 			if (t.Host != null && t.Host.Bot && t.Humans.Any()) After(BotDelayMs * 5, () => { if (!t.Playing && t.Humans.All(s => s.Ready)) StartRound(t); });
 		}
 
-		internal static long Now() { return DateTimeOffset.Now.ToUnixTimeMilliseconds(); }
-
-		/// <summary>A shuffled deck of card ids 0..51.</summary>
-		internal List<int> Deck()
+		/// <summary>A player's round in the table's history (their own, not a bot's).</summary>
+		internal void LogRound(Table t, Account a, long won)
 		{
-			List<int> d = Enumerable.Range(0, 52).ToList();
-			for (int i = d.Count - 1; i > 0; i--) { int j = rnd.Next(i + 1); int x = d[i]; d[i] = d[j]; d[j] = x; }
-			return d;
+			if (a.Bot) return;
+			t.Log.Insert(0, new long[] { a.Id, t.Log.Count + 1, Now(), t.Id, won, a.Balance });
+			t.LogText.Insert(0, t.Game + ": " + (won >= 0 ? "thắng" : "thua"));
 		}
+
+		internal static long Now() { return DateTimeOffset.Now.ToUnixTimeMilliseconds(); }
 	}
 }

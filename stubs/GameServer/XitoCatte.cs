@@ -11,22 +11,19 @@ namespace StandIn
 	/// two cards to show (518, all shown at once); a street (55) is [seat, card]*; a turn (511) is [seat, 0 check / 1 call, min raise, max raise];
 	/// check 506 [seat], call 507 / raise 508 [seat, chips, pot, koin put in], fold 510 [seat, chips]; the result is 62.
 	/// </summary>
-	public class XitoRound : TurnRound
+	public class XitoRound : ChipRound
 	{
 		List<int> deck;
 		readonly Dictionary<Seat, List<int>> shown = new Dictionary<Seat, List<int>>();
-		readonly Dictionary<Seat, long> paid = new Dictionary<Seat, long>();
 		readonly HashSet<Seat> acted = new HashSet<Seat>();
 		bool betting;
-		long Top { get { return P.Max(x => x.Bet); } }
-		long Pot { get { return paid.Values.Sum(); } }
 		IEnumerable<Seat> Live { get { return P.Where(x => !x.Out); } }
 
 		public override void Start()
 		{
-			P = T.Seats.Where(s => s.Playing).OrderBy(s => s.Pos).ToList();
+			Seat(true);
 			deck = S.Cards();
-			foreach (Seat s in P) { s.Hand = Take(2); shown[s] = new List<int>(); paid[s] = 0; Put(s, T.Blind); }
+			foreach (Seat s in P) { s.Hand = Take(deck, 2); shown[s] = new List<int>(); paid[s] = 0; Put(s, T.Blind); }
 			foreach (Seat s in P) {
 				if (s.A.Conn != null) {
 					DealHoleCards d = new DealHoleCards { dealerPosition = P[0].Pos, smallBlind = T.Blind, bigBlind = T.Blind };
@@ -38,18 +35,6 @@ namespace StandIn
 				if (s.Bot) { Seat bot = s; Later(GameServer.BotDelayMs, () => Choose(bot, bot.Hand.OrderBy(Rank).Last())); }
 			}
 			Later(8000, () => { foreach (Seat s in Live.Where(x => shown[x].Count == 0).ToList()) Choose(s, s.Hand[0]); });
-		}
-
-		List<int> Take(int n) { List<int> l = deck.Take(n).ToList(); deck.RemoveRange(0, n); return l; }
-
-		internal static int Rank(int card) { return card / 4 == 0 ? 13 : card / 4; }
-
-		void Put(Seat s, long koin)
-		{
-			koin = Math.Min(koin, s.Chips);
-			s.Chips -= koin;
-			s.Bet += koin;
-			paid[s] += koin;
 		}
 
 		void Choose(Seat s, int card)
@@ -116,13 +101,13 @@ namespace StandIn
 		{
 			List<Seat> live = Live.ToList();
 			if (live.Count(x => x.Chips > 0) < 2 || shown[live[0]].Count == 4) {
-				while (shown[live[0]].Count < 4) foreach (Seat x in live) { int c = Take(1)[0]; x.Hand.Add(c); shown[x].Add(c); }
+				while (shown[live[0]].Count < 4) foreach (Seat x in live) { int c = Take(deck, 1)[0]; x.Hand.Add(c); shown[x].Add(c); }
 				Finish(null);
 				return;
 			}
 			if (betting) {
 				List<long> cards = new List<long>();
-				foreach (Seat x in live) { int c = Take(1)[0]; x.Hand.Add(c); shown[x].Add(c); cards.Add(x.Pos); cards.Add(c); }
+				foreach (Seat x in live) { int c = Take(deck, 1)[0]; x.Hand.Add(c); shown[x].Add(c); cards.Add(x.Pos); cards.Add(c); }
 				All(BemConstants.SERVICE_PHOM_DRAW_CARD, GameServer.V(cards));
 			}
 			betting = true;
@@ -167,14 +152,14 @@ namespace StandIn
 			long top = live.Max(x => MaubinhRound.Strength(x.Hand));
 			List<Seat> winners = w != null ? new List<Seat> { w } : live.Where(x => MaubinhRound.Strength(x.Hand) == top).ToList();
 			long pot = Pot;
-			GambResultResponse res = new GambResultResponse { hostPlayer = T.Host != null ? T.Host.Name : "" };
+			GambResultResponse res = new GambResultResponse { hostPlayer = T.HostName };
 			foreach (Seat x in P) {
 				long share = winners.Contains(x) ? pot / winners.Count : 0, won = share - paid[x];
 				x.Chips += share;
 				if (won > 0) x.A.Win++; else if (won < 0) x.A.Lose++;
 				List<int> cards = w == null && !x.Out ? x.Hand.Except(shown[x]).Concat(shown[x]).ToList() : shown[x];
 				res.lstResult.Add(new GambPlayerResult { username = x.Name, money = won, balance = x.Chips, lstCardId = cards, tlThoi = x.Pos, position = x.A.Balance, bigWinner = winners.Contains(x) ? 1 : 0 });
-				if (!x.Bot) { T.Log.Insert(0, new long[] { x.A.Id, T.Log.Count + 1, GameServer.Now(), T.Id, won, x.A.Balance }); T.LogText.Insert(0, "xito: " + (won >= 0 ? "thắng" : "thua")); }
+				S.LogRound(T, x.A, won);
 			}
 			foreach (Seat x in T.Seats) { x.Bet = 0; x.Playing = false; }
 			T.Winner = winners[0].Name;
@@ -199,15 +184,15 @@ namespace StandIn
 
 		public override void Start()
 		{
-			P = T.Seats.Where(s => s.Playing).OrderBy(s => s.Pos).ToList();
+			Seat(true);
 			List<int> deck = S.Cards();
-			foreach (Seat s in P) { s.Hand = deck.Take(6).ToList(); deck.RemoveRange(0, 6); wins[s] = 0; }
+			foreach (Seat s in P) { s.Hand = Take(deck, 6); wins[s] = 0; }
 			Turn = Math.Max(0, P.FindIndex(s => s.Name == T.Winner));
-			foreach (Seat s in P) if (s.A.Conn != null) s.A.Conn.Send(BemConstants.SERVICE_START_GAME, GameServer.V(Cur.Pos, s.Hand));
+			foreach (Seat s in P) s.A.Send(BemConstants.SERVICE_START_GAME, GameServer.V(Cur.Pos, s.Hand));
 			BotTurn();
 		}
 
-		static bool Beats(int card, int over) { return over < 0 || card % 4 == over % 4 && XitoRound.Rank(card) > XitoRound.Rank(over); }
+		static bool Beats(int card, int over) { return over < 0 || card % 4 == over % 4 && Rank(card) > Rank(over); }
 
 		public override void Act(Seat s, int serviceId, Req r)
 		{
@@ -269,7 +254,7 @@ namespace StandIn
 		/// <summary>Leads with its highest card, beats with its lowest card that can, else discards its lowest.</summary>
 		protected override void BotMove(Seat s)
 		{
-			List<int> byRank = s.Hand.OrderBy(XitoRound.Rank).ToList();
+			List<int> byRank = s.Hand.OrderBy(Rank).ToList();
 			if (trick > 4) Chung(s, byRank.Last());
 			else if (top < 0) Play(s, byRank.Last(), true);
 			else if (byRank.Any(c => Beats(c, top))) Play(s, byRank.First(c => Beats(c, top)), true);
@@ -315,7 +300,7 @@ namespace StandIn
 
 		static Seat Best(List<Seat> live, int led, Func<Seat, int> card)
 		{
-			return live.Where(x => card(x) % 4 == led % 4).OrderByDescending(x => XitoRound.Rank(card(x))).First();
+			return live.Where(x => card(x) % 4 == led % 4).OrderByDescending(x => Rank(card(x))).First();
 		}
 	}
 
@@ -323,15 +308,6 @@ namespace StandIn
 	{
 		/// <summary>Poker and xi to play with chips bought in (500); who has none only watches.</summary>
 		internal static bool BuysIn(string game) { return game == "poker" || game == "xito"; }
-
-		/// <summary>A listed player with the table where they sit: a top list's "let play" joins it.</summary>
-		internal User Seated(Account a)
-		{
-			User u = a.ToUser();
-			Table t = TableOf(a);
-			if (t != null) { u.tableId = t.Id; u.tableName = t.Name; u.gameName = t.Game; }
-			return u;
-		}
 
 		/// <summary>Xi to seats whoever joins with a hundred blinds bought in (capped at the balance).</summary>
 		internal void XitoSit(Table t, Seat s)
@@ -342,12 +318,7 @@ namespace StandIn
 			NextHand(t);
 		}
 
-		/// <summary>The next xi to hand starts by itself when two can pay the ante and one of them is a person.</summary>
-		internal void NextHand(Table t)
-		{
-			After(BotDelayMs * 6, () => {
-				if (!t.Playing && t.Seats.Count(x => x.Chips >= t.Blind) >= 2 && t.Humans.Any(x => x.Chips >= t.Blind)) StartRound(t);
-			});
-		}
+		/// <summary>The next xi to hand starts by itself when it can.</summary>
+		internal void NextHand(Table t) { After(BotDelayMs * 6, () => { if (CanDeal(t)) StartRound(t); }); }
 	}
 }

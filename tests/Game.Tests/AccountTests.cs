@@ -8,16 +8,6 @@ public class AccountTests : JobTest
 {
 	static T Scene<T>() where T : Object { return Object.FindObjectOfType<T>(); }
 
-	/// <summary>What the client wrote to standard output (the device's log) while the action ran.</summary>
-	static string Logged(Action action)
-	{
-		TextWriter was = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try { action(); } finally { Console.SetOut(was); }
-		return log.ToString();
-	}
-
 	static void OpenMenu(Action<PanelHomeMenu> item)
 	{
 		Scene<GamesScene>().ButtonMenuClick();
@@ -36,10 +26,10 @@ public class AccountTests : JobTest
 		Scene<PanelLinkAccount>().ButtonOkToLinkClick();
 		WaitFor("SceneRegister");
 		Assert.Equal("Liên kết tài khoản đăng ký", Scene<RegisterScene>().mLblSceneTitle.text);
-		UnityPlayer.Type(GameObject.Find("TextFieldUsername"), "linked01");
-		UnityPlayer.Type(GameObject.Find("TextFieldPassword"), "secret1");
-		UnityPlayer.Type(GameObject.Find("TextFieldPassword2"), "secret1");
-		UnityPlayer.Type(GameObject.Find("TextFieldPhone"), "0912345678");
+		Type("TextFieldUsername", "linked01");
+		Type("TextFieldPassword", "secret1");
+		Type("TextFieldPassword2", "secret1");
+		Type("TextFieldPhone", "0912345678");
 		Scene<RegisterScene>().ButtonRegisterClick();
 		WaitFor("SceneGames");
 		Assert.True(ShowsSoon("Liên kết thành công. Bạn có thể đăng nhập bằng tài khoản đăng ký hoặc chơi nhanh"));

@@ -4,20 +4,11 @@ using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>The card games, each from the lobby to a table with the server's bots and through a round (server delays shortened).</summary>
-public class CardGameTests : JobTest, IDisposable
+public class CardGameTests : JobTest
 {
-	readonly double scale = GameServer.TimeScale;
-
 	public CardGameTests()
 	{
 		GameServer.TimeScale = 0.1;
-	}
-
-	void IDisposable.Dispose()
-	{
-		GameServer.TimeScale = scale;
-		GameServer.NextDeck = null;
-		Dispose();
 	}
 
 	/// <summary>Lobby game button (by sprite), then the variant if any, then the first table of blind 100; waits for the bots.</summary>
@@ -25,46 +16,16 @@ public class CardGameTests : JobTest, IDisposable
 	{
 		InLobby("card01");
 		Tap(game);
-		if (variant != null) Tap(variant);
-		WaitFor("SceneTables");
-		Func<CellGambTable> cell = () => Object.FindObjectsOfType<CellGambTable>().FirstOrDefault(c => c.tableInfo.mBlind == 100);
-		Assert.True(UnityPlayer.RunUntil(() => cell() != null, 10));
-		cell().GetComponent<ButtonBaseScript>().ButtonClick();
-		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<T>() != null, 10));
+		UnityPlayer.Frame(0.05f);
+		if (variant != null) { Tap(variant); UnityPlayer.Frame(0.05f); }
+		JoinBlind100<T>();
 		UnityPlayer.RunFor(1);
 		return Object.FindObjectOfType<T>();
 	}
 
-	static void Tap(string sprite)
-	{
-		Object.FindObjectsOfType<ButtonBaseScript>().First(b => b.gameObject.activeInHierarchy && b.GetComponent<UISprite>().spriteName == sprite).ButtonClick();
-		UnityPlayer.Frame(0.05f);
-	}
-
-	static ButtonBaseScript Action(string label)
-	{
-		return Object.FindObjectsOfType<ButtonBaseScript>().FirstOrDefault(b => b.gameObject.activeInHierarchy
-			&& b.name.StartsWith("Button") && b.transform.parent.name == "PanelGameAction" && b.GetComponentsInChildren<UILabel>().Any(l => l.text == label));
-	}
-
-	/// <summary>Presses the action button of that label once it shows.</summary>
-	static void Act(string label)
-	{
-		Assert.True(UnityPlayer.RunUntil(() => Action(label) != null, 10), "no " + label);
-		Action(label).ButtonClick();
-		UnityPlayer.Frame(0.05f);
-	}
-
-	static bool ShowsSprite(string name) { return Object.FindObjectsOfType<UISprite>().Any(s => s.gameObject.activeInHierarchy && s.spriteName == name); }
+	static bool ShowsSprite(string name) { return Object.FindObjectsOfType<UISprite>().Any(s => s.spriteName == name); }
 
 	static List<CardScript> Hand() { return GameObject.Find("PanelCard6h").GetComponentsInChildren<CardScript>().ToList(); }
-
-	/// <summary>Waits for the action, presses it and waits until the server's answer takes it away.</summary>
-	static void Press(string label)
-	{
-		Act(label);
-		UnityPlayer.RunUntil(() => Action(label) == null, 2);
-	}
 
 	/// <summary>The bet panel: "+" pressed that many times, then OK; returns the amount it showed.</summary>
 	static long Bet(int steps)

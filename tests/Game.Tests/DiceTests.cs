@@ -25,21 +25,16 @@ public class DiceTests : JobTest, IDisposable
 	static T AtTable<T>(string sprite) where T : Component
 	{
 		InLobby("dice01");
-		Object.FindObjectsOfType<ButtonBaseScript>().First(b => b.gameObject.activeInHierarchy && b.GetComponent<UISprite>().spriteName == sprite).ButtonClick();
-		WaitFor("SceneTables");
-		Func<CellGambTable> cell = () => Object.FindObjectsOfType<CellGambTable>().FirstOrDefault(c => c.tableInfo.mBlind == 100);
-		Assert.True(UnityPlayer.RunUntil(() => cell() != null, 10));
-		cell().GetComponent<ButtonBaseScript>().ButtonClick();
-		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<T>() != null, 10));
+		Tap(sprite);
+		JoinBlind100<T>();
 		UnityPlayer.Frame(0.05f);
 		return Object.FindObjectOfType<T>();
 	}
 
 	/// <summary>The table's action button with that label (cancel, repeat, double, the banker's sales).</summary>
-	static ButtonBaseScript Action(string label)
+	new static ButtonBaseScript Action(string label)
 	{
-		return Object.FindObjectsOfType<ButtonBaseScript>().First(b => b.gameObject.activeInHierarchy && b.transform.parent.name == "PanelGameAction"
-			&& b.transform.Find("Label").GetComponent<UILabel>().text == label);
+		return Object.FindObjectsOfType<ButtonBaseScript>().First(b => b.transform.parent.name == "PanelGameAction" && b.transform.Find("Label").GetComponent<UILabel>().text == label);
 	}
 
 	static void Until(Func<bool> cond, float seconds = 30) { Assert.True(UnityPlayer.RunUntil(cond, seconds)); }

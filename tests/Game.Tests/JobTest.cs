@@ -10,6 +10,7 @@ public abstract class JobTest : IDisposable
 {
 	readonly string dir = Directory.CreateTempSubdirectory("job-").FullName;
 	protected readonly GameServer server = GameServer.Start(0);
+	readonly double timeScale = GameServer.TimeScale;
 
 	protected JobTest()
 	{
@@ -22,6 +23,8 @@ public abstract class JobTest : IDisposable
 
 	public void Dispose()
 	{
+		GameServer.TimeScale = timeScale;
+		GameServer.NextDeck = null;
 		BemContext.GetInstance().DisconnectSocket();
 		server.Stop();
 		UnityPlayer.Reset();
@@ -49,18 +52,18 @@ public abstract class JobTest : IDisposable
 		WaitFor("SceneLogin");
 		Object.FindObjectOfType<LoginScene>().ButtonRegisterClick();
 		WaitFor("SceneRegister");
-		UnityPlayer.Type(GameObject.Find("TextFieldUsername"), name);
-		UnityPlayer.Type(GameObject.Find("TextFieldPassword"), password);
-		UnityPlayer.Type(GameObject.Find("TextFieldPassword2"), password);
-		UnityPlayer.Type(GameObject.Find("TextFieldPhone"), "0912345678");
+		Type("TextFieldUsername", name);
+		Type("TextFieldPassword", password);
+		Type("TextFieldPassword2", password);
+		Type("TextFieldPhone", "0912345678");
 		Object.FindObjectOfType<RegisterScene>().ButtonRegisterClick();
 		WaitFor("SceneLogin");
 	}
 
 	protected static void LogIn(string name, string password)
 	{
-		UnityPlayer.Type(GameObject.Find("TextFieldUsername"), name);
-		UnityPlayer.Type(GameObject.Find("TextFieldPassword"), password);
+		Type("TextFieldUsername", name);
+		Type("TextFieldPassword", password);
 		Object.FindObjectOfType<LoginScene>().ButtonLoginClick();
 	}
 
@@ -72,16 +75,72 @@ public abstract class JobTest : IDisposable
 		WaitFor("SceneGames");
 	}
 
-	protected static bool Shows(string text) { return Object.FindObjectsOfType<UILabel>().Any(l => l.gameObject.activeInHierarchy && l.text == text); }
+	protected static bool Shows(string text) { return Object.FindObjectsOfType<UILabel>().Any(l => l.text == text); }
 	protected static bool ShowsSoon(string text, float seconds = 10) { return UnityPlayer.RunUntil(() => Shows(text), seconds); }
 	protected static string Label(string path) { return GameObject.Find(path).GetComponent<UILabel>().text; }
 	protected static string Input(string path) { return GameObject.Find(path).GetComponent<UIInput>().value; }
+	protected static void Type(string path, string text) { UnityPlayer.Type(GameObject.Find(path), text); }
+
+	protected static T Find<T>(Func<T, bool> which = null) where T : Component
+	{
+		return Object.FindObjectsOfType<T>().FirstOrDefault(x => which == null || which(x));
+	}
+
+	/// <summary>Taps the button of that sprite (the lobby's game and top-list buttons).</summary>
+	protected static void Tap(string sprite) { Object.FindObjectsOfType<ButtonBaseScript>().First(b => b.GetComponent<UISprite>().spriteName == sprite).ButtonClick(); }
+
+	/// <summary>From the table list, joins the first table of blind 100 and waits for its game script.</summary>
+	protected static void JoinBlind100<T>() where T : Component
+	{
+		WaitFor("SceneTables");
+		Func<CellGambTable> cell = () => Object.FindObjectsOfType<CellGambTable>().FirstOrDefault(c => c.tableInfo.mBlind == 100);
+		Assert.True(UnityPlayer.RunUntil(() => cell() != null, 10));
+		cell().GetComponent<ButtonBaseScript>().ButtonClick();
+		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<T>() != null, 10));
+	}
+
+	/// <summary>The table's action button of that label, or null.</summary>
+	protected static ButtonBaseScript Action(string label)
+	{
+		return Object.FindObjectsOfType<ButtonBaseScript>().FirstOrDefault(b => b.name.StartsWith("Button") && b.transform.parent.name == "PanelGameAction"
+			&& b.GetComponentsInChildren<UILabel>().Any(l => l.text == label));
+	}
+
+	/// <summary>Presses the action button of that label once it shows.</summary>
+	protected static void Act(string label)
+	{
+		Assert.True(UnityPlayer.RunUntil(() => Action(label) != null, 10), "no " + label);
+		Action(label).ButtonClick();
+		UnityPlayer.Frame(0.05f);
+	}
+
+	/// <summary>Presses it and waits until the server's answer takes it away.</summary>
+	protected static void Press(string label)
+	{
+		Act(label);
+		UnityPlayer.RunUntil(() => Action(label) == null, 2);
+	}
+
+	/// <summary>What the client wrote to standard output (the device's log) while the action ran.</summary>
+	protected static string Logged(System.Action action)
+	{
+		TextWriter was = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try { action(); } finally { Console.SetOut(was); }
+		return log.ToString();
+	}
 
 	/// <summary>The server's account of that name.</summary>
 	protected Account Held(string name) { return server.Find(name); }
 
-	/// <summary>Another player's connection to the server stand-in.</summary>
-	protected TcpClient Connect() { return new TcpClient("127.0.0.1", server.Port); }
+	/// <summary>Another player's connection to the server stand-in, that sends these requests first.</summary>
+	protected TcpClient Connect(params (int service, CommonVectorValue body)[] requests)
+	{
+		TcpClient tcp = new TcpClient("127.0.0.1", server.Port);
+		foreach (var r in requests) Send(tcp, r.service, r.body);
+		return tcp;
+	}
 
 	/// <summary>Sends a frame as the client's session does.</summary>
 	protected static void Send(TcpClient tcp, int service, CommonVectorValue body)

@@ -18,11 +18,6 @@ public class LobbyTests : JobTest, IDisposable
 		Dispose();
 	}
 
-	static T Find<T>(Func<T, bool> which = null) where T : Component
-	{
-		return Object.FindObjectsOfType<T>().FirstOrDefault(x => x.gameObject.activeInHierarchy && (which == null || which(x)));
-	}
-
 	static T Soon<T>(Func<T, bool> which = null) where T : Component
 	{
 		Assert.True(UnityPlayer.RunUntil(() => Find(which) != null, 10), "no " + typeof(T).Name);
@@ -30,13 +25,12 @@ public class LobbyTests : JobTest, IDisposable
 		return Find(which);
 	}
 
-	static void Tap(string sprite)
+	/// <summary>Waits for the button of that sprite, then taps it.</summary>
+	new static void Tap(string sprite)
 	{
 		Soon<ButtonBaseScript>(b => b.GetComponent<UISprite>().spriteName == sprite).ButtonClick();
 		UnityPlayer.Frame(0.05f);
 	}
-
-	static void Type(string path, string text) { UnityPlayer.Type(GameObject.Find(path), text); }
 
 	/// <summary>The lobby's tiến lên miền Nam table list.</summary>
 	static TablesScene Tables()
@@ -54,7 +48,7 @@ public class LobbyTests : JobTest, IDisposable
 	static T Top<T>() where T : Component
 	{
 		Soon<T>();
-		return Object.FindObjectsOfType<T>().Where(c => c.gameObject.activeInHierarchy).OrderByDescending(c => c.transform.localPosition.y).First();
+		return Object.FindObjectsOfType<T>().OrderByDescending(c => c.transform.localPosition.y).First();
 	}
 
 	/// <summary>Sits at the table of that blind; waits until the bots sit too.</summary>
@@ -86,19 +80,18 @@ public class LobbyTests : JobTest, IDisposable
 		Find<PanelInGameMenu>().ButtonBackClick();
 	}
 
-	static ButtonBaseScript Action(string label) { return Soon<ButtonBaseScript>(b => b.name == "ButtonAction(Clone)" && b.GetComponentInChildren<UILabel>().text == label); }
+	new static ButtonBaseScript Action(string label) { return Soon<ButtonBaseScript>(b => b.name == "ButtonAction(Clone)" && b.GetComponentInChildren<UILabel>().text == label); }
 
 	static List<string> Hand()
 	{
-		return Object.FindObjectsOfType<CardScript>().Where(c => c.gameObject.activeInHierarchy && c.transform.parent.name == "PanelCard6h").Select(c => c.GetComponent<UISprite>().spriteName).ToList();
+		return Object.FindObjectsOfType<CardScript>().Where(c => c.transform.parent.name == "PanelCard6h").Select(c => c.GetComponent<UISprite>().spriteName).ToList();
 	}
 
 	/// <summary>Another player on a connection of its own, registered and logged in, sending frames as the client's session does.</summary>
 	TcpClient Other(string name)
 	{
-		TcpClient tcp = Connect();
-		Send(tcp, BemConstants.SERVICE_REGISTER, V(new long[0], name, "secret1", "", "0900000000", "dev-" + name));
-		Send(tcp, BemConstants.SERVICE_LOGIN, V(new long[0], name, "secret1"));
+		TcpClient tcp = Connect((BemConstants.SERVICE_REGISTER, V(new long[0], name, "secret1", "", "0900000000", "dev-" + name)),
+			(BemConstants.SERVICE_LOGIN, V(new long[0], name, "secret1")));
 		Assert.True(UnityPlayer.RunUntil(() => Held(name) != null && Held(name).Conn != null, 10));
 		return tcp;
 	}

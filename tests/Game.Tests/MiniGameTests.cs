@@ -191,7 +191,7 @@ public class MiniGameTests : JobTest, IDisposable
 	static LotteryScene OpenLottery()
 	{
 		InLobby("mini01");
-		Object.FindObjectsOfType<ButtonBaseScript>().First(b => b.GetComponent<UISprite>().spriteName == "game_lottery").ButtonClick();
+		Tap("game_lottery");
 		WaitFor("SceneGameLottery");
 		LotteryScene lottery = Object.FindObjectOfType<LotteryScene>();
 		Assert.True(UnityPlayer.RunUntil(() => lottery.mLblToday.text == today, 10));

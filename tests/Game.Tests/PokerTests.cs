@@ -1,25 +1,15 @@
 using System.Net.Sockets;
-using bem.proto;
 using StandIn;
 using UnityEngine;
 using Xunit;
 using Object = UnityEngine.Object;
 
 /// <summary>Xi to from the lobby; poker and cat te (no lobby button) through a player seated there: play together, a top list's "let play"; delays shortened.</summary>
-public class PokerTests : JobTest, IDisposable
+public class PokerTests : JobTest
 {
-	readonly double scale = GameServer.TimeScale;
-
 	public PokerTests()
 	{
 		GameServer.TimeScale = 0.2;
-	}
-
-	void IDisposable.Dispose()
-	{
-		GameServer.TimeScale = scale;
-		GameServer.NextDeck = null;
-		Dispose();
 	}
 
 	/// <summary>bob01, logged in on a connection of its own, sits at the game's first table; alice01 (his friend) logs in here.</summary>
@@ -29,29 +19,12 @@ public class PokerTests : JobTest, IDisposable
 		Register("alice01", "secret1");
 		Held("bob01").Friends.Add("alice01");
 		Held("alice01").Friends.Add("bob01");
-		TcpClient tcp = Connect();
-		Send(tcp, BemConstants.SERVICE_LOGIN, V(new long[0], "bob01", "secret1"));
-		Send(tcp, BemConstants.SERVICE_GET_TABLE_PART_BY_PART, V(new long[0], game));
-		Send(tcp, BemConstants.SERVICE_JOIN_TABLE, V(new long[] { 0, 0 }));
+		TcpClient tcp = Connect((BemConstants.SERVICE_LOGIN, V(new long[0], "bob01", "secret1")),
+			(BemConstants.SERVICE_GET_TABLE_PART_BY_PART, V(new long[0], game)), (BemConstants.SERVICE_JOIN_TABLE, V(new long[] { 0, 0 })));
 		Assert.True(SpinWait.SpinUntil(() => server.Locked(() => server.TableOf(Held("bob01"))?.Seats.Count) == 3, 5000)); // two bots sat down
 		LogIn("alice01", "secret1");
 		WaitFor("SceneGames");
 		return tcp;
-	}
-
-	static ButtonBaseScript Action(string label)
-	{
-		return Object.FindObjectsOfType<ButtonBaseScript>().FirstOrDefault(b => b.gameObject.activeInHierarchy
-			&& b.transform.parent.name == "PanelGameAction" && b.GetComponentsInChildren<UILabel>().Any(l => l.text == label));
-	}
-
-	/// <summary>Presses the action button of that label once it shows, and waits until the server's answer takes it away.</summary>
-	static void Press(string label, bool stays = false)
-	{
-		Assert.True(UnityPlayer.RunUntil(() => Action(label) != null, 10), "no " + label);
-		Action(label).ButtonClick();
-		UnityPlayer.Frame(0.05f);
-		if (!stays) UnityPlayer.RunUntil(() => Action(label) == null, 2);
 	}
 
 	/// <summary>A free seat's sit-down, then the buy-in panel's least (20 blinds).</summary>
@@ -70,7 +43,7 @@ public class PokerTests : JobTest, IDisposable
 	public void XitoStandSitBuyInShowACardBetAndFold()
 	{
 		InLobby("xito01");
-		Object.FindObjectsOfType<ButtonBaseScript>().First(b => b.GetComponent<UISprite>().spriteName == "game_xito").ButtonClick();
+		Tap("game_xito");
 		WaitFor("ScenePokerTables");
 		Func<CellGambPokerTable> cell = () => Object.FindObjectsOfType<CellGambPokerTable>().FirstOrDefault(c => c.tableProto != null && c.tableProto.blind == 100);
 		Assert.True(UnityPlayer.RunUntil(() => cell() != null, 10));
@@ -91,7 +64,7 @@ public class PokerTests : JobTest, IDisposable
 		Object.FindObjectOfType<PanelChooseCard>().card1Click();
 		Press("Bỏ tố"); // my ace shows highest: I speak first
 		Assert.Equal(new[] { 44, 0 }, Ids(game.mDeck.htbListCard[0]).Take(2));
-		Press("Tố", true);
+		Act("Tố");
 		Object.FindObjectOfType<PanelKoinSlider>().ButtonOkClick(); // the least raise, one blind
 		UnityPlayer.RunUntil(() => Action("Tố") == null, 2);
 		Press("Úp bỏ");
@@ -116,9 +89,9 @@ public class PokerTests : JobTest, IDisposable
 		SitDown(8); // after the bots: An deals, Binh and I post the blinds
 		Assert.True(UnityPlayer.RunUntil(() => game.srv6hPos == 8, 10));
 		Press("Xem bài"); // the big blind checks
-		Press("Cược", true);
+		Act("Cược");
 		Press("Đồng ý"); // the raise panel's least: one big blind (200)
-		Press("Xem/Bỏ", true); // checks for me on the turn
+		Act("Xem/Bỏ"); // checks for me on the turn
 		Press("Bỏ bài"); // on the river
 		Assert.True(UnityPlayer.RunUntil(() => game.onQueue, 10));
 		game.ButtonMenuClick();
@@ -136,7 +109,7 @@ public class PokerTests : JobTest, IDisposable
 	public void CatteTricksPlayDiscardAndEndInAResult()
 	{
 		TcpClient bob = Bob("catte");
-		Object.FindObjectsOfType<ButtonBaseScript>().First(b => b.GetComponent<UISprite>().spriteName == "icon_daigia").ButtonClick();
+		Tap("icon_daigia");
 		WaitFor("SceneTopRich"); // cat te has no lobby button (nor play together): "let play" bob in the top list
 		Func<CellTopRich> cell = () => Object.FindObjectsOfType<CellTopRich>().FirstOrDefault(c => c.protoUser.username == "bob01");
 		Assert.True(UnityPlayer.RunUntil(() => cell() != null, 10));

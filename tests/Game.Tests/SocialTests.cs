@@ -1,5 +1,4 @@
 using System.Net.Sockets;
-using bem.proto;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -12,10 +11,6 @@ public class SocialTests : JobTest
 	const float Wait = 30;
 	new static bool ShowsSoon(string text, float seconds = Wait) { return JobTest.ShowsSoon(text, seconds); }
 
-	static T Find<T>(Func<T, bool> which) where T : Component { return Object.FindObjectsOfType<T>().FirstOrDefault(which); }
-
-	static void Lobby(string sprite) { Find<ButtonBaseScript>(b => b.GetComponent<UISprite>().spriteName == sprite).ButtonClick(); }
-
 	static void OpenFriends()
 	{
 		Object.FindObjectOfType<GamesScene>().ButtonFriendClick();
@@ -24,21 +19,12 @@ public class SocialTests : JobTest
 
 	static CellFriend FriendCell(string name) { return Find<CellFriend>(c => c.protoUser.username == name); }
 
-	/// <summary>Another player on a connection of its own, sending frames as the client's session does.</summary>
-	TcpClient Other(params (int service, CommonVectorValue body)[] requests)
-	{
-		TcpClient tcp = Connect();
-		foreach (var r in requests) Send(tcp, r.service, r.body);
-		return tcp;
-	}
-
-
 	[Fact]
 	public void AFriendAddedFromTheTopListShowsInTheFriendList()
 	{
 		Register("bob01", "secret1");
 		InLobby("alice01");
-		Lobby("icon_daigia");
+		Tap("icon_daigia");
 		WaitFor("SceneTopRich");
 		Assert.True(UnityPlayer.RunUntil(() => Find<CellTopRich>(c => c.protoUser.username == "bob01") != null, Wait));
 		Find<CellTopRich>(c => c.protoUser.username == "bob01").GetComponent<ButtonBaseScript>().ButtonClick();
@@ -65,7 +51,7 @@ public class SocialTests : JobTest
 		Held("alice01").Friends.UnionWith(new[] { "bob01", "carol01" });
 		OpenFriends();
 		Assert.True(UnityPlayer.RunUntil(() => FriendCell("carol01") != null, Wait));
-		UnityPlayer.Type(GameObject.Find("UI Root/AnchorCenter/PanelFriend/PanelSearchId/TextChat"), "CAR");
+		Type("UI Root/AnchorCenter/PanelFriend/PanelSearchId/TextChat", "CAR");
 		Object.FindObjectOfType<FriendScene>().SearchFriendToId();
 		UnityPlayer.Frame(0.05f);
 		Assert.Equal(new[] { "carol01" }, Object.FindObjectsOfType<CellFriend>().Select(c => c.protoUser.username));
@@ -83,7 +69,7 @@ public class SocialTests : JobTest
 		Register("alice01", "secret1");
 		Held("bob01").Friends.Add("alice01");
 		Held("alice01").Friends.Add("bob01");
-		using TcpClient bob = Other((BemConstants.SERVICE_LOGIN, V(new long[0], "bob01", "secret1")),
+		using TcpClient bob = Connect((BemConstants.SERVICE_LOGIN, V(new long[0], "bob01", "secret1")),
 			(BemConstants.SERVICE_GET_TABLE_PART_BY_PART, V(new long[0], "tienlenmn")), (BemConstants.SERVICE_JOIN_TABLE, V(new long[] { 0, 0 })));
 		LogIn("alice01", "secret1");
 		WaitFor("SceneGames");
@@ -170,16 +156,6 @@ public class SocialTests : JobTest
 		Assert.True(Shows("Đã gửi tin nhắn góp ý"));
 		Assert.True(UnityPlayer.RunUntil(() => server.Feedback.Any(), 5));
 		Assert.Equal("alice01: [unity - 3.9.9] Please add more tables", server.Feedback.Single());
-	}
-
-	/// <summary>What the client's calls wrote to standard output (the device stand-in logs there).</summary>
-	static string Logged(System.Action a)
-	{
-		StringWriter w = new StringWriter();
-		TextWriter old = Console.Out;
-		Console.SetOut(w);
-		try { a(); } finally { Console.SetOut(old); }
-		return w.ToString();
 	}
 
 	static PanelTopUp Shop()

@@ -1,7 +1,6 @@
 using StandIn;
 using UnityEngine;
 using Xunit;
-using Object = UnityEngine.Object;
 
 /// <summary>The start chain's jobs: the player's scenes in the engine stand-in against the server stand-in on a free loopback port.</summary>
 public class StartChainTests : JobTest

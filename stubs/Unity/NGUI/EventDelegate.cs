@@ -24,7 +24,7 @@ public class EventDelegate
 	{
 		if (mCallback != null) { mCallback(); return true; }
 		if (mTarget == null || string.IsNullOrEmpty(mMethodName)) return false;
-		Engine.CallMethod(mTarget, mMethodName, null, false);
+		Engine.CallMethod(mTarget, mMethodName);
 		return true;
 	}
 
@@ -43,12 +43,6 @@ public class EventDelegate
 		list.Add(n);
 		return n;
 	}
-	public static EventDelegate Set(List<EventDelegate> list, Callback callback)
-	{
-		list.Clear();
-		return Add(list, callback);
-	}
-	public static bool Remove(List<EventDelegate> list, Callback callback) { return list.RemoveAll(d => d.Equals(callback)) > 0; }
 
 	/// <summary>Same callback (delegate, or target and method name).</summary>
 	public override bool Equals(object obj)

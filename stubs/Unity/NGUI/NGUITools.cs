@@ -17,7 +17,7 @@ public static class NGUITools
 	/// <summary>A copy of prefab put under parent at its origin (scale 1).</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = parent != null ? (GameObject)Object.Instantiate(prefab, parent.transform) : (GameObject)Object.Instantiate(prefab);
+		GameObject go = Engine.Instantiate(prefab, parent != null ? parent.transform : null);
 		go.transform.localPosition = Vector3.zero;
 		go.transform.localRotation = Quaternion.identity;
 		go.transform.localScale = Vector3.one;
@@ -34,5 +34,5 @@ public static class NGUITools
 
 	public static T FindInParents<T>(GameObject go) where T : Component { return go != null ? go.GetComponentInParent<T>() : null; }
 
-	public static AudioSource PlaySound(AudioClip clip) { return null; }
+	public static void PlaySound(AudioClip clip) { }
 }

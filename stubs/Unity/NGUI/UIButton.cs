@@ -1,14 +1,10 @@
-// Stand-in for NGUI's buttons and toggles: UIWidgetContainer, UIButtonColor, UIButton, UIToggle; a click is the OnClick message.
+// Stand-in for NGUI's buttons and toggles: UIButton, UIToggle; a click is the OnClick message.
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIWidgetContainer : MonoBehaviour { }
-
-public class UIButtonColor : UIWidgetContainer { }
-
-public class UIButton : UIButtonColor
+public class UIButton : MonoBehaviour
 {
-	public static UIButton current;
+	static UIButton current;
 	public List<EventDelegate> onClick = new List<EventDelegate>();
 	[SerializeField] bool mIsEnabled = true;
 	[SerializeField] string mNormalSprite = "";
@@ -37,13 +33,12 @@ public class UIButton : UIButtonColor
 	}
 }
 
-public class UIToggle : UIWidgetContainer
+public class UIToggle : MonoBehaviour
 {
-	public static UIToggle current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] bool mValue;
 
-	/// <summary>On or off; a change runs onChange with current set to this toggle.</summary>
+	/// <summary>On or off; a change runs onChange.</summary>
 	public bool value
 	{
 		get { return mValue; }
@@ -51,10 +46,7 @@ public class UIToggle : UIWidgetContainer
 		{
 			if (mValue == value) return;
 			mValue = value;
-			UIToggle prev = current;
-			current = this;
-			try { EventDelegate.Execute(onChange); }
-			finally { current = prev; }
+			EventDelegate.Execute(onChange);
 		}
 	}
 

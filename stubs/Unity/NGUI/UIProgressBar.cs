@@ -2,9 +2,8 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIProgressBar : UIWidgetContainer
+public class UIProgressBar : MonoBehaviour
 {
-	public static UIProgressBar current;
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] float mValue = 1f;
 
@@ -17,17 +16,14 @@ public class UIProgressBar : UIWidgetContainer
 			float v = Mathf.Clamp01(value);
 			if (v == mValue) return;
 			mValue = v;
-			UIProgressBar prev = current;
-			current = this;
-			try { EventDelegate.Execute(onChange); }
-			finally { current = prev; }
+			EventDelegate.Execute(onChange);
 		}
 	}
 }
 
 public class UISlider : UIProgressBar { }
 
-public class UIPopupList : UIWidgetContainer
+public class UIPopupList : MonoBehaviour
 {
 	public List<string> items = new List<string>();
 	/// <summary>The chosen item.</summary>

@@ -16,7 +16,7 @@ public class UIScrollView : MonoBehaviour
 	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
 	/// <summary>Back to the start; the content's bounds aren't measured here, so the view doesn't move.</summary>
-	public void ResetPosition() { SetDragAmount(0f, 0f, false); }
+	public void ResetPosition() { }
 	public void SetDragAmount(float x, float y, bool updateScrollbars) { }
 }
 

@@ -4,11 +4,9 @@ using UnityEngine;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public static UITweener current;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	public float duration = 1f;
 	[SerializeField] float mFactor;
-	float mDirection = 1f;
 
 	/// <summary>Blank tweens wait for PlayForward/Begin (as a scene's scripted tweens do); a turned-on one plays.</summary>
 	protected UITweener() { enabled = false; }
@@ -17,16 +15,13 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		mFactor += mDirection * amountPerDelta * Time.unscaledDeltaTime;
+		mFactor += amountPerDelta * Time.unscaledDeltaTime;
 		if (mFactor >= 1f || mFactor <= 0f)
 		{
 			mFactor = Mathf.Clamp01(mFactor);
 			OnUpdate(mFactor, true);
 			enabled = false;
-			UITweener prev = current;
-			current = this;
-			try { EventDelegate.Execute(onFinished); }
-			finally { current = prev; }
+			EventDelegate.Execute(onFinished);
 		}
 		else OnUpdate(mFactor, false);
 	}
@@ -34,30 +29,23 @@ public abstract class UITweener : MonoBehaviour
 	/// <summary>Sets the value for factor (0 = from, 1 = to).</summary>
 	protected abstract void OnUpdate(float factor, bool isFinished);
 
-	public void PlayForward() { Play(true); }
-	public void PlayReverse() { Play(false); }
-	void Play(bool forward)
-	{
-		mDirection = forward ? 1f : -1f;
-		enabled = true;
-	}
+	public void PlayForward() { enabled = true; }
 
-	/// <summary>Back to the start of the current direction, the value set there.</summary>
+	/// <summary>Back to the start, the value set there.</summary>
 	public void ResetToBeginning()
 	{
-		mFactor = mDirection < 0f ? 1f : 0f;
+		mFactor = 0f;
 		OnUpdate(mFactor, false);
 	}
 
 	public void RemoveOnFinished(EventDelegate del) { onFinished.Remove(del); }
 
 	/// <summary>The object's tween of type T, set to play from the start over duration seconds.</summary>
-	public static T Begin<T>(GameObject go, float duration) where T : UITweener
+	protected static T Begin<T>(GameObject go, float duration) where T : UITweener
 	{
 		T comp = go.GetComponent<T>();
 		comp.duration = duration;
 		comp.mFactor = 0f;
-		comp.mDirection = 1f;
 		comp.enabled = true;
 		if (duration <= 0f) { comp.OnUpdate(1f, true); comp.enabled = false; }
 		return comp;

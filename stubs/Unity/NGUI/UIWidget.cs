@@ -5,8 +5,6 @@ public abstract class UIRect : MonoBehaviour
 {
 	public class AnchorPoint
 	{
-		public Transform target;
-		public float relative;
 		public int absolute;
 	}
 
@@ -20,7 +18,7 @@ public abstract class UIRect : MonoBehaviour
 
 public class UIWidget : UIRect
 {
-	public enum Pivot { TopLeft, Top, TopRight, Left, Center, Right, BottomLeft, Bottom, BottomRight }
+	public enum Pivot { TopLeft, BottomLeft }
 
 	[SerializeField] Color mColor = Color.white;
 	[SerializeField] int mWidth = 100, mHeight = 100, mDepth;

@@ -1,16 +1,13 @@
-// Stand-in for UnityEngine's yield instructions: Coroutine, WaitForSeconds, WaitForEndOfFrame, CustomYieldInstruction.
+// Stand-in for UnityEngine's yield instructions: Coroutine, WaitForSeconds, CustomYieldInstruction.
 using System.Collections;
 
 namespace UnityEngine
 {
-	public class YieldInstruction { }
-
 	/// <summary>A running routine; the frame loop steps it after Update.</summary>
-	public sealed class Coroutine : YieldInstruction
+	public sealed class Coroutine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
-		internal string methodName;
 		internal bool done;
 		internal int lastFrame;
 		internal float waitUntil;
@@ -18,25 +15,14 @@ namespace UnityEngine
 		internal CustomYieldInstruction waitCustom;
 	}
 
-	public sealed class WaitForSeconds : YieldInstruction
+	public sealed class WaitForSeconds
 	{
 		internal readonly float seconds;
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-
-	public abstract class CustomYieldInstruction : IEnumerator
+	public abstract class CustomYieldInstruction
 	{
 		public abstract bool keepWaiting { get; }
-		public object Current { get { return null; } }
-		public bool MoveNext() { return keepWaiting; }
-		public void Reset() { }
-	}
-
-	public class AsyncOperation : YieldInstruction
-	{
-		public bool isDone { get { return true; } }
-		public float progress { get { return 1f; } }
 	}
 }

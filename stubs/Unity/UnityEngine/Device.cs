@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine's device services: Screen, Camera, Input, Touch, SystemInfo, Random, Handheld, colliders, UnityException.
+// Stand-in for UnityEngine's device services: Screen, Camera, Input, Touch, SystemInfo, Random, BoxCollider, UnityException.
 using System;
 
 namespace UnityEngine
@@ -15,7 +15,7 @@ namespace UnityEngine
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 	}
 
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began, Moved }
 
 	public struct Touch
 	{
@@ -62,14 +62,7 @@ namespace UnityEngine
 		public static int Range(int min, int max) { lock (rng) return max <= min ? min : rng.Next(min, max); }
 	}
 
-	public static class Handheld
-	{
-		public static void Vibrate() { Debug.Log("[device] Vibrate"); }
-	}
-
-	public class Collider : Component { }
-
-	public class BoxCollider : Collider
+	public class BoxCollider : Component
 	{
 		public Vector3 center { get; set; }
 		public Vector3 size { get; set; } = Vector3.one;

@@ -15,12 +15,10 @@ namespace UnityEngine
 
 		internal static readonly List<KeyValuePair<string, Type[]>> scenes = new List<KeyValuePair<string, Type[]>>();
 		internal static string sceneName = "";
-		internal static int sceneIndex = -1;
 		static string pendingScene;
 
-		class Pending { public Object obj; public float at; }
 		class InvokeEntry { public MonoBehaviour owner; public string method; public float at, repeat; public bool done; }
-		static readonly List<Pending> destroys = new List<Pending>();
+		static readonly List<Object> destroys = new List<Object>();
 		static readonly List<InvokeEntry> invokes = new List<InvokeEntry>();
 		static readonly List<Coroutine> coroutines = new List<Coroutine>();
 		static readonly Assembly engineAssembly = typeof(Engine).Assembly;
@@ -53,7 +51,7 @@ namespace UnityEngine
 		}
 
 		/// <summary>Calls the method if the script has it; an exception is logged, as Unity does.</summary>
-		internal static object Call(Component c, MethodInfo m, object arg)
+		internal static void Call(Component c, MethodInfo m, object arg)
 		{
 			ParameterInfo[] ps = m.GetParameters();
 			object[] args = null;
@@ -65,12 +63,10 @@ namespace UnityEngine
 			try
 			{
 				object r = m.Invoke(c, args);
-				if (r is IEnumerator e && c is MonoBehaviour mb && m.Name == "Start") return StartCoroutine(mb, e, null);
-				return r;
+				if (r is IEnumerator e && c is MonoBehaviour mb && m.Name == "Start") StartCoroutine(mb, e);
 			}
 			catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
 			catch (ArgumentException e) { Debug.LogException(e); }
-			return null;
 		}
 
 		internal static bool Message(Component c, string name)
@@ -81,11 +77,11 @@ namespace UnityEngine
 			return true;
 		}
 
-		internal static object CallMethod(MonoBehaviour c, string name, object arg, bool withArg)
+		internal static void CallMethod(MonoBehaviour c, string name)
 		{
-			MethodInfo m = FindMethod(c.GetType(), name, withArg);
-			if (m == null) { Debug.LogError("Trying to call method: " + c.GetType().Name + "." + name + " couldn't be called."); return null; }
-			return Call(c, m, arg);
+			MethodInfo m = FindMethod(c.GetType(), name, false);
+			if (m == null) Debug.LogError("Trying to call method: " + c.GetType().Name + "." + name + " couldn't be called.");
+			else Call(c, m, null);
 		}
 
 		internal static bool Send(GameObject go, string name, object value)
@@ -130,7 +126,7 @@ namespace UnityEngine
 					else if (c.awoken)
 					{
 						if (b.mEnabled) Message(c, "OnDisable");
-						if (c is MonoBehaviour mb) StopCoroutines(mb, x => true);
+						if (c is MonoBehaviour mb) StopCoroutines(mb);
 					}
 				}
 			}
@@ -264,8 +260,7 @@ namespace UnityEngine
 		/// <summary>GameObject.Find: an object with that name (or path, "A/B/C"), active first; else a blank one made there.</summary>
 		internal static GameObject FindOrMake(string path)
 		{
-			bool rootOnly = path.StartsWith("/");
-			string[] parts = path.Trim('/').Split('/');
+			string[] parts = path.Split('/');
 			GameObject inactive = null;
 			foreach (GameObject g in objects.ToArray())
 			{
@@ -274,29 +269,18 @@ namespace UnityEngine
 				bool ok = true;
 				for (int i = parts.Length - 2; i >= 0 && ok; i--, t = t?.mParent)
 					ok = t != null && t.go.name == parts[i];
-				if (ok && rootOnly && t != null) ok = false;
 				if (!ok) continue;
 				if (g.activeInHierarchy) return g;
 				if (inactive == null) inactive = g;
 			}
 			if (inactive != null) return inactive;
 			if (parts.Length == 1) return new GameObject(parts[0], false);
-			return FindOrMake((rootOnly ? "/" : "") + parts[0]).transform.Find(string.Join("/", parts, 1, parts.Length - 1)).gameObject;
+			return FindOrMake(parts[0]).transform.Find(string.Join("/", parts, 1, parts.Length - 1)).gameObject;
 		}
 
 		// ---- instantiate ----
-		internal static Object Instantiate(Object original, Transform parent)
-		{
-			if (original is GameObject g) return CloneGameObject(g, parent);
-			if (original is Component c)
-			{
-				GameObject copy = CloneGameObject(c.gameObject, parent);
-				return copy.components[c.gameObject.components.IndexOf(c)];
-			}
-			return original.CloneObject();
-		}
-
-		static GameObject CloneGameObject(GameObject original, Transform parent)
+		/// <summary>A copy of the object with its children and components; references inside the copied tree point at the copies.</summary>
+		internal static GameObject Instantiate(GameObject original, Transform parent)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>();
 			List<KeyValuePair<Component, Component>> pairs = new List<KeyValuePair<Component, Component>>();
@@ -376,10 +360,9 @@ namespace UnityEngine
 		}
 
 		// ---- destroy ----
-		internal static void Destroy(Object obj, float t)
+		internal static void Destroy(Object obj)
 		{
-			if (ReferenceEquals(obj, null) || obj.destroyed) return;
-			destroys.Add(new Pending { obj = obj, at = time + t });
+			if (!ReferenceEquals(obj, null) && !obj.destroyed) destroys.Add(obj);
 		}
 
 		internal static void DestroyNow(Object obj)
@@ -415,24 +398,18 @@ namespace UnityEngine
 			else obj.destroyed = true;
 		}
 
-		internal static void DontDestroyOnLoad(Object target)
-		{
-			GameObject g = target as GameObject ?? (target as Component)?.gameObject;
-			if (g != null) g.transform.root.go.dontDestroy = true;
-		}
-
 		// ---- invokes and coroutines ----
 		internal static void AddInvoke(MonoBehaviour owner, string method, float delay, float repeat)
 		{
 			invokes.Add(new InvokeEntry { owner = owner, method = method, at = time + delay, repeat = repeat });
 		}
 
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
+		internal static void CancelInvoke(MonoBehaviour owner)
 		{
-			foreach (InvokeEntry e in invokes) if (e.owner == owner && (method == null || e.method == method)) e.done = true;
+			foreach (InvokeEntry e in invokes) if (e.owner == owner) e.done = true;
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!owner.gameObject.activeInHierarchy)
@@ -440,15 +417,15 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + owner.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { owner = owner, routine = routine, methodName = methodName };
+			Coroutine co = new Coroutine { owner = owner, routine = routine };
 			coroutines.Add(co);
 			Step(co);
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+		static void StopCoroutines(MonoBehaviour owner)
 		{
-			foreach (Coroutine c in coroutines) if (c.owner == owner && which(c)) c.done = true;
+			foreach (Coroutine c in coroutines) if (c.owner == owner) c.done = true;
 		}
 
 		static void Step(Coroutine co)
@@ -465,7 +442,6 @@ namespace UnityEngine
 			if (y is WaitForSeconds w) co.waitUntil = time + w.seconds;
 			else if (y is Coroutine c) co.waitFor = c;
 			else if (y is CustomYieldInstruction cy) co.waitCustom = cy;
-			else if (y is IEnumerator e) co.waitFor = StartCoroutine(co.owner, e, null);
 		}
 
 		static bool Alive(Behaviour b) { return !b.destroyed && b.mEnabled && b.go.activeInHierarchy; }
@@ -477,7 +453,7 @@ namespace UnityEngine
 				if (e.done || !e.owner) { e.done = true; continue; }
 				if (time < e.at) continue;
 				if (e.repeat > 0f) e.at += e.repeat; else e.done = true;
-				CallMethod(e.owner, e.method, null, false);
+				CallMethod(e.owner, e.method);
 			}
 			invokes.RemoveAll(e => e.done);
 		}
@@ -534,12 +510,11 @@ namespace UnityEngine
 
 		static void EndOfFrame()
 		{
-			for (int pass = 0; pass < 8; pass++)
+			for (int pass = 0; pass < 8 && destroys.Count > 0; pass++)
 			{
-				List<Pending> due = destroys.FindAll(p => p.at <= time);
-				if (due.Count == 0) break;
-				destroys.RemoveAll(p => p.at <= time);
-				foreach (Pending p in due) DestroyNow(p.obj);
+				Object[] due = destroys.ToArray();
+				destroys.Clear();
+				foreach (Object o in due) DestroyNow(o);
 			}
 			if (pendingScene != null)
 			{
@@ -550,11 +525,6 @@ namespace UnityEngine
 		}
 
 		internal static void RequestLoad(string name) { pendingScene = name; }
-		internal static void RequestLoad(int index)
-		{
-			if (index >= 0 && index < scenes.Count) pendingScene = scenes[index].Key;
-			else Debug.LogError("Scene with build index " + index + " couldn't be loaded.");
-		}
 
 		/// <summary>Destroys every object not kept by DontDestroyOnLoad and makes the scene's "UI Root" with its scripts.</summary>
 		internal static void DoLoad(string name)
@@ -563,9 +533,8 @@ namespace UnityEngine
 			if (index < 0) { Debug.LogError("Scene '" + name + "' couldn't be loaded because it is not in the scene table."); return; }
 			foreach (GameObject g in objects.ToArray())
 				if (!g.destroyed && g.transform.mParent == null && !g.dontDestroy) DestroyNow(g);
-			destroys.RemoveAll(p => p.obj.destroyed);
+			destroys.RemoveAll(o => o.destroyed);
 			sceneName = name;
-			sceneIndex = index;
 			sceneStarted = false;
 			GameObject root = new GameObject("UI Root");
 			root.AddComponent<UIRoot>();
@@ -585,7 +554,6 @@ namespace UnityEngine
 			pendingScene = null;
 			sceneStarted = false;
 			sceneName = "";
-			sceneIndex = -1;
 			time = deltaTime = unscaledDeltaTime = 0f;
 			timeScale = 1f;
 			frameCount = 0;

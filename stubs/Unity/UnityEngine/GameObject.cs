@@ -13,13 +13,7 @@ namespace UnityEngine
 		bool mActive = true;
 		Transform mTransform;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name) : this(name, false) { bornFrame = Engine.frameCount; }
-		public GameObject(string name, params Type[] components) : this(name, false)
-		{
-			bornFrame = Engine.frameCount;
-			foreach (Type t in components) AddComponent(t);
-		}
 		internal GameObject(string name, bool asset)
 		{
 			this.name = name;
@@ -79,24 +73,17 @@ namespace UnityEngine
 			return list.ToArray();
 		}
 
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive)
+		public T GetComponentInChildren<T>()
 		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
+			T[] all = GetComponentsInChildren<T>(false);
 			return all.Length > 0 ? all[0] : default(T);
 		}
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{
 			List<T> list = new List<T>();
-			Collect(this, includeInactive, list);
+			if (includeInactive || activeInHierarchy)
+				foreach (GameObject g in Engine.Subtree(this, includeInactive)) list.AddRange(g.GetComponents<T>());
 			return list.ToArray();
-		}
-		static void Collect<T>(GameObject g, bool includeInactive, List<T> list)
-		{
-			if (!includeInactive && !g.activeInHierarchy) return;
-			foreach (Component c in g.components) if (c is T t && !c.destroyed) list.Add(t);
-			foreach (Transform child in g.mTransform.children.ToArray()) Collect(child.go, includeInactive, list);
 		}
 		public T GetComponentInParent<T>()
 		{
@@ -108,20 +95,11 @@ namespace UnityEngine
 		/// <summary>The object with that name or path ("A/B/C"); a blank one is made at that path when none exists.</summary>
 		public static GameObject Find(string name) { return Engine.FindOrMake(name); }
 
-		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 		/// <summary>Calls the method of that name on every script of this object (by reflection).</summary>
-		public void SendMessage(string methodName, object value, SendMessageOptions options)
+		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
 			if (!Engine.Send(this, methodName, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
-		}
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			bool any = false;
-			foreach (GameObject g in Engine.Subtree(this, false)) any |= Engine.Send(g, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver) Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
 		}
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Object: the base of everything the engine owns (name, null-on-destroy, Destroy, Instantiate).
+// Stand-in for UnityEngine.Object: the base of everything the engine owns (name, null-on-destroy, Destroy, FindObjectsOfType).
 using System;
 using System.Collections.Generic;
 
@@ -6,23 +6,14 @@ namespace UnityEngine
 {
 	public class Object
 	{
-		static int nextId;
-		internal int id = System.Threading.Interlocked.Increment(ref nextId);
 		internal bool destroyed;
 		string mName = "";
 
 		public virtual string name { get { return mName; } set { mName = value ?? ""; } }
 
-		internal Object CloneObject()
-		{
-			Object o = (Object)MemberwiseClone();
-			o.id = System.Threading.Interlocked.Increment(ref nextId);
-			return o;
-		}
-
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 		public override bool Equals(object other) { return ReferenceEquals(this, other) || (other == null && destroyed); }
-		public override int GetHashCode() { return id; }
+		public override int GetHashCode() { return base.GetHashCode(); }
 
 		static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.destroyed; }
 		public static bool operator ==(Object a, Object b)
@@ -33,25 +24,17 @@ namespace UnityEngine
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return !IsNull(o); }
 
-		/// <summary>Destroys the object at the end of the current frame (or after t seconds).</summary>
-		public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
-		public static void DontDestroyOnLoad(Object target) { Engine.DontDestroyOnLoad(target); }
-
-		public static Object Instantiate(Object original) { return Engine.Instantiate(original, null); }
-		public static Object Instantiate(Object original, Transform parent) { return Engine.Instantiate(original, parent); }
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+		/// <summary>Destroys the object at the end of the current frame.</summary>
+		public static void Destroy(Object obj) { Engine.Destroy(obj); }
+		/// <summary>Keeps the object's whole hierarchy through scene loads.</summary>
+		public static void DontDestroyOnLoad(Object target)
 		{
-			Object o = Engine.Instantiate(original, null);
-			Transform t = o is GameObject g ? g.transform : o is Component c ? c.transform : null;
-			if (t != null) t.position = position;
-			return o;
+			GameObject g = target as GameObject ?? ((Component)target).gameObject;
+			g.transform.root.go.dontDestroy = true;
 		}
-		public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Engine.Instantiate(original, parent); }
 
-		public static Object FindObjectOfType(Type type) { Object[] all = FindObjectsOfType(type); return all.Length > 0 ? all[0] : null; }
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object { return Array.ConvertAll(FindObjectsOfType(typeof(T)), o => (T)o); }
+		public static T FindObjectOfType<T>() where T : Object { T[] all = FindObjectsOfType<T>(); return all.Length > 0 ? all[0] : null; }
+		public static T[] FindObjectsOfType<T>() where T : Object { return (T[])FindObjectsOfType(typeof(T)); }
 
 		/// <summary>Every live scene object of that type (GameObjects or components) on an active object.</summary>
 		public static Object[] FindObjectsOfType(Type type)

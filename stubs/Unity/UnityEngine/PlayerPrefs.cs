@@ -10,7 +10,7 @@ namespace UnityEngine
 		static Dictionary<string, string> values;
 		static string loadedFrom;
 
-		static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.txt"); } }
+		static string FilePath { get { return Path.Combine(UnityPlayer.PersistentDataPath, "playerprefs.txt"); } }
 
 		/// <summary>The stored values, read from the file when the data folder changed; one "key\tvalue" a line, escaped.</summary>
 		static Dictionary<string, string> Values
@@ -50,12 +50,9 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
 		public static int GetInt(string key, int defaultValue = 0) { return int.TryParse(Get(key), NumberStyles.Integer, CultureInfo.InvariantCulture, out int v) ? v : defaultValue; }
 		public static void SetInt(string key, int value) { Set(key, value.ToString(CultureInfo.InvariantCulture)); }
-		public static float GetFloat(string key, float defaultValue = 0f) { return float.TryParse(Get(key), NumberStyles.Float, CultureInfo.InvariantCulture, out float v) ? v : defaultValue; }
-		public static bool HasKey(string key) { return Get(key) != null; }
 		public static void DeleteKey(string key) { lock (typeof(PlayerPrefs)) { Values.Remove(key); Save(); } }
-		public static void DeleteAll() { lock (typeof(PlayerPrefs)) { Values.Clear(); Save(); } }
 
-		public static void Save()
+		static void Save()
 		{
 			lock (typeof(PlayerPrefs))
 			{

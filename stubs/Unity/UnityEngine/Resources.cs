@@ -15,11 +15,8 @@ namespace UnityEngine
 		public static Object Load(string path, Type systemTypeInstance)
 		{
 			Type type = systemTypeInstance;
-			if (type == typeof(Object))
-			{
-				type = typeof(GameObject);
-				foreach (KeyValuePair<string, Type> f in UnityPlayer.AssetFolders) if (path.StartsWith(f.Key)) type = f.Value;
-			}
+			// Untyped loads are prefabs, but for the client's sounds.
+			if (type == typeof(Object)) type = path.StartsWith("Sounds/") ? typeof(AudioClip) : typeof(GameObject);
 			string key = type.FullName + ":" + path;
 			if (cache.TryGetValue(key, out Object found) && found) return found;
 			string name = path.Substring(path.LastIndexOf('/') + 1);

@@ -6,8 +6,6 @@ namespace UnityEngine
 		public static float time { get { return Engine.time; } }
 		public static float deltaTime { get { return Engine.deltaTime; } }
 		public static float unscaledDeltaTime { get { return Engine.unscaledDeltaTime; } }
-		public static float realtimeSinceStartup { get { return UnityPlayer.realTime; } }
-		public static int frameCount { get { return Engine.frameCount; } }
 		public static float timeScale { get { return Engine.timeScale; } set { Engine.timeScale = value; } }
 	}
 }

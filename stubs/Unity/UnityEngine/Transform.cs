@@ -18,7 +18,7 @@ namespace UnityEngine
 			get { return mParent == null ? localRotation : mParent.rotation * localRotation; }
 			set { localRotation = mParent == null ? value : Quaternion.Inverse(mParent.rotation) * value; }
 		}
-		public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
+		public Vector3 eulerAngles { set { rotation = Quaternion.Euler(value); } }
 		public Vector3 lossyScale { get { return mParent == null ? localScale : Vector3.Scale(mParent.lossyScale, localScale); } }
 		public Vector3 position
 		{
@@ -40,7 +40,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
-		public void SetParent(Transform p) { SetParent(p, true); }
 		/// <summary>Moves this object under p (null: to the root), keeping its world place when asked.</summary>
 		public void SetParent(Transform p, bool worldPositionStays)
 		{
@@ -74,7 +73,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string path) { return Find(path); }
 
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}

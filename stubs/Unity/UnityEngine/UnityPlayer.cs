@@ -7,16 +7,12 @@ namespace UnityEngine
 {
 	public static class UnityPlayer
 	{
-		internal static float realTime;
-
-		/// <summary>Folder of Application.persistentDataPath (PlayerPrefs file); set before the first use.</summary>
+		/// <summary>Folder of the PlayerPrefs file; set before the first use.</summary>
 		public static string PersistentDataPath { get; set; } = Path.Combine(Path.GetTempPath(), "unity-player-data");
 		/// <summary>Folder of Application.streamingAssetsPath.</summary>
 		public static string StreamingAssetsPath { get; set; } = Path.Combine(AppContext.BaseDirectory, "StreamingAssets");
 		/// <summary>Name of the loaded scene ("" before the first load).</summary>
 		public static string CurrentScene { get { return Engine.sceneName; } }
-		/// <summary>Resources folders whose untyped loads are not prefabs, with their asset type (the client's sounds).</summary>
-		public static readonly Dictionary<string, Type> AssetFolders = new Dictionary<string, Type> { { "Sounds/", typeof(AudioClip) } };
 		/// <summary>What the editor laid out in a prefab that a blank one lacks, by Resources path or scene name (the player's table); run on the loaded prefab or the scene's "UI Root".</summary>
 		public static readonly Dictionary<string, Action<GameObject>> PrefabLayouts = new Dictionary<string, Action<GameObject>>();
 		/// <summary>True once the client called Application.Quit.</summary>
@@ -25,14 +21,13 @@ namespace UnityEngine
 		/// <summary>Adds a scene: its name and the scripts put on its "UI Root"; build index = order of registration.</summary>
 		public static void RegisterScene(string name, params Type[] scripts)
 		{
-			Engine.scenes.Add(new System.Collections.Generic.KeyValuePair<string, Type[]>(name, scripts));
+			Engine.scenes.Add(new KeyValuePair<string, Type[]>(name, scripts));
 		}
 
 		/// <summary>Destroys every object, forgets the scenes and sets the clock to 0 (for tests).</summary>
 		public static void Reset()
 		{
 			Engine.Reset();
-			realTime = 0f;
 			QuitRequested = false;
 		}
 
@@ -47,26 +42,15 @@ namespace UnityEngine
 		}
 
 		/// <summary>Runs one frame of deltaSeconds: Start, Update, invokes, coroutines, LateUpdate, end-of-frame destroys and scene loads.</summary>
-		public static void Frame(float deltaSeconds)
-		{
-			realTime += deltaSeconds;
-			Engine.Frame(deltaSeconds);
-		}
+		public static void Frame(float deltaSeconds) { Engine.Frame(deltaSeconds); }
 
-		/// <summary>Runs frames of step seconds for that much simulated time, sleeping ~5 ms of real time between frames.</summary>
-		public static void RunFor(float seconds, float step = 0.05f)
-		{
-			for (float t = 0f; t < seconds - 1e-4f; t += step)
-			{
-				Frame(step);
-				System.Threading.Thread.Sleep(5);
-			}
-		}
+		/// <summary>Runs 0.05 s frames for that much simulated time.</summary>
+		public static void RunFor(float seconds) { RunUntil(() => false, seconds); }
 
-		/// <summary>Runs 0.05 s frames until cond is true (checked before each frame) or timeoutSeconds of simulated time passed; returns cond.</summary>
+		/// <summary>Runs 0.05 s frames (~5 ms of real time apart) until cond is true (checked before each frame) or timeoutSeconds of simulated time passed; returns cond.</summary>
 		public static bool RunUntil(Func<bool> cond, float timeoutSeconds)
 		{
-			for (float t = 0f; t < timeoutSeconds; t += 0.05f)
+			for (float t = 0f; t < timeoutSeconds - 1e-4f; t += 0.05f)
 			{
 				if (cond()) return true;
 				Frame(0.05f);
