@@ -11,7 +11,7 @@ namespace StandIn
 		public int Id;
 		public string Name, Pass, Screen, Device, FbId, Phone = "", Avatar = "", Pwd2 = "";
 		public long Balance, Safe, TxBalance;
-		public int Gender = 1, Level = 1, Vip, Win, Lose;
+		public int Gender, Level = 1, Vip, Win, Lose; // gender 0: not chosen yet, the lobby asks
 		public bool Bot, BlockMsg, Quick;
 		public Conn Conn;
 		public readonly HashSet<string> Friends = new HashSet<string>();

@@ -119,6 +119,9 @@ public class LobbyTests : JobTest, IDisposable
 		Held("lobby01").Transfers.Add(new Message { id = 99, sender = "bot_an", message = "lobby01", title = "1000" });
 		LogIn("lobby01", "secret1");
 		InTheLobby();
+		Soon<PanelSelectGender>().ButtonFemaleClick(); // a new account's first visit asks
+		Assert.True(ShowsSoon("Chọn giới tính thành công"));
+		Assert.Equal(2, Held("lobby01").Gender);
 		Assert.True(ShowsSoon("Thông báo"));
 		GameObject.Find("Tycoon1").GetComponent<TycoonAvatar>().TycoonClick();
 		Assert.Equal("lobby01", Soon<PanelPlayerInfo>().transform.Find("Content/LabelName").GetComponent<UILabel>().text);
@@ -126,6 +129,9 @@ public class LobbyTests : JobTest, IDisposable
 		Assert.Equal("1", Soon<PanelHomeMenu>().mGoNotifyTranfer.transform.Find("Label").GetComponent<UILabel>().text);
 		Find<PanelHomeMenu>().ButtonHelpClick();
 		WaitFor("SceneHelp");
+		Find<HelpScene>().ButtonBackClick();
+		InTheLobby();
+		Assert.Null(Find<PanelSelectGender>());
 	}
 
 	[Fact]
