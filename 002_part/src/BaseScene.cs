@@ -193,6 +193,10 @@ public class BaseScene : MonoBehaviour
 				Application.LoadLevel(SCENE_LOGIN);
 			}
 			break;
+		case BemConstants.EVENT_CHANGE_PWD_DONE:
+			// The password PanelChangePwd sent, kept for the next start's login and ReLogin.
+			CommonPreference.GetInstance().SavePassword(BemContext.GetInstance().password);
+			break;
 		case BemConstants.EVENT_LOGOUT_OK:
 			if (Application.loadedLevelName != SCENE_LOGIN)
 			{

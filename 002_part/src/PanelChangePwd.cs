@@ -34,6 +34,7 @@ public class PanelChangePwd : MonoBehaviour {
 			return;
 		}
 
+		BemContext.GetInstance().password = pwd1;
 		BemContext.GetInstance().session.ChangePassword(pwd1);
 		Destroy (this.gameObject);
 	}

@@ -64,6 +64,8 @@ public class AccountTests : JobTest
 		Scene<PanelChangePwd>().ButtonChangePwdClick();
 		Assert.True(ShowsSoon("Đổi mật khẩu thành công"));
 		Assert.Equal("newpass1", Held("alice01").Pass);
+		StartPlayer(); // the next start logs in with the new password
+		WaitFor("SceneGames");
 	}
 
 	[Fact]
