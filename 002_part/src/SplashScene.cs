@@ -242,6 +242,7 @@ public class SplashScene : BaseScene
 			Application.LoadLevel("SceneLogin");
 			break;
 		case BemConstants.EVENT_LOGIN_OK:
+			mOnCountDownLogin = false;
 			CommonPreference.GetInstance().SaveLoginType(mTmpLoginType);
 			LoginResponse response = (LoginResponse) kEvent.dataObject;
 			ProcessLoginResponse(response);

@@ -93,6 +93,10 @@ public class AccountTests : JobTest
 		Assert.Contains("OpenURL " + server.UpdateUrl, Logged(() => Scene<PanelUpdate>().aceptUpdate()));
 		Scene<PanelUpdate>().onClose();
 		WaitFor("SceneGames");
+		StartPlayer(); // at the start's own login the panel waits for the user on the splash
+		Assert.True(ShowsSoon("Đã có phiên bản 4.0.0, bạn có muốn cập nhật?"));
+		UnityPlayer.RunFor(16);
+		Assert.True(Shows("Đã có phiên bản 4.0.0, bạn có muốn cập nhật?"));
 	}
 
 	[Fact]
