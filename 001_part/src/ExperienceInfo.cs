@@ -12,8 +12,8 @@ namespace bem.proto
 		public int winMatch;
 		public int rate;
 		public string gameTitle;
-		public string experience;
-		public string deuceMatch;
+		public string experience = "";
+		public string deuceMatch = "";
 		public int medal;
 
 		private IExtension extensionObject;

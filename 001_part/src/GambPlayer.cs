@@ -27,14 +27,14 @@ namespace bem.proto
 		public int olpPoint;
 		public int quiter;
 		public int isUpBo;
-		public string imgAvatar;
+		public string imgAvatar = "";
 		public int level;
 		public List<int> userCard = new List<int>();
-		public string screenName;
+		public string screenName = "";
 		public long pokerMoney;
 		public int pokerStatus;
 		public long pokerPotMoney;
-		public string desc;
+		public string desc = "";
 		public int star;
 
 		private IExtension extensionObject;

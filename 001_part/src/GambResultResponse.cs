@@ -9,7 +9,7 @@ namespace bem.proto
 	public class GambResultResponse : IExtensible
 	{
 		public List<GambPlayerResult> lstResult = new List<GambPlayerResult>();
-		public string hostPlayer;
+		public string hostPlayer = "";
 
 		private IExtension extensionObject;
 

@@ -8,9 +8,9 @@ namespace bem.proto
 	public class GambRoom : IExtensible
 	{
 		public int id;
-		public string name;
+		public string name = "";
 		public int rate;
-		public string gameType;
+		public string gameType = "";
 		public int number;
 
 		private IExtension extensionObject;

@@ -11,7 +11,7 @@ namespace bem.proto
 		public SmsSyntax smsRecoverPwd;
 		public SmsSyntax smsTang;
 		public bool hasError;
-		public string message;
+		public string message = "";
 
 		private IExtension extensionObject;
 

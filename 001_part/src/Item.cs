@@ -8,8 +8,8 @@ namespace bem.proto
 	public class Item : IExtensible
 	{
 		public int id;
-		public string name;
-		public string desc;
+		public string name = "";
+		public string desc = "";
 		public int quantity;
 		public int expired;
 		public int price;

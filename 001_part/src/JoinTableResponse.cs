@@ -17,8 +17,8 @@ namespace bem.proto
 		public long maxTo;
 		public long chickenKoin;
 		public int roomId;
-		public string tableName;
-		public string turn;
+		public string tableName = "";
+		public string turn = "";
 		public List<int> aCard = new List<int>();
 
 		private IExtension extensionObject;

@@ -11,7 +11,7 @@ namespace bem.proto
 		public List<int> lstRoom1 = new List<int>();
 		public List<int> lstRoom2 = new List<int>();
 		public List<int> lstRoom3 = new List<int>();
-		public string gameType;
+		public string gameType = "";
 		public List<string> lstRoom4 = new List<string>();
 		public List<int> lstRoom5 = new List<int>();
 

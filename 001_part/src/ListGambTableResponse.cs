@@ -11,7 +11,7 @@ namespace bem.proto
 		public List<GambTable> lstTable = new List<GambTable>();
 		public long balance;
 		public int reqId;
-		public string gameCode;
+		public string gameCode = "";
 
 		private IExtension extensionObject;
 

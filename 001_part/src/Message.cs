@@ -12,8 +12,8 @@ namespace bem.proto
 		public string sender;
 		public string date;
 		public int status;
-		public string title;
-		public string avatar;
+		public string title = "";
+		public string avatar = "";
 
 		private IExtension extensionObject;
 

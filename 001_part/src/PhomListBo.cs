@@ -9,8 +9,8 @@ namespace bem.proto
 	public class PhomListBo : IExtensible
 	{
 		public List<CommonVectorValue> listPhom = new List<CommonVectorValue>();
-		public string userHa;
-		public string turn;
+		public string userHa = "";
+		public string turn = "";
 
 		private IExtension extensionObject;
 

@@ -9,7 +9,7 @@ namespace bem.proto
 	{
 		public int serviceNumber;
 		public string serviceCode;
-		public string tag;
+		public string tag = "";
 
 		private IExtension extensionObject;
 

@@ -67,7 +67,7 @@ public class CardGameTests : JobTest
 		CardDragDropScript hand = GameObject.Find("PanelCard6h").GetComponent<CardDragDropScript>();
 		Press("Ăn quân"); // Binh drops his queen 44
 		Assert.Contains(44, Hand().Select(c => c.cardId));
-		Assert.True(UnityPlayer.RunUntil(() => {
+		string log = Logged(() => Assert.True(UnityPlayer.RunUntil(() => {
 			if (Action("Đánh bài") != null) {
 				List<int> melds = hand.GetListPhomTotNhat().SelectMany(m => m).ToList();
 				CardScript high = Hand().Where(c => !melds.Contains(c.cardId)).OrderBy(c => c.cardId / 4).Last();
@@ -76,7 +76,8 @@ public class CardGameTests : JobTest
 			}
 			foreach (string a in new[] { "Bốc bài", "Hạ bài", "Gửi bài" }) if (Action(a) != null) Press(a);
 			return Action("Ván mới") != null;
-		}, 60));
+		}, 60)));
+		Assert.DoesNotContain("NullReferenceException", log); // the last lay-down names no next turn ("")
 		Assert.Contains(Object.FindObjectOfType<PhomDeck>().mLstPhomOfPartner, m => m.OrderBy(c => c).SequenceEqual(new[] { 0, 4, 8, 12 }));
 		Assert.Equal(new[] { 5, 22 }, Hand().Select(c => c.cardId).OrderBy(c => c)); // 2 + 6 points left, the lowest
 		Assert.True(Shows("8 điểm") && ShowsSprite("stt_thang"));
