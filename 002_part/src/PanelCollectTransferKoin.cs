@@ -42,11 +42,11 @@ public class PanelCollectTransferKoin : MonoBehaviour {
 			CellLogTransfer mCellLogTransfer = mGoCell.GetComponent<CellLogTransfer>();
 			int typCurence = 1;
 			Debug.Log("-------- Status log:" + message.status);
-			// Status 0 selects currency type 2 and any other status selects 3.
+			// A received transfer, as TransferKoinScene.ShowLog shows it: status 0 is not yet collected.
 			if(message.status == 0){
-				typCurence = 2; 
+				typCurence = CellLogTransfer.LOG_RECEIVE_NOT_YET;
 			}else{
-				typCurence=3;
+				typCurence = CellLogTransfer.LOG_RECEIVE_DONE;
 			}
 			mCellLogTransfer.SetData(message,typCurence);
 			

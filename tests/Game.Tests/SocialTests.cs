@@ -279,6 +279,28 @@ public class SocialTests : JobTest
 		Assert.Equal(GameServer.StartBalance + 20000, Held("bob01").Balance);
 	}
 
+	[Fact]
+	public void KoinSentToMeIsCollectedFromTheTableMenu()
+	{
+		Register("bob01", "secret1");
+		Held("bob01").Transfers.Add(new bem.proto.Message { id = 99, sender = "bot_an", message = "bob01", title = "1000" });
+		LogIn("bob01", "secret1");
+		WaitFor("SceneGames");
+		Tap("game_tlmn_full");
+		UnityPlayer.Frame(0.05f);
+		Tap("game_tlmn");
+		JoinBlind100<GameTienlen>();
+		Object.FindObjectOfType<GameScriptFactory>().ButtonBackClick();
+		Object.FindObjectOfType<PanelInGameMenu>().ButtonNhanKoinClick();
+		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<CellLogTransfer>() != null, Wait));
+		CellLogTransfer got = Object.FindObjectOfType<CellLogTransfer>();
+		Assert.Equal("Người gửi: bot_an", got.mLblName.text);
+		Assert.True(got.mGoBtnReceive.activeSelf);
+		got.ButtonReceiveClick();
+		Assert.True(ShowsSoon("Bạn đã nhận 1000 Koin"));
+		Assert.Equal(GameServer.StartBalance + 1000, Held("bob01").Balance);
+	}
+
 	/// <summary>A drag of the panel's slider: its value, then the ValueSliderChanged the editor wires to it.</summary>
 	static void Slide(Component panel, float value)
 	{
