@@ -110,7 +110,7 @@ public static class Program
 			}
 			UnityPlayer.RegisterScene(scene[0], scripts.ToArray());
 		}
-		// Prefab layout the jobs need: the tai xiu mini round history strip (10 buttons wide), dice and their places; the four lô xiên number fields; the create-table stake slider wired to its panel; the lobby scene's four tycoon avatars.
+		// Prefab layout the jobs need: the tai xiu mini round history strip (10 buttons wide), dice and their places; the four lô xiên number fields and its slider; the create-table stake slider wired to its panel; the lobby scene's four tycoon avatars.
 		UnityPlayer.PrefabLayouts["PanelTaiXiuMini"] = p => {
 			PanelTaiXiuMini tx = p.GetComponent<PanelTaiXiuMini>();
 			tx.mBoxHistoryScript.mGoPointEnd.transform.localPosition = new Vector3(300f, 0f, 0f);
@@ -141,7 +141,21 @@ public static class Program
 		UnityPlayer.PrefabLayouts["Lottery/PanelBetLottery"] = p => {
 			LotteryLoXien xien = p.GetComponent<PanelBetLottery>().mGroupLoXien.GetComponent<LotteryLoXien>();
 			for (int i = 1; i <= 4; i++) xien.mListTextLoXien.Add(xien.transform.Find("InputNumber" + i).gameObject);
+			xien.mSlider.onChange.Add(new EventDelegate(xien, "SliderValueChanged"));
 		};
+		// The safe's deposit and withdraw panels carry their scripts and amount fields; their sliders run the scripts' ValueSliderChanged.
+		UnityPlayer.PrefabLayouts["PanelGuiKoin2"] = p => {
+			PanelGuiKoinKet panel = p.AddComponent<PanelGuiKoinKet>();
+			panel.mGoTextBlind = p.transform.Find("Content/TextBlind").gameObject;
+			p.transform.Find("Content/ControlSlider").GetComponent<UISlider>().onChange.Add(new EventDelegate(panel, "ValueSliderChanged"));
+		};
+		UnityPlayer.PrefabLayouts["PanelRutKoin2"] = p => {
+			PanelRutKoinKet panel = p.AddComponent<PanelRutKoinKet>();
+			panel.mGoTextBlind = p.transform.Find("Content/TextBlind").gameObject;
+			p.transform.Find("Content/ControlSlider").GetComponent<UISlider>().onChange.Add(new EventDelegate(panel, "ValueSliderChanged"));
+		};
+		// The game variants' popup holds its arrow and the row of variant buttons.
+		UnityPlayer.PrefabLayouts["PanelSubGame"] = p => { p.transform.Find("ArrowUp"); p.transform.Find("SubGame"); };
 		// The safe's password prefabs carry their panel scripts.
 		UnityPlayer.PrefabLayouts["PanelDatMKKet"] = p => p.AddComponent<PanelSetPwdKet>();
 		UnityPlayer.PrefabLayouts["PanelDoiMKKet"] = p => p.AddComponent<PanelChangePwdKet>();

@@ -72,12 +72,12 @@ public class AccountTests : JobTest
 		InLobby("alice01");
 		Scene<GamesScene>().ButtonInfoClick();
 		WaitFor("ScenePlayerInfo");
+		byte[] png = Convert.FromBase64String("iVBORw0KGgoAAAANSUhEUgAAAAEAAAABCAYAAAAfFcSJAAAADUlEQVR42mNk+M9QDwADhgGAWjR9awAAAABJRU5ErkJggg==");
+		File.WriteAllBytes(Directory.CreateDirectory(Path.Combine(UnityPlayer.PersistentDataPath, "gallery")).FullName + "/me.png", png);
 		Scene<PlayerInfoScene>().ButtonChangeAvtClick();
 		Scene<PanelChooseChangeAva>().chooseAvaClick();
-		string picture = Path.Combine(UnityPlayer.PersistentDataPath, "me.png");
-		File.WriteAllBytes(picture, new byte[] { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3 });
-		Scene<PlayerInfoScene>().AndroidImageLoaded(picture);
 		Assert.True(UnityPlayer.RunUntil(() => Held("alice01").Avatar != "", 10));
+		Assert.Equal(("avt_" + Held("alice01").Id + "_" + png.Length, 1), (Held("alice01").Avatar, GameObject.Find("PanelInfo/TextureAvt").GetComponent<UITexture>().mainTexture.width));
 		Assert.Equal(Held("alice01").Avatar, BemContext.GetInstance().imageAvatarName);
 	}
 

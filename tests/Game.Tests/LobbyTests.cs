@@ -36,6 +36,8 @@ public class LobbyTests : JobTest, IDisposable
 	static TablesScene Tables()
 	{
 		Tap("game_tlmn_full");
+		Assert.Equal(new[] { "game_tlmn", "game_tlmn_solo", "game_tlmn_nhat_antat" },
+			Object.FindObjectsOfType<ButtonBaseScript>().Where(b => b.transform.parent.name == "SubGame").Select(b => b.GetComponent<UISprite>().spriteName));
 		Tap("game_tlmn");
 		WaitFor("SceneTables");
 		Soon<CellGambTable>(c => c.tableInfo != null);
@@ -132,6 +134,8 @@ public class LobbyTests : JobTest, IDisposable
 	public void AVariantListsItsTablesSortedByBlindAndBackLeadsToTheLobby()
 	{
 		InLobby("lobby01");
+		Tap("game_phom_full");
+		Soon<ButtonBaseScript>(b => b.buttonId == 99).ButtonClick(); // the popup's copy of the game button closes it
 		TablesScene tables = Tables();
 		Assert.Equal("Tiến lên miền Nam", Label("AnchorTopLeft/Label Game"));
 		tables.SortByBlind();

@@ -136,7 +136,7 @@ public class MiniGameTests : JobTest, IDisposable
 		LotteryLoXien xien = Object.FindObjectOfType<LotteryLoXien>();
 		UnityPlayer.Type(xien.mListTextLoXien[0], two[0]);
 		UnityPlayer.Type(xien.mListTextLoXien[1], two[0]);
-		xien.ButtonPlusClick();
+		xien.mSlider.value = 0.01f; // 1% of the koin above the least stake, in steps of 1000
 		xien.ButtonBetClick();
 		Assert.True(ShowsSoon("Các cặp số đặt không được trùng nhau"));
 		UnityPlayer.Type(xien.mListTextLoXien[1], two[1]);
@@ -146,14 +146,14 @@ public class MiniGameTests : JobTest, IDisposable
 
 		GameServer.LotteryDrawHour = 0;
 		lottery.ButtonGetRewardClick();
-		Assert.True(ShowsSoon("Bạn nhận được 10000 Koin"));
-		Assert.Equal(GameServer.StartBalance - 1000 + 10000, Held("mini01").Balance);
+		Assert.True(ShowsSoon("Bạn nhận được 50000 Koin"));
+		Assert.Equal(GameServer.StartBalance - 5000 + 50000, Held("mini01").Balance);
 		Assert.False(lottery.mBtnGetReward.activeSelf);
 		lottery.ButtonHistoryClick();
 		CellHistoryLottery bet = Soon<CellHistoryLottery>();
-		Assert.Equal(("Lô " + two[0] + "," + two[1], "1.000", "10.000"), (bet.mLblContent.text, bet.mLblKoinBet.text, bet.mLblKoinWin.text));
+		Assert.Equal(("Lô " + two[0] + "," + two[1], "5.000", "50.000"), (bet.mLblContent.text, bet.mLblKoinBet.text, bet.mLblKoinWin.text));
 		lottery.ButtonTopClick();
-		Assert.Equal(("mini01", "10.000"), (Soon<CellLogLottery>().mLblPlayer.text, Soon<CellLogLottery>().mLblKoinWin.text));
+		Assert.Equal(("mini01", "50.000"), (Soon<CellLogLottery>().mLblPlayer.text, Soon<CellLogLottery>().mLblKoinWin.text));
 		Object.FindObjectOfType<PanelTopLottery>().TabTopAllClick();
 		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectsOfType<CellLogLottery>().Any(c => c.mLblPlayer.text == "mini01"), 10));
 	}

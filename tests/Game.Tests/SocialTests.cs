@@ -279,12 +279,8 @@ public class SocialTests : JobTest
 		Assert.Equal(GameServer.StartBalance + 20000, Held("bob01").Balance);
 	}
 
-	/// <summary>A drag of the panel's slider: its value, then the ValueSliderChanged the editor wires to it.</summary>
-	static void Slide(Component panel, float value)
-	{
-		panel.transform.Find("Content/ControlSlider").GetComponent<UISlider>().value = value;
-		panel.SendMessage("ValueSliderChanged");
-	}
+	/// <summary>A drag of the panel's slider (its change runs the panel's ValueSliderChanged, as the editor wired it).</summary>
+	static void Slide(Component panel, float value) { panel.transform.Find("Content/ControlSlider").GetComponent<UISlider>().value = value; }
 
 	[Fact]
 	public void KoinGoIntoTheSafeBoxAndComeBackOut()
@@ -416,8 +412,9 @@ public class SocialTests : JobTest
 	}
 
 	[Fact]
-	public void FacebookMissionsPayForALikeAndAShareOnceSignedIn()
+	public void FacebookMissionsPayForALikeAShareAndInvitedFriendsOnceSignedIn()
 	{
+		File.WriteAllLines(Path.Combine(UnityPlayer.PersistentDataPath, "facebook-friends.txt"), new[] { "100000000000001", "100000000000002" });
 		InLobby("alice01");
 		FreeKoin().ButtonFacebookClick();
 		WaitFor("SceneFreeKoinFacebook");
@@ -436,7 +433,7 @@ public class SocialTests : JobTest
 		Assert.True(ShowsSoon("Chia sẻ: bạn nhận được 5000 Koin"));
 		Assert.True(UnityPlayer.RunUntil(() => fb.goTxtShareDone.activeSelf, Wait));
 		fb.ButtonInviteClick();
-		UnityPlayer.RunFor(0.5f);
-		Assert.Equal(GameServer.StartBalance + 10000, Held("alice01").Balance);
+		Assert.True(ShowsSoon("Mời bạn bè: bạn nhận được 2000 Koin"));
+		Assert.Equal(GameServer.StartBalance + 12000, Held("alice01").Balance);
 	}
 }

@@ -1,6 +1,8 @@
-// Stand-in for the Facebook SDK (Facebook.Unity): signs in one local test user, fixed per machine; answers in a later frame.
+// Stand-in for the Facebook SDK (Facebook.Unity): signs in one local test user, fixed per machine, whose friends are listed in the data folder; answers in a later frame.
 using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
@@ -88,7 +90,7 @@ namespace Facebook.Unity
 			AccessToken.CurrentAccessToken = null;
 		}
 
-		/// <summary>Graph calls about the local user: "/me" is its id and name; its edges (friends, ...) are empty.</summary>
+		/// <summary>Graph calls about the local user: "/me" is its id and name; "/me/invitable_friends" its friends; its other edges are empty.</summary>
 		public static void API(string query, HttpMethod method, FacebookDelegate<IGraphResult> callback = null, IDictionary<string, string> formData = null)
 		{
 			Debug.Log("[FB] API " + method + " " + query);
@@ -98,21 +100,30 @@ namespace Facebook.Unity
 				Result r;
 				if (t == null) r = new Result { Error = "not logged in" };
 				else if (path == "/me") r = Result.Of(new Dictionary<string, string> { { "id", t.UserId }, { "name", "Local test user" } });
+				else if (path == "/me/invitable_friends") r = Result.Of(new Dictionary<string, object> { { "data", Friends().ConvertAll(id => new Dictionary<string, string> { { "id", id } }) } });
 				else if (path.StartsWith("/me/")) r = Result.Of(new Dictionary<string, object> { { "data", new object[0] } });
 				else r = new Result { Error = "no connection to Facebook" };
 				if (callback != null) callback(r);
 			});
 		}
 
-		/// <summary>Sends to the ids given; with none, no one can be picked (the local user has no friends), so it is cancelled.</summary>
+		/// <summary>The local user's friends: the ids in facebook-friends.txt in the data folder, one a line (no file, no friends).</summary>
+		static List<string> Friends()
+		{
+			string file = Path.Combine(UnityPlayer.PersistentDataPath, "facebook-friends.txt");
+			return !File.Exists(file) ? new List<string>() : File.ReadAllLines(file).Select(l => l.Trim()).Where(l => l != "").ToList();
+		}
+
+		/// <summary>Sends one request to each id given, who must be friends; with none, no one is picked here, so it is cancelled.</summary>
 		public static void AppRequest(string message, IEnumerable<string> to = null, int? maxRecipients = null, string data = "", string title = "", FacebookDelegate<IAppRequestResult> callback = null)
 		{
-			List<string> ids = to == null ? new List<string>() : new List<string>(to);
+			List<string> ids = to == null ? new List<string>() : to.Distinct().ToList();
 			Debug.Log("[FB] AppRequest to [" + string.Join(",", ids) + "]: " + message);
 			Answer(() => {
 				Result r;
 				if (AccessToken.CurrentAccessToken == null) r = new Result { Error = "not logged in" };
 				else if (ids.Count == 0) r = new Result { Cancelled = true, RawResult = "{\"cancelled\":true}" };
+				else if (!ids.TrueForAll(Friends().Contains)) r = new Result { Error = "not a friend of the user" };
 				else r = Result.Of(new Dictionary<string, string> { { "request", (++lastId).ToString() }, { "to", string.Join(",", ids) } });
 				if (callback != null) callback(r);
 			});
