@@ -55,7 +55,6 @@ namespace StandIn
 		/// <summary>
 		/// LoginNormal sends [username]: the answer is a seed, and TransmitAuth then sends ints [seed],
 		/// strings [username, EncryptNew(password, seed)], which is compared with the server's own.
-		/// [username, password] logs in at once.
 		/// </summary>
 		void Login(Conn c, Req r)
 		{
@@ -70,8 +69,7 @@ namespace StandIn
 				c.Seed = rnd.Next(1000, 100000);
 				c.SeedUser = name;
 				c.Send(BemConstants.SERVICE_LOGIN, new LoginResponse { genSeed = true, seedCode = c.Seed });
-			} else if (a != null && a.Pass != null && a.Pass == pass) LoggedIn(c, a);
-			else LoginFailed(c);
+			} else LoginFailed(c);
 		}
 
 		/// <summary>[username, password, phone]: the quick (device) account takes a name and password; its koin stay.</summary>

@@ -147,6 +147,16 @@ public static class Program
 		UnityPlayer.PrefabLayouts["PanelDoiMKKet"] = p => p.AddComponent<PanelChangePwdKet>();
 		// The gift code dialog's label is its input's.
 		UnityPlayer.PrefabLayouts["PanelCodePresent"] = p => p.GetComponent<PanelCodePresent>().codeLbl = p.transform.Find("Content/TextCode/Label").GetComponent<UILabel>();
+		// The shop's in-app packages, hidden until the store lists them, each naming its product (AndroidPayment's PRODUCT_PACKAGE_1..6).
+		UnityPlayer.PrefabLayouts["PanelTopUp"] = p => {
+			PanelTopUp shop = p.GetComponent<PanelTopUp>();
+			for (int i = 1; i <= 6; i++) {
+				GameObject item = shop.layoutIAP.transform.Find("Scroll View/ButtonIap" + i).gameObject;
+				item.GetComponent<IapButton>().mProductId = "wm26.type" + i;
+				item.SetActive(false);
+				shop.mLstGoIapItem.Add(item);
+			}
+		};
 	}
 
 	/// <summary>Runs one command; returns the seconds to wait before the next (-1: quit).</summary>

@@ -19,7 +19,7 @@ public class CardGameTests : JobTest
 		UnityPlayer.Frame(0.05f);
 		if (variant != null) { Tap(variant); UnityPlayer.Frame(0.05f); }
 		JoinBlind100<T>();
-		UnityPlayer.RunFor(1);
+		Assert.True(UnityPlayer.RunUntil(() => Shows("An") && Shows("Binh"), 10));
 		return Object.FindObjectOfType<T>();
 	}
 

@@ -134,10 +134,18 @@ public abstract class JobTest : IDisposable
 	/// <summary>The server's account of that name.</summary>
 	protected Account Held(string name) { return server.Find(name); }
 
-	/// <summary>Another player's connection to the server stand-in, that sends these requests first.</summary>
-	protected TcpClient Connect(params (int service, CommonVectorValue body)[] requests)
+	/// <summary>Another player's connection to the server stand-in, logged in as the client's session does ([name], then TransmitAuth's [seed], [name, EncryptNew(password, seed)] with the seed of the reply), that then sends these requests.</summary>
+	protected TcpClient Connect(string name, string password, params (int service, CommonVectorValue body)[] requests)
 	{
-		TcpClient tcp = new TcpClient("127.0.0.1", server.Port);
+		TcpClient tcp = new TcpClient("127.0.0.1", server.Port) { ReceiveTimeout = 10000 };
+		Send(tcp, BemConstants.SERVICE_LOGIN, V(new long[0], name));
+		byte[] head = new byte[10], body;
+		do {
+			tcp.GetStream().ReadExactly(head);
+			tcp.GetStream().ReadExactly(body = new byte[(head[6] << 24) | (head[7] << 16) | (head[8] << 8) | head[9]]);
+		} while (((head[2] << 24) | (head[3] << 16) | (head[4] << 8) | head[5]) != BemConstants.SERVICE_LOGIN);
+		int seed = ((LoginResponse)new BmLibSerializer().Deserialize(new MemoryStream(body), null, typeof(LoginResponse))).seedCode;
+		Send(tcp, BemConstants.SERVICE_LOGIN, V(new long[] { seed }, name, RallatorUtil.EncryptNew(password, seed)));
 		foreach (var r in requests) Send(tcp, r.service, r.body);
 		return tcp;
 	}

@@ -90,8 +90,8 @@ public class LobbyTests : JobTest, IDisposable
 	/// <summary>Another player on a connection of its own, registered and logged in, sending frames as the client's session does.</summary>
 	TcpClient Other(string name)
 	{
-		TcpClient tcp = Connect((BemConstants.SERVICE_REGISTER, V(new long[0], name, "secret1", "", "0900000000", "dev-" + name)),
-			(BemConstants.SERVICE_LOGIN, V(new long[0], name, "secret1")));
+		Register(name, "secret1");
+		TcpClient tcp = Connect(name, "secret1");
 		Assert.True(UnityPlayer.RunUntil(() => Held(name) != null && Held(name).Conn != null, 10));
 		return tcp;
 	}

@@ -19,7 +19,7 @@ public class PokerTests : JobTest
 		Register("alice01", "secret1");
 		Held("bob01").Friends.Add("alice01");
 		Held("alice01").Friends.Add("bob01");
-		TcpClient tcp = Connect((BemConstants.SERVICE_LOGIN, V(new long[0], "bob01", "secret1")),
+		TcpClient tcp = Connect("bob01", "secret1",
 			(BemConstants.SERVICE_GET_TABLE_PART_BY_PART, V(new long[0], game)), (BemConstants.SERVICE_JOIN_TABLE, V(new long[] { 0, 0 })));
 		Assert.True(SpinWait.SpinUntil(() => server.Locked(() => server.TableOf(Held("bob01"))?.Seats.Count) == 3, 5000)); // two bots sat down
 		LogIn("alice01", "secret1");

@@ -1,4 +1,5 @@
 using System.Net.Sockets;
+using Prime31;
 using StandIn;
 using UnityEngine;
 using Xunit;
@@ -69,7 +70,7 @@ public class SocialTests : JobTest
 		Register("alice01", "secret1");
 		Held("bob01").Friends.Add("alice01");
 		Held("alice01").Friends.Add("bob01");
-		using TcpClient bob = Connect((BemConstants.SERVICE_LOGIN, V(new long[0], "bob01", "secret1")),
+		using TcpClient bob = Connect("bob01", "secret1",
 			(BemConstants.SERVICE_GET_TABLE_PART_BY_PART, V(new long[0], "tienlenmn")), (BemConstants.SERVICE_JOIN_TABLE, V(new long[] { 0, 0 })));
 		LogIn("alice01", "secret1");
 		WaitFor("SceneGames");
@@ -162,7 +163,7 @@ public class SocialTests : JobTest
 	{
 		Assert.True(UnityPlayer.RunUntil(() => BemContext.GetInstance().mPaymentInfo != null, Wait));
 		Object.FindObjectOfType<GamesScene>().ButtonKoinClick();
-		UnityPlayer.RunFor(0.5f);
+		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<PanelTopUp>().mLstGoTab.Count > 0 && BemContext.GetInstance().htmlLognap != "", Wait)); // its tabs and the server's top-up log
 		return Object.FindObjectOfType<PanelTopUp>();
 	}
 
@@ -218,6 +219,36 @@ public class SocialTests : JobTest
 		UnityPlayer.RunFor(1);
 		Assert.Equal(GameServer.StartBalance, Held("alice01").Balance);
 		Assert.Equal("500.000", Label("Button Koin/Label"));
+	}
+
+	[Fact]
+	public void AnInAppPurchaseIsSentForCheckingAndTheServerRefusesIt()
+	{
+		GoogleIAB.TestSetBilling("com.example.game", Enumerable.Range(1, 6).Select(i => new GoogleSkuInfo { productId = "wm26.type" + i, title = "Gói " + i, price = i * 20 + ".000 đ" }).ToList());
+		GooglePurchase bought = null;
+		Action<GooglePurchase> keep = p => bought = p;
+		GoogleIABManager.purchaseSucceededEvent += keep;
+		try {
+			InLobby("alice01");
+			Shop();
+			Tab("Thẻ tín dụng");
+			Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectsOfType<IapButton>().Length == 6, Wait));
+			IapButton[] items = Object.FindObjectsOfType<IapButton>().OrderBy(b => b.mProductId).ToArray();
+			Assert.Equal(new[] { "20.000", "110.000", "500.000", "Gói 4", "Gói 5", "Gói 6" }, items.Select(b => b.mLblKoin.text)); // the server's rates, then the store's titles
+			Assert.Equal("20.000 đ", items[0].mLblPrice.text);
+			GameServer.Verbose = true;
+			string log = Logged(() => { items[0].ButtonClick(); Assert.True(ShowsSoon("Giao dịch chưa được thanh toán")); });
+			string token = "{\"clientId\":\"1\",\"clientSecret\":\"1\",\"packageName\":\"com.example.game\",\"productId\":\"wm26.type1\",\"purchaseToken\":\"" + bought.purchaseToken + "\"}";
+			MemoryStream body = new MemoryStream();
+			new BmLibSerializer().Serialize(body, V(new long[0], token));
+			Assert.Contains("<- " + BemConstants.SERVICE_VERIFY_IAP + " (" + body.Length + " bytes) from alice01", log);
+			Assert.Equal(GameServer.StartBalance, Held("alice01").Balance);
+			Assert.Equal("500.000", Label("Button Koin/Label"));
+		} finally {
+			GameServer.Verbose = false;
+			GoogleIABManager.purchaseSucceededEvent -= keep;
+			GoogleIAB.TestSetBilling(null, null);
+		}
 	}
 
 	static TransferKoinScene OpenTransfer()

@@ -45,12 +45,26 @@ namespace UnityEngine
 		public static void Frame(float deltaSeconds) { Engine.Frame(deltaSeconds); }
 
 		/// <summary>Runs 0.05 s frames for that much simulated time.</summary>
-		public static void RunFor(float seconds) { RunUntil(() => false, seconds); }
+		public static void RunFor(float seconds) { Run(() => false, seconds); }
 
-		/// <summary>Runs 0.05 s frames (~5 ms of real time apart) until cond is true (checked before each frame) or timeoutSeconds of simulated time passed; returns cond.</summary>
+		/// <summary>Runs 0.05 s frames (~5 ms of real time apart) until cond is true (checked before each frame) or timeoutSeconds of simulated time passed;
+		/// then, while cond is false and less than timeoutSeconds of real time passed since the call, frames of no time (Update runs and the session's
+		/// events come in; the game's timers see no more than timeoutSeconds), so a slow machine's answer is still waited for; returns cond.</summary>
 		public static bool RunUntil(Func<bool> cond, float timeoutSeconds)
 		{
-			for (float t = 0f; t < timeoutSeconds - 1e-4f; t += 0.05f)
+			System.Diagnostics.Stopwatch real = System.Diagnostics.Stopwatch.StartNew();
+			if (Run(cond, timeoutSeconds)) return true;
+			while (!cond() && real.Elapsed.TotalSeconds < timeoutSeconds)
+			{
+				Frame(0f);
+				System.Threading.Thread.Sleep(5);
+			}
+			return cond();
+		}
+
+		static bool Run(Func<bool> cond, float seconds)
+		{
+			for (float t = 0f; t < seconds - 1e-4f; t += 0.05f)
 			{
 				if (cond()) return true;
 				Frame(0.05f);
