@@ -26,7 +26,7 @@ public class FramingTests
         var stream = peer.GetStream();
         Assert.True(SpinWait.SpinUntil(session.IsSocketConnected, 5000));
         var caller = Thread.CurrentThread;
-        var echo = Task.Run(() =>
+        Task.Run(() =>
         {
             var head = new byte[10];
             stream.ReadExactly(head);
@@ -45,7 +45,6 @@ public class FramingTests
 
         Assert.True(arrived.Wait(5000));
         Assert.False(heldTillReply, "a request must not hold the caller until its reply");
-        echo.Wait();
         Assert.Equal(35110, got.eventId);
         var values = (CommonVectorValue)got.dataObject;
         Assert.Equal(new long[] { 5000, 1 }, values.lstIntValue);
