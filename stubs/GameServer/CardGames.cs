@@ -649,17 +649,26 @@ namespace StandIn
 			return (8 - kind) * 759375L + key;
 		}
 
+		/// <summary>Rows out of order (lủng: the bottom below the middle or the middle below the top), as the client's checker tells: that player loses every row.</summary>
+		static bool Lung(List<int> cards)
+		{
+			Func<int, int, List<int>> chi = (from, n) => cards.Skip(from).Take(n).ToList();
+			Func<int, int, int> kind = (from, n) => MaubinhChiChecker.checkChi(chi(from, n)).mBinhState;
+			return MaubinhChiChecker.isLung(chi(0, 5), kind(0, 5), chi(5, 5), kind(5, 5)) || MaubinhChiChecker.isLung(chi(5, 5), kind(5, 5), chi(10, 3), kind(10, 3));
+		}
+
 		void Compare()
 		{
 			int[][] parts = { new[] { 0, 5 }, new[] { 5, 5 }, new[] { 10, 3 } };
 			Dictionary<Seat, long[]> won = P.ToDictionary(s => s, s => new long[3]);
 			Dictionary<Seat, int[]> kinds = P.ToDictionary(s => s, s => new int[3]);
+			HashSet<Seat> lung = new HashSet<Seat>(P.Where(s => Lung(rows[s])));
 			for (int i = 0; i < 3; i++) {
 				Dictionary<Seat, List<int>> chi = P.ToDictionary(s => s, s => rows[s].Skip(parts[i][0]).Take(parts[i][1]).ToList());
 				Dictionary<Seat, long> key = P.ToDictionary(s => s, s => Strength(chi[s]));
 				foreach (Seat a in P) {
 					kinds[a][i] = 8 - (int)(key[a] / 759375);
-					foreach (Seat b in P) if (key[a] > key[b]) { won[a][i]++; won[b][i]--; }
+					foreach (Seat b in P) if (!lung.Contains(a) && (lung.Contains(b) || key[a] > key[b])) { won[a][i]++; won[b][i]--; }
 				}
 				if (!ChiAt) All(BemConstants.SERVICE_BINH_COMPARE_CHI, GameServer.V(P.SelectMany(s => chi[s]),
 					P.Select(s => new[] { s.Name, kinds[s][i].ToString(), "", (won[s][i] * T.Blind).ToString() })));

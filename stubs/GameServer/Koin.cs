@@ -54,7 +54,7 @@ namespace StandIn
 				c.Send(BemConstants.SERVICE_MSG_POPUP, Str(ok ? "Đổi mật khẩu cấp 2 thành công" : "Mật khẩu cấp 2 cũ không đúng"));
 			});
 			On(BemConstants.SERVICE_LOGNAP, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_LOGNAP, V("Chưa có giao dịch nạp")); });
-			On(BemConstants.SERVICE_QUYENLOI, (c, r) => c.Send(BemConstants.SERVICE_QUYENLOI, V("VIP tăng theo tổng Koin đã nạp", Enumerable.Range(1, 5),
+			On(BemConstants.SERVICE_QUYENLOI, (c, r) => c.Send(BemConstants.SERVICE_QUYENLOI, V("VIP tăng theo tổng Koin đã nạp", VipCodes.Skip(1),
 				Enumerable.Range(1, 5).Select(l => "Nạp từ " + VipStep * l + " Koin, thưởng " + l * 5 + "% khi nạp"))));
 			On(BemConstants.SERVICE_NAP_THE_CAO, TopUpCard);
 			On(BemConstants.SERVICE_VERIFY_IAP, (c, r) => {
@@ -71,6 +71,9 @@ namespace StandIn
 		}
 
 		const long VipStep = 200000;
+		/// <summary>The client's VIP codes (Account.Vip), lowest first: none, Bạc, Vàng, Kim cương, Kim cương đen, Ruby.</summary>
+		static readonly int[] VipCodes = { 0, 3, 2, 1, 4, 5 };
+		static int VipRank(int code) { return Array.IndexOf(VipCodes, code); }
 
 		static Message Copy(Message m, bool sent)
 		{

@@ -43,11 +43,15 @@ namespace StandIn
 			return c.Acc;
 		}
 
-		/// <summary>The counts the lobby shows as badges, sent among the disabled games: open missions, koin sent to the player not yet taken.</summary>
+		/// <summary>
+		/// Sent among the disabled games: the counts the lobby shows as badges (open missions, koin sent to the player not yet
+		/// taken), and "vipChat", which shows the admin chat (to every account: nothing is paid here, so no VIP can be had).
+		/// </summary>
 		IEnumerable<string> Notices(Account a)
 		{
 			yield return "nhiemVu:" + Missions(a).Count(m => (int)m[2] == 0);
 			yield return "transferKoin:" + a.Transfers.Count(m => m.message == a.Name && m.sender != a.Name && m.status == 0);
+			yield return "vipChat";
 		}
 
 		/// <summary>ints [cardBonus, mobiOn, cardOn, iapOn, (koin given, price)*], strings [html, (text, to, kind)*].</summary>
@@ -59,13 +63,20 @@ namespace StandIn
 				smsOptions.Select(o => new[] { Convert.ToInt64(o[1]) * (100 + (int)o[0]) / 100, Convert.ToInt64(o[1]) }), html, smsOptions.Select(o => new[] { (string)o[2] + user, o[3], o[4] })));
 		}
 
-		/// <summary>[type 1 rich / 2 vip / 3 level], [gameCode] -> the accounts ranked by it.</summary>
+		/// <summary>[type 1 rich / 2 vip / 3 level], [gameCode] -> the accounts ranked by it (by level: those with a record of that game, with its numbers).</summary>
 		void TopPlayers(Conn c, Req r)
 		{
 			int type = (int)r.I(0);
-			Func<Account, long> key = type == 2 ? a => a.Vip * 1000000000000L + a.Balance : type == 3 ? a => a.Level : (Func<Account, long>)(a => a.Balance);
-			GameTopUser top = new GameTopUser { gameName = r.S(0) };
-			top.lstUser.AddRange(accounts.Values.OrderByDescending(key).Take(10).Select(Seated));
+			string game = r.S(0);
+			Func<Account, long> key = type == 2 ? a => VipRank(a.Vip) * 1000000000000L + a.Balance
+				: type == 3 ? a => a.Records[game].Level * 1000000L + a.Records[game].Won : (Func<Account, long>)(a => a.Balance);
+			GameTopUser top = new GameTopUser { gameName = game };
+			top.lstUser.AddRange(accounts.Values.Where(a => type != 3 || a.Records.ContainsKey(game)).OrderByDescending(key).Take(10).Select(a => {
+				User u = Seated(a);
+				GameRecord g;
+				if (type == 3 && a.Records.TryGetValue(game, out g)) { u.level = g.Level; u.winMatch = g.Won; u.looseMatch = g.Played - g.Won; }
+				return u;
+			}));
 			c.Send(BemConstants.SERVICE_GET_TOP_PLAYER_2, top);
 		}
 	}

@@ -319,12 +319,35 @@ namespace StandIn
 			new[] { "Chào mừng", "Chào mừng bạn đến với máy chủ thử nghiệm" },
 			new[] { "Tài xỉu", "Phiên tài xỉu mới mỗi " + (TxBetSeconds + TxShakeSeconds + TxResultSeconds) + " giây" } };
 
+		/// <summary>The rules of each table game (a solo code: its game for two).</summary>
+		static readonly Dictionary<string, string> rules = new Dictionary<string, string> {
+			{ "tienlenmn", "mỗi người 13 lá; đánh lá lẻ, đôi, sám hoặc sảnh cao hơn bộ trên bàn (3 nhỏ nhất, 2 lớn nhất) hoặc bỏ lượt; ai hết bài trước thắng." },
+			{ "tienlenmndc", "đánh như Tiến lên miền Nam; ai hết bài trước thắng, mỗi người thua trả mức cược nhân số lá còn lại, gấp đôi nếu chưa đánh lá nào." },
+			{ "tienlenmnnhatantat", "đánh như Tiến lên miền Nam; người về nhất ăn tiền cược của tất cả người còn lại." },
+			{ "sam", "mỗi người 10 lá, so theo số không theo chất; trước ván có thể báo Xâm (hứa đánh hết bài không bị chặn); ai hết bài trước thắng." },
+			{ "phom", "mỗi người 9 lá (người đi đầu 10); mỗi lượt bốc hoặc ăn lá vừa đánh rồi đánh một lá; sau 4 lượt hạ phỏm (3 lá cùng số hoặc sảnh cùng chất) và gửi bài; ít điểm nhất thắng." },
+			{ "bacay", "mỗi người 3 lá, điểm là số cuối của tổng (A là 1, J Q K là 10); điểm cao nhất thắng, bằng điểm thì so chất lá cao nhất." },
+			{ "bacaychuong", "mỗi người 3 lá tính điểm như Ba cây và so với nhà cái: hơn nhà cái thì ăn cược, kém thì mất cược; có thể cược riêng với người chơi khác." },
+			{ "lieng", "mỗi người 3 lá, lần lượt tố (theo hoặc tăng cược) hoặc úp bỏ; sáp (3 lá cùng số) lớn nhất, rồi liêng (3 lá liên tiếp), ảnh (J Q K), rồi điểm như Ba cây; người còn lại cuối hoặc bài cao nhất ăn cả." },
+			{ "lieng9p", "bàn đến 9 người; mỗi người 3 lá, lần lượt tố hoặc úp bỏ; sáp lớn nhất, rồi liêng, ảnh, rồi điểm như Ba cây; bài cao nhất ăn cả." },
+			{ "bing", "mỗi người 13 lá xếp 3 chi (chi cuối 5 lá, chi giữa 5 lá, chi đầu 3 lá), chi cuối phải mạnh hơn chi giữa, chi giữa mạnh hơn chi đầu, xếp sai là binh lủng thua cả 3 chi; so từng chi với từng người, mỗi chi một mức cược." },
+			{ "bingnew", "xếp và so 3 chi như Mậu binh; cuối ván so thêm cây Át, mỗi cây Át hơn ăn thêm 1 chi." },
+			{ "poker", "mỗi người 2 lá riêng, 5 lá chung lật dần qua 4 vòng cược; bộ 5 lá mạnh nhất từ 7 lá, hoặc người còn lại cuối, ăn pot." },
+			{ "xito", "mỗi người 2 lá và chọn 1 lá lật ngửa, rồi thêm 3 lá ngửa, mỗi lá một vòng tố; bộ 5 lá mạnh nhất như Poker, hoặc người còn lại cuối, ăn cả." },
+			{ "catte", "mỗi người 6 lá; 4 vòng đầu đánh lá cùng chất lớn hơn để ăn vòng hoặc úp bỏ một lá, ai không ăn vòng nào bị loại; ở 2 lá cuối, lá lớn nhất cùng chất với lá dẫn ở lá cuối cùng thắng." },
+			{ "xocdia", "4 đồng xu đỏ trắng; đặt Chẵn hoặc Lẻ (ăn 1), 4 đỏ hoặc 4 trắng (ăn 15), 3 đỏ hoặc 3 trắng (ăn 3); nhà cái có thể bán cửa Chẵn hoặc Lẻ." },
+			{ "baucua", "3 xúc xắc Hươu, Bầu, Gà, Cá, Cua, Tôm; đặt vào con vật, ra mấy con thì ăn gấp mấy lần tiền đặt." },
+			{ "taixiu", "3 xúc xắc; Tài tổng 11-18, Xỉu 3-10 (ăn 1, thua khi ra bộ ba), hoặc đặt một mặt: ra mấy mặt đó ăn gấp mấy lần." } };
+
 		static string Help(string game)
 		{
+			string rule;
 			switch (game) {
 			case "taixiusv": return "Đặt Tài (tổng 11-18) hoặc Xỉu (3-10) trong " + TxBetSeconds + " giây; thắng nhận gấp đôi.";
 			case "xoso": return "Lô: 2 số cuối của mọi giải; Đề: 2 số cuối giải đặc biệt; Ba càng: 3 số cuối giải đặc biệt. Mở thưởng " + LotteryDrawHour + " giờ.";
-			default: return RallatorUtil.GetGameTitleFromCode(game) + ": người hết bài trước hoặc điểm cao nhất thắng; người thua trả theo mức cược của bàn.";
+			case "dieukhoan": return "Điều khoản: Koin chỉ dùng để chơi trong trò chơi, không đổi ra tiền; tài khoản gian lận sẽ bị khóa.";
+			default: return !rules.TryGetValue(game.Replace("solo", ""), out rule) ? "Chưa có hướng dẫn cho trò chơi này"
+				: RallatorUtil.GetGameTitleFromCode(game) + ": " + (game.StartsWith("solo") ? "bàn 2 người, " : "") + rule;
 			}
 		}
 

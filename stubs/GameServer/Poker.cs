@@ -201,11 +201,12 @@ namespace StandIn
 				s.Pos = seat;
 				BuyIn(t, s, koin);
 			}));
-			// a player not in a round stands up (in mau binh chi at, to watch); all get [name, host]
+			// a player not in a round stands up (in mau binh chi at, to watch), the chips back in the balance; all get [name, host]
 			On(BemConstants.SERVICE_POKER_STAND_UP, (c, r) => InTable(c, (t, s) => {
 				if (t.Playing && s.Playing) { c.Send(BemConstants.SERVICE_ERROR, Str("Hãy đợi ván chơi kết thúc để đứng dậy")); return; }
 				s.A.Balance += s.Chips;
 				s.Chips = 0;
+				SendBalance(s.A);
 				Broadcast(t, BemConstants.SERVICE_POKER_STAND_UP, V(s.Name, t.HostName));
 				if (t.Game == "bingnew") s.Pos = -1;
 			}));

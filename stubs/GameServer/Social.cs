@@ -38,7 +38,7 @@ namespace StandIn
 				if (Me(c) == null) return;
 				Account to = Find(r.S(0));
 				if (to == null || to.Bot) c.Send(BemConstants.SERVICE_SEND_MSG, Str("Không tìm thấy người nhận " + r.S(0)));
-				else if (to.BlockMsg) c.Send(BemConstants.SERVICE_SEND_MSG, Str(to.Screen + " không nhận tin nhắn"));
+				else if (to.BlockMsg && !to.Friends.Contains(c.Acc.Name)) c.Send(BemConstants.SERVICE_SEND_MSG, Str(to.Screen + " không nhận tin nhắn"));
 				else { AddMessage(to, Sender(c.Acc), r.S(1), r.S(2)); c.Send(BemConstants.SERVICE_SEND_MSG, Str("Đã gửi tin nhắn tới " + to.Screen)); }
 			});
 			On(BemConstants.SERVICE_DELETE_MSG, (c, r) => { if (Me(c) != null) c.Acc.Inbox.RemoveAll(m => m.id == r.I(0)); });
@@ -47,12 +47,12 @@ namespace StandIn
 				Account a = Find(r.S(0)) ?? c.Acc;
 				if (a == null) { c.Send(BemConstants.SERVICE_ERROR, Str("Không tìm thấy người chơi")); return; }
 				User u = a.ToUser();
-				u.god = a.Vip;
 				u.relationship = a != c.Acc ? "0" : a.Pass != null ? "1" : "2";
 				u.session = (accounts.Values.Count(x => x.Balance > a.Balance) + 1).ToString();
 				u.experience = "0";
-				u.addtionInfor = "Nạp thêm " + (a.Vip + 1) * VipStep + " Koin để lên cấp tiếp";
-				u.exp.Add(new ExperienceInfo { level = a.Level, winMatch = a.Win, looseMatch = a.Lose, experience = (a.Win * 10).ToString(), gameTitle = "Tổng" });
+				u.addtionInfor = "Nạp thêm " + (VipRank(a.Vip) + 1) * VipStep + " Koin để lên cấp tiếp";
+				u.exp.AddRange(a.Records.Select(g => new ExperienceInfo { level = g.Value.Level, winMatch = g.Value.Won, looseMatch = g.Value.Played - g.Value.Won,
+					gameTitle = RallatorUtil.GetGameTitleFromCode(g.Key) }));
 				c.Send(BemConstants.SERVICE_REQUEST_USER_INFO, u);
 			});
 			On(BemConstants.SERVICE_UPDATE_GENDER, (c, r) => { if (Me(c) != null) { c.Acc.Gender = (int)r.I(0, 1); c.Send(BemConstants.SERVICE_UPDATE_GENDER, V(c.Acc.Gender)); } });

@@ -17,16 +17,25 @@ namespace StandIn
 		public readonly HashSet<string> Friends = new HashSet<string>();
 		public readonly List<Message> Inbox = new List<Message>();
 		public readonly List<Message> Transfers = new List<Message>();
+		/// <summary>By game code: the rounds settled there.</summary>
+		public readonly Dictionary<string, GameRecord> Records = new Dictionary<string, GameRecord>();
 
 		public User ToUser()
 		{
 			return new User { id = Id, username = Name, screenName = Screen, balance = Balance, gender = Gender,
-				imgAvatar = Avatar, level = Level, star = Vip, mobile = Phone, winMatch = Win, looseMatch = Lose,
+				imgAvatar = Avatar, level = Level, god = Vip, mobile = Phone, winMatch = Win, looseMatch = Lose,
 				online = Conn != null || Bot ? 1 : 0, status = Vip };
 		}
 
 		/// <summary>Sends when the player is connected.</summary>
 		public void Send(int serviceId, object proto = null) { if (Conn != null) Conn.Send(serviceId, proto); }
+	}
+
+	/// <summary>An account's rounds in one game; a level for every ten points, one a round played, five a round won.</summary>
+	public class GameRecord
+	{
+		public int Played, Won;
+		public int Level { get { return 1 + (Played + Won * 4) / 10; } }
 	}
 
 	public partial class GameServer

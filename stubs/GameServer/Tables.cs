@@ -110,10 +110,10 @@ namespace StandIn
 			});
 			On(BemConstants.SERVICE_GAME_CHAT, (c, r) => InTable(c, (t, s) => Broadcast(t, BemConstants.SERVICE_GAME_CHAT, V(s.Name, r.S(0)))));
 			On(BemConstants.SERVICE_INVITE_PLAYER, Invite);
-			On(BemConstants.SERVICE_REQUEST_GAMB_PLAYER, (c, r) => {
-				List<Account> free = Online.Where(a => a != c.Acc && TableOf(a) == null).Take(10).ToList();
+			On(BemConstants.SERVICE_REQUEST_GAMB_PLAYER, (c, r) => InTable(c, (t, s) => {
+				List<Account> free = Online.Where(a => a != c.Acc && TableOf(a) == null && Browses(a, t.Game)).Take(10).ToList();
 				c.Send(BemConstants.SERVICE_REQUEST_GAMB_PLAYER, V(free.Select(a => new[] { a.Name, a.Screen }), free.Select(a => a.Balance)));
-			});
+			}));
 			On(BemConstants.SERVICE_RESUME_GAME, (c, r) => InTable(c, (t, s) => { if (t.Playing) t.Round.Resume(s); }));
 			On(BemConstants.SERVICE_GET_HISTORY_DETAIL, (c, r) => InTable(c, (t, s) => c.Send(BemConstants.SERVICE_GET_HISTORY_DETAIL,
 				V(t.Log.SelectMany(x => x), t.LogText.SelectMany(x => new[] { x, "" })))));
@@ -151,6 +151,9 @@ namespace StandIn
 
 		Table Find(int id) { Table t; return tables.TryGetValue(id, out t) ? t : null; }
 
+		/// <summary>Online and on that game's table list (invitations stay within a game).</summary>
+		bool Browses(Account a, string game) { string g; return a.Conn != null && gameOf.TryGetValue(a.Conn, out g) && g == game; }
+
 		internal Table TableOf(Account a) { return a == null ? null : tables.Values.FirstOrDefault(t => t.SeatOf(a) != null); }
 
 		internal void Broadcast(Table t, int serviceId, object proto)
@@ -181,7 +184,7 @@ namespace StandIn
 			ListGambTableResponse res = new ListGambTableResponse { gameCode = game, balance = c.Acc != null ? c.Acc.Balance : 0 };
 			foreach (Table t in TablesOf(game))
 				res.lstTable.Add(new GambTable { id = t.Id, blind = t.Blind, numPlayer = t.Seats.Count, maxPlayer = t.Max,
-					isPlaying = t.Playing ? 1 : 0, isLocked = t.Pwd != "" ? 1 : 0, isQuick = t.Quick ? 1 : 0 });
+					isPlaying = t.Playing ? 1 : 0, isLocked = t.Pwd != "" ? 1 : 0, isQuick = t.Game == "xito" ? MinBlinds(t.Game) * 1000 + t.Max : t.Quick ? 1 : 0 }); // xi to: blinds to sit * 1000 + seats
 			c.Send(BemConstants.SERVICE_GET_TABLE_PART_BY_PART, res);
 		}
 
@@ -269,7 +272,7 @@ namespace StandIn
 				maxTo = t.Max, speedType = to.Pos, chickenKoin = Jackpot(t.Game), olpCurrentQuestionNumber = t.SeatOf(t.Host)?.Pos ?? 0 };
 			if (t.Game == "bacay") res.maxTo = t.Blind * 10;
 			if (t.Game == "bacaychuong") { res.maxTo = t.Blind * 10; res.chickenKoin = t.Blind * 5; res.olpTotalQuestion = 0; res.speedType = 1530; }
-			if (t.Game == "lieng" || t.Game == "sololieng" || t.Game == "lieng9p") res.speedType = (int)Math.Min(int.MaxValue, t.Blind * 10);
+			if (t.Game == "lieng" || t.Game == "sololieng" || t.Game == "lieng9p") res.speedType = 10; // the most a raise may add, in blinds
 			if (t.Game == "catte" || t.Game == "xocdia" || t.Game == "baucua" || t.Game == "taixiu") res.speedType = t.Game == "catte" ? t.QuickSecs : HouseRound.Times(t.Game);
 			if (t.Game == "bingnew") res.maxTo = 10;
 			foreach (Seat s in seats) if (!BuysIn(t.Game) || s.Chips > 0 || s.Playing) res.lstPlayer.Add(PlayerOf(t, s));
@@ -280,7 +283,7 @@ namespace StandIn
 		{
 			GambPlayer p = new GambPlayer { id = s.A.Id, username = s.Name, screenName = s.A.Screen, seatPosition = s.Pos, balance = s.A.Balance,
 				isHost = t.Host == s.A ? 1 : 0, isReady = s.Ready ? 1 : 0, isPlaying = s.Playing ? 1 : 0, gender = s.A.Gender,
-				imgAvatar = s.A.Avatar, level = s.A.Level, star = s.A.Vip, blind = s.Bet, pokerMoney = s.Chips, pokerPotMoney = s.Bet, tlNumCardLeft = s.Hand.Count };
+				imgAvatar = s.A.Avatar, level = s.A.Level, quiter = s.A.Vip, blind = s.Bet, pokerMoney = s.Chips, pokerPotMoney = s.Bet, tlNumCardLeft = s.Hand.Count };
 			if (t.Game == "catte") p.phomLstPlayCard.Add(-1);
 			return p;
 		}
@@ -324,7 +327,7 @@ namespace StandIn
 		{
 			InTable(c, (t, s) => {
 				Account to = Find(r.S(0));
-				if (to == null || to.Conn == null) c.Send(BemConstants.SERVICE_ERROR, Str("Người chơi không trực tuyến"));
+				if (to == null || !Browses(to, t.Game)) c.Send(BemConstants.SERVICE_ERROR, Str("Người chơi không ở sảnh " + RallatorUtil.GetGameTitleFromCode(t.Game)));
 				else to.Conn.Send(BemConstants.SERVICE_INVITE_RECEIVED, V(t.Id, t.Blind, to.Name, s.A.Screen, t.Game, t.Pwd));
 			});
 		}
@@ -404,9 +407,11 @@ namespace StandIn
 			if (t.Host != null && t.Host.Bot && t.Humans.Any()) After(BotDelayMs * 5, () => { if (!t.Playing && t.Humans.All(s => s.Ready)) StartRound(t); });
 		}
 
-		/// <summary>A player's round in the table's history (their own, not a bot's).</summary>
+		/// <summary>A player's round in their record of the game (unless it moved no koin), and in the table's history (their own, not a bot's).</summary>
 		internal void LogRound(Table t, Account a, long won)
 		{
+			if (won != 0) { GameRecord g = Entry(a.Records, t.Game); g.Played++; g.Won += won > 0 ? 1 : 0; }
+			
 			if (a.Bot) return;
 			t.Log.Insert(0, new long[] { a.Id, t.Log.Count + 1, Now(), t.Id, won, a.Balance });
 			t.LogText.Insert(0, t.Game + ": " + (won >= 0 ? "thắng" : "thua"));

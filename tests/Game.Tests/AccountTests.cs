@@ -146,7 +146,7 @@ public class AccountTests : JobTest
 		UILabel text = Scene<HelpScene>().mGoTextArea.GetComponent<TextAreaScript>().mLabelContent;
 		Assert.True(UnityPlayer.RunUntil(() => text.text.StartsWith("Phỏm"), 5));
 		Object.FindObjectsOfType<ButtonToggle>().First(b => (string)b.mTag == "xito").ButtonClick();
-		Assert.True(UnityPlayer.RunUntil(() => text.text.StartsWith("Xì tố"), 5), text.text);
+		Assert.True(UnityPlayer.RunUntil(() => text.text.StartsWith("Xì tố: mỗi người 2 lá"), 5), text.text);
 	}
 
 	[Fact]
@@ -171,15 +171,19 @@ public class AccountTests : JobTest
 		Held("bob01").Balance = 9000000000;
 		InLobby("alice01");
 		Held("alice01").Balance = 8000000000;
+		Held("alice01").Vip = 3; // Bạc
+		Held("alice01").Records["phom"] = new GameRecord { Played = 12, Won = 2 };
+		Held("alice01").Records["xito"] = new GameRecord { Played = 1 };
 		Scene<GamesScene>().ButtonInfoClick();
 		WaitFor("ScenePlayerInfo");
 		Assert.True(ShowsSoon("ID: alice01"));
 		Assert.Equal("Xếp hạng: 2", Label("PanelInfo/LabelRank"));
-		Assert.Equal("Nạp thêm 200000 Koin để lên cấp tiếp", Label("PanelInfo/LabelVipDescNext"));
+		Assert.Equal("Nạp thêm 400000 Koin để lên cấp tiếp", Label("PanelInfo/LabelVipDescNext")); // to Vàng, the next after Bạc
+		Assert.True(UnityPlayer.RunUntil(() => BemContext.GetInstance().htmlQuyenloi.Contains("Vip Bạc: Nạp từ 200000 Koin"), 5)); // the benefits, lowest first
 		Assert.True(GameObject.Find("PanelInfo/ButtonChangePwd").activeSelf);
 		Assert.False(GameObject.Find("PanelInfo/ButtonLinkAcc").activeSelf);
 		GameObject.Find("AnchorCenter/ButtonAchievement").GetComponent<ButtonToggle>().ButtonClick();
-		Assert.Single(Object.FindObjectsOfType<CellPlayerGameInfo>());
+		Assert.Equal(new[] { "Phỏm", "Xì tố" }, Object.FindObjectsOfType<CellPlayerGameInfo>().Select(c => c.transform.Find("LabelGame").GetComponent<UILabel>().text).OrderBy(x => x)); // a row per game played
 	}
 
 	[Fact]

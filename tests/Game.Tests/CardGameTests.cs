@@ -179,9 +179,11 @@ public class CardGameTests : JobTest
 		AtTable<GameLieng>("game_lieng", "game_lieng_4p");
 		Assert.True(UnityPlayer.RunUntil(() => Action("Tố") != null, 10)); // the round starts by itself
 		Act("Tố");
+		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<PanelKoinSlider>()?.koinMax == 10 * 100, 5)); // ten blinds at most
 		long raise = Bet(1);
 		Assert.True(UnityPlayer.RunUntil(() => Label("Avatar6h/Label Name") == "Sáp", 10)); // the result
 		Assert.Equal(GameServer.StartBalance + 2 * (100 + raise), Held("card01").Balance);
+		Assert.Equal((1, 1), (Held("card01").Records["lieng"].Played, Held("card01").Records["lieng"].Won));
 	}
 
 	[Fact]
@@ -213,9 +215,11 @@ public class CardGameTests : JobTest
 		Assert.Equal(arranged, hand.GetListCardIdBinh());
 		Press("Xếp xong");
 		Press("Xếp lại");
+		hand.ButtonSwapChi12Click(); // back: the kings over two queens, lủng
 		Act("Xếp xong");
 		Assert.True(UnityPlayer.RunUntil(() => Action("Ván mới") != null, 20));
-		Assert.Equal(arranged, ((MaubinhRound)Mine().Round).rows[Mine().SeatOf("card01")]);
+		Assert.Equal(arranged.Skip(5).Take(5).Concat(arranged.Take(5)).Concat(arranged.Skip(10)), ((MaubinhRound)Mine().Round).rows[Mine().SeatOf("card01")]);
+		Assert.Equal(GameServer.StartBalance - 2 * 3 * 100, Held("card01").Balance); // every row lost to both bots
 		Assert.Equal(RallatorUtil.FormatCurrency(Held("card01").Balance), Label("Avatar6h/Label Koin"));
 	}
 

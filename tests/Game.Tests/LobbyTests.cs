@@ -10,7 +10,11 @@ public class LobbyTests : JobTest, IDisposable
 {
 	readonly int botDelay = GameServer.BotDelayMs;
 
-	public LobbyTests() { GameServer.BotDelayMs = 200; }
+	public LobbyTests()
+	{
+		GameServer.BotDelayMs = 200;
+		foreach (string bot in new[] { "an", "binh", "cuong", "dung", "giang", "hoa", "khanh", "lan" }) Held("bot_" + bot).Vip = 3; // Vip Bạc, the lowest VIP
+	}
 
 	void IDisposable.Dispose()
 	{
@@ -220,6 +224,7 @@ public class LobbyTests : JobTest, IDisposable
 		GameObject.Find("Avatar3h").GetComponent<AvatarScript>().ClickOnAvatar();
 		PanelPlayerInfo card = Soon<PanelPlayerInfo>();
 		Assert.Equal(bot, card.transform.Find("Content/LabelName").GetComponent<UILabel>().text);
+		Assert.Equal("Vip Bạc", card.transform.Find("Content/LabelVip").GetComponent<UILabel>().text);
 		Assert.Equal("Đang chơi: Tiến lên miền Nam", card.transform.Find("Content/LabelPlaying").GetComponent<UILabel>().text);
 		card.ButtonCloseClick();
 		Find<GameScriptFactory>().ButtonChatClick();
@@ -241,17 +246,23 @@ public class LobbyTests : JobTest, IDisposable
 	[Fact]
 	public void APlayerIsInvitedFromTheTableAndAnInvitationIsAccepted()
 	{
-		TcpClient bob = Other("bob01");
+		TcpClient bob = Other("bob01"), carol = Other("carol01");
+		Send(bob, BemConstants.SERVICE_GET_TABLE_PART_BY_PART, V(new long[0], "tienlenmn"));
+		Send(carol, BemConstants.SERVICE_GET_TABLE_PART_BY_PART, V(new long[0], "phom")); // another game's list: not offered
 		InLobby("lobby01");
 		AtTable(100);
 		Find<GameScriptFactory>().ButtonInviteClick();
-		Soon<ButtonBaseScript>(b => b.name == "CellSelection(Clone)" && b.GetComponentInChildren<UILabel>().text == "bob01 - Koin: 500.000").ButtonClick();
+		ButtonBaseScript offer = Soon<ButtonBaseScript>(b => b.name == "CellSelection(Clone)" && b.GetComponentInChildren<UILabel>().text == "bob01 - Koin: 500.000");
+		Assert.Single(Object.FindObjectsOfType<ButtonBaseScript>(), b => b.name == "CellSelection(Clone)");
+		offer.ButtonClick();
 		Assert.True(UnityPlayer.RunUntil(() => Got(bob, BemConstants.SERVICE_INVITE_RECEIVED), 10));
 		Leave();
 		WaitFor("SceneTables");
 		Send(bob, BemConstants.SERVICE_CREATE_TABLE, V(new long[] { 4, 1000 }, "tienlenmn", "", "Ban Bob"));
+		Send(bob, BemConstants.SERVICE_INVITE_PLAYER, V(new long[0], "carol01"));
 		Send(bob, BemConstants.SERVICE_INVITE_PLAYER, V(new long[0], "lobby01"));
 		Soon<ConfirmInviteBoxScript>().ButtonYesClick();
+		Assert.False(Got(carol, BemConstants.SERVICE_INVITE_RECEIVED));
 		WaitFor("SceneGame4");
 		Assert.True(UnityPlayer.RunUntil(() => Shows("bob01"), 10));
 		Assert.Equal("Tiến lên miền Nam. Bàn:Ban Bob - Cược:1.000", TableInfo());
@@ -276,13 +287,16 @@ public class LobbyTests : JobTest, IDisposable
 	{
 		Register("lobby01", "secret1");
 		Held("lobby01").Balance = 900000000;
-		Held("bot_an").Vip = 9;
-		Held("bot_binh").Level = 99;
+		Held("lobby01").Vip = 2; // Vàng
+		Held("bot_an").Vip = 1; // Kim cương ranks above Vàng
+		Held("bot_binh").Records["baucua"] = new GameRecord { Played = 40, Won = 20 };
+		Held("bot_an").Records["phom"] = new GameRecord { Played = 90, Won = 90 };
 		LogIn("lobby01", "secret1");
 		InTheLobby();
 		Tap("icon_daigia");
 		WaitFor("SceneTopRich");
 		Assert.Equal("lobby01", Top<CellTopRich>().protoUser.username);
+		Assert.Equal("star2", Top<CellTopRich>().transform.Find("SpriteStar").GetComponent<UISprite>().spriteName); // the Vàng badge
 		Find<TopRichScene>().ButtonBackClick();
 		InTheLobby();
 		Tap("icon_vip");
@@ -292,8 +306,9 @@ public class LobbyTests : JobTest, IDisposable
 		InTheLobby();
 		Tap("icon_caothu");
 		WaitFor("SceneTopLevel");
-		CellTopLevel first = Top<CellTopLevel>();
-		Assert.Equal("bot_binh", first.protoUser.username);
+		CellTopLevel first = Top<CellTopLevel>(); // bầu cua's, the first tab: An played phom only
+		Assert.Equal(("bot_binh", "13"), (first.protoUser.username, first.transform.Find("LabelLevel").GetComponent<UILabel>().text));
+		Assert.Single(Object.FindObjectsOfType<CellTopLevel>());
 		first.GetComponent<ButtonBaseScript>().ButtonClick();
 		Assert.Equal("Binh", Soon<PanelPlayerInfo>().transform.Find("Content/LabelName").GetComponent<UILabel>().text);
 	}

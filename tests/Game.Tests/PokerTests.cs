@@ -47,6 +47,7 @@ public class PokerTests : JobTest
 		WaitFor("ScenePokerTables");
 		Func<CellGambPokerTable> cell = () => Object.FindObjectsOfType<CellGambPokerTable>().FirstOrDefault(c => c.tableProto != null && c.tableProto.blind == 100);
 		Assert.True(UnityPlayer.RunUntil(() => cell() != null, 10));
+		Assert.Equal("500 / 2 K", cell().transform.Find("LabelMinMax").GetComponent<UILabel>().text); // 5 blinds to sit, 5 seats
 		cell().GetComponent<ButtonBaseScript>().ButtonClick();
 		WaitFor("ScenePokerGame9");
 		GameXito game = Object.FindObjectOfType<GameXito>();
@@ -97,7 +98,7 @@ public class PokerTests : JobTest
 		game.ButtonMenuClick();
 		Object.FindObjectOfType<PanelInGamePokerMenu>().ButtonStandupClick();
 		AvatarPokerScript seat = GameObject.Find("Avatar_8").GetComponent<AvatarPokerScript>();
-		Assert.True(UnityPlayer.RunUntil(() => seat.currentStatus == AvatarPokerScript.STATUS_SITTING, 20));
+		Assert.Contains("BALANCE UPDATED: " + (GameServer.StartBalance - 400), Logged(() => Assert.True(UnityPlayer.RunUntil(() => seat.currentStatus == AvatarPokerScript.STATUS_SITTING, 20))));
 		Assert.Equal(GameServer.StartBalance - 400, Held("alice01").Balance); // the big blind and the bet, 200 each
 
 		game.ButtonMenuClick();

@@ -96,6 +96,7 @@ public class SocialTests : JobTest
 		Register("alice01", "secret1");
 		Held("bob01").Friends.Add("alice01");
 		Held("alice01").Friends.Add("bob01");
+		Held("bob01").BlockMsg = true; // messages from friends only: alice is one
 		LogIn("alice01", "secret1");
 		WaitFor("SceneGames");
 		OpenFriends();
@@ -131,7 +132,7 @@ public class SocialTests : JobTest
 	[Fact]
 	public void AQuestionToTheAdminShowsInTheChat()
 	{
-		InLobby("alice01");
+		Assert.Contains("Show admin chat: True", Logged(() => InLobby("alice01")));
 		Object.FindObjectOfType<GamesScene>().ButtonHoidapClick();
 		WaitFor("SceneHoiDapAM");
 		HoidapScene chat = Object.FindObjectOfType<HoidapScene>();
