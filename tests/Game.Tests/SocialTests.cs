@@ -302,13 +302,7 @@ public class SocialTests : JobTest
 		WaitFor("SceneGames");
 		transfer = OpenTransfer();
 		transfer.mGoTabReceive.GetComponent<TabTopupScript>().ButtonClick();
-		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<CellLogTransfer>() != null, Wait));
-		CellLogTransfer got = Object.FindObjectOfType<CellLogTransfer>();
-		Assert.Equal("Người gửi: alice01", got.mLblName.text);
-		Assert.True(got.mGoBtnReceive.activeSelf);
-		got.ButtonReceiveClick();
-		Assert.True(ShowsSoon("Bạn đã nhận 20000 Koin"));
-		Assert.Equal(GameServer.StartBalance + 20000, Held("bob01").Balance);
+		Collects("alice01", 20000);
 	}
 
 	[Fact]
@@ -324,13 +318,19 @@ public class SocialTests : JobTest
 		JoinBlind100<GameTienlen>();
 		Object.FindObjectOfType<GameScriptFactory>().ButtonBackClick();
 		Object.FindObjectOfType<PanelInGameMenu>().ButtonNhanKoinClick();
+		Collects("bot_an", 1000);
+	}
+
+	/// <summary>bob01's received transfer from that sender shows as received, with its receive button, and is collected.</summary>
+	void Collects(string sender, long koin)
+	{
 		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<CellLogTransfer>() != null, Wait));
 		CellLogTransfer got = Object.FindObjectOfType<CellLogTransfer>();
-		Assert.Equal("Người gửi: bot_an", got.mLblName.text);
+		Assert.Equal("Người gửi: " + sender, got.mLblName.text);
 		Assert.True(got.mGoBtnReceive.activeSelf);
 		got.ButtonReceiveClick();
-		Assert.True(ShowsSoon("Bạn đã nhận 1000 Koin"));
-		Assert.Equal(GameServer.StartBalance + 1000, Held("bob01").Balance);
+		Assert.True(ShowsSoon("Bạn đã nhận " + koin + " Koin"));
+		Assert.Equal(GameServer.StartBalance + koin, Held("bob01").Balance);
 	}
 
 	/// <summary>A drag of the panel's slider (its change runs the panel's ValueSliderChanged, as the editor wired it).</summary>
