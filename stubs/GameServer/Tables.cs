@@ -411,7 +411,6 @@ namespace StandIn
 		internal void LogRound(Table t, Account a, long won)
 		{
 			if (won != 0) { GameRecord g = Entry(a.Records, t.Game); g.Played++; g.Won += won > 0 ? 1 : 0; }
-			
 			if (a.Bot) return;
 			t.Log.Insert(0, new long[] { a.Id, t.Log.Count + 1, Now(), t.Id, won, a.Balance });
 			t.LogText.Insert(0, t.Game + ": " + (won >= 0 ? "thắng" : "thua"));
