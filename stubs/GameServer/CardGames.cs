@@ -270,7 +270,7 @@ namespace StandIn
 		{
 			laid[s] = groups;
 			foreach (int c in groups.SelectMany(g => g)) s.Hand.Remove(c);
-			bool gui = Sendable(s, s.Hand).Count > 0;
+			bool gui = groups.Count > 0 && Sendable(s, s.Hand).Count > 0; // only a player who laid a meld sends
 			PhomListBo bo = new PhomListBo { userHa = s.Name, turn = gui || AllLaid ? "" : Cur.Name };
 			foreach (List<int> g in groups) bo.listPhom.Add(GameServer.V(g));
 			All(BemConstants.SERVICE_PHOM_HA_PHOM, bo);

@@ -162,6 +162,7 @@ namespace StandIn
 			if (bank != null) res.Add(new GambPlayerResult { username = bank.Name, money = -res.Sum(x => x.money) + pot, point = point, lstCardId = winSlots, position = bank.Pos });
 			if (res.Count == 0) return;
 			S.Settle(T, res, bank != null ? bank.Name : "");
+			if (Tx) foreach (Seat s in T.Seats) All(BemConstants.SERVICE_UPDATE_BALANCE_IN_GAME, GameServer.V(0, s.A.Balance, s.Name));
 			foreach (GambPlayerResult x in res) {
 				Seat s = T.SeatOf(x.username);
 				long[] b = Mine(s);

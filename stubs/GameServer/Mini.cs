@@ -78,7 +78,11 @@ namespace StandIn
 				c.Send(BemConstants.SERVICE_MISSION_SHARE_BATTLE, V(won.Select(b => new[] { b[0], b[1], 0 }), won.Select(b => new[] { b[2], b[3], "battle" })));
 			});
 			On(BemConstants.SERVICE_MISSON_DONE, MissionDone);
-			On(BemConstants.SERVICE_INVITE_FB, (c, r) => { if (Me(c) != null && r.Strs.Count > 0) Reward(c, 5, 1000L * r.Strs.Count, "Mời bạn bè"); });
+			On(BemConstants.SERVICE_INVITE_FB, (c, r) => {
+				if (Me(c) == null) return;
+				int fresh = r.Strs.Count(c.Acc.Invited.Add); // each friend pays once
+				if (fresh > 0) Reward(c, 5, 1000L * fresh, "Mời bạn bè");
+			});
 			On(BemConstants.SERVICE_LOTTERY_GET_RESULT, LotteryResult);
 			On(BemConstants.SERVICE_LOTTERY_BET, LotteryBetOn);
 			On(BemConstants.SERVICE_LOTTERY_GET_REWARD, (c, r) => {
@@ -206,7 +210,7 @@ namespace StandIn
 			long koin = r.I(1);
 			List<string> numbers = r.Strs.Select(s => s.Trim()).ToList();
 			int len = type == 3 ? 3 : 2;
-			string error = Drawn(Day(DateTime.Today)) ? "Đã hết giờ đặt hôm nay" : numbers.Count == 0 || numbers.Count > 4 || numbers.Any(n => n.Length != len || !n.All(char.IsDigit)) ? "Số không hợp lệ"
+			string error = Drawn(Day(DateTime.Today)) ? "Đã hết giờ đặt hôm nay" : numbers.Count == 0 || numbers.Count > 4 || numbers.Any(n => n.Length != len || !n.All(char.IsDigit)) || numbers.Distinct().Count() < numbers.Count ? "Số không hợp lệ"
 				: koin <= 0 || koin > c.Acc.Balance ? "Không đủ Koin" : null;
 			if (error != null) { c.Send(BemConstants.SERVICE_MSG_POPUP, Str(error)); return; }
 			c.Acc.Balance -= koin;

@@ -91,12 +91,13 @@ namespace StandIn
 			List<Seat> live = P.Where(x => !x.Out).ToList();
 			List<Seat> toAct = live.Where(x => x.Chips > 0).ToList();
 			bool streetOver = toAct.All(x => acted.Contains(x) && x.Bet == Top) || toAct.Count == 0 || toAct.Count == 1 && toAct[0].Bet >= Top && live.Count > 1 && acted.Contains(toAct[0]);
+			List<long> last = new List<long> { s.Chips, s.Pos, code };
+			if (code >= 4 && code <= 6) last.Add(s.Bet);
 			if (live.Count == 1 || streetOver && (board.Count == 5 || toAct.Count <= 1)) {
+				All(BemConstants.SERVICE_POKER_TURN, GameServer.V(-1, last)); // the last action, with no one next
 				Finish(null);
 				return;
 			}
-			List<long> last = new List<long> { s.Chips, s.Pos, code };
-			if (code >= 4 && code <= 6) last.Add(s.Bet);
 			if (streetOver) {
 				CommonPokerProto street = new CommonPokerProto();
 				street.aMoney.AddRange(PotMoves());

@@ -15,6 +15,8 @@ namespace StandIn
 		public bool Bot, BlockMsg, Quick;
 		public Conn Conn;
 		public readonly HashSet<string> Friends = new HashSet<string>();
+		/// <summary>The Facebook ids the invite mission has paid for.</summary>
+		public readonly HashSet<string> Invited = new HashSet<string>();
 		public readonly List<Message> Inbox = new List<Message>();
 		public readonly List<Message> Transfers = new List<Message>();
 		/// <summary>By game code: the rounds settled there.</summary>

@@ -312,7 +312,7 @@ namespace StandIn
 		/// <summary>Xi to seats whoever joins with a hundred blinds bought in (capped at the balance).</summary>
 		internal void XitoSit(Table t, Seat s)
 		{
-			long koin = Math.Min(s.A.Balance, t.Blind * 100);
+			long koin = Math.Min(s.A.Balance, t.Blind * MinBlinds(t.Game) * t.Max); // the most the table list shows
 			s.A.Balance -= koin;
 			s.Chips += koin;
 			NextHand(t);

@@ -159,6 +159,14 @@ public static class Program
 		// The safe's password prefabs carry their panel scripts.
 		UnityPlayer.PrefabLayouts["PanelDatMKKet"] = p => p.AddComponent<PanelSetPwdKet>();
 		UnityPlayer.PrefabLayouts["PanelDoiMKKet"] = p => p.AddComponent<PanelChangePwdKet>();
+		// A toast's fade (TIME_FADE_OUT long) ends in CloseToastBox; the hỏi đáp chat cells sit in a scroll view, so each carries its UIDragScrollView.
+		UnityPlayer.PrefabLayouts["PanelToast"] = p => {
+			ToastBoxScript toast = p.AddComponent<ToastBoxScript>();
+			TweenAlpha fade = p.transform.Find("tweenAlpha").GetComponent<TweenAlpha>();
+			fade.duration = 0.6f;
+			fade.onFinished.Add(new EventDelegate(toast, "CloseToastBox"));
+		};
+		foreach (string cell in new[] { "CellHoidapAd", "CellHoidapUs" }) UnityPlayer.PrefabLayouts[cell] = p => p.AddComponent<UIDragScrollView>();
 		// The gift code dialog's label is its input's.
 		UnityPlayer.PrefabLayouts["PanelCodePresent"] = p => p.GetComponent<PanelCodePresent>().codeLbl = p.transform.Find("Content/TextCode/Label").GetComponent<UILabel>();
 		// The shop's in-app packages, hidden until the store lists them, each naming its product (AndroidPayment's PRODUCT_PACKAGE_1..6).

@@ -141,6 +141,14 @@ public class MiniGameTests : JobTest, IDisposable
 		Assert.True(ShowsSoon("Các cặp số đặt không được trùng nhau"));
 		UnityPlayer.Type(xien.mListTextLoXien[1], two[1]);
 		xien.ButtonBetClick();
+		UnityPlayer.Type(xien.mListTextLoXien[1], two[0]); // changed under the confirm box
+		Object.FindObjectOfType<ConfirmBoxScript>().ButtonYesClick();
+		Assert.True(ShowsSoon("Số không hợp lệ"));
+		Assert.Equal(GameServer.StartBalance, Held("mini01").Balance);
+		Object.FindObjectOfType<ConfirmBoxScript>().ButtonYesClick(); // the popup
+		UnityPlayer.Frame(0.05f);
+		UnityPlayer.Type(xien.mListTextLoXien[1], two[1]);
+		xien.ButtonBetClick();
 		Object.FindObjectOfType<ConfirmBoxScript>().ButtonYesClick();
 		Assert.True(ShowsSoon("Đặt thành công " + two[0] + "," + two[1]));
 

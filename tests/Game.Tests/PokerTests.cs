@@ -51,7 +51,7 @@ public class PokerTests : JobTest
 		cell().GetComponent<ButtonBaseScript>().ButtonClick();
 		WaitFor("ScenePokerGame9");
 		GameXito game = Object.FindObjectOfType<GameXito>();
-		Assert.Equal("10.000", Label("UI Root/goMyAVatar/Label Koin")); // joining seats me with 100 blinds
+		Assert.Equal("2.500", Label("UI Root/goMyAVatar/Label Koin")); // joining seats me with the list's most, 5 blinds a seat
 
 		game.ButtonMenuClick();
 		Object.FindObjectOfType<PanelInGamePokerMenu>().ButtonStandupClick();

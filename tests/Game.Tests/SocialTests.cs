@@ -141,6 +141,12 @@ public class SocialTests : JobTest
 		chat.ButtonChatClick();
 		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<CellHoiDapUs>() != null, Wait));
 		Assert.Equal("How do I top up?", Object.FindObjectOfType<CellHoiDapUs>().transform.Find("LabelMsgContent").GetComponent<UILabel>().text);
+		GameObject input = chat.transform.Find("AnchorCenter/TextChat").gameObject;
+		UnityPlayer.Type(input, "And the safe?");
+		chat.ButtonChatClick();
+		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectsOfType<CellHoiDapUs>().Length == 2, Wait));
+		Assert.Equal(new[] { "And the safe?", "How do I top up?" }, Object.FindObjectsOfType<CellHoiDapUs>().Select(c => c.transform.Find("LabelMsgContent").GetComponent<UILabel>().text).OrderBy(t => t));
+		Assert.Equal("", input.GetComponent<UIInput>().value);
 	}
 
 	[Fact]
@@ -488,6 +494,8 @@ public class SocialTests : JobTest
 		Assert.True(UnityPlayer.RunUntil(() => fb.goTxtShareDone.activeSelf, Wait));
 		fb.ButtonInviteClick();
 		Assert.True(ShowsSoon("Mời bạn bè: bạn nhận được 2000 Koin"));
+		fb.ButtonInviteClick(); // the same friends again pay nothing
+		UnityPlayer.RunFor(2f);
 		Assert.Equal(GameServer.StartBalance + 12000, Held("alice01").Balance);
 	}
 }
