@@ -309,10 +309,10 @@ namespace StandIn
 		/// <summary>Poker and xi to play with chips bought in (500); who has none only watches.</summary>
 		internal static bool BuysIn(string game) { return game == "poker" || game == "xito"; }
 
-		/// <summary>Xi to seats whoever joins with a hundred blinds bought in (capped at the balance).</summary>
+		/// <summary>Xi to seats whoever joins with the most the table list shows, blinds to sit times seats (capped at the balance).</summary>
 		internal void XitoSit(Table t, Seat s)
 		{
-			long koin = Math.Min(s.A.Balance, t.Blind * MinBlinds(t.Game) * t.Max); // the most the table list shows
+			long koin = Math.Min(s.A.Balance, t.Blind * MinBlinds(t.Game) * t.Max);
 			s.A.Balance -= koin;
 			s.Chips += koin;
 			NextHand(t);

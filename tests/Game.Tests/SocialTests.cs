@@ -137,11 +137,11 @@ public class SocialTests : JobTest
 		Object.FindObjectOfType<GamesScene>().ButtonHoidapClick();
 		WaitFor("SceneHoiDapAM");
 		HoidapScene chat = Object.FindObjectOfType<HoidapScene>();
-		UnityPlayer.Type(chat.transform.Find("AnchorCenter/TextChat").gameObject, "How do I top up?");
+		GameObject input = chat.transform.Find("AnchorCenter/TextChat").gameObject;
+		UnityPlayer.Type(input, "How do I top up?");
 		chat.ButtonChatClick();
 		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<CellHoiDapUs>() != null, Wait));
 		Assert.Equal("How do I top up?", Object.FindObjectOfType<CellHoiDapUs>().transform.Find("LabelMsgContent").GetComponent<UILabel>().text);
-		GameObject input = chat.transform.Find("AnchorCenter/TextChat").gameObject;
 		UnityPlayer.Type(input, "And the safe?");
 		chat.ButtonChatClick();
 		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectsOfType<CellHoiDapUs>().Length == 2, Wait));
