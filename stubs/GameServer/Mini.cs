@@ -65,8 +65,8 @@ namespace StandIn
 			On(BemConstants.SERVICE_REQUEST_EVENTS, (c, r) => c.Send(BemConstants.SERVICE_REQUEST_EVENTS, V(news.Select(n => new[] { "Hệ thống", n[1] }))));
 			On(BemConstants.SERVICE_HOIDAP_REQUEST, (c, r) => { if (Me(c) != null) Questions(c, (int)r.I(0)); });
 			On(BemConstants.SERVICE_HOIDAP_ADMIN, (c, r) => {
-				if (Me(c) == null || r.S(0).Trim() == "") return;
-				Entry(questions, c.Acc.Name).Add(new[] { r.S(0), Now().ToString(), "0" });
+				if (Me(c) == null) return;
+				if (r.S(0).Trim() != "") Entry(questions, c.Acc.Name).Add(new[] { r.S(0), Now().ToString(), "0" });
 				Questions(c, 0);
 			});
 			On(BemConstants.SERVICE_GET_MISSION_STATUS, (c, r) => { if (Me(c) != null) c.Send(BemConstants.SERVICE_GET_MISSION_STATUS, V(Missions(c.Acc).Select(m => new[] { "Nhiệm vụ", (string)m[3], (string)m[4] }))); });

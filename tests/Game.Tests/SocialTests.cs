@@ -147,6 +147,10 @@ public class SocialTests : JobTest
 		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectsOfType<CellHoiDapUs>().Length == 2, Wait));
 		Assert.Equal(new[] { "And the safe?", "How do I top up?" }, Object.FindObjectsOfType<CellHoiDapUs>().Select(c => c.transform.Find("LabelMsgContent").GetComponent<UILabel>().text).OrderBy(t => t));
 		Assert.Equal("", input.GetComponent<UIInput>().value);
+		UnityPlayer.Type(input, "   ");
+		chat.ButtonChatClick(); // the client empties the list before it sends; the answer lists the same two again
+		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectsOfType<CellHoiDapUs>().Length == 2, Wait));
+		Assert.Equal(new[] { "And the safe?", "How do I top up?" }, Object.FindObjectsOfType<CellHoiDapUs>().Select(c => c.transform.Find("LabelMsgContent").GetComponent<UILabel>().text).OrderBy(t => t));
 	}
 
 	[Fact]
