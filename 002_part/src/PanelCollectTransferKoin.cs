@@ -46,7 +46,7 @@ public class PanelCollectTransferKoin : MonoBehaviour {
 			if(message.status == 0){
 				typCurence = CellLogTransfer.LOG_RECEIVE_NOT_YET;
 			}else{
-				typCurence = CellLogTransfer.LOG_RECEIVE_DONE;
+				typCurence=3;
 			}
 			mCellLogTransfer.SetData(message,typCurence);
 			
