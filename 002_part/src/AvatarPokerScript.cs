@@ -433,8 +433,11 @@ public class AvatarPokerScript : MonoBehaviour
 		/// </summary>
 		IEnumerator DownloadAndShowAvatar (Transform transform, string urlAvt)
 		{
+				string requestedAvatar = this.avatarName;
 				WWW www = new WWW (urlAvt);
 				yield return www;
+				if (requestedAvatar != this.avatarName)
+						yield break;
 				byte[] arr = www.bytes;
 				if (arr != null && arr.Length > 0) {
 						this.textureAvt = new Texture2D (200, 200); 
