@@ -106,8 +106,8 @@ public class ButtonJackpot : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts a roll-up lasting about TIME_RUN_KOIN seconds. A rise of less than 1000 is replaced
-	/// by a fixed rise of 9999, so the label still animates.
+	/// Starts a roll-up lasting about TIME_RUN_KOIN seconds. A rise of less than 1000 runs at the
+	/// rate of a 9999 rise, so the label still animates.
 	/// </summary>
 	public void SetData(long koin,string title,string desc,string note, List<PanelJackpot.JackpotPrize> lstPrize)
 	{
@@ -120,14 +120,12 @@ public class ButtonJackpot : MonoBehaviour
 		mKoinRunTo = koin;
 
 		long step = (koin-mKoin);
-		if(step < 1000)
+		if(step > 0 && step < 1000)
 		{
 			step = 9999;
-			mKoinRunTo = mKoin + 9999;
 		}
 
-		// This branch cannot run, because step was already raised to 9999 whenever it was below
-		// 1000.
+		// This branch runs when the amount did not rise, and shows it at once.
 		if(step < 1000)
 		{
 			mKoin = mKoinRunTo;
