@@ -1239,6 +1239,7 @@ public class CardDragDropScript : MonoBehaviour {
 				}
 			}
 			mLstCardGo.Insert(index+1, go);
+			cardIdOverlap = -1;
 		}
 		
 		LayoutCardList();

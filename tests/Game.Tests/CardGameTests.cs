@@ -120,6 +120,28 @@ public class CardGameTests : JobTest
 	}
 
 	[Fact]
+	public void TienlenCardDraggedOffTheHandAfterItsDropTargetWasPlayedThrowsNothing()
+	{
+		GameServer.NextDeck = new List<int> { 0 }; // I lead
+		AtTable<GameTienlen>("game_tlmn_full", "game_tlmn");
+		Act("Bắt đầu");
+		Assert.True(UnityPlayer.RunUntil(() => Hand().Count == 13, 10));
+		List<CardScript> hand = Hand().OrderBy(c => c.transform.localPosition.x).ToList();
+		Drag(hand[0], hand[1]);
+		UnityPlayer.RunFor(0.5f);
+		UnityPlayer.Click(hand[1].gameObject);
+		Press("Đánh bài");
+		Assert.True(UnityPlayer.RunUntil(() => Hand().Count == 12, 10));
+		GameObject last = Hand().OrderBy(c => c.transform.localPosition.x).Last().gameObject;
+		string log = Logged(() => {
+			last.SendMessage("OnPress", true);
+			last.SendMessage("OnDrag", new Vector2(0, 300));
+			last.SendMessage("OnPress", false);
+		});
+		Assert.DoesNotContain("NullReferenceException", log);
+	}
+
+	[Fact]
 	public void SamDeclaredTakesTheLead()
 	{
 		GameServer.NextDeck = new List<int> { 51, 50, 49, 48, 47, 46, 45, 44, 43, 42 }; // An holds the lowest card
