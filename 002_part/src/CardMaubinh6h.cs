@@ -597,8 +597,8 @@ public class CardMaubinh6h : MonoBehaviour
 			}
 			
 			cardRemain.Sort((int a, int b) => {
-				if (a <= 3) {
-					return -1;
+				if ((a <= 3) != (b <= 3)) {
+					return a <= 3 ? -1 : 1;
 				}
 				
 				return b-a;
