@@ -352,6 +352,10 @@ public class CatteDeck : GambDeck {
                 // The start point uses transform.position, which is world space. SetPostion
                 // elsewhere is given table-space values.
                 posStart = goCard.transform.position;
+                mLstCardOnBoard.Remove(goCard);
+            } else {
+                Object loadBoardCard = Resources.Load("Card", typeof(Object));
+                goCard = NGUITools.AddChild(gameObject, (GameObject)loadBoardCard);
             }
 
         } else {
