@@ -108,11 +108,11 @@ public class FreeKoinFacebookScene : BaseScene {
 
 			if (FB.IsLoggedIn) {
 				Debug.Log ("get friends------------------------------------------*******************");
-				// Friend ids are appended, not replaced, so each call while logged in adds the
-				// same ids to lstFriends again.
+				// Each reply replaces the friend ids held in lstFriends.
 				FB.API ("/me/invitable_friends?fields=id&limit=50", HttpMethod.GET, delegate(IGraphResult result) { 
 					JSONNode json = JSON.Parse(result.RawResult);
 					var data  = json["data"].AsArray;
+					lstFriends.Clear();
 					foreach(JSONNode node in data){
 						Debug.Log("----- fr id "+node["id"].Value);
 						lstFriends.Add(node["id"].Value);
