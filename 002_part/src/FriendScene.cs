@@ -254,8 +254,8 @@ public class FriendScene : BaseScene {
 					ShowUIPlayerInfo();
 			}
 			// On the friend tab, the list is drawn now and also saved to mLstFriendConst, which
-			// searches filter. On the other tab the friends are only queued, so they do not reach
-			// mLstFriendConst and search will not find them.
+			// searches filter. On the other tab the friends are queued for drawing and also saved
+			// to mLstFriendConst, so search still finds them.
 			if (mCurrentTab == BUTTON_FRIEND){
 				ShowMoreFriend(respFriend.lstUser, false);
 				mLstFriendConst.AddRange(respFriend.lstUser);
@@ -263,6 +263,7 @@ public class FriendScene : BaseScene {
 				StartCoroutine(DelayFirstLoadAvatar());
 			} else {
 				mLstFriendPending.AddRange(respFriend.lstUser);
+				mLstFriendConst.AddRange(respFriend.lstUser);
 			}
 			break;
 		case 1322:
