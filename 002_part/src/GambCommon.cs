@@ -206,17 +206,19 @@ public abstract class GambCommon : BaseScene
     }
 
     /// <summary>
-    /// Every call appends the six default lines again, so opening the chat repeatedly makes
-    /// mLstDefaultChat grow with duplicates.
+    /// The six default lines are appended only when they are not already in mLstDefaultChat.
     /// </summary>
     public virtual void ShowChatInput()
     {
+        if (!mLstDefaultChat.Contains("Chào mọi người!"))
+        {
         mLstDefaultChat.Add("Chào mọi người!");
         mLstDefaultChat.Add("Kết bạn chơi cùng nhé!");
         mLstDefaultChat.Add("Tưởng thế nào!");
         mLstDefaultChat.Add("Nhanh đi đợi dài cả cổ!");
         mLstDefaultChat.Add("Được đấy!");
         mLstDefaultChat.Add("Cược to lên,sao phải xoắn!");
+        }
 
         GameObject gameObject = GameObject.Find("UI Root");
         if (gameObject == null)
@@ -528,13 +530,11 @@ public abstract class GambCommon : BaseScene
 
                 PanelRutKoinKet panel = goPopup.GetComponent<PanelRutKoinKet>();
                 int numberInterval = 9;
-                // Ten slider stops: minKoin, eight evenly spaced steps, then maxKoin. The per-step
-                // gap is divided by 1000 after integer division, so with min 0 and max 9,000,000
-                // the gap is 1,000,000 / 1000 = 1000 and the middle stops run 1000 to 8000 while
-                // the last stop jumps to 9,000,000. If max minus min is under 9000, delta is 0 and
-                // the eight middle stops all equal minKoin.
+                // Ten slider stops: minKoin, eight evenly spaced steps, then maxKoin. A per-step
+                // gap of at least 1000 is rounded down to a whole thousand, so with min 0 and max
+                // 9,000,000 the middle stops run 1,000,000 to 8,000,000.
                 long delta = (maxKoin - minKoin) / numberInterval;
-                delta = delta / 1000;
+                if (delta >= 1000) delta = delta / 1000 * 1000;
                 List<long> lstFixedValue = new List<long>();
                 lstFixedValue.Add(minKoin);
                 for (int i = 1; i <= numberInterval - 1; i++)
