@@ -457,9 +457,9 @@ public class GameBacayChuong : Gamb9Scene {
 			// resume game
 			bem.proto.CommonVectorValue ret = (bem.proto.CommonVectorValue)kEvent.dataObject;
 			List<long> temp = ret.lstIntValue;
-			// On resume the server sends the remaining phase time in temp[0]; it replaces the
-			// configured bet time for this round.
-			TIME_BLIND = (float)temp[0];
+			// On resume the server sends the remaining phase time in temp[0]; it is used only for
+			// the resumed countdown.
+			float timeResume = (float)temp[0];
 			if(StaticData.isBlinding)
 			{
 				// resume blind
@@ -468,7 +468,7 @@ public class GameBacayChuong : Gamb9Scene {
 				else
 					this.mActionBtnGroup.SetActiveGroup(GROUP_BLIND);
 				this.mDeck.mRoundTime.ShowObject(true);
-				this.mDeck.mRoundTime.SetTimeRunInfo("Đặt cược", TIME_BLIND);
+				this.mDeck.mRoundTime.SetTimeRunInfo("Đặt cược", timeResume);
 				this.mDeck.mRoundTime.RunTimeCicle();
 			}
 			else if(StaticData.isFlipping)
@@ -501,10 +501,10 @@ public class GameBacayChuong : Gamb9Scene {
 					arr.RemoveAt(0);
 				}
 				mCard6h.FlipCards(lstShowCard);
+				this.mLstCardIdToFlip = arr;
 				this.mDeck.mRoundTime.ShowObject(true);
-				// The flip countdown on resume uses TIME_BLIND, which this event has just
-				// overwritten with temp[0].
-				this.mDeck.mRoundTime.SetTimeRunInfo("Lật bài", TIME_BLIND);
+				// The flip countdown on resume uses the remaining time sent in temp[0].
+				this.mDeck.mRoundTime.SetTimeRunInfo("Lật bài", timeResume);
 				this.mDeck.mRoundTime.RunTimeCicle();
 			}
 			foreach(BacayPlayer bp in this.mArrBcPlayer)

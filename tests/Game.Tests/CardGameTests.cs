@@ -196,6 +196,20 @@ public class CardGameTests : JobTest
 	}
 
 	[Fact]
+	public void BacayChuongResumedBeforeTheFlipStillFlipsAll()
+	{
+		GameServer.NextDeck = new List<int> { 40, 44, 48, 0, 41, 45, 2, 42, 46, 8, 9, 10 }; // me 9 points
+		AtTable<GameBacayChuong>("game_3cay_chuong");
+		Act("Đặt cược");
+		Bet(1);
+		Assert.True(UnityPlayer.RunUntil(() => Hand().Count == 3, 20));
+		StartPlayer();
+		WaitFor("SceneGame9");
+		Act("Lật tất");
+		Assert.True(ShowsSoon("9 điểm", 5));
+	}
+
+	[Fact]
 	public void LiengRaiseIsCalledAndTheSapTakesThePot()
 	{
 		GameServer.NextDeck = new List<int> { 0, 1, 2, 3, 4, 5, 9, 13, 22 }; // me sap; An 5 points, Binh 3: they call
