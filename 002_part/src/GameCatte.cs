@@ -686,6 +686,11 @@ public class GameCatte : GambCommon
                 realSitPos += 5;
             }
         }
+        // A watcher (seat -1) sees the last seat wrap to 0.
+        if (realSitPos == StaticData.maxPlayer)
+        {
+            realSitPos = 0;
+        }
         return getPosOnScreenBySittingPos(realSitPos);
     }
 
@@ -956,7 +961,7 @@ public class GameCatte : GambCommon
         {
             BemContext.GetInstance().session.LeaveTable();
             ShowLoadingBox();
-            Application.LoadLevel("ScenePokerTables");
+            Application.LoadLevel("SceneTables");
         }
     }
     protected void CheckHost() {
@@ -1328,7 +1333,7 @@ public class GameCatte : GambCommon
             // Seat i goes to screen slot (i - local seat) mod 5, so the local player always lands
             // in slot 0 at the bottom. When no seat is known (-1), slot equals i + 1 up to 4 and
             // seat 4 wraps to 0.
-            int realSitPos = i - srvPosOf6h;
+            int realSitPos = (i - srvPosOf6h) % numPlayer;
             if (realSitPos < 0)
             {
                 realSitPos += numPlayer;
