@@ -751,7 +751,7 @@ public class GameMaubinh2 : Gamb4Scene2
 				long koinSap = ((long) lstInt[24+(i*2)+1])*mTableBlind;
 				
 				Debug.Log("--------- ======================================================== -------------");
-				Debug.Log("------------ server pos: " + GetPlayer(result.username).serverPos + "  an sap:   " + serverPosBiSap);
+				Debug.Log("------------ server pos: " + (GetPlayer(result.username) != null ? GetPlayer(result.username).serverPos.ToString() : result.username) + "  an sap:   " + serverPosBiSap);
 				
 				lstAnSap.Add(new SpecialWinStatus(serverPosBiSap, koinSap));
 			}
@@ -767,7 +767,7 @@ public class GameMaubinh2 : Gamb4Scene2
 				long koinThuaTrang = ((long) lstInt[idxThangTrangStart+(i*2)+1])*mTableBlind;
 				
 				Debug.Log("--------- ======================================================== -------------");
-				Debug.Log("------------ server pos: " + GetPlayer(result.username).serverPos + "  thang trang:   " + serverPosThuaTrang);
+				Debug.Log("------------ server pos: " + (GetPlayer(result.username) != null ? GetPlayer(result.username).serverPos.ToString() : result.username) + "  thang trang:   " + serverPosThuaTrang);
 				
 				lstThangTrang.Add(new SpecialWinStatus(serverPosThuaTrang, koinThuaTrang));
 			}
