@@ -809,8 +809,8 @@ public class GameTienlen : Gamb4Scene
                             int winnerPos = GetPlayer(droppedUsername).clientPos;
                             mEffect.AddKoinEffectToPos(winnerPos, winnerBalance);
                             mEffect.AddKoinEffectToPos(lostPos, -koinExtra);
-                            UpdatePlayerBalance(winnerPos, blownBalance);
-                            UpdatePlayerBalance(lostPos, droppedBalance);
+                            UpdatePlayerBalance(winnerPos, droppedBalance);
+                            UpdatePlayerBalance(lostPos, blownBalance);
                         }
                     }
                     if (!IsMe(droppedUsername) && !isSamGame)
