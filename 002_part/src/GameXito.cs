@@ -573,6 +573,11 @@ public class GameXito : GambCommon
                 pos += 5;
             }
         }
+        // A watcher (seat -1) sees the last seat wrap to 0.
+        if (pos == StaticData.maxPlayer)
+        {
+            pos = 0;
+        }
         return getPosOnScreenBySittingPos(pos);
     }
 
@@ -1362,9 +1367,10 @@ public class GameXito : GambCommon
         {
 
             int pos = j - srvPosOf6h;
-            // Adding 5 once is enough because both values lie within 0 to 4.
+            // Adding 5 once handles negative offsets; the modulo wraps the unseated case (own seat -1).
             if (pos < 0)
                 pos = pos + posLength;
+            pos = pos % posLength;
             BasePlayer bp = GetPlayer(j);
             // This assumes all five avatar objects exist. A missing seat would throw.
             GameObject go = GameObject.Find(PREFIX_AVATAR + j);
@@ -1522,6 +1528,7 @@ public class GameXito : GambCommon
                     if (newPokerMoney > 0)
                     {
                         SetStatusOnAvatar((int)lastPlayPos, GetActionName((int)lastAct));
+                        lastPokerPlayer.currentBlind = lastMoney;
                     }
                     else if (newPokerMoney <= 0)
                     {
