@@ -1426,6 +1426,7 @@ public class GameXocdia : Gamb9Scene
                     arr3Do[i].Clear();
                     arr4Do[i].Clear();
                     arr3Trang[i].Clear();
+                    arr4Trang[i].AddRange(arr4Trang_Temp[i]);
                 }
                 break;
             case 3:
