@@ -371,9 +371,10 @@ public class InputHandler
 			BemContext.GetInstance().lstSmsLegend = smsLegend;
 
 			List<long>cardLegend = new List<long>();
-			// The card loop also tries to parse the "xsolla" section as numbers. The resulting
-			// FormatException is caught, so lstCardLegend is never set on that path.
-			for (int i = endSmsLegend + 1; i < lstString.Count ; i += 2) {
+			// The card loop stops before the "xsolla" marker, so only the numeric pairs before it
+			// are parsed.
+			int cardEnd = endCardLegend > 0 ? endCardLegend - 1 : lstString.Count;
+			for (int i = endSmsLegend + 1; i + 1 < cardEnd ; i += 2) {
 				string prefix = lstString[i];
 				string val = lstString[i+1];
 				long pre = long.Parse(prefix);
