@@ -84,6 +84,7 @@ internal class K2WebSocket : RawSocket
 	{
 		Debug.Log("-WebSocket closed! Code:   " + code + "Message: " + message);
 		socket = null;
+		handler.mConnected = false;
 	}
 
 	private void OnError(WebSocket ws, Exception ex)
@@ -96,16 +97,22 @@ internal class K2WebSocket : RawSocket
 
 		Debug.Log("-An error occured: {0}\n" + (ex != null ? ex.Message : "Unknown Error " + errorMsg) );
 		socket = null;
+		handler.mConnected = false;
 	}
 
 	/// <summary>
-	/// Each message is parsed from its start; an empty or null message is only logged.
+	/// Each message is parsed after any bytes left over from the previous one; an empty or null message is only logged.
 	/// </summary>
 	public void OnBinaryReceived(WebSocket ws, byte[] data)
 	{
 		Debug.Log("binary received");
 		if (data != null && data.Length > 0)
 		{
+			if (mByteLeftPrev != null)
+			{
+				data = Combine(mByteLeftPrev, data);
+				mByteLeftPrev = null;
+			}
 			Debug.Log("process binary " + data.Length);
 			ProcessReceiveData(data, 0, 0, data.Length);
 		}
@@ -128,13 +135,15 @@ internal class K2WebSocket : RawSocket
 		try
 		{
 			int HEAD_SIZE = 10;
-			if (buffer.Length < HEAD_SIZE)
+			int bytesLeft = totalTransfered - countRead;
+			if (bytesLeft < HEAD_SIZE)
 			{
 //				magic,2 bytes
 //				int service,4 bytes
 //				int dataSize,4 bytes
 
-				mByteLeftPrev = buffer;
+				mByteLeftPrev = new byte[bytesLeft];
+				System.Buffer.BlockCopy(buffer, offset, mByteLeftPrev, 0, bytesLeft);
 				return;
 			}
 
