@@ -117,10 +117,11 @@ public class LotteryLoDeBacang : MonoBehaviour {
         float value = mSlider.value;
         // Keeps the range from going negative when the balance is below the minimum, which would
         // otherwise give a negative stake.
-        if (this.mMaxKoinHave < this.mKoinStart) {
-			this.mMaxKoinHave = mKoinStart;
+        long range = this.mMaxKoinHave - this.mKoinStart;
+        if (range < 0) {
+			range = 0;
 		}
-        long kg = (long) ((mMaxKoinHave - mKoinStart) * value);
+        long kg = (long) (range * value);
         // Rounds down to whole steps. Example: start 1200, max 10000, value 0.5 gives kg 4400,
         // step 1000 gives 4000, stake 5200.
         long kgStep = (kg / mKoinStep) * mKoinStep;

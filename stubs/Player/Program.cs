@@ -142,6 +142,8 @@ public static class Program
 			LotteryLoXien xien = p.GetComponent<PanelBetLottery>().mGroupLoXien.GetComponent<LotteryLoXien>();
 			for (int i = 1; i <= 4; i++) xien.mListTextLoXien.Add(xien.transform.Find("InputNumber" + i).gameObject);
 			xien.mSlider.onChange.Add(new EventDelegate(xien, "SliderValueChanged"));
+			LotteryLoDeBacang loDe = p.GetComponent<PanelBetLottery>().mGroupLoDeBacang.GetComponent<LotteryLoDeBacang>();
+			loDe.mSlider.onChange.Add(new EventDelegate(loDe, "SliderValueChanged"));
 		};
 		// The safe's deposit and withdraw panels carry their scripts and amount fields; their sliders run the scripts' ValueSliderChanged.
 		UnityPlayer.PrefabLayouts["PanelGuiKoin2"] = p => {

@@ -125,6 +125,27 @@ public class MiniGameTests : JobTest, IDisposable
 	}
 
 	[Fact]
+	public void LotteryLoIsRefusedBelowItsLeastStake()
+	{
+		Register("mini01", "secret1");
+		server.Locked(() => Held("mini01").Balance = 10000);
+		LogIn("mini01", "secret1");
+		WaitFor("SceneGames");
+		Tap("game_lottery");
+		WaitFor("SceneGameLottery");
+		LotteryScene lottery = Object.FindObjectOfType<LotteryScene>();
+		Assert.True(UnityPlayer.RunUntil(() => lottery.mLblToday.text == today, 10));
+		lottery.ButtonBetClick();
+		UnityPlayer.Frame(0.05f);
+		LotteryLoDeBacang lo = Object.FindObjectOfType<LotteryLoDeBacang>();
+		UnityPlayer.Type(lo.mInputNumber.gameObject, "45");
+		lo.mSlider.value = 0.5f;
+		lo.ButtonBetClick();
+		Assert.True(ShowsSoon("Bạn không đủ số koin tối thiểu. Hãy nạp thêm koin để chơi"));
+		Assert.Null(Object.FindObjectOfType<ConfirmBoxScript>());
+	}
+
+	[Fact]
 	public void LotteryPaysAWinningXienAndListsItInHistoryAndTop()
 	{
 		LotteryScene lottery = OpenLottery();
