@@ -22,8 +22,8 @@ public class LotteryLoXien : MonoBehaviour {
 
 
 	/// <summary>
-	/// mKoinChoose starts at 0 and is set only by the slider or buttons, so a bet before any slider
-	/// event sends 0.
+	/// mKoinChoose starts at 0 and is set by the slider or buttons; a bet raises it to at least
+	/// mKoinStart.
 	/// </summary>
 	private long mKoinStart = 1200;
 	private long mKoinStep = 1000;
@@ -218,6 +218,10 @@ public class LotteryLoXien : MonoBehaviour {
 			return;
 		}
 		
+		if (mKoinChoose < mKoinStart) {
+			mKoinChoose = mKoinStart;
+			CalculateKoinWin();
+		}
 		string msg = "Đồng ý đặt cược sổ xố với số koins " + RallatorUtil.FormatCurrency (mKoinChoose) + "?";
 		scene.ShowConfirmBox(1, new ConfirmBoxCallback(ConfirmBetLottery), msg, "Xác nhận");
 	}
