@@ -757,6 +757,25 @@ public class MaubinhChiChecker
             }
         }
 
+        if (lstResult1 == null || lstResult2 == null || lstResult3 == null)
+        {
+            lstResult3 = null;
+            for (int s1 = 0; s1 <= 9 && lstResult3 == null; s1++)
+            {
+                for (int s2 = 0; s2 <= 9 && lstResult3 == null; s2++)
+                {
+                    for (int s3 = 0; s3 <= 11 && lstResult3 == null; s3++)
+                    {
+                        lstCardId = new List<int>(arrCardId);
+                        lstCardId.Sort();
+                        lstResult1 = timBoDayTu(lstCardId, 5, s1);
+                        lstResult2 = lstResult1 == null ? null : timBoDayTu(lstCardId, 5, s2);
+                        lstResult3 = lstResult2 == null ? null : timBoDayTu(lstCardId, 3, s3);
+                    }
+                }
+            }
+        }
+
         if (lstResult1 != null && lstResult2 != null && lstResult3 != null)
         {
             List<int> lstResult = new List<int>();
@@ -770,6 +789,20 @@ public class MaubinhChiChecker
         }
 
         return MaubinhChiChecker.ChiStatus.MauThau;
+    }
+
+    private static List<int> timBoDayTu(List<int> arrCardId, int length, int startNum)
+    {
+        List<int> lstResult = new List<int>();
+        for (int num = startNum; num < startNum + length; num++)
+        {
+            int idx = arrCardId.FindIndex(c => c / 4 == num % 13);
+            if (idx < 0)
+                return null;
+            lstResult.Add(arrCardId[idx]);
+            arrCardId.RemoveAt(idx);
+        }
+        return lstResult;
     }
 
     /// <summary>

@@ -1,0 +1,13 @@
+using Xunit;
+
+/// <summary>The hand rules that the card tables rest on, called directly (card id = rank * 4 + suit, rank 0 the ace).</summary>
+public class RuleTests
+{
+	[Fact]
+	public void MaubinhThreeStraightsAreFoundWhereTheLowestFirstSplitFails()
+	{
+		// 2-3-4 | 3-4-5-6-7 | 8-9-10-J-Q, mixed suits
+		MaubinhChiChecker.ChiStatus status = MaubinhChiChecker.checkThangTrang(new List<int> { 4, 9, 14, 8, 13, 16, 21, 26, 28, 33, 38, 43, 44 });
+		Assert.Equal(MaubinhChiChecker.BINH_BA_SANH, status.mBinhState);
+	}
+}
