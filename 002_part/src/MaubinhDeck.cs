@@ -95,9 +95,10 @@ public class MaubinhDeck : GambDeck
                 x0 = avatarPoint.x - cellW / 2f + 28.925f;
                 x1 = x0;
                 x2 = avatarPoint.x - cardWH / 2f + 28.925f;
-                // Top sets only yTemp and y1, y0; y2 stays 0, so the 3-card row sits at the
-                // panel's vertical centre for this seat.
+                // Top sets yTemp and places the 3-card row at that height, with the two 5-card
+                // rows stepping down from it.
                 yTemp = avatarPoint.y;
+                y2 = yTemp;
                 y1 = yTemp - CARD_OFFSET_Y;
                 y0 = y1 - CARD_OFFSET_Y;
                 lstCardUI = lstGoCard12h; 
