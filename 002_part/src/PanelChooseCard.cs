@@ -37,6 +37,8 @@ public class PanelChooseCard : MonoBehaviour {
 		this.isChoose = false;
 		card1.SetActive(true);
 		card2.SetActive(true);
+		card1.GetComponent<UIButton>().enabled = true;
+		card2.GetComponent<UIButton>().enabled = true;
 		
 		TweenAlpha.Begin(card1Check,0.2f,0.5f);
 		TweenAlpha.Begin(card2Check,0.2f,0.5f);
