@@ -121,6 +121,11 @@ public class PanelGuide : MonoBehaviour {
 
     private void TouchUp(Vector2 pos)
     {
+        if (!mOnDown)
+        {
+            return;
+        }
+        mOnDown = false;
         float xDown = pos.x - mPointDown.x;
         float screenWidth = Screen.width;
         // A swipe counts only if it moves more than a tenth of the screen width within 0.3
@@ -202,11 +207,15 @@ public class PanelGuide : MonoBehaviour {
             {
                 TouchMove(touch.position);
             }
+            else if (touch.phase == TouchPhase.Ended)
+            {
+                TouchUp(touch.position);
+            }
         }
     }
     private void ProcessMouse()
     {
-        // Checks the three standard mouse buttons; a button released this frame is ignored here.
+        // Checks the three standard mouse buttons; a button released this frame ends the press.
         for (int i = 0; i < 3; i++)
         {
             if (!Input.GetMouseButtonUp(i))
@@ -220,6 +229,10 @@ public class PanelGuide : MonoBehaviour {
                 {
                     TouchMove(Input.mousePosition);
                 }
+            }
+            else
+            {
+                TouchUp(Input.mousePosition);
             }
         }
     }

@@ -15,7 +15,7 @@ namespace UnityEngine
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 	}
 
-	public enum TouchPhase { Began, Moved }
+	public enum TouchPhase { Began, Moved, Ended }
 
 	public struct Touch
 	{
