@@ -40,9 +40,10 @@ public class PanelHistorySicbo : MonoBehaviour {
         {
             // Each cell sits 60 below the previous; the first lands at y 280.
             y = y - 60;
-            // The scroll view is looked up by name across the whole scene; if it is missing, no
+            // The scroll view is looked up by name among this panel's children; if it is missing, no
             // cells are added.
-            GameObject dia2 = GameObject.Find("Scroll View");
+            Transform scrollTf = transform.Find("Scroll View");
+            GameObject dia2 = scrollTf != null ? scrollTf.gameObject : null;
             if (dia2 == null)
             {
                 return;
