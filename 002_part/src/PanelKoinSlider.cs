@@ -325,6 +325,32 @@ public class PanelKoinSlider : MonoBehaviour
                 labelUI.text = RallatorUtil.FormatCurrency(mKoinValue);
 
         }
+        else
+        {
+            Transform sliderGo = gameObject.transform.Find("Content/ControlSlider");
+            GameObject content = (GameObject)sliderGo.gameObject;
+            UISlider slider = content.GetComponent<UISlider>();
+
+            rangeIndex = rangeIndex - 1;
+            if (rangeIndex < 0)
+            {
+                rangeIndex = 0;
+            }
+
+            long sValue = lstFixedValue[rangeIndex];
+            slider.value = rangeIndex * rangeUnit;
+
+            mKoinValue = sValue;
+
+            if (TextInput == null) return;
+
+            Transform labelGo = TextInput.transform.Find("Label");
+
+            GameObject label = (GameObject)labelGo.gameObject;
+            UILabel labelUI = label.GetComponent<UILabel>();
+            if (labelUI != null)
+                labelUI.text = RallatorUtil.FormatCurrency(mKoinValue);
+        }
 
     }
 
