@@ -87,8 +87,8 @@ public class PanelPlayerInfo : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only valid after a SetPlayerInfo overload has run, because goMakeFriend is set only by the
-	/// BasePlayer overload.
+	/// Only valid after a SetPlayerInfo overload has run, because goMakeFriend is set by those
+	/// overloads.
 	/// </summary>
 	public void HideBtnMakeFriend() {
 		goMakeFriend.SetActive(false);
@@ -156,6 +156,7 @@ private Texture2D CalculateTexture(int h, int w, float r, float cx, float cy, Te
 		
 		System.Collections.Generic.List<GameObject> lstGoButton = new System.Collections.Generic.List<GameObject>();
 		GameObject goBtnMakeFriend = transform.Find("Content/ButtonMakeFriend").gameObject;
+		goMakeFriend = goBtnMakeFriend;
 		lstGoButton.Add(goBtnMakeFriend);
 
 		GameObject goBtnKick = transform.Find("Content/ButtonKick").gameObject;
