@@ -7,9 +7,11 @@ public class PanelReadMessage : MonoBehaviour {
 	
 	public void SetInfo(string title, string content, string username, EventDelegate delMsgCallback) {
 		UILabel lblTitleDlg = transform.Find("Content/LabelDlgTitle").GetComponent<UILabel>();
-		// Shows the part of the username before the first '@'; a username without '@' makes
-		// IndexOf return -1 and Substring throw.
-		lblTitleDlg.text = username.Substring(0, username.IndexOf("@"));
+		// Shows the part of the username before the first '@'; a username without '@' is
+		// shown whole.
+		int atIndex = username.IndexOf("@");
+		string shortName = atIndex >= 0 ? username.Substring(0, atIndex) : username;
+		lblTitleDlg.text = shortName;
 
 		UILabel lblTitle = transform.Find("Content/LabelTitle").GetComponent<UILabel>();
 		lblTitle.text = title;
@@ -17,7 +19,7 @@ public class PanelReadMessage : MonoBehaviour {
 		UILabel lblContent = transform.Find("Content/LabelContent").GetComponent<UILabel>();
 		lblContent.text = content;
 
-		mToUser = username.Substring(0, username.IndexOf("@"));
+		mToUser = shortName;
 		mDelgMsgCb = delMsgCallback;
 	}
 	
