@@ -72,6 +72,7 @@ public class PanelCreateTable : MonoBehaviour {
             return;
         }
         controlSlider.value = 0f;
+        ValueSliderChanged();
     }
 
     public void ValueSliderChanged()

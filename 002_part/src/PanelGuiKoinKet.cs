@@ -23,6 +23,7 @@ public class PanelGuiKoinKet : MonoBehaviour {
             return;
         }
         slider.value = 0;
+        ValueSliderChanged();
     }
 
     private int numValue;

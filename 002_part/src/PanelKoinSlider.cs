@@ -374,6 +374,7 @@ public class PanelKoinSlider : MonoBehaviour
         if (slider == null) return;
 
         slider.value = 0;
+        ValueChanged();
     }
 
     
@@ -400,6 +401,7 @@ public class PanelKoinSlider : MonoBehaviour
         
         slider.value       = 0;
         mMode              = MODE_SLIDER_VALUE;
+        ValueChanged();
     }
 
     public void ButtonOkClick()

@@ -159,6 +159,7 @@ public class PanelRaise : MonoBehaviour
         if (slider == null) return;
 
         slider.value = 0;
+        ValueChanged();
     }
 
     public void SetSliderMinMax(long koinMin, long koinMax, HidePanelCallBack callback)
@@ -174,6 +175,7 @@ public class PanelRaise : MonoBehaviour
 
         slider.value = 0;
         mMode = MODE_SLIDER_VALUE;
+        ValueChanged();
     }
 
     public void SetMax()

@@ -26,6 +26,7 @@ public class PanelRutKoinKet : MonoBehaviour {
 		}
 
 		slider.value = 0.0f;
+		ValueSliderChanged();
 	}
 	
 	public void ValueSliderChanged() {
