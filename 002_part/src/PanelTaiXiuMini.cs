@@ -544,7 +544,10 @@ public class PanelTaiXiuMini : MonoBehaviour
                         sessionIdLast = lstCommon[lstCommon.Count - 1];
                         // The newest round is the last pair. Its result seeds the dice shown if
                         // the join lands in the result phase.
-                        resultRoundLast = lstLastResult[lstLastResult.Count - 1].mResultRound;
+                        if (lstLastResult.Count > 0)
+                        {
+                            resultRoundLast = lstLastResult[lstLastResult.Count - 1].mResultRound;
+                        }
                         mBoxHistoryScript.ShowHistory(lstLastResult);
                     }
                     ShowGameState(roundState, roundCurrentTime, resultRoundLast);
