@@ -45,12 +45,12 @@ public class PlayerInfoScene : BaseScene {
 	public override void Start() {
 		base.Start ();
 		Koi.getInstance().imageDelegate = new com.weldarel.android.plugin.Koi.ImageDataReceived(imageHandle);
-		// The safe tab is always shown; the disabled-games check sets the same value.
+		// The safe tab is shown unless the disabled-games list names it.
 		isShowKet = true;
 		List<string> arr = BemContext.GetInstance().lstDisableGame;
 		for (int i = 0; i < arr.Count; i++) {
 			if (arr[i].Equals("safeBox")) {
-				isShowKet = true;
+				isShowKet = false;
 			}
 		}
 		BemContext.GetInstance ().session.getQuyenloi ();
@@ -739,9 +739,9 @@ public class PlayerInfoScene : BaseScene {
 	public override void Update() {
 		base.Update ();
 		if (mCamTexture != null) {
+			timeUpdateCamera += Time.deltaTime;
 			if(mCamTexture.didUpdateThisFrame) {
-				// Time is added only on frames with a new camera image.
-				timeUpdateCamera += Time.deltaTime;
+				// Time is added on every frame; the preview is copied only on frames with a new camera image.
 				if (timeUpdateCamera < 1.0f) {					
 					return;
 				}
