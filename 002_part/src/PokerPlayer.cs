@@ -136,9 +136,12 @@ public class PokerData
 	{
 		// gia su dang ki
 		// step1: tim 3 la
-		List<int> three = findThreeOfKind (cards);
+		List<int> desc = new List<int> (cards);
+		desc.Reverse ();
+		List<int> three = findThreeOfKind (desc);
 		if (three == null)
 			return null;
+		three.Reverse ();
 		
 		// step2: tim pair
 		List<int> temp = new List<int> (cards);

@@ -4,6 +4,15 @@ using Xunit;
 public class RuleTests
 {
 	[Fact]
+	public void PokerFullHouseTakesTheHigherOfTwoTriples()
+	{
+		// three twos and three kings: kings full of twos
+		List<int> best = PokerData.findMaxType(new List<int> { 4, 5, 6, 20, 48, 49, 50 });
+		Assert.Equal(PokerData.FULL_HOUSE, best[0]);
+		Assert.Equal(new[] { 48, 49, 50 }, best.Skip(3));
+	}
+
+	[Fact]
 	public void MaubinhThreeStraightsAreFoundWhereTheLowestFirstSplitFails()
 	{
 		// 2-3-4 | 3-4-5-6-7 | 8-9-10-J-Q, mixed suits
