@@ -95,7 +95,9 @@ public class RallatorUtil
         string unityDeviceId = SystemInfo.deviceUniqueIdentifier;
         try
         {
-            AndroidJavaObject telephonyManager = new AndroidJavaObject("android.telephony.TelephonyManager");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject telephonyManager = activity.Call<AndroidJavaObject>("getSystemService", "phone");
             string result = telephonyManager.Call<string>("getNetworkOperatorName");
             if (result == null)
                 result = string.Empty;
@@ -113,7 +115,9 @@ public class RallatorUtil
         string unityDeviceId = SystemInfo.deviceUniqueIdentifier;
         try
         {
-            AndroidJavaObject telephonyManager = new AndroidJavaObject("android.telephony.TelephonyManager");
+            AndroidJavaClass unityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+            AndroidJavaObject activity = unityPlayer.GetStatic<AndroidJavaObject>("currentActivity");
+            AndroidJavaObject telephonyManager = activity.Call<AndroidJavaObject>("getSystemService", "phone");
             string imei = telephonyManager.Call<string>("getDeviceId");
             imeiStr = imei;
             if (lbl != null)

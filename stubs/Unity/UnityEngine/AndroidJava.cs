@@ -1,14 +1,18 @@
-// Stand-in for UnityEngine.AndroidJavaObject and AndroidJavaClass: there is no Java here; calls are logged and give nothing, but the phone's id.
+// Stand-in for UnityEngine.AndroidJavaObject and AndroidJavaClass: there is no Java here; calls are logged and give nothing, but the phone service and its id.
 using System;
 
 namespace UnityEngine
 {
 	public class AndroidJavaObject : IDisposable
 	{
+		const string PhoneService = "android.telephony.TelephonyManager";
 		readonly string className;
 
+		AndroidJavaObject(string className, bool fromService) { this.className = className; }
 		public AndroidJavaObject(string className, params object[] args)
 		{
+			// As on a phone, the phone service has no public constructor: it comes from getSystemService("phone").
+			if (className == PhoneService) throw new Exception(className + " has no public constructor");
 			this.className = className;
 			Debug.Log("[device] AndroidJavaObject " + className);
 		}
@@ -23,7 +27,8 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args)
 		{
 			// The phone's own id (IMEI) is the one thing this device answers.
-			if (className == "android.telephony.TelephonyManager" && methodName == "getDeviceId" && typeof(T) == typeof(string)) return (T)(object)SystemInfo.deviceUniqueIdentifier;
+			if (methodName == "getSystemService" && "phone".Equals(args[0]) && typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(PhoneService, true);
+			if (className == PhoneService && methodName == "getDeviceId" && typeof(T) == typeof(string)) return (T)(object)SystemInfo.deviceUniqueIdentifier;
 			return Nothing<T>(className + "." + methodName);
 		}
 		public T GetStatic<T>(string fieldName) { return Nothing<T>(className + "." + fieldName); }
