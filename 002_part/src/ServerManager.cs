@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.IO;
 using System.Collections.Generic;
 using UnityEngine;
@@ -37,7 +38,22 @@ public class ServerManager
 	/// </summary>
 	public void LoadConfig(MonoBehaviour scene)
 	{
-		mErrorLoadingConfig = !ReadServerList();
+		string path = Path.Combine(Application.streamingAssetsPath, SERVER_FILE);
+		// Inside an app package (a "jar:" or web URL) the file can only be read through WWW.
+		if (path.Contains("://"))
+		{
+			scene.StartCoroutine(LoadServerList(path));
+			return;
+		}
+		mErrorLoadingConfig = !ReadServerList(null);
+		mConfigLoaded = !mErrorLoadingConfig;
+	}
+
+	private IEnumerator LoadServerList(string path)
+	{
+		WWW www = new WWW(path);
+		yield return www;
+		mErrorLoadingConfig = www.error != null || !ReadServerList(www.text);
 		mConfigLoaded = !mErrorLoadingConfig;
 	}
 
@@ -46,16 +62,20 @@ public class ServerManager
 	/// </summary>
 	public void SetDefaultConfig()
 	{
-		ReadServerList();
+		ReadServerList(null);
 		mConfigLoaded = true;
 	}
 
-	private bool ReadServerList()
+	/// <summary>
+	/// Reads the list from text, or from the file when text is null.
+	/// </summary>
+	private bool ReadServerList(string text)
 	{
 		try
 		{
 			List<ServerInfo> lstServer = new List<ServerInfo>();
-			foreach (string line in File.ReadAllLines(Path.Combine(Application.streamingAssetsPath, SERVER_FILE)))
+			string[] lines = text != null ? text.Split('\n') : File.ReadAllLines(Path.Combine(Application.streamingAssetsPath, SERVER_FILE));
+			foreach (string line in lines)
 			{
 				string[] parts = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
 				if (parts.Length == 5)

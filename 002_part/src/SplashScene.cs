@@ -60,7 +60,11 @@ public class SplashScene : BaseScene
             var fileCpInfo = System.IO.Path.Combine(Application.streamingAssetsPath, "cp_info.txt");
 
             Debug.Log("---- file cp info:" + fileCpInfo);
-            string cpInfo = File.ReadAllText(fileCpInfo);
+            string cpInfo = fileCpInfo.Contains("://") ? null : File.ReadAllText(fileCpInfo);
+            if (cpInfo == null)
+            {
+                StartCoroutine(LoadCpInfo());
+            }
 
             if (cpInfo != null && cpInfo.Length > 0)
             {
@@ -100,7 +104,9 @@ public class SplashScene : BaseScene
 
         Debug.Log("---- file cp info:" + fileCpInfo);
 
-        string cpInfo = string.Empty;
+        WWW cpInfoReq = new WWW(fileCpInfo);
+        yield return cpInfoReq;
+        string cpInfo = cpInfoReq.error == null ? cpInfoReq.text : string.Empty;
         Debug.Log("------------ Content file cp info:" + cpInfo );
         if (cpInfo == null)
         {

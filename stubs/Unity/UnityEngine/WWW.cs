@@ -28,6 +28,7 @@ namespace UnityEngine
 
 		/// <summary>The downloaded bytes (empty while loading or after an error).</summary>
 		public byte[] bytes { get { return task.IsCompletedSuccessfully ? task.Result : Array.Empty<byte>(); } }
+		public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
 		public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : task.IsCanceled ? "timed out" : null; } }
 		public Texture2D texture
 		{
