@@ -234,10 +234,10 @@ public class TablesPokerScene : BaseScene{
 			if (tblInfo2.numPlayer >= tblInfo2.maxPlayer) 	point2 += pointFull;
 			if (tblInfo2.numPlayer == 0) 	point2 += pointEmpty;
 			
-			// The single tie-break point goes to the higher id, and to the second table when ids
-			// are equal, so this comparison does not return 0 for two identical tables.
+			// The single tie-break point goes to the higher id; when ids are equal neither table
+			// gets it, so two identical tables compare as 0.
 			if (tblInfo1.id > tblInfo2.id) point1 += pointIdx;
-			else point2 += pointIdx;
+			else if (tblInfo1.id < tblInfo2.id) point2 += pointIdx;
 			
 			if (point1 > point2) {
 				compare = mSortByStatusAscending ? 1 : -1;
