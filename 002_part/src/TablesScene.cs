@@ -266,10 +266,10 @@ public class TablesScene : BaseScene {
 			if (tblInfo2.mNumPlayer >= tblInfo2.mMaxPlayer) rank2 += pointFull;
 			if (tblInfo2.mNumPlayer == 0) rank2 += pointEmpty;
 
-			// When the ids are equal, the point goes to the second table.
+			// When the ids are equal, neither table gets the point.
 			if (tblInfo1.mTableId > tblInfo2.mTableId)
 				rank1 += pointIdx;
-			else
+			else if (tblInfo1.mTableId < tblInfo2.mTableId)
 				rank2 += pointIdx;
 
 			// Suggested tables are placed before the score is used, so they stay at the end in
