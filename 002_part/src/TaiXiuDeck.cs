@@ -88,6 +88,7 @@ public class TaiXiuDeck : MonoBehaviour
         KOIN_ORANGE = minBlind * 10;
         KOIN_BLACK = minBlind * 50;
         mBetKoinSelected = KOIN_RED;
+        SetHighlightChipButton(BTN_RED);
 
         mGoBtnChipRed.transform.Find("LblKoin").GetComponent<UILabel>().text = RallatorUtil.FormatCurrencyToK(KOIN_RED);
         mGoBtnChipGreen.transform.Find("LblKoin").GetComponent<UILabel>().text = RallatorUtil.FormatCurrencyToK(KOIN_GREEN);
