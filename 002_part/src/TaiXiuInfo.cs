@@ -33,10 +33,10 @@ public class TaiXiuInfo : MonoBehaviour {
 	public void SetDataOld(int numPlayer, long koinPlayerBet, long koinTotal) {
 		mKoinTotalServer = koinTotal;
 		mLblNumPlayer.text = "(" + numPlayer + ")";
-		// A higher stake from the server starts a count-up by the difference from what is shown; a
+		// A higher stake from the server starts a count-up by the difference from the current target; a
 		// lower or equal one only replaces the label when no count-up is running.
 		if(koinPlayerBet > mPrivateKoinRunTo) {
-			long tmp = koinPlayerBet - mPrivateKoin;
+			long tmp = koinPlayerBet - System.Math.Max(mPrivateKoin, mPrivateKoinRunTo);
 			AddPrivateKoin(tmp);
 		} else if(mPrivateKoin >= mPrivateKoinRunTo) {
 			mPrivateKoin = koinPlayerBet;
@@ -53,7 +53,7 @@ public class TaiXiuInfo : MonoBehaviour {
 		mKoinTotalServer = koinTotal;
 		mLblNumPlayer.text = "(" + numPlayer + ")";
 		if(koinPlayerBet > mPrivateKoinRunTo) {
-			long tmp = koinPlayerBet - mPrivateKoin;
+			long tmp = koinPlayerBet - System.Math.Max(mPrivateKoin, mPrivateKoinRunTo);
 			AddPrivateKoin(tmp);
 		} else if(mPrivateKoin >= mPrivateKoinRunTo) {
 			mPrivateKoin = koinPlayerBet;

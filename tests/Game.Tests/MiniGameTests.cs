@@ -66,6 +66,26 @@ public class MiniGameTests : JobTest, IDisposable
 	}
 
 	[Fact]
+	public void TaiXiuMiniTwoQuickBetsShowTheirSum()
+	{
+		InLobby("mini01");
+		PanelTaiXiuMini tx = OpenTaiXiuMini();
+		tx.BetTaiClick();
+		Object.FindObjectOfType<ConfirmBoxScript>().ButtonYesClick();
+		Transfer("20.000");
+		Assert.True(ShowsSoon("Nhập Koin thành công"));
+		NextBetting(tx);
+		tx.BetTaiClick();
+		TaiXiuBoxBet box = Object.FindObjectOfType<TaiXiuBoxBet>();
+		box.Button14Click();
+		box.ButtonBetClick();
+		box.ButtonBetClick();
+		Assert.True(UnityPlayer.RunUntil(() => Held("mini01").TxBalance == 10000, 10));
+		UnityPlayer.RunFor(1);
+		Assert.Equal("10.000", tx.mBoxTaiInfo.mLblKoinPlayer.text);
+	}
+
+	[Fact]
 	public void TaiXiuMiniShowsMyLogTheTopHelpAndTheRoundsBets()
 	{
 		InLobby("mini01");
