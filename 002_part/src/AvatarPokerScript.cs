@@ -451,12 +451,11 @@ public class AvatarPokerScript : MonoBehaviour
 		/// <summary>
 		/// Builds a copy of the picture cut to a circle. Pixels inside radius r around (cx, cy)
 		/// keep their colour and pixels outside become Color.clear. Index i walks the output row by
-		/// row: with w = 200, i = 450 gives y = 2, x = 50. That pixel is read from
-		/// sourceColor[450], so source rows are also taken as w pixels wide.
+		/// row: with w = 200, i = 450 gives y = 2, x = 50. That pixel is sampled from the
+		/// same place in the source, whatever its size.
 		/// </summary>
 		private Texture2D CalculateTexture (int h, int w, float r, float cx, float cy, Texture2D sourceTex)
 		{
-				Color[] sourceColor = sourceTex.GetPixels (0, 0, sourceTex.width, sourceTex.height);
 				Texture2D NewTexture = new Texture2D (h, w);
 
 				for (int i = 0; i < (h * w); i++) {
@@ -467,7 +466,7 @@ public class AvatarPokerScript : MonoBehaviour
 						// 100 and centre (100, 100), corner (0, 0) has 20000 > 10000 and becomes
 						// transparent, while (100, 30) has 4900 and is kept.
 						if (r * r >= (((x - cx) * (x - cx)) + ((y - cy) * (y - cy)))) {
-								NewTexture.SetPixel (x, y, sourceColor [i]);
+								NewTexture.SetPixel (x, y, sourceTex.GetPixelBilinear((x + 0.5f) / w, (y + 0.5f) / h));
 						} else {
 								NewTexture.SetPixel (x, y, Color.clear);
 						}

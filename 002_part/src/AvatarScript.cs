@@ -265,12 +265,11 @@ public class AvatarScript : MonoBehaviour {
 	
 	/// <summary>
 	/// Cuts the picture to a circle of radius r around (cx, cy), with outside pixels transparent.
-	/// With w = 200, i = 450 gives x = 50, y = 2, and the colour is read from the same index in the
-	/// source.
+	/// With w = 200, i = 450 gives x = 50, y = 2, and the colour is sampled from the same place in
+	/// the source, whatever its size.
 	/// </summary>
 	private Texture2D CalculateTexture(int h, int w, float r ,float cx ,float cy, Texture2D sourceTex)
 	{
-		Color [] sourceColor = sourceTex.GetPixels(0,0,sourceTex.width,sourceTex.height);
 		Texture2D NewTexture = new Texture2D(h,w);
 		
 		for(int i = 0; i<(h*w);i++)
@@ -282,7 +281,7 @@ public class AvatarScript : MonoBehaviour {
 			// has 20000 > 10000 and is cleared.
 			if(r*r >= (((x-cx) * (x-cx)) + ((y-cy) * (y-cy))))
 			{
-				NewTexture.SetPixel(x,y,sourceColor[i]);
+				NewTexture.SetPixel(x,y,sourceTex.GetPixelBilinear((x + 0.5f) / w, (y + 0.5f) / h));
 			}
 			else
 			{

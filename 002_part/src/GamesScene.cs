@@ -449,15 +449,17 @@ public class GamesScene : BaseScene
 			yield return www;
 			byte[] arr = www.bytes;
 			Debug.Log ("------ Load avatar ok - size:" + arr.Length);
-			if(arr != null && arr.Length > 0){
+			if(string.IsNullOrEmpty (www.error) && arr != null && arr.Length > 0){
 				// The 200x200 size only holds until LoadImage replaces it with the decoded image's
 				// own size.
 				textureAvt = new Texture2D (200, 200);
-				textureAvt.LoadImage (arr);
-				
-				// Only a non-empty download is cached. A failed download leaves no cache entry, so
-				// the next visit tries again.
-				AvatarMng.GetInstance().AddTexute(urlAvt, textureAvt);
+				// Only a download that loads as an image is cached. A failed download leaves no
+				// cache entry, so the next visit tries again.
+				if (textureAvt.LoadImage (arr)) {
+					AvatarMng.GetInstance().AddTexute(urlAvt, textureAvt);
+				} else {
+					textureAvt = null;
+				}
 			}
 		}
 	

@@ -119,14 +119,13 @@ public class PanelPlayerInfo : MonoBehaviour {
     }
 /// <summary>
 /// Copies the source into an h by w texture, keeping pixels within radius r of (cx, cy) and
-/// clearing the rest to give a round avatar. The source is indexed as if it were w pixels wide, so
-/// it must be at least h*w pixels.
+/// clearing the rest to give a round avatar. Each pixel is sampled from the same place in the
+/// source, whatever its size.
 /// </summary>
 private Texture2D CalculateTexture(int h, int w, float r, float cx, float cy, Texture2D sourceTex)
         {
             Texture2D returnTex = new Texture2D(h, w);
 
-            Color[] texColors = sourceTex.GetPixels(0, 0, sourceTex.width, sourceTex.height);
             for (int i = 0; i < h * w; i++)
             {
                 int y = Mathf.FloorToInt(i / w);
@@ -134,7 +133,7 @@ private Texture2D CalculateTexture(int h, int w, float r, float cx, float cy, Te
 
                 if (r * r >= (x - cx) * (x - cx) + (y - cy) * (y - cy))
                 {
-                    returnTex.SetPixel(x, y, texColors[i]);
+                    returnTex.SetPixel(x, y, sourceTex.GetPixelBilinear((x + 0.5f) / w, (y + 0.5f) / h));
                 }
                 else
                 {

@@ -811,7 +811,6 @@ public class RallatorUtil
     public static Texture2D CalculateTexture(int h, int w, float r, float cx, float cy, Texture2D sourceTex)
     {
 
-        Color[] pix = sourceTex.GetPixels(0, 0, sourceTex.width, sourceTex.height);
         Texture2D destTex = new Texture2D(h, w);
 
         for (int i = 0; i < h * w; i++)
@@ -821,7 +820,7 @@ public class RallatorUtil
             int x = Mathf.FloorToInt((float)i - (float)y * (float)w);
             if (r * r >= (x - cx) * (x - cx) + (y - cy) * (y - cy))
             {
-                destTex.SetPixel(x, y, pix[i]);
+                destTex.SetPixel(x, y, sourceTex.GetPixelBilinear((x + 0.5f) / w, (y + 0.5f) / h));
             }
             else
             {

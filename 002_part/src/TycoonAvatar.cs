@@ -73,10 +73,13 @@ public class TycoonAvatar : MonoBehaviour {
 			
 			byte[] arr = www.bytes;
 			// An empty or failed response leaves textureAvt null, and the avatar stays unchanged.
-			if (arr != null && arr.Length > 0) {
+			if (string.IsNullOrEmpty (www.error) && arr != null && arr.Length > 0) {
 				textureAvt = new Texture2D (200, 200);
-				textureAvt.LoadImage (arr);
-				AvatarMng.GetInstance ().AddTexute (urlAvt, textureAvt);				
+				if (textureAvt.LoadImage (arr)) {
+					AvatarMng.GetInstance ().AddTexute (urlAvt, textureAvt);
+				} else {
+					textureAvt = null;
+				}
 			}
 		}
 		if (textureAvt != null) {
@@ -94,13 +97,12 @@ public class TycoonAvatar : MonoBehaviour {
 	/**Tao hinh tron*/
 	private Texture2D CalculateTexture (int h, int w, float r, float cx, float cy, Texture2D sourceTex)
 	{
-		Color[] PixelArray = sourceTex.GetPixels (0, 0, sourceTex.width, sourceTex.height);
 		Texture2D newTexture = new Texture2D (h, w);
 		for (int i=0; i<(h*w); i++) {
 			int y = Mathf.FloorToInt (i / w);
 			int x = Mathf.FloorToInt (i - (y * w));
 			if (r * r >= (x - cx) * (x - cx) + (y - cy) * (y - cy)) {
-				newTexture.SetPixel (x, y, PixelArray [i]);
+				newTexture.SetPixel (x, y, sourceTex.GetPixelBilinear ((x + 0.5f) / w, (y + 0.5f) / h));
 			} else {
 				newTexture.SetPixel (x, y, Color.clear); //set the alpha to 0 for background
 			}
