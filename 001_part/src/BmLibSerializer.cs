@@ -1,1190 +1,294 @@
-using System;
-using System.Collections.Generic;
+using bem.proto;
 using ProtoBuf;
 using ProtoBuf.Meta;
-using bem.proto;
+using System;
+using System.Collections.Generic;
+using ProtoBuf.Serializers;
 
-public sealed partial class BmLibSerializer : TypeModel
+public sealed partial class BmLibSerializer : ProtoBuf.Meta.TypeModel
 {
-    private static void Write(bem.proto.GambPlayer obj, ProtoBuf.ProtoWriter dest)
-    {
-        
-        // Only the exact type is accepted. A subclass instance throws here, because its extra
-        // members would have no field numbers in this format.
-        if(System.Object.ReferenceEquals(obj.GetType(), typeof (bem.proto.GambPlayer)) == false)
-        {
-            TypeModel.ThrowUnexpectedSubtype(typeof (bem.proto.GambPlayer), obj.GetType());
-        }
-    
-        {
-            // Fields 1, 3 and 5 through 9 are written even when they hold 0. The reader can then
-            // tell an explicit zero apart from a field that was never sent. Fields 10 and up are
-            // skipped at 0, so a reader sees 0 for them either way.
-            int value = obj.id;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-        }
-        {
-            string value = obj.username;
-            // Username is skipped only when null. An empty string is still written as field 2 with
-            // length 0. The later string fields skip both null and empty.
-            if(value != null)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
-                ProtoBuf.ProtoWriter.WriteString(value, dest);
-            }
-        }
-        {
-            int value = obj.gender;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-        }
-        {
-            // Repeated ints are written unpacked, with one header per element. For example, [3, 7]
-            // becomes header 4, 3, header 4, 7. An empty or null list writes nothing, so the
-            // reader cannot tell the two apart.
-            List<int> var_array = obj.lstAvatarId;
-            if(var_array != null)
-            {
-                foreach(int value in var_array)
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
-                    ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-                }
-            }
-        }
-        {
-            int value = obj.seatPosition;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-        }
-        {
-            // The balance is written as a 64-bit varint with no zero check, so it is always
-            // present. A negative value is sign-extended and takes 10 bytes on the wire.
-            long value = obj.balance;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt64(value, dest);
-        }
-        {
-            // The flag is sent as a full int32, not a bool. Any nonzero value goes over unchanged,
-            // and a negative one costs 10 bytes as a varint.
-            int value = obj.isHost;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-        }
-        {
-            int value = obj.isReady;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-        }
-        {
-            int value = obj.isPlaying;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(9, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-        }
-        {
-            // Zero is the default and is left out. A reader that sees no field 10 must treat blind
-            // as 0.
-            long value = obj.blind;
-            if(value != (long)0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(10, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt64(value, dest);
-            }
-        }
-        {
-            List<int> var_array = obj.bacayLstShowCard;
-            if(var_array != null)
-            {
-                foreach(int value in var_array)
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(11, ProtoBuf.WireType.Variant, dest);
-                    ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-                }
-            }
-        }
-        {
-            int value = obj.tlNumCardLeft;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(12, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-        {
-            List<int> var_array = obj.phomLstPlayCard;
-            if(var_array != null)
-            {
-                foreach(int value in var_array)
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(13, ProtoBuf.WireType.Variant, dest);
-                    ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-                }
-            }
-        }
-        {
-            List<int> var_array = obj.phomLstStealCard;
-            if(var_array != null)
-            {
-                foreach(int value in var_array)
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(14, ProtoBuf.WireType.Variant, dest);
-                    ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-                }
-            }
-        }
-        {
-            List<int> var_array = obj.phomLstShowCard;
-            if(var_array != null)
-            {
-                foreach(int value in var_array)
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(15, ProtoBuf.WireType.Variant, dest);
-                    ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-                }
-            }
-        }
-        {
-            int value = obj.olpCurrentAnswer;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(16, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-        {
-            int value = obj.olpPoint;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(17, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-        {
-            int value = obj.quiter;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(18, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-        {
-            int value = obj.isUpBo;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(19, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-        {
-            // Null and empty strings are both skipped, so after a round trip an empty avatar may
-            // come back as whatever the reader's default is.
-            string value = obj.imgAvatar;
-            if(value != null)
-            {
-                if(value != @"")
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(20, ProtoBuf.WireType.String, dest);
-                    ProtoBuf.ProtoWriter.WriteString(value, dest);
-                }
-            }
-        }
-        {
-            int value = obj.level;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(21, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-        {
-            List<int> var_array = obj.userCard;
-            if(var_array != null)
-            {
-                foreach(int value in var_array)
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(22, ProtoBuf.WireType.Variant, dest);
-                    ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-                }
-            }
-        }
-        {
-            string value = obj.screenName;
-            if(value != null)
-            {
-                if(value != @"")
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(23, ProtoBuf.WireType.String, dest);
-                    ProtoBuf.ProtoWriter.WriteString(value, dest);
-                }
-            }
-        }
-        {
-            long value = obj.pokerMoney;
-            if(value != (long)0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(24, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt64(value, dest);
-            }
-        }
-        {
-            int value = obj.pokerStatus;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(25, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-        {
-            long value = obj.pokerPotMoney;
-            if(value != (long)0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(26, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt64(value, dest);
-            }
-        }
-        {
-            string value = obj.desc;
-            if(value != null)
-            {
-                if(value != @"")
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(27, ProtoBuf.WireType.String, dest);
-                    ProtoBuf.ProtoWriter.WriteString(value, dest);
-                }
-            }
-        }
-        {
-            int value = obj.star;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(28, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-    
-        // Unknown fields kept from an earlier read are re-emitted after the known ones. Fields
-        // this version does not know therefore pass through a read and write unchanged.
-        ProtoBuf.ProtoWriter.AppendExtensionData(obj, dest);
-    }
-
-    /// <summary>
-    /// Merges fields into obj, or into a new instance if obj is null. Reading stops at the end of
-    /// the stream or sub-item, where ReadFieldHeader returns 0 or less. If a scalar field appears
-    /// twice, the later value wins.
-    /// </summary>
-    private static bem.proto.GambPlayer Read(bem.proto.GambPlayer obj, ProtoBuf.ProtoReader source)
-    {
-        int num; 
-
-        while((num = source.ReadFieldHeader()) > 0)
-        {
-            switch(num)
-            {
-                case 1:
-                {
-                    // The instance is created on the first field only, so a caller's obj is kept
-                    // and filled in. NoteObject registers it with the reader before any field is
-                    // set, so reference tracking sees the same object.
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.id = value;
-                    continue;
-                }
-                case 2:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    string value = source.ReadString();
-                    // ReadString does not yield null for a present field. The check keeps the
-                    // current value should it ever do so.
-                    if(value != null)
-                    {
-                        obj.username = value;
-                    }
-                    continue;
-                }
-                case 3:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.gender = value;
-                    continue;
-                }
-                case 4:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    // The start is an existing list, if any. Elements read here are appended after
-                    // it rather than replacing it.
-                    List<int> value = obj.lstAvatarId;
-                    if (value == null)
-                    {
-                        value = new List<int>();
-                    }
-                    // Accepts the packed form, where a length-delimited block holds many varints.
-                    // The writer above never produces it, but a peer may.
-                    if (source.WireType == ProtoBuf.WireType.String)
-                    {
-                        ProtoBuf.SubItemToken _IDEN0 = ProtoBuf.ProtoReader.StartSubItem(source);
-                        while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source))
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        ProtoBuf.ProtoReader.EndSubItem(_IDEN0, source);
-                    }
-                    else
-                    {                
-                        // Unpacked form. The first value's header is already consumed.
-                        // TryReadFieldHeader then takes further headers only while they carry the
-                        // same number, so a run like 4,4,4 is read in one pass. A different number
-                        // is left for the outer loop.
-                        int _EXT0 = source.FieldNumber;
-                        do
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        while (source.TryReadFieldHeader(_EXT0));
-                    }
-                    continue;
-                }
-                case 5:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.seatPosition = value;
-                    continue;
-                }
-                case 6:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    // Read as int64 to match WriteInt64. Reading it with ReadInt32 would fail or
-                    // truncate values outside the int32 range.
-                    long value = source.ReadInt64();
-                    obj.balance = value;
-                    continue;
-                }
-                case 7:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.isHost = value;
-                    continue;
-                }
-                case 8:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.isReady = value;
-                    continue;
-                }
-                case 9:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.isPlaying = value;
-                    continue;
-                }
-                case 10:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    long value = source.ReadInt64();
-                    obj.blind = value;
-                    continue;
-                }
-                case 11:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    List<int> value = obj.bacayLstShowCard;
-                    if (value == null)
-                    {
-                        value = new List<int>();
-                    }
-                    if (source.WireType == ProtoBuf.WireType.String)
-                    {
-                        ProtoBuf.SubItemToken _IDEN1 = ProtoBuf.ProtoReader.StartSubItem(source);
-                        while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source))
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        ProtoBuf.ProtoReader.EndSubItem(_IDEN1, source);
-                    }
-                    else
-                    {                
-                        int _EXT1 = source.FieldNumber;
-                        do
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        while (source.TryReadFieldHeader(_EXT1));
-                    }
-                    continue;
-                }
-                case 12:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.tlNumCardLeft = value;
-                    continue;
-                }
-                case 13:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    List<int> value = obj.phomLstPlayCard;
-                    if (value == null)
-                    {
-                        value = new List<int>();
-                    }
-                    if (source.WireType == ProtoBuf.WireType.String)
-                    {
-                        ProtoBuf.SubItemToken _IDEN2 = ProtoBuf.ProtoReader.StartSubItem(source);
-                        while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source))
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        ProtoBuf.ProtoReader.EndSubItem(_IDEN2, source);
-                    }
-                    else
-                    {                
-                        int _EXT2 = source.FieldNumber;
-                        do
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        while (source.TryReadFieldHeader(_EXT2));
-                    }
-                    continue;
-                }
-                case 14:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    List<int> value = obj.phomLstStealCard;
-                    if (value == null)
-                    {
-                        value = new List<int>();
-                    }
-                    if (source.WireType == ProtoBuf.WireType.String)
-                    {
-                        ProtoBuf.SubItemToken _IDEN3 = ProtoBuf.ProtoReader.StartSubItem(source);
-                        while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source))
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        ProtoBuf.ProtoReader.EndSubItem(_IDEN3, source);
-                    }
-                    else
-                    {                
-                        int _EXT3 = source.FieldNumber;
-                        do
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        while (source.TryReadFieldHeader(_EXT3));
-                    }
-                    continue;
-                }
-                case 15:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    List<int> value = obj.phomLstShowCard;
-                    if (value == null)
-                    {
-                        value = new List<int>();
-                    }
-                    if (source.WireType == ProtoBuf.WireType.String)
-                    {
-                        ProtoBuf.SubItemToken _IDEN4 = ProtoBuf.ProtoReader.StartSubItem(source);
-                        while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source))
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        ProtoBuf.ProtoReader.EndSubItem(_IDEN4, source);
-                    }
-                    else
-                    {                
-                        int _EXT4 = source.FieldNumber;
-                        do
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        while (source.TryReadFieldHeader(_EXT4));
-                    }
-                    continue;
-                }
-                case 16:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.olpCurrentAnswer = value;
-                    continue;
-                }
-                case 17:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.olpPoint = value;
-                    continue;
-                }
-                case 18:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.quiter = value;
-                    continue;
-                }
-                case 19:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.isUpBo = value;
-                    continue;
-                }
-                case 20:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    string value = source.ReadString();
-                    if(value != null)
-                    {
-                        obj.imgAvatar = value;
-                    }
-                    continue;
-                }
-                case 21:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.level = value;
-                    continue;
-                }
-                case 22:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    List<int> value = obj.userCard;
-                    if (value == null)
-                    {
-                        value = new List<int>();
-                    }
-                    if (source.WireType == ProtoBuf.WireType.String)
-                    {
-                        ProtoBuf.SubItemToken _IDEN5 = ProtoBuf.ProtoReader.StartSubItem(source);
-                        while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source))
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        ProtoBuf.ProtoReader.EndSubItem(_IDEN5, source);
-                    }
-                    else
-                    {                
-                        int _EXT5 = source.FieldNumber;
-                        do
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        while (source.TryReadFieldHeader(_EXT5));
-                    }
-                    continue;
-                }
-                case 23:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    string value = source.ReadString();
-                    if(value != null)
-                    {
-                        obj.screenName = value;
-                    }
-                    continue;
-                }
-                case 24:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    long value = source.ReadInt64();
-                    obj.pokerMoney = value;
-                    continue;
-                }
-                case 25:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.pokerStatus = value;
-                    continue;
-                }
-                case 26:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    long value = source.ReadInt64();
-                    obj.pokerPotMoney = value;
-                    continue;
-                }
-                case 27:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    string value = source.ReadString();
-                    if(value != null)
-                    {
-                        obj.desc = value;
-                    }
-                    continue;
-                }
-                case 28:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.star = value;
-                    continue;
-                }
-                // Unknown field numbers are kept as extension data instead of being dropped, so
-                // that Write can send them on.
-                default:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    source.AppendExtensionData(obj);
-                    continue;
-                }
-            }
-        }
-    
-        // With no fields at all, such as an empty message, a default instance is still returned,
-        // never null.
-        if(obj == null)
-        {
-            bem.proto.GambPlayer newObj = new bem.proto.GambPlayer();
-            ProtoBuf.ProtoReader.NoteObject(newObj, source);
-            obj = newObj;
-        }
-    
-        return obj;
-    }
-    /// <summary>
-    /// Same scheme as GambPlayer. Fields 2 and 3 are always written, and the rest are skipped at
-    /// their defaults.
-    /// </summary>
-    private static void Write(bem.proto.GambPlayerResult obj, ProtoBuf.ProtoWriter dest)
-    {
-        
-        // Only the exact type is accepted. A subclass throws here rather than being written
-        // without its own members.
-        if(System.Object.ReferenceEquals(obj.GetType(), typeof (bem.proto.GambPlayerResult)) == false)
-        {
-            TypeModel.ThrowUnexpectedSubtype(typeof (bem.proto.GambPlayerResult), obj.GetType());
-        }
-    
-        {
-            string value = obj.username;
-            if(value != null)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
-                ProtoBuf.ProtoWriter.WriteString(value, dest);
-            }
-        }
-        {
-            // Both balance and money are always written, even at 0. Money may be negative, and a
-            // negative value takes 10 varint bytes.
-            long value = obj.balance;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt64(value, dest);
-        }
-        {
-            long value = obj.money;
-            ProtoBuf.ProtoWriter.WriteFieldHeader(3, ProtoBuf.WireType.Variant, dest);
-            ProtoBuf.ProtoWriter.WriteInt64(value, dest);
-        }
-        {
-            int value = obj.point;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(4, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-        {
-            // Each card id gets its own header with field 5, and none are written in packed form.
-            List<int> var_array = obj.lstCardId;
-            if(var_array != null)
-            {
-                foreach(int value in var_array)
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(5, ProtoBuf.WireType.Variant, dest);
-                    ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-                }
-            }
-        }
-        {
-            // The position is held as a long on the wire. Writer and reader must both use the
-            // 64-bit calls.
-            long value = obj.position;
-            if(value != (long)0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(6, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt64(value, dest);
-            }
-        }
-        {
-            int value = obj.tlThoi;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(7, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-        {
-            int value = obj.bigWinner;
-            if(value != 0)
-            {
-                ProtoBuf.ProtoWriter.WriteFieldHeader(8, ProtoBuf.WireType.Variant, dest);
-                ProtoBuf.ProtoWriter.WriteInt32(value, dest);
-            }
-        }
-    
-        ProtoBuf.ProtoWriter.AppendExtensionData(obj, dest);
-    }
-
-    /// <summary>
-    /// Reads fields into obj, or into a new instance on the first field. Unknown numbers go to
-    /// extension data.
-    /// </summary>
-    private static bem.proto.GambPlayerResult Read(bem.proto.GambPlayerResult obj, ProtoBuf.ProtoReader source)
-    {
-        int num; 
-
-        while((num = source.ReadFieldHeader()) > 0)
-        {
-            switch(num)
-            {
-                case 1:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    string value = source.ReadString();
-                    if(value != null)
-                    {
-                        obj.username = value;
-                    }
-                    continue;
-                }
-                case 2:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    long value = source.ReadInt64();
-                    obj.balance = value;
-                    continue;
-                }
-                case 3:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    long value = source.ReadInt64();
-                    obj.money = value;
-                    continue;
-                }
-                case 4:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.point = value;
-                    continue;
-                }
-                case 5:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    // Existing entries are kept and new ids are appended after them.
-                    List<int> value = obj.lstCardId;
-                    if (value == null)
-                    {
-                        value = new List<int>();
-                    }
-                    // The packed form is accepted here as well, though Write always emits the
-                    // unpacked one.
-                    if (source.WireType == ProtoBuf.WireType.String)
-                    {
-                        ProtoBuf.SubItemToken _IDEN0 = ProtoBuf.ProtoReader.StartSubItem(source);
-                        while (ProtoBuf.ProtoReader.HasSubValue(ProtoBuf.WireType.Variant, source))
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        ProtoBuf.ProtoReader.EndSubItem(_IDEN0, source);
-                    }
-                    else
-                    {                
-                        // Consecutive field-5 headers are consumed in one loop. Any other number
-                        // ends the loop and returns control to the switch.
-                        int _EXT0 = source.FieldNumber;
-                        do
-                        {
-                            int addVal = source.ReadInt32();
-                            value.Add(addVal);
-                        }
-                        while (source.TryReadFieldHeader(_EXT0));
-                    }
-                    continue;
-                }
-                case 6:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    long value = source.ReadInt64();
-                    obj.position = value;
-                    continue;
-                }
-                case 7:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.tlThoi = value;
-                    continue;
-                }
-                case 8:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    int value = source.ReadInt32();
-                    obj.bigWinner = value;
-                    continue;
-                }
-                default:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    source.AppendExtensionData(obj);
-                    continue;
-                }
-            }
-        }
-    
-        // An empty input still yields a fresh instance.
-        if(obj == null)
-        {
-            bem.proto.GambPlayerResult newObj = new bem.proto.GambPlayerResult();
-            ProtoBuf.ProtoReader.NoteObject(newObj, source);
-            obj = newObj;
-        }
-    
-        return obj;
-    }
-    private static void Write(bem.proto.GambResultResponse obj, ProtoBuf.ProtoWriter dest)
-    {
-        
-        // Only the exact type is accepted. A subclass would lose its extra members, so it throws
-        // instead of being written in part.
-        if(System.Object.ReferenceEquals(obj.GetType(), typeof (bem.proto.GambResultResponse)) == false)
-        {
-            TypeModel.ThrowUnexpectedSubtype(typeof (bem.proto.GambResultResponse), obj.GetType());
-        }
-    
-        {
-            // Each result is written as a length-delimited sub-message under field 1. A null
-            // element would fail inside Write on obj.GetType().
-            List<bem.proto.GambPlayerResult> var_array = obj.lstResult;
-            if(var_array != null)
-            {
-                foreach(bem.proto.GambPlayerResult value in var_array)
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(1, ProtoBuf.WireType.String, dest);
-    
-    
-                    // StartSubItem reserves the length prefix, and EndSubItem fills it in once the
-                    // nested bytes are known. The two must stay paired, with nothing else written
-                    // between them but the nested body.
-                    ProtoBuf.SubItemToken _IDEN0 = ProtoBuf.ProtoWriter.StartSubItem(value, dest);
-                    BmLibSerializer.Write(value, dest);
-                    ProtoBuf.ProtoWriter.EndSubItem(_IDEN0, dest);
-                }
-            }
-        }
-        {
-            // The host name is left out when null or empty.
-            string value = obj.hostPlayer;
-            if(value != null)
-            {
-                if(value != @"")
-                {
-                    ProtoBuf.ProtoWriter.WriteFieldHeader(2, ProtoBuf.WireType.String, dest);
-                    ProtoBuf.ProtoWriter.WriteString(value, dest);
-                }
-            }
-        }
-    
-        ProtoBuf.ProtoWriter.AppendExtensionData(obj, dest);
-    }
-
-    /// <summary>
-    /// Reads the result list and the host name. Unknown fields are kept as extension data.
-    /// </summary>
-    private static bem.proto.GambResultResponse Read(bem.proto.GambResultResponse obj, ProtoBuf.ProtoReader source)
-    {
-        int num; 
-
-        while((num = source.ReadFieldHeader()) > 0)
-        {
-            switch(num)
-            {
-                case 1:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambResultResponse newObj = new bem.proto.GambResultResponse();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    // Results are appended after any already in the existing list.
-                    List<bem.proto.GambPlayerResult> value = obj.lstResult;
-                    if (value == null)
-                    {
-                        value = new List<bem.proto.GambPlayerResult>();
-                    }
-    
-                    // Only the length-delimited form exists for messages, so there is no packed
-                    // branch. Consecutive field-1 headers are read as one run.
-                    int _EXT0 = source.FieldNumber;
-                    do
-                    {
-                        bem.proto.GambPlayerResult subVal;
-    
-                        ProtoBuf.SubItemToken _IDEN0 = ProtoBuf.ProtoReader.StartSubItem(source);
-                        // A null target is passed, so every element is a new GambPlayerResult even
-                        // when the list already holds entries.
-                        subVal = BmLibSerializer.Read((bem.proto.GambPlayerResult)null, source);
-                        // EndSubItem checks that the nested read stopped exactly at the length
-                        // prefix, and it restores the outer limit before the next header.
-                        ProtoBuf.ProtoReader.EndSubItem(_IDEN0, source);
-    
-                        value.Add(subVal);
-                    }
-                    while(source.TryReadFieldHeader(_EXT0));
-                    continue;
-                }
-                case 2:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambResultResponse newObj = new bem.proto.GambResultResponse();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    string value = source.ReadString();
-                    if(value != null)
-                    {
-                        obj.hostPlayer = value;
-                    }
-                    continue;
-                }
-                default:
-                {
-                    if(obj == null)
-                    {
-                        bem.proto.GambResultResponse newObj = new bem.proto.GambResultResponse();
-                        ProtoBuf.ProtoReader.NoteObject(newObj, source);
-                        obj = newObj;
-                    }
-                    source.AppendExtensionData(obj);
-                    continue;
-                }
-            }
-        }
-    
-        // With no fields, a default response with no results is returned, never null.
-        if(obj == null)
-        {
-            bem.proto.GambResultResponse newObj = new bem.proto.GambResultResponse();
-            ProtoBuf.ProtoReader.NoteObject(newObj, source);
-            obj = newObj;
-        }
-    
-        return obj;
-    }
+	static BmLibSerializer()
+	{
+	    // The capacity of 38 equals the number of entries below, so the table never grows. Change
+	    // it together with the list.
+	    knownTypes = new Dictionary<System.Type,int>(38);
+	    // Each type's number here is the key that Serialize and Deserialize switch on. The three
+	    // lists must agree entry for entry. Keys run from 0 to 37 in alphabetical order of type
+	    // name, so inserting a type in the middle shifts every later key. Every switch case after
+	    // that point must then be renumbered.
+	    knownTypes.Add(typeof(bem.proto.Action), 0);
+	    knownTypes.Add(typeof(bem.proto.Avatar), 1);
+	    knownTypes.Add(typeof(bem.proto.CommonInt), 2);
+	    knownTypes.Add(typeof(bem.proto.CommonPokerProto), 3);
+	    knownTypes.Add(typeof(bem.proto.CommonString), 4);
+	    knownTypes.Add(typeof(bem.proto.CommonVectorValue), 5);
+	    knownTypes.Add(typeof(bem.proto.DealHoleCards), 6);
+	    knownTypes.Add(typeof(bem.proto.ExperienceInfo), 7);
+	    knownTypes.Add(typeof(bem.proto.GambPlayer), 8);
+	    knownTypes.Add(typeof(bem.proto.GambPlayerResult), 9);
+	    knownTypes.Add(typeof(bem.proto.GambResultResponse), 10);
+	    knownTypes.Add(typeof(bem.proto.GambRoom), 11);
+	    knownTypes.Add(typeof(bem.proto.GambTable), 12);
+	    knownTypes.Add(typeof(bem.proto.GameTopUser), 13);
+	    knownTypes.Add(typeof(bem.proto.InitInfoResponse), 14);
+	    knownTypes.Add(typeof(bem.proto.Item), 15);
+	    knownTypes.Add(typeof(bem.proto.JoinRoomRpgResponse), 16);
+	    knownTypes.Add(typeof(bem.proto.JoinTableResponse), 17);
+	    knownTypes.Add(typeof(bem.proto.ListAction), 18);
+	    knownTypes.Add(typeof(bem.proto.ListAvatarResponse), 19);
+	    knownTypes.Add(typeof(bem.proto.ListGambRoomResponse), 20);
+	    knownTypes.Add(typeof(bem.proto.ListGambTableResponse), 21);
+	    knownTypes.Add(typeof(bem.proto.ListMessageResponse), 22);
+	    knownTypes.Add(typeof(bem.proto.ListSmallPotProto), 23);
+	    knownTypes.Add(typeof(bem.proto.ListUserResponse), 24);
+	    knownTypes.Add(typeof(bem.proto.LoginResponse), 25);
+	    knownTypes.Add(typeof(bem.proto.Message), 26);
+	    knownTypes.Add(typeof(bem.proto.OlpPlayerAnswer), 27);
+	    knownTypes.Add(typeof(bem.proto.OlpQuestion), 28);
+	    knownTypes.Add(typeof(bem.proto.PhomListBo), 29);
+	    knownTypes.Add(typeof(bem.proto.PhomSendCard), 30);
+	    knownTypes.Add(typeof(bem.proto.PhomSendCardResponse), 31);
+	    knownTypes.Add(typeof(bem.proto.SmallPotProto), 32);
+	    knownTypes.Add(typeof(bem.proto.SmsSyntax), 33);
+	    knownTypes.Add(typeof(bem.proto.TopGameUserResponse), 34);
+	    knownTypes.Add(typeof(bem.proto.User), 35);
+	    knownTypes.Add(typeof(bem.proto.UserInfo), 36);
+	    knownTypes.Add(typeof(bem.proto.Version), 37);
+	}
+	
+	/// <summary>
+	/// The type tables are static and filled once by the static constructor, so instances carry no
+	/// state of their own.
+	/// </summary>
+	public BmLibSerializer()
+	{
+	}
+	
+	/// <summary>
+	/// Writes value using the Write overload for the type registered under key. The cast in each
+	/// case assumes value is of exactly that type. Passing a value of another type under a key
+	/// throws InvalidCastException instead of writing the wrong layout.
+	/// </summary>
+	protected override void Serialize(int key, object value, ProtoWriter dest)
+	{
+	    switch (key)
+	    {
+	        // An unknown key writes nothing and raises no error, so a type missing from this
+	        // switch is dropped without notice. When adding a type, add its case here as well as
+	        // in knownTypes.
+	        default:
+				return;
+	        // Cases are listed in key order only for readability. Matching happens by number, not
+	        // by position.
+	        case 0:
+	            Write((bem.proto.Action) value, dest);
+	            break;
+	        case 1:
+	            Write((bem.proto.Avatar) value, dest);
+	            break;
+	        case 2:
+	            Write((bem.proto.CommonInt) value, dest);
+	            break;
+	        case 3:
+	            Write((bem.proto.CommonPokerProto) value, dest);
+	            break;
+	        case 4:
+	            Write((bem.proto.CommonString) value, dest);
+	            break;
+	        case 5:
+	            Write((bem.proto.CommonVectorValue) value, dest);
+	            break;
+	        case 6:
+	            Write((bem.proto.DealHoleCards) value, dest);
+	            break;
+	        case 7:
+	            Write((bem.proto.ExperienceInfo) value, dest);
+	            break;
+	        case 8:
+	            Write((bem.proto.GambPlayer) value, dest);
+	            break;
+	        case 9:
+	            Write((bem.proto.GambPlayerResult) value, dest);
+	            break;
+	        case 10:
+	            Write((bem.proto.GambResultResponse) value, dest);
+	            break;
+	        case 11:
+	            Write((bem.proto.GambRoom) value, dest);
+	            break;
+	        case 12:
+	            Write((bem.proto.GambTable) value, dest);
+	            break;
+	        case 13:
+	            Write((bem.proto.GameTopUser) value, dest);
+	            break;
+	        case 14:
+	            Write((bem.proto.InitInfoResponse) value, dest);
+	            break;
+	        case 15:
+	            Write((bem.proto.Item) value, dest);
+	            break;
+	        case 16:
+	            Write((bem.proto.JoinRoomRpgResponse) value, dest);
+	            break;
+	        case 17:
+	            Write((bem.proto.JoinTableResponse) value, dest);
+	            break;
+	        case 18:
+	            Write((bem.proto.ListAction) value, dest);
+	            break;
+	        case 19:
+	            Write((bem.proto.ListAvatarResponse) value, dest);
+	            break;
+	        case 20:
+	            Write((bem.proto.ListGambRoomResponse) value, dest);
+	            break;
+	        case 21:
+	            Write((bem.proto.ListGambTableResponse) value, dest);
+	            break;
+	        case 22:
+	            Write((bem.proto.ListMessageResponse) value, dest);
+	            break;
+	        case 23:
+	            Write((bem.proto.ListSmallPotProto) value, dest);
+	            break;
+	        case 24:
+	            Write((bem.proto.ListUserResponse) value, dest);
+	            break;
+	        case 25:
+	            Write((bem.proto.LoginResponse) value, dest);
+	            break;
+	        case 26:
+	            Write((bem.proto.Message) value, dest);
+	            break;
+	        case 27:
+	            Write((bem.proto.OlpPlayerAnswer) value, dest);
+	            break;
+	        case 28:
+	            Write((bem.proto.OlpQuestion) value, dest);
+	            break;
+	        case 29:
+	            Write((bem.proto.PhomListBo) value, dest);
+	            break;
+	        case 30:
+	            Write((bem.proto.PhomSendCard) value, dest);
+	            break;
+	        case 31:
+	            Write((bem.proto.PhomSendCardResponse) value, dest);
+	            break;
+	        case 32:
+	            Write((bem.proto.SmallPotProto) value, dest);
+	            break;
+	        case 33:
+	            Write((bem.proto.SmsSyntax) value, dest);
+	            break;
+	        case 34:
+	            Write((bem.proto.TopGameUserResponse) value, dest);
+	            break;
+	        case 35:
+	            Write((bem.proto.User) value, dest);
+	            break;
+	        case 36:
+	            Write((bem.proto.UserInfo) value, dest);
+	            break;
+	        case 37:
+	            Write((bem.proto.Version) value, dest);
+	            break;
+	    }
+	}
+	
+	/// <summary>
+	/// Reads the type registered under key from source. value is handed to the matching Read
+	/// overload as-is. The result of that Read is returned, and callers use it rather than the
+	/// argument.
+	/// </summary>
+	protected override object Deserialize(int key, object value, ProtoReader source)
+	{
+	    switch (key)
+	    {
+	        // An unknown key returns null without reading from source, so the caller gets null
+	        // rather than an exception. Keep this list in step with knownTypes and Serialize; a
+	        // key missing here turns incoming data of that type into null.
+	        default:
+				return null;
+	        // value is cast to the registered type before reading. A null value casts without
+	        // error, but a non-null value of the wrong type throws InvalidCastException.
+	        case 0:
+				return Read((bem.proto.Action) value, source);
+	        case 1:
+				return Read((bem.proto.Avatar) value, source);
+	        case 2:
+				return Read((bem.proto.CommonInt) value, source);
+	        case 3:
+				return Read((bem.proto.CommonPokerProto) value, source);
+	        case 4:
+				return Read((bem.proto.CommonString) value, source);
+	        case 5:
+				return Read((bem.proto.CommonVectorValue) value, source);
+	        case 6:
+				return Read((bem.proto.DealHoleCards) value, source);
+	        case 7:
+				return Read((bem.proto.ExperienceInfo) value, source);
+	        case 8:
+				return Read((bem.proto.GambPlayer) value, source);
+	        case 9:
+				return Read((bem.proto.GambPlayerResult) value, source);
+	        case 10:
+				return Read((bem.proto.GambResultResponse) value, source);
+	        case 11:
+				return Read((bem.proto.GambRoom) value, source);
+	        case 12:
+				return Read((bem.proto.GambTable) value, source);
+	        case 13:
+				return Read((bem.proto.GameTopUser) value, source);
+	        case 14:
+				return Read((bem.proto.InitInfoResponse) value, source);
+	        case 15:
+				return Read((bem.proto.Item) value, source);
+	        case 16:
+				return Read((bem.proto.JoinRoomRpgResponse) value, source);
+	        case 17:
+				return Read((bem.proto.JoinTableResponse) value, source);
+	        case 18:
+				return Read((bem.proto.ListAction) value, source);
+	        case 19:
+				return Read((bem.proto.ListAvatarResponse) value, source);
+	        case 20:
+				return Read((bem.proto.ListGambRoomResponse) value, source);
+	        case 21:
+				return Read((bem.proto.ListGambTableResponse) value, source);
+	        case 22:
+				return Read((bem.proto.ListMessageResponse) value, source);
+	        case 23:
+				return Read((bem.proto.ListSmallPotProto) value, source);
+	        case 24:
+				return Read((bem.proto.ListUserResponse) value, source);
+	        case 25:
+				return Read((bem.proto.LoginResponse) value, source);
+	        case 26:
+				return Read((bem.proto.Message) value, source);
+	        case 27:
+				return Read((bem.proto.OlpPlayerAnswer) value, source);
+	        case 28:
+				return Read((bem.proto.OlpQuestion) value, source);
+	        case 29:
+				return Read((bem.proto.PhomListBo) value, source);
+	        case 30:
+				return Read((bem.proto.PhomSendCard) value, source);
+	        case 31:
+				return Read((bem.proto.PhomSendCardResponse) value, source);
+	        case 32:
+				return Read((bem.proto.SmallPotProto) value, source);
+	        case 33:
+				return Read((bem.proto.SmsSyntax) value, source);
+	        case 34:
+				return Read((bem.proto.TopGameUserResponse) value, source);
+	        case 35:
+				return Read((bem.proto.User) value, source);
+	        case 36:
+				return Read((bem.proto.UserInfo) value, source);
+	        case 37:
+				return Read((bem.proto.Version) value, source);
+	    }
+	}
 }
