@@ -48,7 +48,7 @@ public static class Program
 	{
 		string data = Environment.GetEnvironmentVariable("PLAYER_DATA")
 			?? Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-player");
-		string assets = FindUp("002_part/StreamingAssets");
+		string assets = FindUp("Game/StreamingAssets");
 		for (int i = 0; i + 1 < args.Length; i += 2)
 		{
 			if (args[i] == "--data") data = args[i + 1];
