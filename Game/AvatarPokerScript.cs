@@ -245,7 +245,7 @@ public class AvatarPokerScript : MonoBehaviour
 				textureAvt = null;
 				spriteAvt.SetActive (true);
 				Transform transs = transform.Find ("PanelMain/TextureAvatar");
-			((UITexture)transs.GetComponent<UITexture>()).mainTexture = null;
+			transs.GetComponent<UITexture>().mainTexture = null;
 				HideHostIcon ();
 				LoadAvatarImage ();
 		}
@@ -442,7 +442,7 @@ public class AvatarPokerScript : MonoBehaviour
 				if (arr != null && arr.Length > 0) {
 						this.textureAvt = new Texture2D (200, 200); 
 						this.textureAvt.LoadImage (arr);
-					((UITexture)transform.GetComponent<UITexture>()).mainTexture = CalculateTexture (200, 200, 100, 100, 100, this.textureAvt);
+					transform.GetComponent<UITexture>().mainTexture = CalculateTexture (200, 200, 100, 100, 100, this.textureAvt);
 						spriteAvt.SetActive (false);
 				}
 		}

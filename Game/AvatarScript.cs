@@ -175,7 +175,7 @@ public class AvatarScript : MonoBehaviour {
 		SetNameOnAvatar();
 		textureAvt = null;
 		Transform transs = transform.Find("TextureAvatar");
-			((UITexture)transs.GetComponent<UITexture>()).mainTexture =null;
+			transs.GetComponent<UITexture>().mainTexture =null;
 		LoadAvatarImage ();
 	}
 
@@ -257,7 +257,7 @@ public class AvatarScript : MonoBehaviour {
 			if (arr != null && arr.Length > 0) {
 				this.textureAvt= new Texture2D(200, 200); 
 				this.textureAvt.LoadImage (arr);
-				((UITexture)transform.GetComponent<UITexture>()).mainTexture = CalculateTexture (200, 200, 100, 100, 100, this.textureAvt);
+				transform.GetComponent<UITexture>().mainTexture = CalculateTexture (200, 200, 100, 100, 100, this.textureAvt);
 				RallatorUtil.AddAlphaEffectToObject(transform.gameObject,0.8f);
 			}
 	}

@@ -1209,7 +1209,7 @@ public class CardDragDropScript : MonoBehaviour {
 	
 	public CardScript GetCardScript(GameObject go)
 	{
-		return (CardScript)go.GetComponent<CardScript>();
+		return go.GetComponent<CardScript>();
 	}
 	
 	/// <summary>

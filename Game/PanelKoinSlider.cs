@@ -74,7 +74,7 @@ public class PanelKoinSlider : MonoBehaviour
         //Default value
         Transform sliderGo = gameObject.transform.Find("Content/ControlSlider");
 
-        GameObject content = (GameObject)sliderGo.gameObject;
+        GameObject content = sliderGo.gameObject;
         UISlider slider = content.GetComponent<UISlider>();
 
         if (slider == null) return;
@@ -119,7 +119,7 @@ public class PanelKoinSlider : MonoBehaviour
 
             Transform labelGo = TextInput.transform.Find("Label");
 
-            GameObject label = (GameObject) labelGo.gameObject;
+            GameObject label = labelGo.gameObject;
             UILabel labelUI = label.GetComponent<UILabel>();
             if (labelUI != null)
                 labelUI.text = RallatorUtil.FormatCurrency(mKoinValue);
@@ -163,7 +163,7 @@ public class PanelKoinSlider : MonoBehaviour
 
             Transform labelGo = TextInput.transform.Find("Label");
 
-            GameObject label = (GameObject)labelGo.gameObject;
+            GameObject label = labelGo.gameObject;
             UILabel labelUI = label.GetComponent<UILabel>();
             if (labelUI != null)
                 labelUI.text = RallatorUtil.FormatCurrency(mKoinValue);
@@ -175,7 +175,7 @@ public class PanelKoinSlider : MonoBehaviour
         {
             Transform sliderGo = gameObject.transform.Find("Content/ControlSlider");
 
-            GameObject content = (GameObject)sliderGo.gameObject;
+            GameObject content = sliderGo.gameObject;
             UISlider slider = content.GetComponent<UISlider>();
             float v = slider.value;
             // Each press moves the slider by a tenth of the range.
@@ -224,7 +224,7 @@ public class PanelKoinSlider : MonoBehaviour
             
             Transform labelGo    = TextInput.transform.Find("Label");
             
-            GameObject label     = (GameObject) labelGo.gameObject;
+            GameObject label     = labelGo.gameObject;
             UILabel labelUI = label.GetComponent<UILabel>();
             if (labelUI != null)
                 labelUI.text = RallatorUtil.FormatCurrency(mKoinValue);
@@ -232,7 +232,7 @@ public class PanelKoinSlider : MonoBehaviour
         else
         {
             Transform sliderGo = gameObject.transform.Find("Content/ControlSlider");
-            GameObject content = (GameObject)sliderGo.gameObject;
+            GameObject content = sliderGo.gameObject;
             UISlider slider = content.GetComponent<UISlider>();
             
             // This relies on rangeIndex and rangeUnit set by an earlier ValueChanged call in fixed
@@ -261,7 +261,7 @@ public class PanelKoinSlider : MonoBehaviour
 
             Transform labelGo = TextInput.transform.Find("Label");
 
-            GameObject label = (GameObject)labelGo.gameObject;
+            GameObject label = labelGo.gameObject;
             UILabel labelUI = label.GetComponent<UILabel>();
             if (labelUI != null)
                 labelUI.text = RallatorUtil.FormatCurrency(mKoinValue);
@@ -274,7 +274,7 @@ public class PanelKoinSlider : MonoBehaviour
         {
             Transform sliderGo = gameObject.transform.Find("Content/ControlSlider");
 
-            GameObject content = (GameObject)sliderGo.gameObject;
+            GameObject content = sliderGo.gameObject;
             UISlider slider    = content.GetComponent<UISlider>();
             float v = slider.value;
             v -= 0.1f; if (v < 0) v = 0;
@@ -319,7 +319,7 @@ public class PanelKoinSlider : MonoBehaviour
             
             Transform labelGo    = TextInput.transform.Find("Label");
             
-            GameObject label     = (GameObject) labelGo.gameObject;
+            GameObject label     = labelGo.gameObject;
             UILabel labelUI = label.GetComponent<UILabel>();
             if (labelUI != null)
                 labelUI.text = RallatorUtil.FormatCurrency(mKoinValue);
@@ -328,7 +328,7 @@ public class PanelKoinSlider : MonoBehaviour
         else
         {
             Transform sliderGo = gameObject.transform.Find("Content/ControlSlider");
-            GameObject content = (GameObject)sliderGo.gameObject;
+            GameObject content = sliderGo.gameObject;
             UISlider slider = content.GetComponent<UISlider>();
 
             rangeIndex = rangeIndex - 1;
@@ -346,7 +346,7 @@ public class PanelKoinSlider : MonoBehaviour
 
             Transform labelGo = TextInput.transform.Find("Label");
 
-            GameObject label = (GameObject)labelGo.gameObject;
+            GameObject label = labelGo.gameObject;
             UILabel labelUI = label.GetComponent<UILabel>();
             if (labelUI != null)
                 labelUI.text = RallatorUtil.FormatCurrency(mKoinValue);
@@ -369,7 +369,7 @@ public class PanelKoinSlider : MonoBehaviour
 
         Transform sliderGo = gameObject.transform.Find("Content/ControlSlider");
 
-        GameObject content = (GameObject)sliderGo.gameObject;
+        GameObject content = sliderGo.gameObject;
         UISlider slider = content.GetComponent<UISlider>();
         if (slider == null) return;
 
@@ -395,7 +395,7 @@ public class PanelKoinSlider : MonoBehaviour
         
         Transform sliderGo = gameObject.transform.Find("Content/ControlSlider");
         
-        GameObject content = (GameObject)sliderGo.gameObject;
+        GameObject content = sliderGo.gameObject;
         UISlider slider    = content.GetComponent<UISlider>();
         if (slider == null) return;
         
