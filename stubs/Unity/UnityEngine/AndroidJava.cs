@@ -8,7 +8,7 @@ namespace UnityEngine
 		const string PhoneService = "android.telephony.TelephonyManager";
 		readonly string className;
 
-		AndroidJavaObject(string className, bool fromService) { this.className = className; }
+		AndroidJavaObject(bool phoneService) { className = PhoneService; }
 		public AndroidJavaObject(string className, params object[] args)
 		{
 			// As on a phone, the phone service has no public constructor: it comes from getSystemService("phone").
@@ -27,7 +27,7 @@ namespace UnityEngine
 		public T Call<T>(string methodName, params object[] args)
 		{
 			// The phone's own id (IMEI) is the one thing this device answers.
-			if (methodName == "getSystemService" && "phone".Equals(args[0]) && typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(PhoneService, true);
+			if (methodName == "getSystemService" && "phone".Equals(args[0]) && typeof(T) == typeof(AndroidJavaObject)) return (T)(object)new AndroidJavaObject(true);
 			if (className == PhoneService && methodName == "getDeviceId" && typeof(T) == typeof(string)) return (T)(object)SystemInfo.deviceUniqueIdentifier;
 			return Nothing<T>(className + "." + methodName);
 		}

@@ -26,17 +26,8 @@ namespace UnityEngine
 		internal Texture2D() : this(2, 2) { }
 
 		public Color GetPixel(int x, int y) { return x >= 0 && y >= 0 && x < width && y < height ? pixels[y * width + x] : Color.clear; }
-		/// <summary>The colour at (u, v) in 0..1, blended from the four nearest pixels (edges clamped).</summary>
-		public Color GetPixelBilinear(float u, float v)
-		{
-			float x = u * width - 0.5f, y = v * height - 0.5f;
-			int x0 = (int)Math.Floor(x), y0 = (int)Math.Floor(y);
-			float fx = x - x0, fy = y - y0;
-			Color bottom = Blend(Clamped(x0, y0), Clamped(x0 + 1, y0), fx), top = Blend(Clamped(x0, y0 + 1), Clamped(x0 + 1, y0 + 1), fx);
-			return Blend(bottom, top, fy);
-		}
-		Color Clamped(int x, int y) { return GetPixel(Math.Clamp(x, 0, width - 1), Math.Clamp(y, 0, height - 1)); }
-		static Color Blend(Color a, Color b, float t) { return new Color(Mathf.Lerp(a.r, b.r, t), Mathf.Lerp(a.g, b.g, t), Mathf.Lerp(a.b, b.b, t), Mathf.Lerp(a.a, b.a, t)); }
+		/// <summary>The colour at (u, v) in 0..1: the nearest pixel stands in for the engine's blend of four.</summary>
+		public Color GetPixelBilinear(float u, float v) { return GetPixel(Math.Min((int)(u * width), width - 1), Math.Min((int)(v * height), height - 1)); }
 		public void SetPixel(int x, int y, Color c) { if (x >= 0 && y >= 0 && x < width && y < height) pixels[y * width + x] = c; }
 		public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
 		{
