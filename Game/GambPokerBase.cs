@@ -1057,10 +1057,7 @@ public abstract class GambPokerBase : GambCommon {
 		}
 
 		List<PokerPot> pots = new List<PokerPot>();
-		// The triple count is computed from mPot.Count, not nPot, so when some pot amounts are
-		// zero the count differs from (Count - 1 - nPot) / 3. E.g. Count 8, nPot 1, one positive
-		// amount: (8 - 1 - 1) / 3 = 2 triples starting at index 2.
-		for (int i = 0; i < (vMoney.Count - 1 - mPot.Count) / 3; i++) {
+		for (int i = 0; i < (vMoney.Count - 1 - nPot) / 3; i++) {
 			pots.Add(new PokerPot(vMoney[nPot + 1 + 3 * i], vMoney[nPot + 1 + 3 * i + 1], vMoney[nPot + 1 + 3 * i + 2]));
 		}
 

@@ -807,7 +807,7 @@ public class GameTienlen : Gamb4Scene
                         {
                             int lostPos = GetPlayer(blownUsername).clientPos;
                             int winnerPos = GetPlayer(droppedUsername).clientPos;
-                            mEffect.AddKoinEffectToPos(winnerPos, winnerBalance);
+                            mEffect.AddKoinEffectToPos(winnerPos, koinExtra);
                             mEffect.AddKoinEffectToPos(lostPos, -koinExtra);
                             UpdatePlayerBalance(winnerPos, droppedBalance);
                             UpdatePlayerBalance(lostPos, blownBalance);

@@ -1715,7 +1715,7 @@ public class GameXito : GambCommon
     }
     /// <summary>
     /// vMoney is packed as [n, n pot amounts, then triples for each chip movement]. Zero-amount
-    /// pots are left out of mPot, but the triple offset still uses n.
+    /// pots are left out of mPot; the triples start after all n amounts.
     /// </summary>
     public IEnumerator ChipToCommonPot(List<long> vMoney, float delay)
     {
@@ -1731,9 +1731,7 @@ public class GameXito : GambCommon
             }
         }
         List<PokerPot> pots = new List<PokerPot>(); // số đơn vị tiền tương ứng với pot.
-        // The triple count subtracts only the non-zero pots. If any pot amount is zero, the count
-        // comes out higher than the real number of triples and can read past the end.
-        for (int i = 0; i < (vMoney.Count - 1 - mPot.Count) / 3; i++)
+        for (int i = 0; i < (vMoney.Count - 1 - nPot) / 3; i++)
         {
             pots.Add(new PokerPot(vMoney[nPot + 1 + 3 * i], vMoney[nPot + 1 + 3 * i + 1], vMoney[nPot + 1 + 3 * i + 2]));
         }

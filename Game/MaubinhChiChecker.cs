@@ -708,11 +708,15 @@ public class MaubinhChiChecker
 		int count2 = lstSuitStatus[2].numCard;
 		int count3 = lstSuitStatus[3].numCard;
 
-        // Needs suit sizes 0, 3, 5, 5; a larger split such as 8 and 5 does not qualify.
-        if (count1 == 3 && count2 == 5 && count3 == 5)
+        // Each suit must fill whole rows of 3 and 5 cards: 0, 3, 5, 8 (3 + 5), 10 (5 + 5) or 13, so
+        // its count over whole 5-card rows leaves 0 or 3.
+        if (count0 % 5 % 3 == 0 && count1 % 5 % 3 == 0 && count2 % 5 % 3 == 0 && count3 % 5 % 3 == 0)
         {
             List<int> lstResult = new List<int>();
-            // Result order is the 3-card group first, then the two 5-card groups.
+            // Result order is the suit holding the 3-card row first, so the first 3 cards, the next
+            // 5 and the last 5 each keep to one suit.
+            lstSuitStatus.Sort(delegate (SuitStatus a, SuitStatus b) { return (b.numCard % 5).CompareTo(a.numCard % 5); });
+            lstResult.AddRange(lstSuitStatus[0].lstCardId);
             lstResult.AddRange(lstSuitStatus[1].lstCardId);
             lstResult.AddRange(lstSuitStatus[2].lstCardId);
             lstResult.AddRange(lstSuitStatus[3].lstCardId);

@@ -222,7 +222,7 @@ public class PanelCreateTable : MonoBehaviour {
 		// item; the default list's index plus 2 gives 2, 3 or 4.
 		int currMaxPlayer = 4;
 		if (this.goPopList != null) {
-			if(BemContext.GetInstance().currentGameCode.Equals("xocdia")){
+			if(BemContext.GetInstance().currentGameCode.Equals("xocdia") || BemContext.GetInstance().currentGameCode.Equals("taixiu")){
 				currMaxPlayer = 9;
 			} else if(BemContext.GetInstance().currentGameCode.Equals("xito")){
 				currMaxPlayer = 5;

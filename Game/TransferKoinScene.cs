@@ -24,6 +24,8 @@ public class TransferKoinScene:BaseScene{
 	private List<bem.proto.Message> mLstLog = new List<Message>();
 	private List<GameObject> mLstGoCellLog = new List<GameObject>();
 	private const float HEIGHT_CELL = 130f;
+	// Log requests still waiting for their reply; only the last one's reply is drawn.
+	private int mLogPending = 0;
 	private bool mEnableTransfer = true;
 	private long mKoinMin = 0;
 	private long mKoinMax = 1;
@@ -178,6 +180,7 @@ public class TransferKoinScene:BaseScene{
 			// The request is asynchronous, and the old cells are cleared before the response
 			// (event 371) adds new ones. The cell list must be emptied along with the children, or
 			// scroll handling would touch destroyed objects.
+			mLogPending++;
 			BemContext.GetInstance().session.RequestLogTransferKoin();
 			foreach(Transform t in mGoScrollView.transform)
 			{
@@ -191,6 +194,7 @@ public class TransferKoinScene:BaseScene{
 		case TAB_LOG_RECEIVE:
 			mGoMsgEmptyLog.SetActive(false);
 			mLayoutLog.SetActive(true);
+			mLogPending++;
 			BemContext.GetInstance().session.RequestLogReceiveKoin();
 			foreach(Transform t in mGoScrollView.transform)
 			{
@@ -412,6 +416,11 @@ public class TransferKoinScene:BaseScene{
 			}
 	        break;
 		case 371:
+			// A reply to a tab left before it came is not drawn.
+			if (--mLogPending > 0)
+			{
+				break;
+			}
 			bem.proto.ListMessageResponse trResponse = (bem.proto.ListMessageResponse)kEvent.dataObject;
 			ShowLog(trResponse.lstMessage);
 			StartCoroutine(DelayFirstLoadAvatar());

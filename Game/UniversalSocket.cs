@@ -133,13 +133,14 @@ internal class UniversalSocket : RawSocket
 
 	/// <summary>
 	/// A completed read is prefixed with any partial frame kept from the previous read. After a 50
-	/// ms pause the next read is queued from inside this callback.
+	/// ms pause the next read is queued from inside this callback. A read of no bytes is the
+	/// server closing the connection.
 	/// </summary>
 	private void SocketDataReceivedCallback(object s, SocketAsyncEventArgs e)
 	{
 		try
 		{
-			if (e.SocketError == SocketError.Success)
+			if (e.SocketError == SocketError.Success && e.BytesTransferred > 0)
 			{
 				if (e.BytesTransferred > 0)
 				{

@@ -159,6 +159,19 @@ public class DiceTests : JobTest, IDisposable
 	}
 
 	[Fact]
+	public void TaiXiuTableCreatedFromItsListSeatsAsManyAsTheHouseGamesOffer()
+	{
+		InLobby("dice01");
+		Tap("game_taixiu");
+		WaitFor("SceneTables");
+		Object.FindObjectOfType<TablesScene>().ButtonCreateTableClick();
+		UnityPlayer.Frame(0.05f);
+		Object.FindObjectOfType<PanelCreateTable>().ButtonCreateClick();
+		Until(() => Object.FindObjectOfType<GameTaiXiu>() != null);
+		Assert.Equal(8, server.Locked(() => server.TableOf(Held("dice01")).Max)); // the nine asked for, within the stand-in's eight seats
+	}
+
+	[Fact]
 	public void JackpotShowsItsPotAndRulesThenItsWinner()
 	{
 		GameTaiXiu tx = AtTable<GameTaiXiu>("game_taixiu");

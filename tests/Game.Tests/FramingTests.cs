@@ -49,6 +49,9 @@ public class FramingTests
         var values = (CommonVectorValue)got.dataObject;
         Assert.Equal(new long[] { 5000, 1 }, values.lstIntValue);
         Assert.Equal(new[] { "pw2" }, values.lstStringValue);
+        // The server closing the connection leaves the session disconnected, so the scene connects again.
+        peer.Close();
+        Assert.True(SpinWait.SpinUntil(() => !session.IsSocketConnected(), 5000));
         session.DisconnectSocket();
         listener.Stop();
     }

@@ -19,4 +19,14 @@ public class RuleTests
 		MaubinhChiChecker.ChiStatus status = MaubinhChiChecker.checkThangTrang(new List<int> { 4, 9, 14, 8, 13, 16, 21, 26, 28, 33, 38, 43, 44 });
 		Assert.Equal(MaubinhChiChecker.BINH_BA_SANH, status.mBinhState);
 	}
+
+	[Fact]
+	public void MaubinhThreeFlushesAreFoundInAnEightAndAFiveCardSuit()
+	{
+		// eight spades (A 3 5 7 9 J Q K) and five hearts (2 3 4 6 8), one pair
+		MaubinhChiChecker.ChiStatus status = MaubinhChiChecker.checkThangTrang(new List<int> { 0, 8, 16, 24, 32, 40, 44, 48, 5, 9, 13, 21, 29 });
+		Assert.Equal(MaubinhChiChecker.BINH_BA_THUNG, status.mBinhState);
+		List<int> rows = status.mLstCardId;
+		Assert.True(new[] { rows.Take(3), rows.Skip(3).Take(5), rows.Skip(8) }.All(row => row.Select(c => c % 4).Distinct().Count() == 1));
+	}
 }

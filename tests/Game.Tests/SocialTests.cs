@@ -299,6 +299,12 @@ public class SocialTests : JobTest
 		transfer.ButtonTransferClick();
 		Assert.True(ShowsSoon("Đã chuyển 20000 Koin cho bob01 (phí 400)"));
 		Assert.Equal(GameServer.StartBalance - 20400, Held("alice01").Balance);
+		// the send log's reply comes after the receive tab is open: only the empty receive log shows
+		transfer.mGoTabSend.GetComponent<TabTopupScript>().ButtonClick();
+		transfer.mGoTabReceive.GetComponent<TabTopupScript>().ButtonClick();
+		Assert.True(UnityPlayer.RunUntil(() => transfer.mGoMsgEmptyLog.activeSelf, Wait));
+		UnityPlayer.Frame(0.05f);
+		Assert.Null(Object.FindObjectOfType<CellLogTransfer>());
 		transfer.mGoTabSend.GetComponent<TabTopupScript>().ButtonClick();
 		Assert.True(UnityPlayer.RunUntil(() => Object.FindObjectOfType<CellLogTransfer>() != null, Wait));
 		CellLogTransfer sent = Object.FindObjectOfType<CellLogTransfer>();
